@@ -1,0 +1,254 @@
+using Firebase.Database;
+using Firebase.Database.Query;
+using Firebase.Database.Streaming;
+
+using Modals;
+
+using Newtonsoft.Json.Linq;
+
+using Support;
+
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Net.Http;
+using System.Reactive.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Threading;
+
+using biTsSCommonClasses;
+
+namespace MelleTia
+{
+    /// <summary>
+    /// Interaction logic for ChattingWindow.xaml
+    /// </summary>
+    public partial class ChattingWindow : UserControl
+    {
+        private void SetupTimers()
+        {
+            pollTimer.Tick += new EventHandler(LiveMessageSettingTimer_Tick);
+            presenceTimer.Tick += new EventHandler(VODMessageSettingTimer_Tick);
+            lastIndex = EmbeddedData.ReadInt32(1204);
+            unreadCount = EmbeddedData.ReadInt32(1208);
+            pageIndex = EmbeddedData.ReadInt32(1212);
+            maxItems = EmbeddedData.ReadInt32(1216);
+            if (IsVOD == true)
+            {
+                // Each query is limited to the last 150 matching children. Only snapshots with a
+                // non-null object reach the handlers.
+                messageSubscription = messageClient.Child(avatarUrl).Child(senderId).OrderBy(StringTable.GetString2(3045)).EqualTo(pendingMessage).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnSentMessageAdded);
+                statusSubscription = userClient.Child(avatarUrl).Child(senderId).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnSentMessageChanged);
+                // Failures while subscribing to the chat status are swallowed, so the message
+                // subscriptions above remain active even if this one cannot be set up.
+                try
+                {
+                    doubtSubscription = statusClient.Child(StringTable.GetString2(3070)).Child(senderId).AsObservable<string>().Subscribe(OnChatStatusChanged);
+                }
+                catch (Exception err)
+                {
+
+                }
+            }
+            else
+            {
+                liveLocationSubscription = messageClient.Child(authToken).Child(groupId).OrderBy(StringTable.GetString2(3045)).EqualTo(pendingMessage).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnReceivedMessageAdded);
+                feedbackSubscription = userClient.Child(authToken).Child(groupId).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnReceivedMessageChanged);
+            }
+        }
+        #region LOOP MEGA HANDLING
+        private void VODMessageSettingTimer_Tick(object sender, EventArgs e)
+        {
+            // While pageIndex is still ahead, the tick only narrows the gap and skips rendering.
+            // Once it is no longer ahead, the timer stops until the next message restarts it.
+            if (pageIndex > maxItems)
+            {
+                maxItems = maxItems + 10000000;
+                return;
+            }
+            presenceTimer.Stop();
+            displayedMessages = displayedMessages.OrderBy(GetMessageSortTime).ToList();
+            Dispatcher.Invoke(() => ClearMessageList());
+            // Shows at most the newest 20 after sorting by time. With 35 buffered messages,
+            // indexes 15 through 34 are drawn, oldest first. An empty list draws nothing but still
+            // clears the panel.
+            int end = displayedMessages.Count > 20 ? 20 : displayedMessages.Count;
+            for (int i = 0; i < end; ++i)
+            {
+                MessageDisplayerInfo message = displayedMessages[displayedMessages.Count - end + i];
+                string type = message.type;
+                if (type == StringTable.GetString2(3103))
+                {
+                    // Messages of this type still count toward the 20-slot window, so fewer than
+                    // 20 rows may appear.
+                    continue;
+                }
+                if (type == StringTable.GetString2(3114))
+                {
+                    Dispatcher.Invoke(() => VOD_Message_Displayer_Start_9(message));
+                }
+                else if (type == StringTable.GetString2(3121))
+                {
+                    Dispatcher.Invoke(() => VOD_Message_Displayer_Start_21(message));
+                }
+                else
+                {
+                    Dispatcher.Invoke(() => VOD_Message_Displayer_Start_0(message));
+                }
+            }
+        }
+        public void Begin_Message_Resetting()
+        {
+            if (IsVOD == true)
+            {
+                pollTimer.Start();
+            }
+            else
+            {
+                presenceTimer.Start();
+            }
+        }
+        private void LiveMessageSettingTimer_Tick(object sender, EventArgs e)
+        {
+            // Live counterpart of the settling gate: rendering only happens once unreadCount has
+            // caught up with lastIndex.
+            if (lastIndex > unreadCount)
+            {
+                unreadCount = unreadCount + 10000000;
+                return;
+            }
+            pollTimer.Stop();
+            pendingMessages = pendingMessages.OrderBy(GetDisplayerSortTime).ToList();
+            Dispatcher.Invoke(() => ClearChatHistory());
+            int end = pendingMessages.Count > 20 ? 20 : pendingMessages.Count;
+            for (int i = 0; i < end; ++i)
+            {
+                MessageDisplayerInfo message = pendingMessages[pendingMessages.Count - end + i];
+                Dispatcher.Invoke(() => Live_Message_Displayer_Start(message));
+            }
+        }
+        #endregion
+        #region OTHER HANDLER
+        private DateTimeOffset ParseTimestamp(string date_time_qix)
+        {
+            CultureInfo enUS = CultureInfo.InvariantCulture;
+
+            long unixTime;
+            // The first 10 characters are tried as Unix seconds first. An input shorter than 10
+            // characters makes Substring throw rather than fall through to the format checks
+            // below.
+            if (long.TryParse(date_time_qix.Substring(0, 10), out unixTime))
+                return DateTimeOffset.FromUnixTimeSeconds(unixTime);
+
+            DateTimeOffset dateTimeOffset;
+            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3132), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1296), out dateTimeOffset))
+                return dateTimeOffset;
+
+            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3171), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1300), out dateTimeOffset))
+                return dateTimeOffset;
+
+            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3210), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1304), out dateTimeOffset))
+                return dateTimeOffset;
+
+            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3247), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1308), out dateTimeOffset))
+                return dateTimeOffset;
+
+            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3284), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1312), out dateTimeOffset))
+                return dateTimeOffset;
+
+            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3319), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1316), out dateTimeOffset))
+                return dateTimeOffset;
+
+            if (DateTimeOffset.TryParse(date_time_qix, out dateTimeOffset))
+                return dateTimeOffset;
+
+            // If no format matches, the message is stamped with the current time, so it sorts as
+            // newest rather than being dropped.
+            return DateTimeOffset.UtcNow;
+        }
+        #endregion
+        #region EVENT MEGA HANDLING
+        private void HandleLiveMessage(FirebaseObject<MessageToSend> childSnap)
+        {
+            try
+            {
+                IsMessageDisplayingStarted = true;
+                string name = childSnap.Key.Replace(StringTable.GetString2(3354), "");
+                bool isSameEvent = Same_Event_Checker(childSnap, EmbeddedData.ReadInt32(1356) != 0);
+                DateTimeOffset date = ParseTimestamp(childSnap.Object.date);
+                if (isSameEvent == true)
+                {
+                    // A value of 1 marks the message as coming from pendingMessage's id, which
+                    // lets the displayer colour the user's own messages differently.
+                    feedbackRating = childSnap.Object.id == pendingMessage ? 1 : 0;
+                    // The time is stored as text in a 12-hour format without AM/PM, so the display
+                    // string loses ordering. Sorting goes through GetDisplayerSortTime and
+                    // GetMessageSortTime instead.
+                    MessageDisplayerInfo graph = new MessageDisplayerInfo() { UserID = childSnap.Object.id, UserName = childSnap.Object.name, Message = childSnap.Object.message, ColorAlter = feedbackRating, UserImage = "", date = date.ToString("yyyy/M/d h:m:s"), Name = name, type = childSnap.Object.message_type };
+
+                    pendingMessages.Add(graph);
+                    lock (stateLock)
+                    {
+                        // Each accepted message pushes lastIndex ahead of unreadCount. The tick
+                        // handler then keeps raising unreadCount by 10000000 and returning until
+                        // unreadCount catches up. For example, with a gap under 50000000, one
+                        // message adds 500000000, which takes about 50 ticks to absorb. A burst of
+                        // messages therefore extends the settling delay instead of rendering each
+                        // arrival.
+                        lastIndex += lastIndex - unreadCount < 50000000 ? 500000000 : 200000000;
+                        pollTimer.Start();
+                    }
+                }
+            }
+            catch (Exception err)
+            {
+
+            }
+        }
+        private void HandleVodMessage(FirebaseObject<MessageToSend> childSnap)
+        {
+            try
+            {
+                IsMessageDisplayingStarted = true;
+                string name = childSnap.Key.Replace(StringTable.GetString2(3354), "");
+                bool isSameEvent = Same_Event_Checker(childSnap, EmbeddedData.ReadInt32(1392) != 0);
+                DateTimeOffset date = ParseTimestamp(childSnap.Object.date);
+                if (isSameEvent == true)
+                {
+                    feedbackRating = childSnap.Object.id == pendingMessage ? 1 : 0;
+                    MessageDisplayerInfo graph = new MessageDisplayerInfo() { UserID = childSnap.Object.id, UserName = childSnap.Object.name, Message = childSnap.Object.message, ColorAlter = feedbackRating, UserImage = "", date = date.ToString("yyyy/M/d h:m:s"), Name = name, type = childSnap.Object.message_type };
+
+                    displayedMessages.Add(graph);
+                    lock (messagesLock)
+                    {
+                        // Same settling scheme as the live handler, using pageIndex and maxItems,
+                        // so bursts of VOD messages delay the redraw until the gap closes.
+                        pageIndex += pageIndex - maxItems < 50000000 ? 500000000 : 200000000;
+                        presenceTimer.Start();
+                    }
+                }
+            }
+            catch (Exception err)
+            {
+
+            }
+        }
+        #endregion
+        /// <summary>
+        /// Pause_Video and Play_Video forward subscribers to handlerStatusChanged and
+        /// handlerDoubtOpened. Whatever raises those delegates decides when these events fire.
+        /// </summary>
+        public event EventHandler Pause_Video
+        {
+            add { handlerStatusChanged += value; }
+            remove { handlerStatusChanged -= value; }
+        }
+        public event EventHandler Play_Video
+        {
+            add { handlerDoubtOpened += value; }
+            remove { handlerDoubtOpened -= value; }
+        }
+    }
+}

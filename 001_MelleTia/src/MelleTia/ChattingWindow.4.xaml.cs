@@ -1,0 +1,268 @@
+#pragma warning disable CS4014
+
+using System;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using MelleTia.Modals;
+using Microsoft.Win32;
+
+namespace MelleTia
+{
+    /// <summary>
+    /// Interaction logic for ChattingWindow.xaml
+    /// </summary>
+
+    public partial class ChattingWindow : UserControl
+    {
+        public event EventHandler Feedback_Submit
+        {
+            add { feedbackSubmitHandler += value; }
+            remove { feedbackSubmitHandler -= value; }
+        }
+
+        public event EventHandler Feedback_Skipped
+        {
+            add { feedbackSkipHandler += value; }
+            remove { feedbackSkipHandler -= value; }
+        }
+
+        public event EventHandler Restrict_Video_Play
+        {
+            add { handlerVideoEnded += value; }
+            remove { handlerVideoEnded -= value; }
+        }
+
+        public void Show_Feedback(bool hide_Skip_Button)
+        {
+
+            // Feedback is offered only once; after a submit the form stays away even if called
+            // again.
+            if (feedbackModule.Submitted == false)
+            {
+                if (hide_Skip_Button) feedbackModule.Hide_Skip(); else feedbackModule.Show_Skip();
+                handlerVideoEnded?.Invoke(this, null);
+                // Reuses the click handler to open the form; both arguments are null, so it must
+                // not read sender or e.
+                feedback_popup_MouseDown(null, null);
+
+            }
+        }
+
+        private void feedback_popup_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            this.MessageList.Visibility = Visibility.Collapsed;
+            this.ChatHistoryList.Visibility = Visibility.Collapsed;
+            this.bookmarkListBox.Visibility = Visibility.Collapsed;
+            this.feedbackPanel.Visibility = Visibility.Collapsed;
+
+            // Zero-height rows give the whole control to the feedback form while the chat is
+            // hidden.
+            this.RowTop.Height = new GridLength(0);
+            this.RowBottom.Height = new GridLength(0);
+            this.RowInput.Height = new GridLength(0);
+
+
+            // Read before the panel's collapsed layout is applied, so the form is capped at the
+            // panel's last measured height.
+            feedbackModule.MaxHeight = feedbackPanel.ActualHeight;
+            this.feedback_visible = true;
+            // Raised here as well as in Show_Feedback, so a direct click on the form also stops
+            // playback; subscribers may get it twice when Show_Feedback opens the form.
+            handlerVideoEnded?.Invoke(this, null);
+        }
+        private void Con_SubmitFeedback(object sender, EventArgs e)
+        {
+            // Restores the rows collapsed when the form opened; the active tab is then re-clicked
+            // so its list becomes visible again.
+            RowTop.Height = new GridLength(1, GridUnitType.Star);
+            RowBottom.Height = new GridLength(1, GridUnitType.Star);
+            ClickActiveButton();
+            
+
+            this.feedbackPanel.Visibility = Visibility.Visible;
+            this.feedback_visible = false;
+            // Submitted and skipped are kept mutually exclusive; the last outcome wins.
+            this.feedback_submitted = true;
+            this.feedback_skipped = false;
+
+            // The feedback module, not this control, is passed as the sender.
+            feedbackSubmitHandler?.Invoke(feedbackModule, EventArgs.Empty);
+        }
+
+        private void Con_SkipFeedback(object sender, EventArgs e)
+        {
+            RowTop.Height = new GridLength(1, GridUnitType.Star);
+            RowBottom.Height = new GridLength(1, GridUnitType.Star);
+            
+            RowInput.Height = new GridLength(1, GridUnitType.Star);
+            ClickActiveButton();
+            this.feedbackPanel.Visibility = Visibility.Visible;
+            this.feedback_visible = false;
+            this.feedback_submitted = false;
+            this.feedback_skipped = true;
+
+            feedbackSkipHandler?.Invoke(feedbackModule, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// The active tab is the one whose foreground is black; brushes are compared by reference,
+        /// so a new black brush would not match. If none match, no list is shown again.
+        /// </summary>
+        private void ClickActiveButton()
+        {
+            if (liveButton.Foreground == Brushes.Black)
+            {
+                btnlive_Click(liveButton, null);
+            }
+           else if (vodButton.Foreground == Brushes.Black)
+            {
+                btnvod_Click(vodButton, null);
+            }
+            else if (bookmarkButton.Foreground == Brushes.Black)
+            {
+                btnbookmark_Click(bookmarkButton, null);
+            }
+        }
+
+        private void ApplyColorScheme()
+        {
+            string arrowImage = "";
+            Color panelColor = default(Color);
+            Color textColor = default(Color);
+
+            // Any scheme other than "dark" or "light" falls back to the dark values.
+            if (colorScheme == "dark")
+            {
+                arrowImage = "ms-appx:///Assets/Arrow_Up.png";
+                panelColor = Color.FromRgb(0x15, 0x2C, 0x65);
+                textColor = Color.FromRgb(0x15, 0x2C, 0x65);
+
+            }
+            else if (colorScheme == "light")
+            {
+                arrowImage = "ms-appx:///Assets/Arrow_Up_Black.png";
+                panelColor = Color.FromRgb(0x00, 0x00, 0x00);
+                textColor = Color.FromRgb(0x00, 0x00, 0x00);
+
+            }
+            else
+            {
+                arrowImage = "ms-appx:///Assets/Arrow_Up.png";
+                panelColor = Color.FromRgb(0x15, 0x2C, 0x65);
+                textColor = Color.FromRgb(0x15, 0x2C, 0x65);
+            }
+
+            // Marshals to the UI thread so the scheme can be applied from a background thread.
+            Dispatcher.Invoke(() =>
+            {
+                this.height_changer.ImageSource = new ImageSourceConverter().ConvertFromString(arrowImage) as ImageSource;
+                this.bchat.Foreground = new SolidColorBrush(panelColor);
+                this.byoutube.Foreground = new SolidColorBrush(textColor);
+
+            });
+
+
+
+
+        }
+
+
+
+        public event EventHandler netcheckvisible
+        {
+            add { handlerVideoPaused += value; }
+            remove { handlerVideoPaused -= value; }
+        }
+
+        public event EventHandler netcheckhide
+        {
+            add { handlerVideoResumed += value; }
+            remove { handlerVideoResumed -= value; }
+        }
+
+
+
+        private void txtMessageComposer_KeyDown_1(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Enter)
+            {
+                SendMessageEvent(null, null);
+            }
+        }
+
+
+
+        #region events
+
+        private void ImageUploader_DoWorkAsync(object sender, DoWorkEventArgs e)
+        {
+            try
+            {
+                var s = e.Argument as OpenFileDialog;
+                // Blocks this worker thread until the upload finishes; errors are shown in a
+                // message box and leave the result unset.
+                e.Result = UploadImageAsync(s).Result;
+
+            }
+            catch (Exception ex)
+            {
+                // Showing the message box from the worker thread gives it no owner window.
+                MessageBoxResult dialogResult = MessageBox.Show(ex.ToString(), "", MessageBoxButton.OK);
+
+            }
+        }
+
+
+
+        private void Document_Uploader_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            var output = e.Result as string;
+
+            Dispatcher.Invoke(() =>
+            {
+            });
+        }
+
+        private void Document_Uploader_DoWorkAsync(object sender, DoWorkEventArgs e)
+        {
+
+            var s = e.Argument as OpenFileDialog;
+            // No try here, so an upload failure reaches the completed handler as e.Error, and
+            // reading e.Result there would then throw.
+            e.Result = UploadDocumentAsync(s).Result;
+
+
+
+        }
+
+
+        #endregion
+
+        public void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            // The leave status is sent only while notifications are on; type "leave" with the
+            // current Unix time in milliseconds marks when the user left.
+            if (isNotificationsOn)
+            {
+                var contents = new UpdateChattingStatusMessage()
+                {
+                    erp_token = courseName,
+                    name = lastMessageText,
+                    online = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString(),
+                    profile_picture = "",
+                    type = "leave",
+                    course_id = courseId,
+                    subject_id = selectedFileName,
+                    topic_id = doubtText,
+                    video_id = feedbackText
+                };
+
+                // Not awaited here, so unloading goes on before the update finishes.
+                UpdateStatus(contents);
+            }
+        }
+    }
+}

@@ -1,0 +1,98 @@
+using Firebase.Auth;
+using Firebase.Database.Streaming;
+using Modals;
+using Support;
+using System;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace MelleTia
+{
+    /// <summary>
+    /// Interaction logic for ChattingWindow.xaml
+    /// </summary>
+    public partial class ChattingWindow : UserControl
+    {
+
+        /// <summary>
+        /// First call signs in (creating the account if sign-in throws) and sets isDoubtOpen; every
+        /// later call only refreshes the existing authLink.
+        /// </summary>
+        private async Task<string> Login_or_Refresh_Auth()
+        {
+            if (isDoubtOpen == false)
+            {
+                try
+                {
+                    // .Result blocks the calling thread until sign-in completes; any failure, not
+                    // only a missing account, falls through to account creation.
+                    authLink = authProvider.SignInWithEmailAndPasswordAsync(statusMessage, recipientId).Result;
+                }
+                catch (Exception)
+                {
+                    // If creation also throws, the exception propagates and isDoubtOpen stays
+                    // false, so the next call retries the full sign-in.
+                    authLink = authProvider.CreateUserWithEmailAndPasswordAsync(statusMessage, recipientId, lastMessageText, false).Result;
+                }
+                isDoubtOpen = true;
+
+                return authLink.FirebaseToken;
+            }
+
+            int retryCount = EmbeddedData.ReadInt32(10704);
+            FirebaseAuthLink freshLink = await authLink.GetFreshAuthAsync();
+            // Refresh is retried while the token is still expired, bounded by the configured
+            // limit; if the limit is reached, the last expired token is returned anyway.
+            while (freshLink.IsExpired() && retryCount < EmbeddedData.ReadInt32(10728))
+            {
+                freshLink = await authLink.GetFreshAuthAsync();
+                retryCount += EmbeddedData.ReadInt32(10724);
+            }
+
+            return freshLink.FirebaseToken;
+        }
+
+        private Task<string> RefreshAuthTokenAsync() => Login_or_Refresh_Auth();
+
+        private void OnSentMessageAdded(FirebaseEvent<MessageToSend> item)
+        {
+            HandleLiveMessage(item);
+        }
+
+        private void OnSentMessageChanged(FirebaseEvent<MessageToSend> item)
+        {
+            HandleLiveMessage(item);
+        }
+
+        private void SetPopupRowHeight()
+        {
+            RowPopup.Height = new GridLength(EmbeddedData.ReadDouble(1688));
+        }
+
+        private void OnReceivedMessageAdded(FirebaseEvent<MessageToSend> item)
+        {
+            HandleVodMessage(item);
+        }
+
+        private void OnReceivedMessageChanged(FirebaseEvent<MessageToSend> item)
+        {
+            HandleVodMessage(item);
+        }
+
+        private DateTimeOffset GetMessageSortTime(MessageDisplayerInfo info) => ParseTimestamp(info.date);
+
+        private void ClearMessageList()
+        {
+            // Lists are cleared entirely, not trimmed, once they exceed the configured count.
+            if (MessageList.Items.Count > EmbeddedData.ReadInt32(1696)) { MessageList.Items.Clear(); }
+        }
+
+        private DateTimeOffset GetDisplayerSortTime(MessageDisplayerInfo info) => ParseTimestamp(info.date);
+
+        private void ClearChatHistory()
+        {
+            if (ChatHistoryList.Items.Count > EmbeddedData.ReadInt32(1700)) { ChatHistoryList.Items.Clear(); }
+        }
+    }
+}

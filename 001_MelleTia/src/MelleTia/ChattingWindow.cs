@@ -1,0 +1,642 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Threading;
+using System.Runtime.CompilerServices;
+using System.ComponentModel;
+using System.Windows.Media.Animation;
+using MelleTia.Controls;
+using Newtonsoft.Json;
+using System.Threading.Tasks;
+using Firebase.Auth;
+using Firebase.Database;
+using Firebase.Database.Query;
+using Support;
+
+namespace MelleTia
+{
+    /// <summary>
+    /// Interaction logic for ChattingWindow.xaml
+    /// </summary>
+    public partial class ChattingWindow : UserControl
+    {
+        #region MyVars
+
+        /// <summary>
+        /// Assigning a value switches the chat path, so the history list is cleared and the chat
+        /// subscription reloaded; the same value backs senderId, which also prefixes every database
+        /// path.
+        /// </summary>
+        public string Node
+        {
+            get
+            {
+                return senderId;
+            }
+            set
+            {
+                senderId = value;
+                ChatHistoryList.Items.Clear();
+                Load_Subscribe_Chat();
+            }
+        }
+
+        /// <summary>
+        /// Stored in isLiveTracking. The constructor sets it from IsChatOnlyVisible, and
+        /// UserControl_Loaded uses it to choose between the bookmark and live views.
+        /// </summary>
+        public bool IsVOD
+        {
+            get
+            {
+                return isLiveTracking;
+            }
+            set
+            {
+                isLiveTracking = value;
+            }
+        }
+        public event EventHandler Popup_Shown;
+
+        public event EventHandler Popup_Hidden;
+     
+        /// <summary>
+        /// Tries to sign in with statusMessage as the email and recipientId as the password. On any
+        /// failure it registers a new account with lastMessageText as the display name. The
+        /// resulting link is kept in authLink.
+        /// </summary>
+        public async Task<string> Login_or_Refresh_Auth()
+        {
+            // No assignment follows, so callers always receive an empty string.
+            string idToken = string.Empty;
+            try
+            {
+                var authResponse = await authProvider.SignInWithEmailAndPasswordAsync(statusMessage, recipientId);
+                authLink = authResponse;
+            }
+            catch ( Exception )
+            {
+                var authResponse = await  authProvider.CreateUserWithEmailAndPasswordAsync(statusMessage, recipientId, lastMessageText, false);
+                authLink = authResponse;
+            }
+
+            return idToken;
+        }
+
+        /// <summary>
+        /// Same sign-in-then-register sequence as Login_or_Refresh_Auth, but it blocks the calling
+        /// thread on Result until the request finishes.
+        /// </summary>
+        private void SignInOrRegister()
+        {
+            try
+            {
+                Task<FirebaseAuthLink> signInTask = authProvider.SignInWithEmailAndPasswordAsync(statusMessage, recipientId);
+                authLink = signInTask.Result;
+            }
+            catch (Exception)
+            {
+                Task<FirebaseAuthLink> registerTask = authProvider.CreateUserWithEmailAndPasswordAsync(statusMessage, recipientId, lastMessageText, false);
+                authLink = registerTask.Result;
+            }
+        }
+
+        /// <summary>
+        /// Fields first get their defaults, then InitializeComponent runs, and only then are the
+        /// arguments applied. Controls are touched only after InitializeComponent, because before
+        /// it they are not created.
+        /// </summary>
+        public ChattingWindow(string Name, string Live_Node, string VOD_Node, bool IsChatOnlyVisible,string ID, string ERP_Token, string User_Email_ID, Modals.Feedback_Data Feedback_Data,string course_id,string subject_id,string topic_id,string video_id,string mediaId, string videos_type)
+        {
+            searchText            = string.Empty;
+            chatRoomKey               = StringTable.GetString(3949);
+            senderId               = StringTable.GetString(3960);
+            groupId               = StringTable.GetString(3960);
+            avatarUrl               = StringTable.GetString(3977);
+            displayName               = StringTable.GetString(4012);
+            emailAddress               = StringTable.GetString(4037);
+            authToken               = StringTable.GetString(4104);
+            lastMessageText               = "";
+            pendingMessage               = "";
+            courseId               = "";
+            selectedFileName               = "";
+            doubtText               = "";
+            feedbackText               = "";
+            courseName               = StringTable.GetString(4131);
+
+            IsMessageDisplayingStarted = false;
+            bookmarkLabel               = "";
+            defaultMessage               = StringTable.GetString(4144);
+            statusMessage               = "";
+            recipientId               = StringTable.GetString(3960);
+            refreshTimer               = new DispatcherTimer();
+            pendingMessages       = new List<Modals.MessageDisplayerInfo>();
+            displayedMessages       = new List<Modals.MessageDisplayerInfo>();
+            pollTimer         = new DispatcherTimer();
+            presenceTimer         = new DispatcherTimer();
+            colorScheme                = "";
+            lastChatId            = "";
+            unreadCount  = 300;
+            lastIndex  = 280;
+            maxItems     = 1000;
+            pageIndex     = 900;
+            IsAlreadyLoaded       = false;
+            retryCount         = 10000;
+            isenable              = false;
+            isOnline    = true;
+            messagesLock = new object();
+            stateLock = new object();
+            liveLatLong = new Modals.kGetLiveLat_LongData();
+            isLiveTracking = false;
+            isDoubtOpen = false;
+            outgoingMessage = new Modals.MessageToSend();
+            feedbackRating = 10000;
+            Clicked_Bookmark_Time = "";
+            ToMinimize = false;
+            isSoundEnabled = false;
+            isNotificationsOn = false;
+            feedback_visible = false;
+            feedback_submitted = false;
+            feedback_skipped = false;
+            InitializeComponent();
+            syncWorker = new BackgroundWorker();
+            syncWorker.DoWork += MessageSender_DoWork;
+            this.lastMessageText               = Name;
+            this.statusMessage               = User_Email_ID;
+            this.feedbackData               = Feedback_Data;
+            this.searchText               = videos_type;
+            this.courseId               = course_id;
+            this.selectedFileName               = subject_id;
+            this.feedbackText               = video_id;
+            this.doubtText               = topic_id;
+            this.lastChatId               = mediaId;
+            AddFileBorder.Visibility = System.Windows.Visibility.Collapsed;
+            // A blank ERP token keeps the default courseName from the string table.
+            if (!String.IsNullOrWhiteSpace(ERP_Token))
+            {
+                this.courseName               = ERP_Token;
+            }
+            this.groupId               = VOD_Node;
+            // A blank live node keeps the default senderId.
+            if (string.IsNullOrWhiteSpace(Live_Node) == false)
+            {
+                this.senderId               = Live_Node;
+            }
+
+            this.IsVOD               = IsChatOnlyVisible;
+
+            this.pendingMessage               = ID;
+
+            // Chat-only mode hides the bookmark, preview, live and composer controls, so the
+            // learner can read but not type.
+            if (IsChatOnlyVisible)
+            {
+                bookmarkButton.Visibility = System.Windows.Visibility.Collapsed;
+                bookmarkListBox.Visibility = System.Windows.Visibility.Collapsed;
+                PreviewBorder.Visibility = System.Windows.Visibility.Collapsed;
+                liveButton.Visibility = System.Windows.Visibility.Collapsed;
+                MessageComposer.Visibility = System.Windows.Visibility.Collapsed;
+
+                // An empty mediaId leaves the bookmark save button as it is.
+                if (mediaId != "")
+                {
+                    BookmarkSaveButton.Visibility = System.Windows.Visibility.Collapsed;
+                    BookmarkSaveButton.IsEnabled = false;
+                }
+                SendButtonBorder.Visibility = System.Windows.Visibility.Collapsed;
+            }
+            else
+            {
+                vodButton.Visibility = System.Windows.Visibility.Collapsed;
+                bookmarkButton.Visibility = System.Windows.Visibility.Collapsed;
+                AddFileBorder.Visibility = System.Windows.Visibility.Collapsed; 
+                ComposerColumn.Width = new GridLength(0);
+            }
+
+            // When feedback data is supplied, the input row is collapsed to zero height to make
+            // room for the feedback panel.
+            if (Feedback_Data != null)
+            {
+                RowInput.Height = new GridLength(0);
+            }
+
+            // defaultMessage is used as the API key for the auth provider, and emailAddress as the
+            // database base URL below.
+            authProvider = new FirebaseAuthProvider(new FirebaseConfig(defaultMessage));
+
+            databaseOptions = new FirebaseOptions { AuthTokenAsyncFactory = RefreshAuthTokenAsync };
+
+            // All four clients share one options object, so they all get their tokens from
+            // RefreshAuthTokenAsync.
+            messageClient =  new FirebaseClient(emailAddress, databaseOptions);
+            userClient = new FirebaseClient(emailAddress, databaseOptions);
+            statusClient = new FirebaseClient(emailAddress, databaseOptions);
+            liveLocationClient = new FirebaseClient(emailAddress, databaseOptions);
+
+            // 3.0 / 3.0 gives a 1-second poll interval, and 30.0 / 3.0 gives a 10-second presence
+            // interval.
+            pollTimer.Interval = TimeSpan.FromSeconds( (3.0 / 3.0) );
+            presenceTimer.Interval = TimeSpan.FromSeconds((30.0 / 3.0));
+
+            IsMessageDisplayingStarted = false;
+
+
+        }
+
+        /// <summary>
+        /// Announces entry with type "enter", subscribes to the chat, starts loading messages
+        /// without awaiting, and attaches the feedback form if there is one.
+        /// </summary>
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            IsAlreadyLoaded = true;
+            this.MessageList.Width = ChatHistoryList.ActualWidth;
+
+            this.UpdateStatus(new Modals.UpdateChattingStatusMessage()
+            {
+                erp_token = this.courseName,
+                name = this.lastMessageText,
+                online = true,
+                profile_picture = "",
+                type = "enter",
+
+                course_id = this.courseId,
+                subject_id = this.selectedFileName,
+                topic_id = this.doubtText,
+                video_id = this.feedbackText
+            });
+
+            Load_Subscribe_Chat();
+            _ = LoadMessagesAsync();
+
+            if (feedbackData!=null)
+            {
+                feedbackModule = new Controls.Feedback_Module(feedbackData);
+                feedbackModule.SkipFeedback += Con_SkipFeedback;
+                feedbackModule.SubmitFeedback += Con_SubmitFeedback;
+
+                feedbackModule.Popup_Shown += new EventHandler(Feedback_Module_Popup_Shown);
+                feedbackModule.Popup_Hidden += new EventHandler(Feedback_Module_Popup_Hidden);
+
+                // Caps the form at the control's height as measured at load time. Later resizes do
+                // not update it.
+                feedbackModule.MaxHeight = this.ActualHeight;
+
+                feedbackPanel.Children.Add(feedbackModule);
+            }
+
+            // Opens the view that matches the mode by calling the click handlers directly.
+            if (IsVOD)
+            {
+                btnbookmark_Click(bookmarkButton, new RoutedEventArgs());
+            }
+            else
+            {
+                btnlive_Click(liveButton, new RoutedEventArgs());
+            }
+        }
+        #endregion
+        #region EventHandling
+
+        /// <summary>
+        /// async void, so callers cannot await it or observe failures. Auth errors are swallowed
+        /// and the status write is still attempted.
+        /// </summary>
+        public async void UpdateStatus(Modals.UpdateChattingStatusMessage Message)
+        {
+            try
+            {
+                var token = await Login_or_Refresh_Auth();
+            }
+            catch (Exception)
+            {
+            }
+
+
+            // These fields are always overwritten with this control's own values, whatever the
+            // caller put in them.
+            Message.online = true;
+            Message.name = this.lastMessageText;
+            Message.erp_token = this.courseName;
+
+            // A pending bookmark time is consumed once and cleared, so only the next status update
+            // carries it.
+            if (Clicked_Bookmark_Time != "")
+            {
+                Message._params._timestamp = Clicked_Bookmark_Time;
+                Clicked_Bookmark_Time = "";
+            }
+            Message.course_id = this.courseId;
+            Message.subject_id = this.selectedFileName;
+            Message.topic_id = this.doubtText;
+            Message.video_id = this.feedbackText;
+            try
+            {
+                // The lookup path uses Node and pendingMessage, but the write below uses
+                // Message.node and Message.id.
+                var data = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage).OnceSingleAsync<Modals.UpdateChattingStatusMessage>();
+
+                // When no record exists yet, the node is removed and the server timestamp is set,
+                // so a first entry gets its time from the server rather than the local clock.
+                if(data == null)
+                {
+                    await messageClient
+
+                        .Child(senderId)
+
+                        .Child(Node)
+
+                        .DeleteAsync();
+                    Message.timestamp = ServerValue.Timestamp;
+
+
+                }
+
+                await messageClient.Child(senderId + "/" + Message.node + "/" + Message.id).PatchAsync(JsonConvert.SerializeObject(Message));
+
+                var timer = new System.Diagnostics.Stopwatch();
+
+                timer.Start();
+
+
+                // Waits at least 1 ms after the write before registering the disconnect handler.
+                while (timer.Elapsed.TotalMilliseconds < 1)
+                {
+
+
+                    await Task.Delay(1);
+                }
+
+
+                OnDisconnect(Message);
+
+            }
+            catch (Exception)
+            {
+
+            }
+        }
+
+        private void Feedback_Module_Popup_Hidden(object sender, EventArgs e)
+        {
+            // Forwards the form's popup events with a null sender, so handlers must not rely on
+            // sender.
+            Popup_Hidden?.Invoke(null, EventArgs.Empty);
+        }
+
+        private void Feedback_Module_Popup_Shown(object sender, EventArgs e)
+        {
+            Popup_Shown?.Invoke(null, EventArgs.Empty);
+        }
+
+        public event EventHandler Security_Video_Close;
+
+        private void Border_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+        }
+
+        private void SendMessageEvent(object sender, MouseButtonEventArgs e)
+        {
+            // Blank or whitespace-only text is ignored. Otherwise the text is trimmed before
+            // sending.
+            if(string.IsNullOrWhiteSpace(MessageComposer.Text))
+            {
+            }
+            else
+            {
+                Modals.MessageDisplayerInfo send_message_info = new Modals.MessageDisplayerInfo() { UserName = lastMessageText, Message = MessageComposer.Text.Trim(), ColorAlter = this.feedbackRating, UserImage = "" };
+                // RunWorkerAsync throws InvalidOperationException if the worker is still busy with
+                // the previous send.
+                syncWorker.RunWorkerAsync(send_message_info);
+
+                MessageComposer.Text = "";
+                MessageComposer.Focus();
+            }
+        }
+
+        private async void MessageSender_DoWork(object sender, DoWorkEventArgs e)
+        {
+            // Waits 510 ms in total before building the message.
+            await Task.Delay(500);
+            await Task.Delay(10);
+
+            Modals.MessageDisplayerInfo passed_info=(Modals.MessageDisplayerInfo)e.Argument;
+
+
+            pendingMessages.Clear();
+
+            try
+            {
+                // Each counter is reset to zero once it passes 10.
+                Messages_Sending_Refresh_Counter++;
+
+                if (Refresh_Sending_Messages>10 || Messages_Sending_Refresh_Counter > 10) 
+                {
+                    Refresh_Sending_Messages = 0;
+                    Messages_Sending_Refresh_Counter = 0;
+
+                    await Task.Delay(10);
+
+                }
+
+
+                Message_Class_Event Message_Script;
+
+                Message_Script = new Message_Class_Event();
+                Message_Script.AdminGoodmit = "AdminGoodMit";
+                Message_Script.Cat = "";
+                Message_Script.ColorAlter = passed_info.ColorAlter;
+                Message_Script.Image = "http://placehold.it/150x150";
+                Message_Script.UserName = passed_info.UserName;
+
+
+                Message_Script.erp_token = this.courseName;
+
+                try
+                {
+                    // Coordinates come from the cache as "Lat,Long". If the entry is missing or
+                    // the cast fails, LatLong is simply left unset.
+                    Message_Script.LatLong = ((Modals.kGetLiveLat_LongData)cache.Read("LatLongData")).Lat + ","
+                                             + ((Modals.kGetLiveLat_LongData)cache.Read("LatLongData")).Long;
+
+                }
+                catch (Exception)
+                {
+                }
+
+                outgoingMessage.message = passed_info.Message.Trim();
+                Message_Script.Message = passed_info.Message.Trim();
+
+                outgoingMessage.type = "text";
+                outgoingMessage.username = passed_info.UserName;
+
+
+
+                // For live classes with Test_Object set, the time is shifted by openedOn + 1, plus
+                // VOD_Start_Time unless it is -1. For example, openedOn 120 with VOD_Start_Time -1
+                // gives now + 121 s. Any conversion error falls back to the plain current time.
+                // The "u" format is the universal sortable pattern, for example "2000-01-01
+                // 10:00:00Z".
+                if (Test_Object != null && this.IsVOD == false)
+                {
+                    try
+                    {
+                        Message_Script.time = Convert.ToDateTime(System.DateTime.Now.ToString("u")).AddSeconds((double)(Test_Object.openedOn + 1 +
+                                                         (this.VOD_Start_Time == -1 ? 0 : this.VOD_Start_Time))).ToString("u");
+                    }
+                    catch (Exception)
+                    {
+                        Message_Script.time = System.DateTime.Now.ToString("u");
+                    }
+                }
+                else
+                {
+                    Message_Script.time = System.DateTime.Now.ToString("u");
+                }
+
+                // The computed time is carried in the reply field, and the ERP token in user.
+                outgoingMessage.reply = Message_Script.time;
+                outgoingMessage.user = Message_Script.erp_token;
+                outgoingMessage.username = Message_Script.UserName;
+
+                // Not awaited. It posts the same message object through its own retry path.
+                SendMessageAsync(outgoingMessage);
+
+
+                await Task.Delay(1000);
+
+                Refresh_Sending_Messages++;
+                {
+                    try
+                    {
+                        // On failure, one immediate retry is made. If that fails too, the outer
+                        // catch handles it.
+                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                               (JsonConvert.SerializeObject(outgoingMessage));
+                        await Task.Delay(1000);
+
+                    }
+                    catch (Exception)
+                    {
+
+                        Refresh_Sending_Messages = 0;
+
+                        await Task.Delay(10);
+
+                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                                  (JsonConvert.SerializeObject(outgoingMessage));
+                        await Task.Delay(1000);
+                    }
+                }
+
+            }
+            catch (Exception)
+            {
+
+                Refresh_Sending_Messages = 0;
+
+                // The outer catch rebuilds all four clients with a token factory that signs in
+                // again, then makes one last attempt whose failure is dropped.
+                FirebaseOptions x = new FirebaseOptions { AuthTokenAsyncFactory = () => Login_or_Refresh_Auth() };
+
+                messageClient = new FirebaseClient(emailAddress, x);
+                userClient = new FirebaseClient(emailAddress, x);
+                statusClient = new FirebaseClient(emailAddress, x);
+                liveLocationClient = new FirebaseClient(emailAddress, x);
+
+                try
+                {
+                    var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                                                (JsonConvert.SerializeObject(outgoingMessage));
+                    await Task.Delay(1000);
+
+                }
+                catch
+                {
+                }
+            }
+
+        }
+
+        /// <summary>
+        /// async void with the same retry ladder as the worker: one post, one retry, then rebuilt
+        /// clients and a final attempt. Errors never reach the caller.
+        /// </summary>
+        private async void SendMessageAsync(Modals.MessageToSend data_object)
+        {
+            await Task.Delay(500);
+            await Task.Delay(10);
+
+            pendingMessages.Clear();
+
+            try
+            {
+                Messages_Sending_Refresh_Counter++;
+
+                if (Refresh_Sending_Messages > 10 || Messages_Sending_Refresh_Counter > 10)
+                {
+                    Refresh_Sending_Messages = 0;
+                    Messages_Sending_Refresh_Counter = 0;
+
+                    await Task.Delay(10);
+
+                }
+
+                // Counts this send toward the threshold of 10 that resets both counters.
+                Refresh_Sending_Messages++;
+
+                {
+                    try
+                    {
+                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                               (JsonConvert.SerializeObject(data_object));
+                        await Task.Delay(1000);
+
+                    }
+                    catch (Exception)
+                    {
+
+                        Refresh_Sending_Messages = 0;
+
+                        await Task.Delay(10);
+
+                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                                  (JsonConvert.SerializeObject(data_object));
+                        await Task.Delay(1000);
+                    }
+                }
+
+            }
+            catch (Exception)
+            {
+
+                Refresh_Sending_Messages = 0;
+
+                FirebaseOptions x = new FirebaseOptions { AuthTokenAsyncFactory = () => Login_or_Refresh_Auth() };
+
+                messageClient = new FirebaseClient(emailAddress, x);
+                userClient = new FirebaseClient(emailAddress, x);
+                statusClient = new FirebaseClient(emailAddress, x);
+                liveLocationClient = new FirebaseClient(emailAddress, x);
+
+                try
+                {
+                    var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                                                (JsonConvert.SerializeObject(data_object));
+                    await Task.Delay(1000);
+
+                }
+                catch
+                {
+                }
+            }
+        }
+
+
+        public event EventHandler Display_Image_Big;
+        public event EventHandler close_imageg_big;
+        #endregion
+    }
+}

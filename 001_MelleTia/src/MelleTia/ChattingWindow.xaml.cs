@@ -1,0 +1,209 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Threading;
+using Firebase.Auth;
+using Firebase.Database;
+using Modals;
+using Support;
+namespace MelleTia
+{
+    public partial class ChattingWindow : UserControl
+    {
+        FirebaseClient messageClient;
+        FirebaseClient userClient;
+        FirebaseClient statusClient;
+        FirebaseClient liveLocationClient;
+        string searchText = string.Empty;
+        /// <summary>
+        /// These initializers run when the control is constructed, before the constructor body and
+        /// InitializeComponent. No UI element is reachable here.
+        /// </summary>
+        string chatRoomKey = StringTable.GetString2(3949);
+        /// <summary>
+        /// senderId, groupId and recipientId all read the same string entry, so all three start out
+        /// equal until something reassigns them.
+        /// </summary>
+        string senderId = StringTable.GetString2(3960);
+        string groupId = StringTable.GetString2(3960);
+        string avatarUrl = StringTable.GetString2(3977);
+        string displayName = StringTable.GetString2(4012);
+        string emailAddress = StringTable.GetString2(4037);
+        string authToken = StringTable.GetString2(4104);
+        string lastMessageText = "";
+        string pendingMessage = "";
+        string courseId = "";
+        string selectedFileName = "";
+        string feedbackText = "";
+        string doubtText = "";
+        string courseName = StringTable.GetString2(4131);
+        /// <summary>
+        /// Every flag below is true only when its stored integer is nonzero, so any nonzero value
+        /// reads as true.
+        /// </summary>
+        public bool IsMessageDisplayingStarted = EmbeddedData.ReadInt32(1704) != 0;
+        string bookmarkLabel = "";
+        string defaultMessage = StringTable.GetString2(4144);
+        string statusMessage = "";
+        string recipientId = StringTable.GetString2(3960);
+
+        /// <summary>
+        /// Each subscription should be disposed before it is replaced. Otherwise the old listener
+        /// keeps delivering updates alongside the new one.
+        /// </summary>
+        IDisposable messageSubscription, statusSubscription, liveLocationSubscription, typingSubscription, feedbackSubscription, doubtSubscription, presenceSubscription;
+        BackgroundWorker syncWorker;
+        private DispatcherTimer refreshTimer = new DispatcherTimer();
+        /// <summary>
+        /// The provider, link and options are read from the holders once, at construction. Later
+        /// changes to a holder are not seen by an existing window.
+        /// </summary>
+        private FirebaseAuthProvider authProvider = FirebaseAuthProviderHolder.AuthProvider;
+        private FirebaseAuthLink authLink = FirebaseAuthLinkHolder.AuthLink;
+        private FirebaseOptions databaseOptions = FirebaseOptionsHolder.FirebaseSettings;
+        /// <summary>
+        /// Messages waiting to be shown are kept apart from those already shown, so one item can be
+        /// tracked from waiting to displayed.
+        /// </summary>
+        List<MessageDisplayerInfo> pendingMessages = new List<MessageDisplayerInfo>();
+        List<MessageDisplayerInfo> displayedMessages = new List<MessageDisplayerInfo>();
+        private DispatcherTimer pollTimer = new DispatcherTimer();
+        private DispatcherTimer presenceTimer = new DispatcherTimer();
+        public DoubtManagement doubtManagement;
+        string colorScheme = "";
+        string lastChatId = "";
+        int unreadCount = EmbeddedData.ReadInt32(1708);
+        int lastIndex = EmbeddedData.ReadInt32(1712);
+        int maxItems = EmbeddedData.ReadInt32(1716);
+        int pageIndex = EmbeddedData.ReadInt32(1720);
+        public bool IsAlreadyLoaded = EmbeddedData.ReadInt32(1724) != 0;
+        /// <summary>
+        /// FullSize starts at a literal zero, not a stored value like its neighbours.
+        /// </summary>
+        public int FullSize = 0;
+        int retryCount = EmbeddedData.ReadInt32(1728);
+        public string isenable = StringTable.GetString2(1214);
+        public bool isOnline = EmbeddedData.ReadInt32(1732) != 0;
+
+        /// <summary>
+        /// Message lists and general state use separate locks. Code holding both should always take
+        /// them in the same order to avoid deadlock.
+        /// </summary>
+        private object messagesLock = new object();
+        private object stateLock = new object();
+
+        private kGetLiveLat_LongData liveLatLong = new kGetLiveLat_LongData();
+        bool isLiveTracking = EmbeddedData.ReadInt32(1736) != 0;
+        bool isDoubtOpen = EmbeddedData.ReadInt32(1740) != 0;
+        MessageToSend outgoingMessage = new MessageToSend();
+        private int feedbackRating = EmbeddedData.ReadInt32(1744);
+
+        MelleTia.Controls.Feedback_Module feedbackModule;
+        Modals.Feedback_Data feedbackData;
+
+        /// <summary>
+        /// These events are private, so only this class can raise them or attach handlers.
+        /// </summary>
+        private event EventHandler handlerMessageSent;
+        private event EventHandler handlerMessageReceived;
+        private event EventHandler handlerTyping;
+        private event EventHandler handlerOnline;
+        private event EventHandler handlerOffline;
+        private event EventHandler addBookmarkClickHandler;
+        private event EventHandler handlerReadReceipt;
+        private event EventHandler handlerCallStarted;
+        private event EventHandler addBookmarkClick1Handler;
+
+        public string Clicked_Bookmark_Time = "";
+
+        private event EventHandler bookmarkClickHandler;
+        private event EventHandler bookmarkClick1Handler;
+        private event EventHandler bookmarkDeleteHandler;
+        private event EventHandler bookmarkDelete1Handler;
+        private event EventHandler handlerFeedbackShown;
+        private event EventHandler handlerFeedbackClosed;
+
+        #region Minimize Window
+
+        public bool ToMinimize = EmbeddedData.ReadInt32(1748) != 0;
+
+        #endregion
+
+        bool isSoundEnabled = EmbeddedData.ReadInt32(1752) != 0;
+
+        #region Reaction Vars
+
+        /// <summary>
+        /// These public delegate fields can be overwritten from outside the class. Assigning one
+        /// replaces every handler attached to it, rather than adding another.
+        /// </summary>
+        public EventHandler startdoubtmangement;
+        public EventHandler closevideoplayer;
+        public EventHandler statusYes;
+        public EventHandler StatusNo;
+
+        #endregion
+
+        bool isNotificationsOn = EmbeddedData.ReadInt32(1756) != 0;
+
+        private event EventHandler handlerStatusChanged;
+        private event EventHandler handlerDoubtOpened;
+
+        #region FeedBack Variables
+
+        public bool feedback_visible = EmbeddedData.ReadInt32(1760) != 0;
+        public bool feedback_submitted = EmbeddedData.ReadInt32(1764) != 0;
+        public bool feedback_skipped = EmbeddedData.ReadInt32(1768) != 0;
+
+        #endregion
+
+        private event EventHandler feedbackSubmitHandler;
+        private event EventHandler feedbackSkipHandler;
+        private event EventHandler handlerVideoEnded;
+        private event EventHandler handlerVideoPaused;
+        private event EventHandler handlerVideoResumed;
+
+        /// <summary>
+        /// These element fields stay null until they are assigned when the markup is connected. Do
+        /// not use them before InitializeComponent has run.
+        /// </summary>
+        internal RowDefinition RowTop;
+        internal RowDefinition RowBottom;
+        internal Grid ContentGrid;
+        internal Button liveButton;
+        internal Button vodButton;
+        internal Button bookmarkButton;
+        internal Grid InputGrid;
+        internal RowDefinition RowInput;
+        internal RowDefinition RowPopup;
+        internal StackPanel FeedbackPopup;
+        internal Grid PopupGrid;
+        internal Run DoubtTitleRun;
+        internal Run DoubtMessageRun;
+        internal Button DoubtYesButton;
+        internal Button DoubtNoButton;
+        internal ListBox MessageList;
+        internal ListBox ChatHistoryList;
+        internal ListBox bookmarkListBox;
+        internal StackPanel feedbackPanel;
+        internal Border ComposerBorder;
+        internal ColumnDefinition ComposerColumn;
+        internal Border ComposerInnerBorder;
+        internal TextBox MessageComposer;
+        internal Border SendButtonBorder;
+        internal Border AddFileBorder;
+        internal ContextMenu AttachMenu;
+        internal MenuItem ImageMenuItem;
+        internal MenuItem DocumentMenuItem;
+        internal Border PreviewBorder;
+        internal Button BookmarkSaveButton;
+
+        public ChattingWindow()
+        {
+            // This must be the first call. The element fields above are set only by it.
+            InitializeComponent();
+        }
+    }
+}

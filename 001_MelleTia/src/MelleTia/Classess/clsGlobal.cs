@@ -1,0 +1,25 @@
+using System;
+
+namespace MelleTia.Classess
+{
+    /// <summary>
+    /// Paths are built once from the app base directory, which ends in a separator, so the result
+    /// is BaseDirectory plus "Logs".
+    /// </summary>
+    public static class clsGlobal
+    {
+        public static string _DtFormat = "yyyyMMdd h:mm:ss";
+        public static string _installedFile = String.Empty;
+
+        public static string _folderPath = AppDomain.CurrentDomain.BaseDirectory + "Logs";
+        /// <summary>
+        /// Log paths use a backslash separator and nothing here creates the Logs folder.
+        /// </summary>
+        public static string _kgetAPIRelatedLogger = _folderPath + @"\kgetAPIRelatedLogger.txt";
+        public static string _kupdateAPIRelatedLogger = _folderPath + @"\kUpdateAPIRelatedLogger.txt";
+        public static string _LiveConfigLogger = _folderPath + @"\LiveConfigLogger.txt";
+        public static string _VodLogger = _folderPath + @"\VodLogger.txt";
+        public static string _otherLogger = _folderPath + @"\other.txt";
+
+    }
+}

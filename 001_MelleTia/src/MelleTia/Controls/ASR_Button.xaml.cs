@@ -1,0 +1,78 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+
+
+namespace MelleTia.Controls
+{
+    /// <summary>
+    /// Interaction logic for ASR_Button.xaml
+    /// </summary>
+    public partial class ASR_Button : UserControl
+    {
+        /// <summary>
+        /// This registers a new "Background" typed as SolidColorBrush. It hides the inherited
+        /// Control.Background, and nothing shown applies it to the border.
+        /// </summary>
+        public static readonly DependencyProperty BackgroundProperty =
+            DependencyProperty.Register(
+                "Background", typeof(SolidColorBrush), typeof(ASR_Button));
+
+        public CornerRadius CornerRadius
+        {
+            get { return border.CornerRadius; }
+            set { _cr = value; _customCorners = true; border.CornerRadius = value; }
+        }
+
+        public double FontSize
+        {
+            get { return textBlock.FontSize; }
+            set
+            {
+                _fs = value;
+                textBlock.FontSize = value;
+            }
+        }
+        public string Text
+        {
+            get { return textBlock.Text; }
+            set
+            {
+                _t = value;
+                textBlock.Text = value;
+            }
+        }
+
+        public SolidColorBrush Background
+        {
+            get { return (SolidColorBrush)GetValue(BackgroundProperty); }
+            set { SetValue(BackgroundProperty, value); }
+        }
+
+
+        //for corners
+        private CornerRadius _cr;
+        private bool _customCorners;
+
+        //Content
+        private string _t;
+        private double _fs;
+
+        /// <summary>
+        /// The fields are set before InitializeComponent because border and textBlock are null
+        /// until it runs. The property setters below must not be used before then.
+        /// </summary>
+        public ASR_Button()
+        {
+            _cr = new CornerRadius();
+            _customCorners = false;
+            _t = "Test";
+            _fs = 12;
+            InitializeComponent();
+            textBlock.Text = _t;
+            textBlock.FontSize = _fs;
+            // This reads back border.CornerRadius itself, so the XAML value is kept.
+            border.CornerRadius = CornerRadius;
+        }
+    }
+}

@@ -1,0 +1,164 @@
+using MelleTia.Lecture_tab_views;
+using MelleTia.Modals;
+using Support;
+using System;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Security.Cryptography;
+using System.Web.Http.Results;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Interop;
+using System.Windows.Media.Effects;
+using System.Windows.Threading;
+
+namespace MelleTia
+{
+    /// <summary>
+    /// Interaction logic for Dashboard.xaml
+    /// </summary>
+    public partial class Dashboard : Window
+    {
+        async void Window_Activating(object sender, EventArgs e)
+        {
+            try
+            {
+                // The sender is null if it is not a BookmarkDisplayer. Reading its time then
+                // throws, and the outer catch stops the timer and restores the marks.
+                BookmarkDisplayer bookmark1 = sender as BookmarkDisplayer;
+                try
+                {
+                    this.Dispatcher.Invoke(new Action(PauseAndHideAlt));
+                }
+                catch { }
+                // The timer starts before the message box because MessageBox.Show blocks this
+                // handler, so Tick can fire only while the prompt is open. 600000 ms is 10
+                // minutes.
+                liveTimerOne.Tick += new EventHandler(Window_Activating_Tick);
+                liveTimerOne.Interval = TimeSpan.FromMilliseconds(600000);
+                liveTimerOne.Start();
+                MessageBoxResult result1 = System.Windows.MessageBox.Show("Do You Want To Delete This Bookmark?", "Bookmark", MessageBoxButton.YesNo);
+                if (result1 == MessageBoxResult.Yes)
+                {
+                    // The timer is stopped before the awaited request so it cannot tick during the
+                    // network call.
+                    liveTimerOne.Stop();
+                    // A delete sends an empty info string and the bookmark's own ID.
+                    await ApiClient.BookmarkAddOrDelete(userData.User_Data.user_data.id, lectureid, bookmark1.Bookmark_Time.ToString(), "", "Delete", bookmark1.ID, userData.User_Data.jwt);
+                    chattingWindow.Delete_Bookmark(bookmark1);
+                }
+                try
+                {
+                    this.Dispatcher.Invoke(new Action(StopAndPlayMain));
+                }
+                catch
+                {
+                    liveTimerOne.Stop();
+                    videoPlayer.markshow();
+                }
+                bookmark1 = null;
+            }
+            catch
+            {
+                liveTimerOne.Stop();
+                videoPlayer.markshow();
+            }
+        }
+        async void Window_Activating1(object sender, EventArgs e)
+        {
+            try
+            {
+                BookmarkDisplayer bookmark1 = sender as BookmarkDisplayer;
+                try
+                {
+                    this.Dispatcher.Invoke(new Action(HideSecondary));
+                }
+                catch { }
+                // The Tick interval here is 1000 ms, so the tick handler can run about once a
+                // second while the prompt is open.
+                liveTimerOne.Tick += new EventHandler(Window_Activating_Tick1);
+                liveTimerOne.Interval = TimeSpan.FromMilliseconds(1000);
+                liveTimerOne.Start();
+                MessageBoxResult result1 = System.Windows.MessageBox.Show("Do You Want To Delete This Bookmark?", "Bookmark", MessageBoxButton.YesNo);
+                if (result1 == MessageBoxResult.Yes)
+                {
+                    liveTimerOne.Stop();
+                    await ApiClient.BookmarkAddOrDelete(userData.User_Data.user_data.id, lectureid, bookmark1.Bookmark_Time.ToString(), "", "Delete", bookmark1.ID, userData.User_Data.jwt);
+                    chattingWindow.Delete_Bookmark(bookmark1);
+                }
+                try
+                {
+                    this.Dispatcher.Invoke(new Action(StopAndShowSecondary));
+                }
+                catch
+                {
+                    liveTimerOne.Stop();
+                    jwPlayerView.markshow1();
+                }
+                bookmark1 = null;
+            }
+            catch
+            {
+                liveTimerOne.Stop();
+                jwPlayerView.markshow1();
+            }
+        }
+        async void At_Bookmark_Add_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                string lecture_current_time = videoPlayer.currenttime;
+                Boolean is_topmost = true;
+                try
+                {
+                    this.Dispatcher.Invoke(new Action(PauseMainAndHide));
+                }
+                catch { }
+                AddBookmark info = new AddBookmark(lecture_current_time);
+                info.Topmost = is_topmost;
+                liveTimerOne.Tick += new EventHandler(Window_Activating_Tick);
+                // 300000 ms is 5 minutes, the longest the dialog can stay open before the first
+                // Tick.
+                liveTimerOne.Interval = TimeSpan.FromMilliseconds(300000);
+                liveTimerOne.Start();
+                // The add request is sent only when the dialog returns false, so closing the
+                // bookmark dialog with a false result is what counts as confirming the add.
+                if (info.ShowDialog() == false)
+                {
+                    liveTimerOne.Stop();
+                    // An add sends an empty ID, since the service assigns it.
+                    var status_message = await ApiClient.BookmarkAddOrDelete(userData.User_Data.user_data.id, lectureid, info.Time, info.BookmarkInfo, "Add", "", userData.User_Data.jwt);
+                    if (status_message.status == "OK")
+                    {
+                        // Only the last entry in the response's data is taken as the new bookmark.
+                        // If the list is empty, Last() throws and the outer catch runs
+                        // ConfirmPlayStop.
+                        var data = status_message.data.Last();
+                        chattingWindow.Add_Bookmark(data.time, data.info, data.id, selectedStream.media_id);
+                    }
+                    else
+                    {
+                        // If the status is not OK, playback is restored here and again by the step
+                        // below.
+                        this.Dispatcher.Invoke(new Action(PlayMainAndShow));
+                    }
+                }
+                try
+                {
+                    this.Dispatcher.Invoke(new Action(PlayStopAndShow));
+                }
+                catch
+                {
+                    liveTimerOne.Stop();
+                }
+                info = null;
+            }
+            catch (Exception)
+            {
+                this.Dispatcher.Invoke(new Action(ConfirmPlayStop));
+            }
+        }
+    }
+}

@@ -1,0 +1,370 @@
+using MelleTia.Modals;
+using MelleTia.UTILITIES;
+using MelleTia.Models;
+using RestSharp;
+using bribeTro.Utilities;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media.Animation;
+using System.Windows.Media.Effects;
+using Newtonsoft.Json;
+using System.Security.Cryptography;
+using Microsoft.Win32;
+using MelleTia.Controls.ChattingRoom;
+using MelleTia.Googles;
+
+namespace MelleTia
+{
+    /// <summary>
+    /// Interaction logic for Dashboard.xaml
+    /// </summary>
+    public partial class Dashboard : Window
+    {
+        private void ResetView()
+        {
+            LoadingBar.Visibility = Visibility.Visible;
+            statusText2.Visibility = Visibility.Collapsed;
+            PdfLoadingLabel.Visibility = Visibility.Collapsed;
+            breadcrumbPanel.Children.Clear();
+        }
+        private void PostToUi(string ipname)
+        {
+            this.Dispatcher.Invoke((Action)(() =>
+            {
+                BlurEffect blur = (BlurEffect)LogoTxtBlur.Effect;
+                DoubleAnimation doubleAnimation = new DoubleAnimation();
+                doubleAnimation.From = 0;
+                doubleAnimation.To = 100;
+
+                DoubleAnimation doubleAnimation1 = new DoubleAnimation();
+                doubleAnimation1.From = 1;
+                doubleAnimation1.To = 0;
+
+                // Both animations target the same property, so the second replaces the first and
+                // only the 1 to 0 animation takes effect.
+                blur.BeginAnimation(BlurEffect.RadiusProperty, doubleAnimation);
+                blur.BeginAnimation(BlurEffect.RadiusProperty, doubleAnimation1);
+            }));
+        }
+        private async void BeginLoadAsync()
+        {
+            G_events.chattingRoom.Visibility = Visibility.Collapsed;
+            subjectGrids.Dispatcher.Invoke(new Action(() =>
+            {
+                LoadingBar.Visibility = Visibility.Collapsed;
+                statusText2.Visibility = Visibility.Visible;
+                PdfLoadingLabel.Visibility = Visibility.Visible;
+                breadcrumbPanel.Children.Clear();
+            }));
+        }
+        private async void BeginRefreshAsync()
+        {
+            LoadingBar.Visibility = Visibility.Collapsed;
+            statusText2.Visibility = Visibility.Collapsed;
+            PdfLoadingLabel.Visibility = Visibility.Collapsed;
+            breadcrumbPanel.Children.Clear();
+        }
+        private void ApplyNoticeStyles()
+        {
+            // The cast assumes every child is a Grid; any other element type throws
+            // InvalidCastException.
+            foreach (Grid child in cardWrapPanel.Children)
+            {
+                child.Style = FindResource("NoticeGridTheme") as Style;
+            }
+        }
+        private void ApplyImportantStyles()
+        {
+            foreach (Grid child in CoursesWrap.Children)
+            {
+                child.Style = FindResource("NoticeGridTheme") as Style;
+            }
+        }
+        private void ShowNotifications()
+        {
+            LoadingBar.Visibility = Visibility.Collapsed;
+            statusText2.Visibility = Visibility.Visible;
+            PdfLoadingLabel.Visibility = Visibility.Collapsed;
+            bool cool = true;
+            // Cards alternate their last argument, starting true for each list, so the two lists
+            // stripe independently.
+            foreach (Models.NotificationList singleNotification in notesData.notification_list)
+            {
+                Grid subject = new Grid();
+                subject.Style = FindResource("NoticeGridTheme") as Style;
+                subject.Children.Add(new Controls.Notice(singleNotification.creation_time, Constant.notificationsubject, singleNotification.text, cool));
+                cool = cool == true ? false : true;
+            }
+            // Reset so the important notes list starts its striping with the same value as the
+            // notifications list.
+            cool = true;
+            foreach (Models.ImportantNote singleImportantNotes in notesData.important_notes)
+            {
+                Grid subject = new Grid();
+                subject.Style = FindResource("NoticeGridTheme") as Style;
+                subject.Children.Add(new Controls.Notice(singleImportantNotes.id, singleImportantNotes.subject_name, singleImportantNotes.title, cool));
+                cool = cool == true ? false : true;
+            }
+        }
+        private void EXpireCourse_Click(object sender, MouseButtonEventArgs e)
+        {
+            MessageBoxResult dialogResult = MessageBox.Show("", "", MessageBoxButton.YesNo);
+        }
+
+        private async void Subject_Click(object sender, MouseButtonEventArgs e)
+        {
+
+        }
+
+        /// <summary>
+        /// Blocks the calling thread until the feedback request finishes. On a non-"success" status
+        /// or any exception, feedbackData is cleared and false is returned, so callers never see
+        /// stale data from an earlier subject.
+        /// </summary>
+        private bool TrySubmitFeedback(string courseid, string SubjectId)
+        {
+            try
+            {
+                var result = Task.Run(() => { return Feedback_PositiveResponse_API.feedback_result(SubjectId); }).Result;
+                if (result.status == "success")
+                {
+                    feedbackData = result.data;
+                    return true;
+                }
+                else
+                {
+                    feedbackData = null;
+                    return false;
+                }
+            }
+            catch
+            {
+                feedbackData = null;
+                return false;
+            }
+        }
+        private async void PDFSubject_Click(object sender, MouseButtonEventArgs e)
+        {
+         
+        }
+        /// <summary>
+        /// Decrypts Base64 Rijndael text in CBC mode with a 256-bit block, so the key and IV
+        /// strings must each encode to exactly 32 UTF-8 bytes or setting Key/IV throws. Malformed
+        /// Base64 or wrong padding also throws; nothing here catches it.
+        /// </summary>
+        private String DecryptText(string cipherText, string Key, string IV)
+        {
+            RijndaelManaged rijndaelCipher = new RijndaelManaged();
+            UnicodeEncoding byteConverter = new UnicodeEncoding();
+            rijndaelCipher.Mode = CipherMode.CBC;
+            rijndaelCipher.KeySize = 256;
+            rijndaelCipher.BlockSize = 256;
+            rijndaelCipher.Key = System.Text.Encoding.UTF8.GetBytes(Key);
+            rijndaelCipher.IV = System.Text.Encoding.UTF8.GetBytes(IV);
+            ICryptoTransform decryptor = rijndaelCipher.CreateDecryptor();
+            byte[] cipherBytes = Convert.FromBase64String(cipherText);
+            byte[] plainText = decryptor.TransformFinalBlock(cipherBytes, 0, cipherBytes.Length);
+            return System.Text.Encoding.UTF8.GetString(plainText);
+
+        }
+        private async void kUpdateLiveLat_Long_Tick1(object sender, EventArgs e)
+        {
+
+        }
+        private async void kUpdateLiveLat_Long_Tick2(object sender, EventArgs e)
+        {
+
+        }
+        private async void kUpdateLiveLat_Long_Tick(object sender, EventArgs e)
+        {
+
+        }
+        /// <summary>
+        /// True when at least one process with this exact name exists, regardless of how many.
+        /// </summary>
+        private bool IsVideoProcessRunning()
+        {
+            bool running = false;
+            var processes = Process.GetProcessesByName("AppName");
+            if (processes.Length > 0)
+            {
+                running = true;
+            }
+            else
+            {
+                running = false;
+            }
+            return running;
+        }
+        private async void vedioPlayer_click(object sender, MouseButtonEventArgs e)
+        {
+
+        }
+        /// <summary>
+        /// Great-circle distance by the spherical law of cosines, returned in metres. Inputs are
+        /// degrees; longitude order does not matter because only the cosine of the difference is
+        /// used. Example: two points on the equator one degree of longitude apart give an arc of 1
+        /// degree, 60 * 1.1515 = 69.09 statute miles, about 111,190 m.
+        /// </summary>
+        private static double CalculateDistance(double lat1, double lon1, double lat2, double lon2)
+        {
+            var radLat1 = Math.PI * lat1 / 180;
+            var radLat2 = Math.PI * lat2 / 180;
+            var theta = lon1 - lon2;
+            var radTheta = Math.PI * theta / 180;
+            var dist = Math.Sin(radLat1) * Math.Sin(radLat2) + Math.Cos(radLat1) * Math.Cos(radLat2) * Math.Cos(radTheta);
+            // Rounding can push the dot product slightly above 1 or below -1 for identical or
+            // antipodal points, and Math.Acos would then return NaN; clamping keeps identical
+            // points at exactly 0.
+            dist = Math.Min(1d, Math.Max(-1d, dist));
+            dist = Math.Acos(dist);
+            // Back to degrees so the arc can be scaled by 60 nautical miles per degree.
+            dist = dist * 180 / Math.PI;
+            // 1.1515 converts nautical miles to statute miles; the next line converts miles to
+            // metres at 1609.344 m per mile.
+            dist = dist * 60 * 1.1515;
+            return dist * 1609.344;
+
+        }
+        /// <summary>
+        /// Builds a compact duration such as 3725 seconds -&gt; "1h:2m:5s". Zero-valued larger
+        /// units are dropped, so 3605 seconds gives "1h:5s" with no minutes part, and 0 gives "0s".
+        /// Seconds always appear.
+        /// </summary>
+        private string FormatDuration(int totalsecond)
+        {
+            string res = "";
+            TimeSpan time = TimeSpan.FromSeconds(totalsecond);
+            if (time.Days > 0)
+            {
+                res = res + time.Days.ToString() + "d:";
+            }
+            if (time.Hours > 0)
+            {
+                res = res + time.Hours.ToString() + "h:";
+            }
+            if (time.Minutes > 0)
+            {
+                res = res + time.Minutes.ToString() + "m:";
+            }
+            res = res + time.Seconds.ToString() + "s";
+            return res;
+        }
+
+        /// <summary>
+        /// Signing out is marshalled to the UI thread because this event may arrive from another
+        /// thread; any exception from it is swallowed.
+        /// </summary>
+        private void ChattingRoom_Security_Video_Close(object sender, EventArgs e)
+        {
+            try
+            {
+                this.Dispatcher.Invoke(new Action(SignOutAndClose));
+            }
+            catch
+            {
+            }
+        }
+
+        private void ChattingRoom_Restrict_Video_Play(object sender, EventArgs e)
+        {
+            videoPlayer.Restrict_Play();
+        }
+
+        private void Window_Activated(object sender, EventArgs e)
+        {
+        }
+
+        private async void ReloadAsync()
+        {
+            Global_values.neww_pdf_filelist = new List<KAR_MessageItem>();
+        }
+
+        /// <summary>
+        /// Each step runs in its own try so a failure in one does not skip the rest; when
+        /// bookmarking or showing the main player fails, the catch runs a fallback action instead.
+        /// The order is pause and hide, record the time, then play and show.
+        /// </summary>
+        private void ChattingRoom_On_Bookmark_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                this.Dispatcher.Invoke(new Action(PauseAndHideMain));
+            }
+            catch
+            {
+            }
+            try
+            {
+                this.Dispatcher.Invoke(new Action(BookmarkMainTime));
+            }
+            catch
+            {
+                this.Dispatcher.Invoke(new Action(ConfirmMainPlay));
+            }
+            try
+            {
+                this.Dispatcher.Invoke(new Action(PlayAndShowMain));
+            }
+            catch
+            {
+                this.Dispatcher.Invoke(new Action(PlayAndShowAlt));
+            }
+        }
+
+        /// <summary>
+        /// Same sequence as the main player's bookmark handler, applied to the secondary player,
+        /// with its own fallbacks.
+        /// </summary>
+        private void jw_ChattingRoom_On_Bookmark_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                this.Dispatcher.Invoke(new Action(HideSecondaryPlayer));
+            }
+            catch
+            {
+            }
+
+            try
+            {
+                this.Dispatcher.Invoke(new Action(BookmarkSecondaryTime));
+            }
+            catch
+            {
+                this.Dispatcher.Invoke(new Action(ConfirmSecondaryPlay));
+            }
+            try
+            {
+                this.Dispatcher.Invoke(new Action(ShowSecondaryPlayer));
+            }
+            catch
+            {
+                this.Dispatcher.Invoke(new Action(ShowSecondaryOverlay));
+            }
+        }
+
+        private async void ChattingRoom_On_Bookmark_Delete(object sender, EventArgs e)
+        {
+        }
+
+        private async void Jw_ChattingRoom_On_Bookmark_Delete(object sender, EventArgs e)
+        {
+         
+        }
+
+        public async void chattingroom_add_bookmark(object sender, EventArgs e)
+        {
+        }
+        public async void jw_chattingroom_add_bookmark(object sender, EventArgs e)
+        {
+        }
+    }
+}

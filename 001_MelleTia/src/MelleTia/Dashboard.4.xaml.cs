@@ -1,0 +1,367 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using Firebase.Database.Query;
+using Newtonsoft.Json;
+using WPFCustomMessageBox;
+using Formatting = Newtonsoft.Json.Formatting;
+using System.ComponentModel;
+using System.Net;
+using Path = System.IO.Path;
+using Microsoft.Web.WebView2.Core;
+using ObjectDumper;
+using Forms = System.Windows.Forms;
+using biTsStLogger;
+using MelleTia.Models;
+using RestSharp;
+using System.Web;
+using Microsoft.Web.WebView2.Wpf;
+using System.Threading.Tasks;
+
+namespace MelleTia
+{
+    public partial class Dashboard
+    {
+        /// <summary>
+        /// Dispatcher.Invoke runs LoadCourseListAsync on the UI thread and hands back its Task.
+        /// Nothing awaits that Task, so errors inside it are not seen here.
+        /// </summary>
+        private void PdfDelayLoadTimer_Tick(object sender, EventArgs e)
+        {
+            Task task = this.Dispatcher.Invoke<Task>(() => this.LoadCourseListAsync());
+        }
+        /// <summary>
+        /// WebClient may raise this off the UI thread, so the label and grid are touched only
+        /// through the Dispatcher.
+        /// </summary>
+        private void Client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
+        {
+            this.Dispatcher.Invoke(() =>
+            {
+                this.DcPercentageLbl.Visibility = Visibility.Visible;
+                this.DcPercentageLbl.Content = (e.ProgressPercentage.ToString() + "%").ToString();
+                this.Data_Grid.IsEnabled = true;
+                // The percentage stays shown until a report of exactly 100 arrives. If the
+                // download ends without one, the label stays visible.
+                if (e.ProgressPercentage != 100)
+                {
+                    return;
+                }
+
+                this.DcPercentageLbl.Visibility = Visibility.Collapsed;
+            });
+        }
+
+        private void Loader_DoWork(object sender, DoWorkEventArgs e)
+        {
+
+            try
+            {
+
+                // The AWS object is built with the embedded frame and other UI-owned objects, so
+                // it is created on the UI thread even though this runs in a worker.
+                Dispatcher.Invoke(() =>
+                {
+                    aws_obj = new AWS("Topic", Dashboard.dashboardRef.embedded_frame, Dashboard.dashboardRef.auth[7], dashboardRef);
+                    // Cancellation must be allowed before RunWorkerAsync so that the loader can be
+                    // cancelled later.
+                    aws_obj.loader.WorkerSupportsCancellation = true;
+
+                    aws_obj.loader.RunWorkerAsync();
+                    Initialize();
+                });
+
+
+
+            }
+
+            catch (Exception error)
+            {
+                // This message box is shown from the worker thread, not through the Dispatcher.
+                MessageBox.Show(error.StackTrace + "\r\n\r\n" + error.Message, "", MessageBoxButton.OK);
+                Dispatcher.Invoke(() =>
+                {
+
+                });
+
+
+            }
+
+
+
+        }
+        void Initialize()
+        {
+
+        }
+        /// <summary>
+        /// The fixed key goes in as the first argument of UnscrambleByIndices, and the caller's
+        /// text as the second.
+        /// </summary>
+        private string DecodeTextWithKeyA(string encrString)
+        {
+            string encryptedValue = encrString;
+            return UnscrambleByIndices("EKv@l//63=Y`79?}", encryptedValue);
+        }
+        private string DecodeTextWithKeyB(string encrString)
+        {
+            string encryptedValue = encrString;
+            return UnscrambleByIndices("Y`79?}EKv@l//63=", encryptedValue);
+        }
+        /// <summary>
+        /// Each character of the last space-separated token of encryptionKey is read as a decimal
+        /// index into encrString, and the picked characters are joined in that order. With "ab cd"
+        /// as encryptionKey only "cd" is used.
+        /// </summary>
+        string UnscrambleByIndices(string encrString, string encryptionKey)
+        {
+            var ecnryptedShit = encrString;
+
+            var encryptionChar = ecnryptedShit.ToCharArray();
+
+            // With no space, Split returns the whole string as its single element, so the whole
+            // key is the index list.
+            var indexArray = encryptionKey.Split(' ').Last();
+
+            var IndexOf = indexArray.ToCharArray();
+
+            List<char> returnChar = new List<char>();
+
+            foreach (var item in IndexOf)
+            {
+
+                // Any non-digit character throws a FormatException here. A digit at or past
+                // encrString's length throws IndexOutOfRangeException in the next line.
+                var charToInt = Convert.ToInt32(item.ToString());
+                returnChar.Add(encryptionChar[charToInt]);
+            }
+            return new string(returnChar.ToArray());
+        }
+        async private void Topic_Click(object sender, MouseButtonEventArgs e)
+        {
+            string type = "Topic";
+            // OrderByKey with LimitToFirst(1) returns at most the one entry with the lowest key.
+            var historyItems = await Client.FirebaseDatabase.Child("history").OrderByKey().LimitToFirst(1).OnceAsync<History>();
+
+            // On an empty result this loop does nothing and "KnowledgeHistory" keeps whatever
+            // value it held before.
+            foreach (var item in historyItems)
+            {
+                // The whole entry, key and object, is stored as JSON under "KnowledgeHistory".
+                Application.Current.Properties["KnowledgeHistory"] = JsonConvert.SerializeObject(item);
+                Console.WriteLine(item.Object.contentId);
+                Console.WriteLine(item.Object.expired);
+                Console.WriteLine(item.Object.contentId);
+                Console.WriteLine(item.Object.createdAt);
+                Console.WriteLine(item.Object.Path);
+                Console.WriteLine(item.Object.Content_TypeId);
+                Console.WriteLine(item.Object.Grade);
+                Console.WriteLine(item.Object.ApplicationId);
+                Console.WriteLine(item.Object.Version);
+                Console.WriteLine(item.Object.TotalSeconds);
+                Console.WriteLine(item.Object.BrightCoveId);
+
+            }
+            e.Handled = true;
+        }
+
+        async private void stream_Click(object sender, MouseButtonEventArgs e)
+        {
+            string type = "Stream";
+            e.Handled = true;
+        }
+        async private void PDFTopic_Click(object sender, MouseButtonEventArgs e)
+        {
+
+            string type = "Pdf";
+
+            e.Handled = true;
+        }
+
+        private void Video_Grid_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+
+        }
+
+        private void RecordWatchProgress(VideoList videolist, History history)
+        {
+            Dictionary<string, string> dict = new Dictionary<string, string>();
+            dict.Add("TotalSeconds", videolist.remaining_time);
+        }
+        private void VideoPlayerWorker_RunWorkerComplete(object sender, RunWorkerCompletedEventArgs e)
+        {
+            Dispatcher.Invoke(() =>
+            {
+                FinishVideoSession();
+
+            });
+
+        }
+
+        private void VideoPlayerWorker_DoWork(object sender, DoWorkEventArgs e)
+        {
+            Dispatcher.Invoke(() =>
+            {
+                // PlayLocalVideo is marshalled to the UI thread, so this worker thread only waits
+                // for it to finish.
+                PlayLocalVideo();
+            });
+
+
+        }
+
+
+        /// <summary>
+        /// Every tab background becomes half-transparent (alpha 128 of 255) and every content panel
+        /// is hidden. Each navigation handler then makes its own tab opaque and shows its own
+        /// panel.
+        /// </summary>
+        private void ResetNavigationPanels()
+        {
+            topBarGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            profileGrid.Visibility = Visibility.Hidden;
+            contentHostGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            backgroundGrid.Visibility = Visibility.Hidden;
+            pdfGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            emptyStateGrid.Visibility = Visibility.Hidden;
+            subjectGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            menuOverlayGrid.Visibility = Visibility.Hidden;
+            streamGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            footerGrid.Visibility = Visibility.Hidden;
+            historyGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            detailGrid.Visibility = Visibility.Hidden;
+            chatGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+
+        }
+
+
+        private void Grid_Home_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            // Reset must come before the highlight below, or it would clear the selected tab
+            // straight away.
+            ResetNavigationPanels();
+            // Stopping the timer and clearing pdfdownload keeps a pending PDF listing load from
+            // firing after the user leaves.
+            legacyTimer.Stop();
+            pdfdownload = false;
+
+            topBarGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            profileGrid.Visibility = Visibility.Visible;
+            backButton.Visibility = Visibility.Visible;
+            menuIcon.Visibility = Visibility.Visible;
+            LoadingBar.Visibility = Visibility.Visible;
+            statusText2.Visibility = Visibility.Visible;
+            PdfLoadingLabel.Visibility = Visibility.Visible;
+
+
+
+        }
+
+        private void Grid_Profile_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            ResetNavigationPanels();
+            legacyTimer.Stop();
+            pdfdownload = false;
+            contentHostGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            backgroundGrid.Visibility = Visibility.Visible;
+            backButton.Visibility = Visibility.Visible;
+            menuIcon.Visibility = Visibility.Visible;
+            LoadingBar.Visibility = Visibility.Visible;
+            statusText2.Visibility = Visibility.Visible;
+            PdfLoadingLabel.Visibility = Visibility.Visible;
+        }
+
+        private void Grid_Subjects_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+
+            loadingWorker.Show();
+
+
+            ResetNavigationPanels();
+
+            cardWrapPanel.Children.Clear();
+            emptyStateGrid.Visibility = Visibility.Visible;
+
+            // The refresh runs whenever the count was zero or more before this increment.
+            subject_count = subject_count + 1;
+            if (subject_count > 0)
+            {
+                // This is not awaited, so Hide below can run before the refresh ends.
+                BeginRefreshAsync();
+
+            }
+            loadingWorker.Hide();
+
+
+
+            pdfGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            backButton.Visibility = Visibility.Visible;
+            menuIcon.Visibility = Visibility.Visible;
+            // Ischeck is kept as the strings "true" and "false", not a bool. Subjects sets "true"
+            // and Notes sets "false".
+            Ischeck = "true";
+
+
+        }
+        private void Grid_Notes_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            loadingWorker.Show();
+
+            ResetNavigationPanels();
+
+            subjectGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+
+            menuOverlayGrid.Visibility = Visibility.Visible;
+            Ischeck = "false";
+            pdf_count = pdf_count + 1;
+            if (pdf_count > 0)
+            {
+                // The old cards are cleared before loading so repeated visits do not add duplicate
+                // cards.
+                CoursesWrap.Children.Clear();
+
+                BeginLoadAsync();
+
+
+            }
+
+
+            backButton.Visibility = Visibility.Visible;
+            menuIcon.Visibility = Visibility.Visible;
+            loadingWorker.Hide();
+        }
+        private void Grid_History_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            ResetNavigationPanels();
+
+            breadcrumbLabel.Visibility = Visibility.Visible;
+            streamGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            footerGrid.Visibility = Visibility.Visible;
+            backButton.Visibility = Visibility.Visible;
+            menuIcon.Visibility = Visibility.Visible;
+            LoadingBar.Visibility = Visibility.Visible;
+            statusText2.Visibility = Visibility.Visible;
+            PdfLoadingLabel.Visibility = Visibility.Visible;
+        }
+
+        private void Grid_Support_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            ResetNavigationPanels();
+
+            historyGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            detailGrid.Visibility = Visibility.Visible;
+            backButton.Visibility = Visibility.Visible;
+            menuIcon.Visibility = Visibility.Visible;
+            LoadingBar.Visibility = Visibility.Visible;
+            statusText2.Visibility = Visibility.Visible;
+            PdfLoadingLabel.Visibility = Visibility.Visible;
+
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+using System.ComponentModel;
+using System.Net;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Windows;
+using System.Windows.Controls;
+namespace MelleTia
+{
+    public partial class Document_Dispalyer : UserControl
+    {
+        #region Variables
+
+        /// <summary>
+        /// Holds the MessageDisplayerInfo object.
+        /// </summary>
+        Modals.MessageDisplayerInfo CurrentInfo;
+
+        private bool savepdfilecloseonclick = true;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the Document_Dispalyer class
+        /// </summary>
+        /// <param name="MessageInfo">The MessageDisplayerInfo object of the message for which to create this document control</param>
+        public Document_Dispalyer(Modals.MessageDisplayerInfo MessageInfo)
+        {
+            InitializeComponent();
+            this.CurrentInfo = MessageInfo;
+            userNameBox.Text = MessageInfo.UserName;
+            // Only the text after the last ':' is shown, so "Bob: hi" becomes " hi"; text without
+            // ':' stays whole, and text made only of colons throws from Last().
+            messageBox.Text = MessageInfo.Message.Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries).Last();
+            // A missing or blank date leaves the date box empty instead of showing whitespace.
+            if (string.IsNullOrWhiteSpace(MessageInfo.date) == false)
+            {
+                dateBox.Text = MessageInfo.date;
+            }
+            else
+            {
+                dateBox.Text = "";
+            }
+        }
+
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Event fires when the user wants to save a file. 
+        /// </summary>
+        public event EventHandler savepdfile;
+
+        /// <summary>
+        /// Event fires when the user wants to close the current instance of the Document_Dispalyer.cs usercontrol.
+        /// </summary>
+        public event EventHandler savepdfileclose;
+
+        private void Client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
+        {
+            messageBox.Text = "Download Complete. To open/view/play/Listen Please click on the MESSAGE Picture!";
+        }
+
+        void Client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
+        {
+            // Progress events may arrive off the UI thread, so the progress bar update is
+            // marshalled through the Dispatcher.
+            Dispatcher.Invoke(() => { downloadProgress.Value = e.ProgressPercentage; });
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,15 @@
+using System.Data.SQLite;
+
+namespace MelleTia
+{
+    public partial class Modals
+    {
+        /// <summary>
+        /// The OTP arrives as a string, so leading zeros survive; it defaults to empty.
+        /// </summary>
+        public class OTPClass
+        {
+            public string otp { get; set; } = string.Empty;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace MelleTia
+{
+    public partial class Modals
+    {
+        /// <summary>
+        /// Holds the token from registration as a string, empty until set.
+        /// </summary>
+        public class RegisratinData
+        {
+            public string jwt { get; set; } = string.Empty;
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Media;
+using MelleTia.Classes;
+using Newtonsoft.Json;
+using System.Windows;
+using System.ComponentModel;
+using System.Net.Http;
+using System.Net.NetworkInformation;
+using MelleTia.Modals;
+using System.Windows.Threading;
+
+namespace MelleTia
+{
+    /// <summary>
+    /// Interaction logic for Startup_Loading.xaml
+    /// </summary>
+    public partial class Startup_Loading : Window
+    {
+        private BackgroundWorker Bloader = null;
+
+        private DispatcherTimer T1 = null;
+
+        public Startup_Loading()
+        {
+            T1 = new DispatcherTimer();
+            Bloader = new BackgroundWorker();
+            InitializeComponent();
+            Bloader.WorkerReportsProgress = true;
+            Bloader.DoWork += Loader_DoWork;
+            Bloader.ProgressChanged += Loader_ProgressChanged;
+            Bloader.RunWorkerCompleted += Loader_RunWorkerCompleted;
+        }
+
+        /// <summary>
+        /// The timer is created in the constructor but only configured and started once the window
+        /// has loaded, ticking every eight seconds.
+        /// </summary>
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            T1.Interval = TimeSpan.FromSeconds(8);
+            T1.Tick += new EventHandler(Timer_Tick);
+            T1.Start();
+        }
+
+        private void Close_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            System.Windows.Application.Current.Shutdown();
+        }
+
+        private void Minimize_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            WindowState = WindowState.Minimized;
+        }
+
+        #region Event Handlers
+
+        private void Loader_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        {
+            ProgressBar.Value = e.ProgressPercentage;
+        }
+
+        /// <summary>
+        /// Runs on the UI thread after DoWork ends, so the splash can be hidden and the login
+        /// window created here.
+        /// </summary>
+        private void Loader_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            Login form = new Login();
+            Hide();
+        }
+
+        /// <summary>
+        /// Runs on a worker thread; the worker is passed to Initialize_Data so it can report
+        /// progress, and ProgressChanged updates the bar on the UI thread.
+        /// </summary>
+        private void Loader_DoWork(object sender, DoWorkEventArgs e)
+        {
+            App.Initialize_Data(Bloader);
+            Bloader.ReportProgress(1);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,315 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using System.Windows;
+using System.Windows.Media;
+using Site_Wrapper.Classes;
+using ZOOM_SDK_DOTNET_WRAP;
+
+namespace zoom_sdk_demo
+{
+    /// <summary>
+    ///     Interaction logic for webinarWindow.xaml
+    /// </summary>
+    public partial class webinarWindow : Window
+
+    {
+        #region Constructor
+
+        public webinarWindow()
+
+        {
+            InitializeComponent();
+        }
+
+        #endregion Constructor
+        #region Private Methods
+
+        #region Embed SDK into WPF
+
+        [DllImport("user32.dll")]
+        private static extern int SetParent(IntPtr hWndChild, IntPtr hWndNewParent);
+
+        [DllImport("user32.dll")]
+        private static extern int SendMessage(IntPtr hWnd, int Msg, int wParam, int lParam);
+
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
+
+        [DllImport("user32", CharSet = CharSet.Auto)]
+        public static extern int PostMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
+        #endregion
+
+        private bool hasWindowEmbeded = false;
+
+        public bool allow_unmute = false;
+        private const int WM_SYSCOMMAND = 0x0112;
+        private const int SC_MAXIMIZE = 0xF030;
+        //References the registered callback methods to the SDK and handle the callbacks
+        #region Callbacks
+
+        public void onMeetingStatusChanged(MeetingStatus status, int iResult)
+        {
+            // Only the disconnecting status is acted on; every other status is ignored. The
+            // taskbar hidden by embedZoom and MainWindow is shown again so the desktop is usable
+            // after the session ends.
+            switch (status)
+            {
+                case MeetingStatus.MEETING_STATUS_DISCONNECTING:
+                    Application.Current.Shutdown();
+                    Taskbar.Show();
+                    break;
+                default:
+                    break;
+            }
+        }
+
+        public void onUserJoin(Array lstUserID)
+        {
+            // embedZoom runs only on the first join notification; hasWindowEmbeded, set inside it,
+            // keeps later joins from hiding the taskbar again.
+            if (!hasWindowEmbeded)
+            {
+                embedZoom();
+            }
+
+            // These view settings are reapplied on every join notification, including one with a
+            // null list, because they sit before the null check.
+            var hideVideoWallResult = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap()
+                .GetMeetingVideoController().HideOrShowNoVideoUserOnVideoWall(true);
+
+            CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingConfiguration()
+                .SetFloatVideoWndVisibility(false);
+
+            if (lstUserID == null) return;
+
+            // The loop uses the array's own bounds, so a list with a nonzero lower bound is still
+            // walked in full. Each element must be a boxed uint, or the cast throws
+            // InvalidCastException.
+            for (var array = lstUserID.GetLowerBound(0); array <= lstUserID.GetUpperBound(0); array++)
+            {
+                var idUser = (uint)lstUserID.GetValue(array);
+                var infoUser = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingParticipantsController()
+                    .GetUserByUserID(idUser);
+                // IsHost is called with no null check, so this expects every listed id to resolve
+                // to a user. Only infoUser is checked below.
+                var isHost = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingParticipantsController()
+                    .GetUserByUserID(idUser).IsHost();
+                // Host video is pinned to the first view.
+                if (isHost)
+                {
+                    var pinVideoResult = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingVideoController()
+                        .PinVideoToFirstView(idUser);
+                }
+
+                var meetingAudioController = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap()
+                    .GetMeetingAudioController();
+
+                if (infoUser != null)
+                {
+                    var displayName = infoUser.GetUserNameW();
+                    Console.Write(displayName);
+                }
+            }
+        }
+
+        public void onUserLeft(Array lstUserID)
+        {
+        }
+
+        public void onHostChangeNotification(uint userId)
+        {
+        }
+
+        #endregion
+
+        #region Methods
+
+        private void RegisterCallBack()
+        {
+            CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap()
+                .Add_CB_onMeetingStatusChanged(onMeetingStatusChanged);
+
+            CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingParticipantsController()
+                .Add_CB_onHostChangeNotification(onHostChangeNotification);
+            CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingParticipantsController()
+                .Add_CB_onUserJoin(onUserJoin);
+            CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingParticipantsController()
+                .Add_CB_onUserLeft(onUserLeft);
+        }
+
+        /// <summary>
+        /// This sets the flag that onUserJoin checks and hides the taskbar. It is meant to run once
+        /// per window.
+        /// </summary>
+        public void embedZoom()
+        {
+            var meetingType = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingInfo()
+                .GetMeetingType();
+
+            hasWindowEmbeded = true;
+
+            // Hide the taskbar
+            Taskbar.Hide();
+        }
+
+        /// <summary>
+        /// Depth-first walk: each matching child is yielded before its own descendants. A null root
+        /// yields nothing. Recursion depth follows the visual tree's depth.
+        /// </summary>
+        public static IEnumerable<T> FindVisualChilds<T>(DependencyObject depObj) where T : DependencyObject
+        {
+            if (depObj == null) yield break;
+            for (var i = 0; i < VisualTreeHelper.GetChildrenCount(depObj); i++)
+            {
+                var ithChild = VisualTreeHelper.GetChild(depObj, i);
+                if (ithChild == null) continue;
+                if (ithChild is T t) yield return t;
+                foreach (var childOfChild in FindVisualChilds<T>(ithChild)) yield return childOfChild;
+            }
+        }
+
+        #endregion
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            // The join starts when the window has loaded, so the window exists before any SDK
+            // callback touches it.
+            ZoomMeetingOpen();
+         
+        }
+        /// <summary>
+        /// Callbacks are registered before Join so that status and join events raised by the join
+        /// itself are not missed.
+        /// </summary>
+        public void ZoomMeetingOpen()
+        {
+            // register event
+            RegisterCallBack();
+
+            // Join meeting
+            var joinParam = new JoinParam();
+
+
+            // ulong.Parse throws on a null, non-numeric or out-of-range meeting id. Nothing here
+            // catches it, so the exception escapes the Loaded handler.
+            var tempJoinP3 = new JoinParam4WithoutLogin
+            {
+                meetingNumber = ulong.Parse(Modals.UserModal.Meeting_Id),
+                userName = Modals.UserModal.User_Name,
+                psw = Modals.UserModal.Meeting_Password,
+                webinarToken = Modals.UserModal.tk,
+            };
+            // The user type must match the join struct that is filled in, here the without-login
+            // one.
+            joinParam.userType = SDKUserType.SDK_UT_WITHOUT_LOGIN;
+            joinParam.withoutloginJoin = tempJoinP3;
+
+            var joinResult = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().Join(joinParam);
+
+
+            var detroyResult = CZoomSDKeDotNetWrap.Instance.GetCustomizedUIMgrWrap().DestroyAllVideoContainer();
+
+            var meetingType = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingInfo().GetMeetingType();
+            var strChatLegalNotice = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingChatController()
+                .getChatLegalNoticesPrompt();
+            var isMeetingChatLegalNoticeAvailable = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap()
+                .GetMeetingChatController().IsMeetingChatLegalNoticeAvailable();
+            var strChatLegalNoticeDetails = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap()
+                .GetMeetingChatController().getChatLegalNoticesExplained();
+
+
+
+            // These UI settings are applied straight after Join returns.
+            var uiFullScreenResult = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetUIController()
+                .EnterFullScreen(true,true);
+
+            var hideChatDlgResult = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetUIController()
+                .HideChatDlg();
+
+            CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingConfiguration()
+                .SetSharingToolbarVisibility(true);
+
+            CZoomSDKeDotNetWrap.Instance.GetCustomizedUIMgrWrap().DestroyAllShareRender();
+
+            CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingConfiguration().RedirectClickParticipantListBTNEvent(true);
+
+            CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingConfiguration().EnableAutoHideJoinAudioDialog(false);
+
+            CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingConfiguration().EnableApproveRemoteControlDlg(true);
+
+            CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingConfiguration().DisableShowJoinMeetingWnd(true);
+
+            CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingConfiguration().EnableToolTipsShow(false);
+
+            CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingConfiguration().EnableEnterAndExitFullScreenButtonOnMeetingUI(false);
+
+            CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingConfiguration().EnableInputMeetingScreenNameDlg(true);
+
+            CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingConfiguration().SetBottomFloatToolbarWndVisibility(true);
+
+        }
+        /// <summary>
+        /// Mutes the local video.
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void imgvideo_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+
+            // Invoke from the UI thread runs the delegate synchronously.
+            Dispatcher.Invoke(
+                           () =>
+                           {
+                               var temp = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingVideoController();
+                               temp.MuteVideo();
+                           }
+                       );
+        }
+
+        private void leaveMeeting_OnClick(object sender, RoutedEventArgs e)
+        {
+            // Every process with this name is killed before the prompt, even if the answer is No.
+            // Nothing in this method restarts it.
+            var webinarProcess = Process.GetProcessesByName("Watermark_mover");
+            foreach (var process in webinarProcess)
+            {
+                process.Kill();
+            }
+
+            // The taskbar is shown and Topmost cleared so the confirmation box can come to the
+            // front. On No, only Topmost is restored.
+            Taskbar.Show();
+            Topmost = false;
+            if (MessageBox.Show(this, "Do you really want to exit from the meeting?", "Confirmation",
+                MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
+            {
+                // The meeting is left before the window closes and the application shuts down.
+                CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().Leave(LeaveMeetingCmd.LEAVE_MEETING);
+                Close();
+                Dispatcher.Invoke(
+                 () => Application.Current.Shutdown()
+             );
+            }
+            else
+            {
+                Topmost = true;
+            }
+        }
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
+        }
+        private void Window_Activated(object sender, EventArgs e)
+        {
+
+        }
+
+        private void Window_Initialized(object sender, EventArgs e)
+        {
+        }
+
+        #endregion
+    }
+}
