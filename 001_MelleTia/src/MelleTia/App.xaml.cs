@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Windows.Markup;
 using Windows.Devices.Geolocation;
 using System.ComponentModel;
+using System.Management;
 
 namespace MelleTia
 {
@@ -164,6 +165,31 @@ namespace MelleTia
         private static bool IsDebug()
         {
             return File.Exists(Debug_File);
+        }
+
+        /// <summary>
+        /// A computer whose maker or model names a virtual machine host counts as virtual. When the
+        /// query cannot run, the computer counts as real, as with the PC ID.
+        /// </summary>
+        private static bool IsVirtualMachine()
+        {
+            try
+            {
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select Manufacturer, Model from Win32_ComputerSystem"))
+                {
+                    foreach (ManagementBaseObject item in searcher.Get())
+                    {
+                        string manufacturer = (item["Manufacturer"] ?? "").ToString().ToLower();
+                        string model = (item["Model"] ?? "").ToString().ToLower();
+                        if ((manufacturer == "microsoft corporation" && model.Contains("virtual")) || manufacturer.Contains("vmware") || model.Contains("virtualbox") || manufacturer.Contains("qemu") || manufacturer.Contains("xen"))
+                            return true;
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+            return false;
         }
 
 

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Threading.Tasks;
 using System.Windows.Media;
 using Microsoft.Win32;
-using Modals;
+using MelleTia.Modals;
 using Support;
 
 namespace MelleTia

@@ -2,7 +2,7 @@ using Firebase.Database;
 using Firebase.Database.Query;
 using Firebase.Database.Streaming;
 
-using Modals;
+using MelleTia.Modals;
 
 using Newtonsoft.Json.Linq;
 

@@ -1,6 +1,6 @@
 using Firebase.Auth;
 using Firebase.Database.Streaming;
-using Modals;
+using MelleTia.Modals;
 using Support;
 using System;
 using System.Threading.Tasks;

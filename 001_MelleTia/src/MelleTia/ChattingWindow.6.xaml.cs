@@ -1,7 +1,7 @@
 using Firebase.Database;
 using Firebase.Database.Query;
 using Microsoft.Win32;
-using Modals;
+using MelleTia.Modals;
 using Newtonsoft.Json;
 using System;
 using System.Linq;

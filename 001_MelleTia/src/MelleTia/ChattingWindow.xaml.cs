@@ -6,7 +6,7 @@ using System.Windows.Documents;
 using System.Windows.Threading;
 using Firebase.Auth;
 using Firebase.Database;
-using Modals;
+using MelleTia.Modals;
 using Support;
 namespace MelleTia
 {

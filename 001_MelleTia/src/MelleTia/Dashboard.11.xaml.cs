@@ -1,5 +1,5 @@
 using Microsoft.Win32;
-using Modals;
+using MelleTia.Modals;
 using MelleTia.Classes;
 using MelleTia.Controls;
 using RestSharp;

@@ -1,4 +1,4 @@
-using Modals;
+using MelleTia.Modals;
 using Support;
 using System;
 using System.ComponentModel;

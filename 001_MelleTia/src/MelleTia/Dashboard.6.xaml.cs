@@ -11,8 +11,8 @@ using System.Data.SQLite;
 using Data;
 using SatelliteLib;
 using Newtonsoft.Json;
-using Models;
-using Modals;
+using MelleTia.Models;
+using MelleTia.Modals;
 using RestSharp;
 using Support;
 

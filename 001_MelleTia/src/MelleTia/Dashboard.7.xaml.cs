@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using Modals;
+using MelleTia.Modals;
 using MelleTia.Controls;
 
 namespace MelleTia

@@ -12,7 +12,7 @@ using System.Windows.Controls;
 using Microsoft.Web.WebView2.Core;
 using Backend;
 
-using Modals;
+using MelleTia.Modals;
 using MaterialDesignThemes.Wpf;
 using System.Net.Http;
 using System.Management;

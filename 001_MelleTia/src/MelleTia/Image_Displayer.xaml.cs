@@ -1,4 +1,4 @@
-using Modals;
+using MelleTia.Modals;
 using System;
 using System.ComponentModel;
 using System.IO;

@@ -4,7 +4,7 @@ using System.Diagnostics;
 
 namespace MelleTia
 {
-    public partial class Modals
+    namespace Modals
     {
         public partial class kGetLiveLat_LongResponseWithAUth
         {

@@ -1,6 +1,6 @@
 namespace MelleTia
 {
-    public partial class Modals
+    namespace Modals
     {
         /// <summary>
         /// A chat message as exchanged with the course server. Member names are lower case with

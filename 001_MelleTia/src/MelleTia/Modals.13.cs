@@ -3,7 +3,7 @@ using System.Data.SQLite;
 
 namespace MelleTia
 {
-    public partial class Modals
+    namespace Modals
     {
         /// <summary>
         /// Reply to a feedback save; data is a plain string here, unlike the lookup replies where

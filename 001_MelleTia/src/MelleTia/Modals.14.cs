@@ -1,6 +1,6 @@
 namespace MelleTia
 {
-    public partial class Modals
+    namespace Modals
     {
         /// <summary>
         /// Body of a profile update request. Every field defaults to an empty string, so a field

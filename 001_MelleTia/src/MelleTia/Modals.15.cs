@@ -12,7 +12,7 @@ using Newtonsoft.Json.Linq;
 
 namespace MelleTia
 {
-    public partial class Modals
+    namespace Modals
     {
         #region
 

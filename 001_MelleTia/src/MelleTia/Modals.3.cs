@@ -2,7 +2,7 @@ using System;
 
 namespace MelleTia
 {
-    public partial class Modals
+    namespace Modals
     {
         // User data ModalClass
         public partial class UserData

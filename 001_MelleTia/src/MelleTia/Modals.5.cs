@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MelleTia
 {
-    public partial class Modals
+    namespace Modals
     {
         /// <summary>
         /// Property names follow the server's snake_case JSON keys exactly, so renaming one

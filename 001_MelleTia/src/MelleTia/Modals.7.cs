@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MelleTia
 {
-    public partial class Modals
+    namespace Modals
     {
         public partial class Basic
         {

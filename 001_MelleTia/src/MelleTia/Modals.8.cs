@@ -3,7 +3,7 @@ using System.Windows;
 
 namespace MelleTia
 {
-    public partial class Modals
+    namespace Modals
     {
         #region Batch
         public partial class StreamWiseDetail

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MelleTia
 {
-    public partial class Modals
+    namespace Modals
     {
         /// <summary>
         /// Top-level wrapper for the list of purchased courses.

@@ -2,12 +2,14 @@ using System.Collections.Generic;
 
 namespace MelleTia
 {
-    public partial class Modals
+    namespace Modals
     {
-        /// <summary>
-        /// Static and never initialized here, so it starts null and is shared by the whole app;
-        /// assign it before indexing.
-        /// </summary>
-        public static Dictionary<string, string> dataDictionary { get; set; }
+        public partial class kGetLiveLat_LongResponseWithAUth
+        {
+            /// <summary>
+            /// Never initialized here, so it starts null; the live check fills it from data.
+            /// </summary>
+            public Dictionary<string, string> dataDictionary { get; set; }
+        }
     }
 }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MelleTia
 {
-    public class Models
+    namespace Models
     {
         /// <summary>
         /// Every reply from the server is read into this wrapper first. Newtonsoft.Json turns the

@@ -2,7 +2,7 @@ using System.Data.SQLite;
 
 namespace MelleTia
 {
-    public partial class Modals
+    namespace Modals
     {
         /// <summary>
         /// The OTP arrives as a string, so leading zeros survive; it defaults to empty.

@@ -1,6 +1,6 @@
 namespace MelleTia
 {
-    public partial class Modals
+    namespace Modals
     {
         /// <summary>
         /// OTP reply; data is null until filled, so check it before reading otp.

@@ -1,6 +1,6 @@
 namespace MelleTia
 {
-    public partial class Modals
+    namespace Modals
     {
         /// <summary>
         /// Holds the token from registration as a string, empty until set.

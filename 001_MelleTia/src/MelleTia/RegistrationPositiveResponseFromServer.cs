@@ -1,6 +1,6 @@
 namespace MelleTia
 {
-    public partial class Modals
+    namespace Modals
     {
         /// <summary>
         /// Successful registration reply; the token sits inside data, which defaults to null.

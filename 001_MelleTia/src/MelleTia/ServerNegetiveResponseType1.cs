@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MelleTia
 {
-    public partial class Modals
+    namespace Modals
     {
         /// <summary>
         /// Error reply whose data is a list; status stays a string, and data stays null unless the

@@ -4,11 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.IO;
 
-using Firebase.Database;
-using Firebase.Database.Query;
 using Newtonsoft.Json.Linq;
-using Firebase;
-using Firebase.Auth;
 
 
 namespace MelleTia
@@ -17,7 +13,6 @@ namespace MelleTia
     using System.Collections.Generic;
     using System.IO;
     using Newtonsoft.Json;
-    using Crypto = MelleTia.Crypto;
 
 
     public class Settings {

@@ -1,5 +1,5 @@
 using Microsoft.Web.WebView2.Core;
-using Modals;
+using MelleTia.Modals;
 using Newtonsoft.Json;
 using Support;
 using System;

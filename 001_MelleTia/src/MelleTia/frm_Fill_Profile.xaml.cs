@@ -1,5 +1,5 @@
 using Microsoft.Win32;
-using Modals;
+using MelleTia.Modals;
 using Support;
 using System;
 using System.Collections.Generic;
@@ -10,7 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using RestSharp;
 using System.Security.Cryptography.X509Certificates;
-using static Modals.Update_Profile_Response;
+using static MelleTia.Modals.Update_Profile_Response;
 using System.Data.SQLite;
 using System.Windows.Input;
 using System.Text.RegularExpressions;

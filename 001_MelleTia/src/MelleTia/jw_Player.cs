@@ -3,7 +3,7 @@ using braveNor_Common_Class;
 using braveNor_Common_Class.E_learning;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.Wpf;
-using Modals;
+using MelleTia.Modals;
 using Newtonsoft.Json;
 using RestSharp;
 using Support;

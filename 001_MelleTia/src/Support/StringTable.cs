@@ -61,5 +61,14 @@ namespace Support
             // Interning lets repeated lookups of the same entry share one string instance.
             return string.Intern(text);
         }
+
+        /// <summary>
+        /// The same length-prefixed read as GetString; callers name it with the offsets of their own
+        /// entries. An offset past the end of the data throws.
+        /// </summary>
+        internal static string GetString2(int offset)
+        {
+            return GetString(offset);
+        }
     }
 }
