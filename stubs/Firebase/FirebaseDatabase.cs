@@ -116,7 +116,7 @@ namespace Firebase.Database
             {
                 // Keys grow with the time of the push, so children listed by key come in the order they were sent.
                 lastPushStamp = Math.Max(DateTime.UtcNow.Ticks, lastPushStamp + 1);
-                key = "-" + lastPushStamp.ToString("D19");
+                key = "-K" + lastPushStamp.ToString("D19");
             }
             Set(path.Concat(new[] { key }).ToList(), value);
             return key;

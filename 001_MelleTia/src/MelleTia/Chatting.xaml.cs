@@ -80,11 +80,47 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// Subscribing to chat here consists only of starting the timers.
+        /// Drops the chat's subscriptions, then subscribes again and starts the timers.
         /// </summary>
         private async void LoadSubscribeChat()
         {
+            Dispose_Subscribers();
             SetupTimers();
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            UserControl_Loaded(sender, e);
+        }
+
+        // The support chat's message box sends on Enter, as its Send button does.
+        private void CA_4_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            if (e.Key == System.Windows.Input.Key.Enter)
+            {
+                _ = SendMessage();
+            }
+        }
+
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            _ = SendMessage();
+        }
+
+        /// <summary>Sync: loads the support chat's messages again and redraws the chat lists.</summary>
+        private void Button_Click_1(object sender, RoutedEventArgs e)
+        {
+            Add_Message_Updator?.Dispose();
+            MessageList.Items.Clear();
+            _ = LoadMessagesAsync();
+            Begin_Message_Resetting();
+        }
+
+        /// <summary>Attach: opens the attach menu (image or document) at the control clicked.</summary>
+        private void Button_AttachFile(object sender, RoutedEventArgs e)
+        {
+            AttachMenu.PlacementTarget = sender as UIElement;
+            AttachMenu.IsOpen = true;
         }
     }
 }

@@ -144,6 +144,26 @@ namespace MelleTia
         {
             bookmarkListBox.Items.Remove(Bookmark);
         }
+
+        /// <summary>
+        /// Adds one row to the bookmarks list. A click on the row keeps its time in
+        /// Clicked_Bookmark_Time and is passed on, as is a delete, through the bookmark events.
+        /// </summary>
+        public void Add_Bookmark(string time, string info, string id, string media_id)
+        {
+            BookmarkDisplayer bookmark = new BookmarkDisplayer(time, info, id, media_id);
+            bookmark.On_Control_Click += (s, e) => { Clicked_Bookmark_Time = bookmark.Bookmark_Time; bookmarkClickHandler?.Invoke(s, e); };
+            bookmark.On_Control_Click1 += (s, e) => { Clicked_Bookmark_Time = bookmark.Bookmark_Time; bookmarkClick1Handler?.Invoke(s, e); };
+            bookmark.On_Delete += (s, e) => bookmarkDeleteHandler?.Invoke(s, e);
+            bookmark.On_Delete1 += (s, e) => bookmarkDelete1Handler?.Invoke(s, e);
+            bookmarkListBox.Items.Add(bookmark);
+        }
+
+        private void BookmarkSaveButton_Click(object sender, RoutedEventArgs e)
+        {
+            addBookmarkClickHandler?.Invoke(this, EventArgs.Empty);
+            addBookmarkClick1Handler?.Invoke(this, EventArgs.Empty);
+        }
         private void btnbookmark_Click(object sender, RoutedEventArgs e)
         {
             liveButton.Foreground = Brushes.White;
@@ -170,7 +190,7 @@ namespace MelleTia
 
         private void borderbtnAddfile_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-
+            Button_AttachFile(sender, e);
         }
 
         private void gridchat_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -234,6 +254,45 @@ namespace MelleTia
                 }
             }
 		
+        }
+
+        // The channel check in Load_Subscribe_Chat names these. This program has no channels:
+        // Channel_Info and loaded stay 0 and Notify_Primary false, so the check shows nothing.
+        private static class g
+        {
+            internal static int Channel_Info = 0;
+            internal static List<Channel_Total_Chanel_Info> nn_channel = new List<Channel_Total_Chanel_Info>();
+            internal static bool Notify_Primary = false;
+        }
+
+        private sealed class Channel_Total_Chanel_Info
+        {
+            public object profileuser;
+            public object subinfos;
+        }
+
+        private static class Channel_Full_Subscribe_Detail
+        {
+            internal static int loaded = 0;
+        }
+
+        private static class net
+        {
+            internal static bool IsAvailableNetworkActive() => NetworkInterface.GetIsNetworkAvailable();
+        }
+
+        private sealed class Alert
+        {
+            readonly string title;
+            readonly string text;
+
+            public Alert(string title, string text, string button)
+            {
+                this.title = title;
+                this.text = text;
+            }
+
+            public void ShowDialog() => MessageBox.Show(text, title);
         }
     
         public void Errorlog()

@@ -16,9 +16,8 @@ using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Media;
 using System.Windows.Threading;
-
-using biTsSCommonClasses;
 
 namespace MelleTia
 {
@@ -137,9 +136,8 @@ namespace MelleTia
 
             long unixTime;
             // The first 10 characters are tried as Unix seconds first. An input shorter than 10
-            // characters makes Substring throw rather than fall through to the format checks
-            // below.
-            if (long.TryParse(date_time_qix.Substring(0, 10), out unixTime))
+            // characters goes on to the format checks below.
+            if (date_time_qix.Length >= 10 && long.TryParse(date_time_qix.Substring(0, 10), out unixTime))
                 return DateTimeOffset.FromUnixTimeSeconds(unixTime);
 
             DateTimeOffset dateTimeOffset;
@@ -170,6 +168,46 @@ namespace MelleTia
         }
         #endregion
         #region EVENT MEGA HANDLING
+        /// <summary>
+        /// True when the event's child is not yet in the list that the flag names, and records it
+        /// there.
+        /// </summary>
+        private bool Same_Event_Checker(FirebaseObject<MessageToSend> childSnap, bool list_flag)
+        {
+            lock (seenEventKeys)
+            {
+                return seenEventKeys.Add(list_flag + "/" + childSnap.Key);
+            }
+        }
+
+        private void Live_Message_Displayer_Start(MessageDisplayerInfo message)
+        {
+            chatmessage msgdisplay = new chatmessage(message);
+            msgdisplay.Name = message.Name;
+            msgdisplay.HorizontalAlignment = message.UserID == pendingMessage ? HorizontalAlignment.Right : HorizontalAlignment.Left;
+            ChatHistoryList.Items.Add(msgdisplay);
+            ChatHistoryList.ScrollIntoView(msgdisplay);
+        }
+
+        /// <summary>
+        /// A text under this chat's status node is shown in the popup row and pauses the video;
+        /// an emptied status closes the popup.
+        /// </summary>
+        private void OnChatStatusChanged(FirebaseEvent<string> status)
+        {
+            Dispatcher.Invoke(() =>
+            {
+                if (string.IsNullOrWhiteSpace(status.Object))
+                {
+                    RowPopup.Height = new GridLength(0);
+                    handlerDoubtOpened?.Invoke(this, EventArgs.Empty);
+                    return;
+                }
+                new ColorStateMachine() { Owner = this, PanelColor = Colors.White, StatusText = status.Object, TextColor = Color.FromRgb(0x15, 0x2C, 0x65) }.ApplyStyles();
+                SetPopupRowHeight();
+                handlerStatusChanged?.Invoke(this, EventArgs.Empty);
+            });
+        }
         private void HandleLiveMessage(FirebaseObject<MessageToSend> childSnap)
         {
             try

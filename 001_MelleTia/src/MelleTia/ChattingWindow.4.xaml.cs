@@ -35,6 +35,15 @@ namespace MelleTia
             remove { handlerVideoEnded -= value; }
         }
 
+        /// <summary>Opens the feedback form with its skip button.</summary>
+        public void Show_Feedback()
+        {
+            Show_Feedback(false);
+        }
+
+        /// <summary>The stars given in the feedback form.</summary>
+        public int TotalStar => feedbackModule.Rating;
+
         public void Show_Feedback(bool hide_Skip_Button)
         {
 
@@ -56,7 +65,7 @@ namespace MelleTia
             this.MessageList.Visibility = Visibility.Collapsed;
             this.ChatHistoryList.Visibility = Visibility.Collapsed;
             this.bookmarkListBox.Visibility = Visibility.Collapsed;
-            this.feedbackPanel.Visibility = Visibility.Collapsed;
+            this.feedbackPanel.Visibility = Visibility.Visible;
 
             // Zero-height rows give the whole control to the feedback form while the chat is
             // hidden.
@@ -65,8 +74,8 @@ namespace MelleTia
             this.RowInput.Height = new GridLength(0);
 
 
-            // Read before the panel's collapsed layout is applied, so the form is capped at the
-            // panel's last measured height.
+            // Read before the new row heights are applied, so the form is capped at the panel's
+            // last measured height.
             feedbackModule.MaxHeight = feedbackPanel.ActualHeight;
             this.feedback_visible = true;
             // Raised here as well as in Show_Feedback, so a direct click on the form also stops
@@ -210,7 +219,7 @@ namespace MelleTia
             catch (Exception ex)
             {
                 // Showing the message box from the worker thread gives it no owner window.
-                MessageBoxResult dialogResult = MessageBox.Show(ex.ToString(), "", MessageBoxButton.OK);
+                DialogResult dialogResult = MessageBox.Show(ex.ToString(), "", MessageBoxButton.OK);
 
             }
         }
@@ -223,7 +232,68 @@ namespace MelleTia
 
             Dispatcher.Invoke(() =>
             {
+                // The uploaded document's address is sent as a document message.
+                if (!string.IsNullOrEmpty(output))
+                    new DocumentUploadResultHolder() { Owner = this, messageBody = output }.SendMessage();
             });
+        }
+
+        /// <summary>The uploaded image's address is sent as an image message.</summary>
+        private void ImageUploader_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            var output = e.Result as string;
+            if (string.IsNullOrEmpty(output)) return;
+            SendMessageAsync(new MessageToSend()
+            {
+                id = pendingMessage,
+                message = output,
+                is_active = Server_Tags.active_message,
+                name = lastMessageText,
+                type = Server_Tags.is_private_i,
+                message_type = Server_Tags.is_image,
+                date = DateTimeOffset.UtcNow.AddHours(5).AddMinutes(30).ToUnixTimeSeconds().ToString().Substring(0, 10),
+                profile_picture = bookmarkLabel,
+                erp_token = courseName
+            });
+        }
+
+        /// <summary>
+        /// The attach menu's items: the picked image or document is uploaded by its worker, which
+        /// then sends the uploaded file's address.
+        /// </summary>
+        private void AttachMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            bool is_image = sender == ImageMenuItem;
+            OpenFileDialog file_selector = new OpenFileDialog();
+            file_selector.Filter = is_image ? "Image Files|*.png;*.jpg;*.jpeg;*.bmp" : "PDF Files (.pdf)|*.pdf";
+            if (file_selector.ShowDialog() != true) return;
+
+            BackgroundWorker uploader = new BackgroundWorker();
+            if (is_image)
+            {
+                uploader.DoWork += ImageUploader_DoWorkAsync;
+                uploader.RunWorkerCompleted += ImageUploader_RunWorkerCompleted;
+            }
+            else
+            {
+                uploader.DoWork += Document_Uploader_DoWorkAsync;
+                uploader.RunWorkerCompleted += Document_Uploader_RunWorkerCompleted;
+            }
+            uploader.RunWorkerAsync(file_selector);
+        }
+
+        private void DoubtYesButton_Click(object sender, RoutedEventArgs e)
+        {
+            RowPopup.Height = new GridLength(0);
+            handlerDoubtOpened?.Invoke(this, EventArgs.Empty);
+            statusYes?.Invoke(this, e);
+        }
+
+        private void DoubtNoButton_Click(object sender, RoutedEventArgs e)
+        {
+            RowPopup.Height = new GridLength(0);
+            handlerDoubtOpened?.Invoke(this, EventArgs.Empty);
+            StatusNo?.Invoke(this, e);
         }
 
         private void Document_Uploader_DoWorkAsync(object sender, DoWorkEventArgs e)
@@ -243,8 +313,8 @@ namespace MelleTia
 
         public void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
-            // The leave status is sent only while notifications are on; type "leave" with the
-            // current Unix time in milliseconds marks when the user left.
+            // The leave status is sent only after an entry landed (OnDisconnect); type "leave" with
+            // the current Unix time in milliseconds marks when the user left.
             if (isNotificationsOn)
             {
                 var contents = new UpdateChattingStatusMessage()
@@ -263,6 +333,48 @@ namespace MelleTia
                 // Not awaited here, so unloading goes on before the update finishes.
                 UpdateStatus(contents);
             }
+        }
+
+        /// <summary>
+        /// Called once a status write has landed: after an entry, unloading announces the leave;
+        /// after the leave, it is not announced again.
+        /// </summary>
+        private void OnDisconnect(UpdateChattingStatusMessage Message)
+        {
+            isNotificationsOn = Message.type != "leave";
+        }
+
+        private void Dispose_Subscribers()
+        {
+            foreach (IDisposable subscription in new IDisposable[] { messageSubscription, statusSubscription, liveLocationSubscription, typingSubscription, feedbackSubscription, doubtSubscription, presenceSubscription, Add_Message_Updator, Is_Writing_Update })
+            {
+                subscription?.Dispose();
+            }
+        }
+
+        // The dashboard's course click reaches the chat's composer and subscriptions through these.
+        internal Border commentPanel => ComposerBorder;
+        internal TextBox txt_chatting => MessageComposer;
+        internal TextBox tx_comment => MessageComposer;
+
+        public void colpse_expand_content_button()
+        {
+            ClickActiveButton();
+        }
+
+        public void ClearComment(object sender, EventArgs e)
+        {
+            MessageComposer.Text = "";
+        }
+
+        public bool get_is_streaming()
+        {
+            return messageSubscription != null || liveLocationSubscription != null;
+        }
+
+        public void start_streaming(object sender, EventArgs e)
+        {
+            LoadSubscribeChat();
         }
     }
 }

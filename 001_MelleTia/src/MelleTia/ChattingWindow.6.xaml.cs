@@ -117,7 +117,7 @@ namespace MelleTia
                 MessageDisplayerInfo m = new MessageDisplayerInfo()
                 {
                     Message = filepath,
-                    Message_Type = Server_Tags.is_pdf,
+                    type = Server_Tags.is_pdf,
                     UserID = pendingMessage,
                 };
 
@@ -212,6 +212,82 @@ namespace MelleTia
 
         }
 
+        // The recorded chat's redraw shows text, image and document messages with these.
+        private void VOD_Message_Displayer_Start_0(MessageDisplayerInfo message)
+        {
+            SendMessageDisplayer(message);
+        }
+
+        private void VOD_Message_Displayer_Start_21(MessageDisplayerInfo message)
+        {
+            SendMessageDisplayerImage(message);
+        }
+
+        private void VOD_Message_Displayer_Start_9(MessageDisplayerInfo message)
+        {
+            SendMessageDisplayerPDF(message.Message);
+        }
+
+        private void closepdffile(object sender, EventArgs e)
+        {
+            handlerCallStarted?.Invoke(sender, e);
+        }
+
+        /// <summary>Keeps the address of the image to open big and tells the dashboard.</summary>
+        private void Image_Displayer_Display_Image_Big(object sender, EventArgs e)
+        {
+            if (sender is Image_Displayer image)
+            {
+                Selected_Image_source = new Uri(image.MessageInfo.Message);
+            }
+            Display_Image_Big?.Invoke(this, e);
+        }
+
+        private void Image_Displayer_close_Image_Big(object sender, EventArgs e)
+        {
+            close_imageg_big?.Invoke(this, e);
+        }
+
+        private Task<string> UploadImageAsync(OpenFileDialog file_selector)
+        {
+            return UploadSelectedFileAsync(file_selector);
+        }
+
+        private Task<string> UploadDocumentAsync(OpenFileDialog file_selector)
+        {
+            return UploadAttachmentAsync(file_selector);
+        }
+
+        private Task LoadMessagesAsync()
+        {
+            return Add_Message_To_Current_Chat();
+        }
+
+        private void clear_write_bar()
+        {
+            write_bar.Text = "";
+        }
+
+        /// <summary>
+        /// Writes the image at image_url to MelleTia_Files in the user's documents, in a folder
+        /// named after the chat, under the message's date.
+        /// </summary>
+        private async void save_images_to_computer(string image_url, string folder_name, MessageToSend message, string extension)
+        {
+            try
+            {
+                string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "MelleTia_Files", folder_name);
+                Directory.CreateDirectory(folder);
+                using (var client = new System.Net.Http.HttpClient())
+                {
+                    File.WriteAllBytes(Path.Combine(folder, message.date + extension), await client.GetByteArrayAsync(image_url));
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
         private async Task SendMessage()
         {
             try
@@ -290,7 +366,7 @@ namespace MelleTia
                             Message_Time = Convert.ToDouble(m.date),
                             UserID = m.id,
                             Message = m.message,
-                            Message_Type = m.message_type
+                            type = m.message_type
                         };
                         // Any message type other than PDF or image is shown as a text bubble.
                         if (m.message_type != Server_Tags.is_pdf && m.message_type != Server_Tags.is_image)

@@ -39,7 +39,7 @@ namespace MelleTia
             {
                 senderId = value;
                 ChatHistoryList.Items.Clear();
-                Load_Subscribe_Chat();
+                LoadSubscribeChat();
             }
         }
 
@@ -62,29 +62,6 @@ namespace MelleTia
 
         public event EventHandler Popup_Hidden;
      
-        /// <summary>
-        /// Tries to sign in with statusMessage as the email and recipientId as the password. On any
-        /// failure it registers a new account with lastMessageText as the display name. The
-        /// resulting link is kept in authLink.
-        /// </summary>
-        public async Task<string> Login_or_Refresh_Auth()
-        {
-            // No assignment follows, so callers always receive an empty string.
-            string idToken = string.Empty;
-            try
-            {
-                var authResponse = await authProvider.SignInWithEmailAndPasswordAsync(statusMessage, recipientId);
-                authLink = authResponse;
-            }
-            catch ( Exception )
-            {
-                var authResponse = await  authProvider.CreateUserWithEmailAndPasswordAsync(statusMessage, recipientId, lastMessageText, false);
-                authLink = authResponse;
-            }
-
-            return idToken;
-        }
-
         /// <summary>
         /// Same sign-in-then-register sequence as Login_or_Refresh_Auth, but it blocks the calling
         /// thread on Result until the request finishes.
@@ -144,7 +121,7 @@ namespace MelleTia
             pageIndex     = 900;
             IsAlreadyLoaded       = false;
             retryCount         = 10000;
-            isenable              = false;
+            isenable              = "false";
             isOnline    = true;
             messagesLock = new object();
             stateLock = new object();
@@ -162,7 +139,7 @@ namespace MelleTia
             feedback_skipped = false;
             InitializeComponent();
             syncWorker = new BackgroundWorker();
-            syncWorker.DoWork += MessageSender_DoWork;
+            syncWorker.DoWork += MessageWorker_DoWork;
             this.lastMessageText               = Name;
             this.statusMessage               = User_Email_ID;
             this.feedbackData               = Feedback_Data;
@@ -258,7 +235,7 @@ namespace MelleTia
             {
                 erp_token = this.courseName,
                 name = this.lastMessageText,
-                online = true,
+                online = "true",
                 profile_picture = "",
                 type = "enter",
 
@@ -268,7 +245,7 @@ namespace MelleTia
                 video_id = this.feedbackText
             });
 
-            Load_Subscribe_Chat();
+            LoadSubscribeChat();
             _ = LoadMessagesAsync();
 
             if (feedbackData!=null)
@@ -317,7 +294,7 @@ namespace MelleTia
 
             // These fields are always overwritten with this control's own values, whatever the
             // caller put in them.
-            Message.online = true;
+            Message.online = "true";
             Message.name = this.lastMessageText;
             Message.erp_token = this.courseName;
 
@@ -334,12 +311,11 @@ namespace MelleTia
             Message.video_id = this.feedbackText;
             try
             {
-                // The lookup path uses Node and pendingMessage, but the write below uses
-                // Message.node and Message.id.
+                // The lookup and the write below use this user's own record, Node/pendingMessage.
                 var data = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage).OnceSingleAsync<Modals.UpdateChattingStatusMessage>();
 
-                // When no record exists yet, the node is removed and the server timestamp is set,
-                // so a first entry gets its time from the server rather than the local clock.
+                // When no record exists yet, this user's record is cleared and the server timestamp
+                // is set, so a first entry gets its time from the server rather than the local clock.
                 if(data == null)
                 {
                     await messageClient
@@ -348,13 +324,15 @@ namespace MelleTia
 
                         .Child(Node)
 
+                        .Child(this.pendingMessage)
+
                         .DeleteAsync();
                     Message.timestamp = ServerValue.Timestamp;
 
 
                 }
 
-                await messageClient.Child(senderId + "/" + Message.node + "/" + Message.id).PatchAsync(JsonConvert.SerializeObject(Message));
+                await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage).PatchAsync(JsonConvert.SerializeObject(Message));
 
                 var timer = new System.Diagnostics.Stopwatch();
 
@@ -458,8 +436,8 @@ namespace MelleTia
                 {
                     // Coordinates come from the cache as "Lat,Long". If the entry is missing or
                     // the cast fails, LatLong is simply left unset.
-                    Message_Script.LatLong = ((Modals.kGetLiveLat_LongData)cache.Read("LatLongData")).Lat + ","
-                                             + ((Modals.kGetLiveLat_LongData)cache.Read("LatLongData")).Long;
+                    Message_Script.LatLong = ((Modals.kGetLiveLat_LongData)cache.Read("LatLongData")).latitude + ","
+                                             + ((Modals.kGetLiveLat_LongData)cache.Read("LatLongData")).longitude;
 
                 }
                 catch (Exception)
@@ -470,7 +448,7 @@ namespace MelleTia
                 Message_Script.Message = passed_info.Message.Trim();
 
                 outgoingMessage.type = "text";
-                outgoingMessage.username = passed_info.UserName;
+                outgoingMessage.name = passed_info.UserName;
 
 
 
@@ -496,10 +474,10 @@ namespace MelleTia
                     Message_Script.time = System.DateTime.Now.ToString("u");
                 }
 
-                // The computed time is carried in the reply field, and the ERP token in user.
-                outgoingMessage.reply = Message_Script.time;
-                outgoingMessage.user = Message_Script.erp_token;
-                outgoingMessage.username = Message_Script.UserName;
+                // The computed time is carried in the date field, and the ERP token in erp_token.
+                outgoingMessage.date = Message_Script.time;
+                outgoingMessage.erp_token = Message_Script.erp_token;
+                outgoingMessage.name = Message_Script.UserName;
 
                 // Not awaited. It posts the same message object through its own retry path.
                 SendMessageAsync(outgoingMessage);

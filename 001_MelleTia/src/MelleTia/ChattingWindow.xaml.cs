@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using System.Windows.Media;
 using System.Windows.Threading;
 using Firebase.Auth;
 using Firebase.Database;
@@ -50,8 +51,8 @@ namespace MelleTia
         string recipientId = StringTable.GetString2(3960);
 
         /// <summary>
-        /// Each subscription should be disposed before it is replaced. Otherwise the old listener
-        /// keeps delivering updates alongside the new one.
+        /// LoadSubscribeChat disposes every subscription before it subscribes again, so an old
+        /// listener does not keep delivering updates alongside the new one.
         /// </summary>
         IDisposable messageSubscription, statusSubscription, liveLocationSubscription, typingSubscription, feedbackSubscription, doubtSubscription, presenceSubscription;
         BackgroundWorker syncWorker;
@@ -165,40 +166,36 @@ namespace MelleTia
         private event EventHandler handlerVideoPaused;
         private event EventHandler handlerVideoResumed;
 
+        // The element fields (rows, lists, composer, popup) come from Chatting.xaml.
+
+        // The support chat's client, stream and document name; the typing stream; the send counters.
+        FirebaseClient firebaseClient => messageClient;
+        string user_unique_doc_name = "";
+        IDisposable Is_Writing_Update;
+        int Refresh_Sending_Messages = 0;
+        int Messages_Sending_Refresh_Counter = 0;
+        double lastMessage_Time = 0;
+
         /// <summary>
-        /// These element fields stay null until they are assigned when the markup is connected. Do
-        /// not use them before InitializeComponent has run.
+        /// Keys of the chat events already taken into the message lists, so a child that two
+        /// subscriptions deliver, or that a new subscription delivers again, is shown once.
         /// </summary>
-        internal RowDefinition RowTop;
-        internal RowDefinition RowBottom;
-        internal Grid ContentGrid;
-        internal Button liveButton;
-        internal Button vodButton;
-        internal Button bookmarkButton;
-        internal Grid InputGrid;
-        internal RowDefinition RowInput;
-        internal RowDefinition RowPopup;
-        internal StackPanel FeedbackPopup;
-        internal Grid PopupGrid;
-        internal Run DoubtTitleRun;
-        internal Run DoubtMessageRun;
-        internal Button DoubtYesButton;
-        internal Button DoubtNoButton;
-        internal ListBox MessageList;
-        internal ListBox ChatHistoryList;
-        internal ListBox bookmarkListBox;
-        internal StackPanel feedbackPanel;
-        internal Border ComposerBorder;
-        internal ColumnDefinition ComposerColumn;
-        internal Border ComposerInnerBorder;
-        internal TextBox MessageComposer;
-        internal Border SendButtonBorder;
-        internal Border AddFileBorder;
-        internal ContextMenu AttachMenu;
-        internal MenuItem ImageMenuItem;
-        internal MenuItem DocumentMenuItem;
-        internal Border PreviewBorder;
-        internal Button BookmarkSaveButton;
+        HashSet<string> seenEventKeys = new HashSet<string>();
+
+        /// <summary>The address of the image last opened big, read by the dashboard's viewer.</summary>
+        public Uri Selected_Image_source;
+
+        // Set by ApplyColorScheme, which nothing calls.
+        ImageBrush height_changer = new ImageBrush();
+        TextBlock bchat = new TextBlock();
+        TextBlock byoutube = new TextBlock();
+
+        /// <summary>
+        /// MessageSender_DoWork shifts a live message's time by the opened test's openedOn and by
+        /// VOD_Start_Time; this program opens no test, so Test_Object stays null.
+        /// </summary>
+        Test_Info Test_Object = null;
+        int VOD_Start_Time = -1;
 
         public ChattingWindow()
         {
