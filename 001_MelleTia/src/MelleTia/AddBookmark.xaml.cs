@@ -17,8 +17,9 @@ namespace MelleTia
                     return;
 
                 Time = Bookmark_Time.ToString();
-                // The part before the first '-' must parse as whole seconds, or int.Parse throws.
-                string[] colors = Time.Split('-');
+                // The players give seconds such as "123.45"; the part before the first '.' is the
+                // whole seconds shown.
+                string[] colors = Time.Split('.');
                 var tme = int.Parse(colors[0]);
                 this.TimeLabel.Content = timesec(Convert.ToInt32(tme));
             }

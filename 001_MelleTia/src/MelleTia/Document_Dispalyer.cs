@@ -43,6 +43,8 @@ namespace MelleTia
             {
                 dateBox.Text = "";
             }
+            // The PDF icon is the message picture that the user clicks.
+            previewImage.Source = Helper.GetImageFromResource("Resources/Icons/Resource_PDF.png");
         }
 
         #endregion
@@ -58,6 +60,19 @@ namespace MelleTia
         /// Event fires when the user wants to close the current instance of the Document_Dispalyer.cs usercontrol.
         /// </summary>
         public event EventHandler savepdfileclose;
+
+        /// <summary>
+        /// A click on the message picture raises savepdfile, then savepdfileclose while
+        /// savepdfilecloseonclick is set.
+        /// </summary>
+        private void Border_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            savepdfile?.Invoke(this, EventArgs.Empty);
+            if (savepdfilecloseonclick)
+            {
+                savepdfileclose?.Invoke(this, EventArgs.Empty);
+            }
+        }
 
         private void Client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {

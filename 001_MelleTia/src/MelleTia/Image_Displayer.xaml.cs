@@ -111,6 +111,11 @@ namespace MelleTia
 
         public event EventHandler Display_Image_Bigclose;
 
+        private void Image_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            Display_Image_Bigopen?.Invoke(this, EventArgs.Empty);
+        }
+
         public async void closeimage(object sender, EventArgs e)
         {
             Display_Image_Bigclose?.Invoke(sender, e);

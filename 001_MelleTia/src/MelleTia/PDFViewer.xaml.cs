@@ -22,5 +22,10 @@ namespace MelleTia
             Title = sendername;
 
         }
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            Display_Image_close?.Invoke(this, EventArgs.Empty);
+        }
     }
 }

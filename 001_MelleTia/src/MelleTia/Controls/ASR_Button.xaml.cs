@@ -12,11 +12,13 @@ namespace MelleTia.Controls
     {
         /// <summary>
         /// This registers a new "Background" typed as SolidColorBrush. It hides the inherited
-        /// Control.Background, and nothing shown applies it to the border.
+        /// Control.Background and is painted on the border; the transparent default keeps the whole
+        /// face hit-testable, so a click anywhere on it raises MouseDown on the button.
         /// </summary>
         public static readonly DependencyProperty BackgroundProperty =
             DependencyProperty.Register(
-                "Background", typeof(SolidColorBrush), typeof(ASR_Button));
+                "Background", typeof(SolidColorBrush), typeof(ASR_Button),
+                new PropertyMetadata(Brushes.Transparent, (d, e) => ((ASR_Button)d).border.Background = (SolidColorBrush)e.NewValue));
 
         public CornerRadius CornerRadius
         {
@@ -73,6 +75,7 @@ namespace MelleTia.Controls
             textBlock.FontSize = _fs;
             // This reads back border.CornerRadius itself, so the XAML value is kept.
             border.CornerRadius = CornerRadius;
+            border.Background = Background;
         }
     }
 }

@@ -1,6 +1,7 @@
 using MelleTia.Modals;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -327,9 +328,9 @@ namespace MelleTia.Controls
 
         private void Get_Question()
         {
-            // Each question gets its own t value, which starts at 30 and grows by 20 per question.
-            // With three questions the values are 30, 50 and 70.
-            int t = 30;
+            // Each question gets its number, 1 to n. A reload builds the questions afresh.
+            int t = 1;
+            QuestionsPanel.Children.Clear();
 
             try
             {
@@ -351,15 +352,65 @@ namespace MelleTia.Controls
             foreach (Modals.Question_list Question_Data in Local_Feedback_Data.question_list)
             {
                 Feedback_Question Control_New_Feedback_Question = new Feedback_Question(Question_Data, t);
-                // The width comes from the panel's current ActualWidth minus 50, read once when
-                // the question is created. Later resizes do not update it here.
-                Control_New_Feedback_Question.Width = QuestionsPanel.ActualWidth - 50;
+                // The width comes from the panel's current ActualWidth minus 50 (0 before layout);
+                // UserControl_SizeChanged updates it on later resizes.
+                Control_New_Feedback_Question.Width = Math.Max(0, QuestionsPanel.ActualWidth - 50);
 
                 QuestionsPanel.Children.Add(Control_New_Feedback_Question);
 
-                t = t + 20;
+                t = t + 1;
             }
 
+        }
+
+        /// <summary>
+        /// One entry per question, in the order shown: the option chosen, or "" where none was
+        /// chosen.
+        /// </summary>
+        public string[] GetAnswers()
+        {
+            return QuestionsPanel.Children.OfType<Feedback_Question>().Select(Question => Question.Answer == null ? "" : Question.Answer.option).ToArray();
+        }
+
+        /// <summary>
+        /// AnswerGrid1 to AnswerGrid5 stand for the ratings 1 to 5.
+        /// </summary>
+        private int Rating_Of(object sender)
+        {
+            return Array.IndexOf(new[] { AnswerGrid1, AnswerGrid2, AnswerGrid3, AnswerGrid4, AnswerGrid5 }, sender) + 1;
+        }
+
+        private void Answer_Mouse_Enter(object sender, MouseEventArgs e)
+        {
+            show_normal();
+            Display_Rating_Icon(Rating_Of(sender));
+        }
+
+        private void Answer_Mouse_Down(object sender, MouseButtonEventArgs e)
+        {
+            Rating = Rating_Of(sender);
+            Display_Rating();
+        }
+
+        private void Skip_Click(object sender, MouseButtonEventArgs e)
+        {
+            Skipped = true;
+            SkipFeedback?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void Next_Button_Click(object sender, RoutedEventArgs e)
+        {
+            Feedback = FeedbackTextBox.Text;
+            Submitted = true;
+            SubmitFeedback?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void UserControl_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            foreach (Feedback_Question Question in QuestionsPanel.Children)
+            {
+                Question.Width = Math.Max(0, QuestionsPanel.ActualWidth - 50);
+            }
         }
 
         public void Hide_Skip()

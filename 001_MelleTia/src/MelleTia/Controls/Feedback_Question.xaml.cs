@@ -1,4 +1,3 @@
-using MaterialDesignThemes.Wpf;
 using MelleTia.Modals;
 using System;
 using System.Windows;
@@ -230,6 +229,15 @@ namespace MelleTia.Controls
                 }
             }
             
+        }
+
+        /// <summary>
+        /// Lights the answer under the pointer: its one-based place among the answer grids.
+        /// </summary>
+        private void Answer_Mouse_Enter(object sender, MouseEventArgs e)
+        {
+            RestoreAnswers();
+            MouseOverChange(Array.IndexOf(new[] { FirstAnswerGrid, SecondAnswerGrid, ThirdAnswerGrid, FourthAnswerGrid, FifthAnswerGrid }, sender) + 1);
         }
 
         private void Answer_Mouse_Down(object sender, MouseButtonEventArgs e)

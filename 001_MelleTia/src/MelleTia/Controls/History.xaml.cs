@@ -35,8 +35,7 @@ namespace MelleTia.Controls
 		}
 
 		/// <summary>
-		/// Viewed_At goes straight into the field here, bypassing the property, so viewedAtText is
-		/// only filled once Viewed_At is assigned later.
+		/// Each value goes through its property, which fills the matching TextBlock.
 		/// </summary>
 		public History(int S_No, string Name, long Duration, long Play_Time, long Total_Time, long Remaining_Time, long Viewed_At, object Data, bool Alter)
 		{
@@ -47,7 +46,7 @@ namespace MelleTia.Controls
 			this.Play_Time = Play_Time;
 			this.Total_Time = Total_Time;
 			this.Remaining_Time = Remaining_Time;
-			this.viewed_at = Viewed_At;
+			this.Viewed_At = Viewed_At;
 			this.Alter = Alter;
 			this.Data = Data;
 		}

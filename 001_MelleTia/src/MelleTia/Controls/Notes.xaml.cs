@@ -158,8 +158,8 @@ namespace MelleTia.Controls
 			set
 			{
 				this.state = value;
-				// The mapping is 0 WAITING (the only clickable state), 1 DOWNLOADING, 2 OPEN; any
-				// other value shows ERROR.
+				// The mapping is 0 WAITING, 1 DOWNLOADING, 2 OPEN; any other value shows ERROR.
+				// WAITING and OPEN are clickable.
 				switch (value)
 				{
 					case 0:
@@ -172,7 +172,7 @@ namespace MelleTia.Controls
 						break;
 					case 2:
 						this.actionButton.Text = "OPEN";
-						this.actionButton.IsEnabled = false;
+						this.actionButton.IsEnabled = true;
 						break;
 					default:
 						this.actionButton.Text = "ERROR";
@@ -211,6 +211,14 @@ namespace MelleTia.Controls
 		#region Events
 
 		public event EventHandler Click;
+
+		/// <summary>
+		/// A click on the enabled action button raises Click with this row as the sender.
+		/// </summary>
+		private void actionButton_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+		{
+			Click?.Invoke(this, EventArgs.Empty);
+		}
 
 		#endregion
 	}

@@ -60,13 +60,13 @@ namespace MelleTia.Controls
                         // Random.Next's upper bound is exclusive, so this picks a stock picture
                         // from 1 to 26.
                         int v = new System.Random().Next(1,27);
-                        this.thumbImage.Source = new BitmapImage(new System.Uri(@"CDN/" + App.Name + @"/production/" + v + @".jpg"));
+                        this.thumbImage.Source = new BitmapImage(new System.Uri(@"CDN/" + App.Name + @"/production/" + v + @".jpg", System.UriKind.Relative));
                     }
                     catch (System.Exception e)
                     {
                         // Shows the full exception text to the user instead of leaving the image
                         // empty.
-                        MessageBoxResult m = MessageBox.Show(e.ToString(), "", MessageBoxButton.OK);
+                        var m = MessageBox.Show(e.ToString(), "", MessageBoxButton.OK);
                     }
                 }
             }
@@ -151,9 +151,9 @@ namespace MelleTia.Controls
                     // Only the placeholder fallback uses a .png file; the stock pictures are .jpg.
                     if (v != 8)
                     {
-                        b.UriSource = new System.Uri(@"CDN/" + App.Name + @"/production/" + v + @".jpg");
+                        b.UriSource = new System.Uri(@"CDN/" + App.Name + @"/production/" + v + @".jpg", System.UriKind.Relative);
                     }
-                    else b.UriSource = new System.Uri(@"CDN/" + App.Name + @"/production/" + v + @".png");
+                    else b.UriSource = new System.Uri(@"CDN/" + App.Name + @"/production/" + v + @".png", System.UriKind.Relative);
                     b.EndInit();
                     this.thumbImage.Source = b;
                 }
