@@ -120,34 +120,34 @@ namespace MelleTia.Controls
             // larger values.
             if (Value > 4)
             {
-                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/5_Star.png");
-                AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/5_Star.png");
-                AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/10.png");
-                AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/5_Star.png");
-                AnswerImage5.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/5_Star.png");
+                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/5_Star.png");
+                AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/5_Star.png");
+                AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/10.png");
+                AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/5_Star.png");
+                AnswerImage5.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/5_Star.png");
 
             }
             else if (Value > 3)
             {
-                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/4_Emoji.png");
-                AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/4_Emoji.png");
-                AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/9.png");
-                AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/4_Emoji.png");
+                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/4_Emoji.png");
+                AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/4_Emoji.png");
+                AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/9.png");
+                AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/4_Emoji.png");
             }
             else if (Value > 2)
             {
-                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/3_Emoji.png");
-                AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/3_Emoji.png");
-                AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/8.png");
+                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/3_Emoji.png");
+                AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/3_Emoji.png");
+                AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/8.png");
             }
             else if (Value > 1)
             {
-                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/2_Emoji.png");
-                AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/2_Emoji.png");
+                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/2_Emoji.png");
+                AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/2_Emoji.png");
             }
             else if (Value > 0)
             {
-                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/1_Emoji.png");
+                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/1_Emoji.png");
             }
 
 
@@ -168,34 +168,34 @@ namespace MelleTia.Controls
                 switch (Rating)
                 {
                     case 5:
-                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/5_Star.png");
-                        AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/5_Star.png");
-                        AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/10.png");
-                        AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/5_Star.png");
-                        AnswerImage5.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/5_Star.png");
+                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/5_Star.png");
+                        AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/5_Star.png");
+                        AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/10.png");
+                        AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/5_Star.png");
+                        AnswerImage5.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/5_Star.png");
                         break;
 
                     case 4:
-                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/4_Emoji.png");
-                        AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/4_Emoji.png");
-                        AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/9.png");
-                        AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/4_Emoji.png");
+                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/4_Emoji.png");
+                        AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/4_Emoji.png");
+                        AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/9.png");
+                        AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/4_Emoji.png");
 
                         break;
 
                     case 3:
-                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/3_Emoji.png");
-                        AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/3_Emoji.png");
-                        AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/8.png");
+                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/3_Emoji.png");
+                        AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/3_Emoji.png");
+                        AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/8.png");
                         break;
 
                     case 2:
-                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/2_Emoji.png");
-                        AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/2_Emoji.png");
+                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/2_Emoji.png");
+                        AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/2_Emoji.png");
                         break;
 
                     case 1:
-                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/1_Emoji.png");
+                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/1_Emoji.png");
 
                         break;
 
@@ -206,14 +206,14 @@ namespace MelleTia.Controls
 
         private void show_normal()
         {
-            AnswerImage5.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/10-small.png");
+            AnswerImage5.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/10-small.png");
 
-            AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/10-small.png");
+            AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/10-small.png");
 
-            AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/10-small.png");
-            AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/10-small.png");
+            AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/10-small.png");
+            AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/10-small.png");
 
-            AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/10-small.png");
+            AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/10-small.png");
 
         }
 
