@@ -291,6 +291,9 @@ namespace MelleTia.Controls
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            // The five rating icons start at the small default image.
+            show_normal();
+
             // Questions must be built before the visibility checks below, because those checks
             // read QuestionsPanel.Children.Count.
             Get_Question();
