@@ -5,6 +5,7 @@ using Support;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Management;
@@ -19,7 +20,7 @@ using System.Windows.Threading;
 namespace MelleTia
 {
 
-    public partial class VedioPlayer : System.Windows.Window
+    public partial class VedioPlayer : System.Windows.Window, INotifyPropertyChanged
     {
         
         public string address;
@@ -59,15 +60,28 @@ namespace MelleTia
         public VedioPlayer()
         {
             InitializeComponent();
+            // The watermark window exists before anything shows, hides or places it.
+            MessageBoxShown_global_markshow_hide = new watermark();
+            timer.Interval = TimeSpan.FromSeconds(1);
+            timer.Tick += PlayerTime;
+            VideoStartTimer.Interval = TimeSpan.FromMilliseconds(500);
+            VideoStartTimer.Tick += VideoStartTimer_Tick;
+            TimerSecurity = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(1) };
+            TimerSecurity.Tick += TimerSecurity_Tick;
+            SecuirtyBackWorker.DoWork += BackgroundWorkerSecurity_DoWork;
+            VideoTimeUpdatingBackgroundWorker = new BackgroundWorker();
+            VideoTimeUpdatingBackgroundWorker.DoWork += VideoTimeUpdatingBackgroundWorker_DoWork;
+            VideoStartTimer.Start();
+            TimerSecurity.Start();
         }
 
         /// <summary>
-        /// Waits for the WebView initialisation to complete before loading the address, then stops
-        /// itself so that this happens only once.
+        /// Waits until the view is loaded, by which time the caller has set address and the other
+        /// public fields, then loads the address and stops itself so that this happens only once.
         /// </summary>
         private void VideoStartTimer_Tick(object sender,EventArgs e)
         {
-            if (isWebView2Loaded)
+            if (webView.IsLoaded)
             {
                 VideoStartTimer.Stop();
                 player(address);
@@ -106,9 +120,11 @@ namespace MelleTia
 
         /// <summary>
         /// Creates the WebView2 environment with the user data kept in the temp folder and
-        /// extensions disabled, then injects a script. The injected script blocks the page context
-        /// menu and raises alerts on visibility changes. All errors are swallowed, so a failed
-        /// initialisation leaves the view blank without any message. The URL argument is not used.
+        /// extensions disabled, initialises the view with it, then adds a script that runs in every
+        /// page it loads. The script blocks the page context menu and raises alerts on visibility
+        /// changes. The saved resume position is read back, the view navigates to URL and polling
+        /// starts. All errors are swallowed, so a failed initialisation leaves the view blank
+        /// without any message.
         /// </summary>
         public async void player(string URL)
         {
@@ -120,10 +136,8 @@ namespace MelleTia
                 CoreWebView2EnvironmentOptions options = new CoreWebView2EnvironmentOptions("--disable-extensions");
                 webView2Environment = await CoreWebView2Environment.CreateAsync(browserExecutableFolder, tempDir, options);
 
-                // The view starts on about:blank, which the NavigationCompleted handler recognises
-                // and skips.
-                webView.Source = new Uri("about:blank");
-
+                // The view is initialised with this environment before any Source is set; setting
+                // Source first would start a default initialisation and make this call throw.
                 await webView.EnsureCoreWebView2Async(webView2Environment);
 
                 webView.CoreWebView2.WebMessageReceived += UpdateAddressBar;
@@ -149,7 +163,11 @@ namespace MelleTia
             "});"
             ;
 
-                string result2 = await webView.CoreWebView2.ExecuteScriptAsync(javascriptCode);
+                string result2 = await webView.CoreWebView2.AddScriptToExecuteOnDocumentCreatedAsync(javascriptCode);
+
+                Load_Video_Resume_File();
+                webView.Source = new Uri(URL);
+                timer.Start();
             }
             catch { }
 
@@ -268,10 +286,8 @@ namespace MelleTia
                                 }
                                 else
                                 {
-                                    // This assumes the resume list already holds an entry for the
-                                    // current video. If FirstOrDefault returns null, the
-                                    // assignment throws, and nothing inside this Invoke catches
-                                    // it.
+                                    // Load_Video_Resume_File keeps an entry for the current video
+                                    // in the list, so this lookup always finds one.
                                     Video_Resume_List.Where(IsCurrentVideo).FirstOrDefault().last_played_seconds = ((int)current).ToString();
                                     TimeSpan time = TimeSpan.FromSeconds(current);
                                     // Hours are taken from the TimeSpan's Hours component, so a
@@ -280,6 +296,14 @@ namespace MelleTia
                                     string timeString = string.Format("{0:00}:{1:00}:{2:00}", time.Hours, time.Minutes, time.Seconds);
                                     timeText.Text = timeString;
                                     progressBar.Value = current;
+                                    // The watch time left is reported whenever the position has
+                                    // moved since the last report, so a paused video sends nothing.
+                                    remaningtime = ((int)(duration - current)).ToString();
+                                    if (lastPlayerTime != current)
+                                    {
+                                        lastPlayerTime = current;
+                                        Start_Video_Time_Updation();
+                                    }
                                     if (islive)
                                     {
                                         Check_Live_Time();
@@ -343,6 +367,45 @@ namespace MelleTia
             File.WriteAllText(input_video_resume_path, JsonConvert.SerializeObject(Video_Resume_List));
         }
 
+        /// <summary>
+        /// Reads back the list that Save_Video_Resume_File writes, from the user's resume file. A
+        /// missing or unreadable file gives an empty list. The list is given an entry for the
+        /// current video when it has none, so the lookup on each tick always finds one. A saved
+        /// position above zero is sought once the duration is known, except on a live video, which
+        /// is never sought.
+        /// </summary>
+        private void Load_Video_Resume_File()
+        {
+            input_video_resume_path = Helper.Create_LocalData_Temp_File("Resume_Video_Info_" + userid + ".json");
+            try
+            {
+                Video_Resume_List = JsonConvert.DeserializeObject<List<Resume_Video_Info>>(File.ReadAllText(input_video_resume_path)) ?? new List<Resume_Video_Info>();
+            }
+            catch
+            {
+                Video_Resume_List = new List<Resume_Video_Info>();
+            }
+            Resume_Video_Info entry = Video_Resume_List.Where(IsCurrentVideo).FirstOrDefault();
+            if (entry == null)
+                Video_Resume_List.Add(new Resume_Video_Info() { video_id = videoid, course_id = courseid });
+            else if (!islive && double.TryParse(entry.last_played_seconds, out resume_Seconds) && resume_Seconds > 0)
+                is_Resume_Pending = true;
+        }
+
+        private bool IsCurrentVideo(Resume_Video_Info info)
+        {
+            return info.video_id == videoid && info.course_id == courseid;
+        }
+
+        /// <summary>
+        /// Runs on each polling tick of a live video, where jw_Player runs
+        /// get_timingsforlive_Feedback, and hands the tick on to the dashboard's feedback check.
+        /// </summary>
+        private void Check_Live_Time()
+        {
+            Check_Feedback_Triger_Time_and_Show?.Invoke(this, EventArgs.Empty);
+        }
+
         public event EventHandler Check_Feedback_Triger_Time_and_Show;
         int feedbackcheck = 0;
         int tempcurrentprogressvalue = 0;
@@ -350,6 +413,44 @@ namespace MelleTia
         public void Stop()
         {
             Window_Closed(null, null);
+        }
+
+        /// <summary>
+        /// Ends the session when the window closes (Stop runs it too): polling and the process
+        /// check stop, the position is saved to the resume file and the dashboard is told the watch
+        /// time left, then the keyboard hook, the WebView and the watermark window are released.
+        /// </summary>
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            timer.Stop();
+            VideoStartTimer.Stop();
+            TimerSecurity.Stop();
+            hook.Dispose();
+            try
+            {
+                Save_Video_Resume_File();
+                updateremainingtime?.Invoke(this, EventArgs.Empty);
+            }
+            catch { }
+            try
+            {
+                webView.Dispose();
+                MessageBoxShown_global_markshow_hide.Close();
+            }
+            catch { }
+        }
+
+        /// <summary>
+        /// The dashboard ends the player with either call; closing the window runs Window_Closed.
+        /// </summary>
+        public void dispose()
+        {
+            Close();
+        }
+
+        public void Close_Application(object sender, MouseButtonEventArgs e)
+        {
+            Close();
         }
 
         /// <summary>
@@ -424,6 +525,50 @@ namespace MelleTia
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
+
+        protected void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        public bool IsPlaying
+        {
+            get { return isplaying; }
+        }
+
+        public bool IsReady
+        {
+            get { return isWebView2Loaded && _mediaOpened; }
+        }
+
+        /// <summary>
+        /// Play goes through _Play_MouseDown, so a restricted video stays stopped.
+        /// </summary>
+        public void Play()
+        {
+            _Play_MouseDown(null, null);
+        }
+
+        public void Pause()
+        {
+            _Pause_MouseDown(null, null);
+        }
+
+        /// <summary>
+        /// The dashboard's check tick calls this on every open viewer (Dashboard.3,
+        /// Window_Activating_Tick1); its twin of the same name pauses the player and hides its
+        /// watermark while a dialog covers it. It re-checks the player's licence to play: while play
+        /// is withdrawn (Restrict_Play) or the watermark that marks the video is off the screen, the
+        /// video is paused again, so nothing started from the page, a key or a stray Play runs it
+        /// unauthorised or unmarked. It never starts or allows playback, and reads or makes no key.
+        /// </summary>
+        public void testupdateLicenseKeyForTestingPurpality()
+        {
+            if (is_Play_Restricted || MessageBoxShown_global_markshow_hide.IsVisible == false)
+            {
+                _Pause_MouseDown(null, null);
+            }
+        }
         int speedchangecheck = 0;
         int menuTickcheck = 0;
 
@@ -526,6 +671,32 @@ namespace MelleTia
 
         private void Volume_Bar_MouseLeave(object sender, MouseEventArgs e)
         {
+        }
+
+        /// <summary>
+        /// After a press on the bar (Volume_Bar_Down), moving with the left button held keeps
+        /// setting the volume from the pointer position, until Volume_Bar_MouseUp.
+        /// </summary>
+        private void Volume_Bar_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (is_dragging_Slider_Progress && Mouse.LeftButton == MouseButtonState.Pressed)
+            {
+                Volume = e.GetPosition(volumeBar).X / volumeBar.ActualWidth * volumeBar.Maximum;
+                volumeBar.Value = Volume;
+            }
+        }
+
+        /// <summary>
+        /// Every change of the bar's value is sent to the page as its volume.
+        /// </summary>
+        private void Volume_Bar_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        {
+            try
+            {
+                is_volume_changed = true;
+                webView.CoreWebView2.ExecuteScriptAsync("document.getElementById(\"p1\").Vjs.volume(" + e.NewValue.ToString(CultureInfo.InvariantCulture) + ");");
+            }
+            catch { }
         }
 
         /// <summary>
@@ -688,6 +859,42 @@ namespace MelleTia
 
         private void _Setting_MouseEnter(object sender, MouseEventArgs e)
         {
+        }
+
+        /// <summary>
+        /// Opens the settings menu (speed and quality) below the settings image.
+        /// </summary>
+        private void _Setting_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            settingsImage.ContextMenu.PlacementTarget = settingsImage;
+            settingsImage.ContextMenu.IsOpen = true;
+        }
+
+        /// <summary>
+        /// Sets the playback speed to the rate held in the item's Tag, for example "1.5".
+        /// </summary>
+        private void MenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                webView.CoreWebView2.ExecuteScriptAsync("document.getElementById(\"p1\").Vjs.playbackRate(" + (sender as MenuItem).Tag + ");");
+            }
+            catch { }
+        }
+
+        /// <summary>
+        /// Keeps only the quality levels whose height is the one held in the item's Tag, for
+        /// example "720"; the player then switches to that rendition.
+        /// </summary>
+        private void MenuItem_Click_Quality(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                webView.CoreWebView2.ExecuteScriptAsync(
+                    "var q = document.getElementById(\"p1\").Vjs.qualityLevels();" +
+                    "for (var i = 0; i < q.length; i++) { q[i].enabled = (q[i].height == " + (sender as MenuItem).Tag + "); }");
+            }
+            catch { }
         }
 
         private void _Setting_MouseLeave(object sender, MouseEventArgs e)
@@ -875,15 +1082,15 @@ namespace MelleTia
             RestrictRunningofMultipleVideoplayers();
         }
         /// <summary>
-        /// Counts every vidplay.exe process through WMI. This runs on the security
-        /// BackgroundWorker, so the UI work must go through Dispatcher.Invoke. The threshold is
-        /// more than two, not more than one: for example, two running copies are allowed and a
-        /// third triggers the shutdown.
+        /// Counts the running copies of the program that holds this player (its own executable
+        /// name) through WMI. This runs on the security BackgroundWorker, so the UI work must go
+        /// through Dispatcher.Invoke. The threshold is more than two, not more than one: for
+        /// example, two running copies are allowed and a third triggers the shutdown.
         /// </summary>
         private void RestrictRunningofMultipleVideoplayers()
         {
             ManagementObjectCollection procEntries;
-            using (ManagementObjectSearcher procSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_Process WHERE Name = 'vidplay.exe'"))
+            using (ManagementObjectSearcher procSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_Process WHERE Name = '" + System.Diagnostics.Process.GetCurrentProcess().ProcessName + ".exe'"))
             {
                 procEntries = procSearcher.Get();
             }

@@ -1,6 +1,3 @@
-using AWSSDK.Method_Class;
-using braveNor_Common_Class;
-using braveNor_Common_Class.E_learning;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.Wpf;
 using MelleTia.Modals;
@@ -10,6 +7,7 @@ using Support;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Management;
@@ -53,7 +51,7 @@ namespace MelleTia
         public string currenttime;
         public MemoryStream postDataStream;
         watermark watermarkWindow;
-        bool flag_backgroundWorker = false;
+        bool flag_backgroundWorker = true;
         bool resumePending = false;
 
 
@@ -92,18 +90,43 @@ namespace MelleTia
         bool feedbackTriggered = false;
         int feedbackIndex = 0;
         public bool enablecheck;
+        bool isplaying = false;
+
+        public jw_Player()
+        {
+            InitializeComponent();
+            // The watermark window and the keyboard hook exist before anything uses them.
+            watermarkWindow = new watermark();
+            _hook = new GlobalKeyboardHook();
+            VideoPlayBack = new List<Resume_Video_Info>();
+            jw_Player_Update_Script = new DispatcherTimer() { Interval = TimeSpan.FromMilliseconds(500) };
+            jw_Player_Update_Script.Tick += jw_PlayerTimer_Tick;
+            jw_PlayerTimer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(1) };
+            jw_PlayerTimer.Tick += PlayerTime;
+            TimerSecurity = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(1) };
+            TimerSecurity.Tick += TimerSecurity_Tick1;
+            BackgroundWorkerSecurity = new BackgroundWorker();
+            BackgroundWorkerSecurity.DoWork += BackgroundWorkerSecurity_DoWork;
+            VideoTimeUpdatingBackgroundWorker = new BackgroundWorker();
+            VideoTimeUpdatingBackgroundWorker.DoWork += VideoTimeUpdatingBackgroundWorker_DoWork;
+            InternetSpeedTimer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(5) };
+            InternetSpeedTimer.Tick += InternetSpeed2;
+            jw_Player_Update_Script.Start();
+            TimerSecurity.Start();
+            InternetSpeedTimer.Start();
+        }
 
         /// <summary>
         /// When the value contains "Add", a marker is placed in the page at the whole-second offset
-        /// of the parsed time. For example, "00:01:30" gives addMarker(90). Any other value clears
-        /// the added marker.
+        /// of the time that follows "Add". For example, "Add 00:01:30" gives addMarker(90). Any
+        /// other value is a bookmark's time, "hh:mm:ss" or plain seconds: the added marker is
+        /// cleared and the video is sought there, so "00:01:30" seeks to 90.
         /// </summary>
         public void bookmarktime(string value)
         {
-            string getaddtime = "";
             if (value.Contains("Add"))
             {
-                string timee = value;
+                string timee = value.Replace("Add", "").Trim();
                 TimeSpan t = TimeSpan.Parse(timee);
                 Check_Add_or_Remove_Time_At_vedio_info = t.TotalSeconds;
                 int secondss = (int)Check_Add_or_Remove_Time_At_vedio_info;
@@ -111,10 +134,9 @@ namespace MelleTia
             }
             else
             {
-                getaddtime = string.Empty;
-                getaddtime = "const date = moment('" + value.ToString() + "', 'HH:mm:ss') getHHmmssToSS(date);";
-                var resultegetaddtime = int.Parse(getaddtime);
+                var resultegetaddtime = (int)(value.Contains(':') ? TimeSpan.Parse(value).TotalSeconds : double.Parse(value, CultureInfo.InvariantCulture));
                 var changecheck2 = webView.CoreWebView2.ExecuteScriptAsync("removeMarkerAddTime();");
+                var seek = webView.CoreWebView2.ExecuteScriptAsync("document.querySelector('.video-stream').currentTime=" + resultegetaddtime.ToString() + ";");
 
             }
 
@@ -196,7 +218,7 @@ namespace MelleTia
                 // try.
                 Dispatcher.Invoke(new Action(async () =>
                 {
-                    var jsonElement = (await result).result;
+                    var jsonElement = (await result).data;
 
                 }));
 
@@ -276,6 +298,135 @@ namespace MelleTia
                 jw_Player_Update_Script.Stop();
                 jw_player(address);
                 return;
+            }
+        }
+
+        /// <summary>
+        /// Loads the video page once the view is ready: the saved resume position is read back,
+        /// the view navigates to URL and polling starts.
+        /// </summary>
+        public void jw_player(string URL)
+        {
+            try
+            {
+                Load_Video_Resume_File();
+                webView.CoreWebView2.Navigate(URL);
+                jw_PlayerTimer.Start();
+            }
+            catch { }
+        }
+
+        /// <summary>
+        /// Reads back the list that Save_Video_Resume_File writes, from the user's resume file. A
+        /// missing or unreadable file gives an empty list. The list is given an entry for the
+        /// current video when it has none, so the lookup on each tick always finds one. A saved
+        /// position above zero is sought once the duration is known, except on a live video, which
+        /// is never sought.
+        /// </summary>
+        private void Load_Video_Resume_File()
+        {
+            VideoResumePath = Helper.Create_LocalData_Temp_File("Resume_Video_Info_" + userid + ".json");
+            try
+            {
+                VideoPlayBack = JsonConvert.DeserializeObject<List<Resume_Video_Info>>(File.ReadAllText(VideoResumePath)) ?? new List<Resume_Video_Info>();
+            }
+            catch
+            {
+                VideoPlayBack = new List<Resume_Video_Info>();
+            }
+            Resume_Video_Info entry = VideoPlayBack.FirstOrDefault(_videoinfo => _videoinfo.video_id.Contains(videoid));
+            if (entry == null)
+                VideoPlayBack.Add(new Resume_Video_Info() { video_id = videoid, course_id = courseid });
+            else if (!islive && double.TryParse(entry.last_played_seconds, out resumeSeconds) && resumeSeconds > 0)
+                resumePending = true;
+        }
+
+        /// <summary>
+        /// Runs on each polling tick of a live video and hands the tick on to the dashboard's
+        /// feedback check.
+        /// </summary>
+        private void get_timingsforlive_Feedback()
+        {
+            Check_Feedback_Triger_Time_and_Show?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Ends the session when the window closes: polling and the checks stop, the position is
+        /// saved to the resume file and the dashboard is told the watch time left, then the
+        /// keyboard hook, the WebView and the watermark window are released.
+        /// </summary>
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            jw_Player_Update_Script.Stop();
+            jw_PlayerTimer.Stop();
+            TimerSecurity.Stop();
+            InternetSpeedTimer.Stop();
+            _hook.Dispose();
+            try
+            {
+                Save_Video_Resume_File();
+                updateremainingtime?.Invoke(this, EventArgs.Empty);
+            }
+            catch { }
+            try
+            {
+                webView.Dispose();
+                watermarkWindow.Close();
+            }
+            catch { }
+        }
+
+        /// <summary>
+        /// The dashboard ends the player with this; closing the window runs Window_Closed.
+        /// </summary>
+        public void dispose()
+        {
+            Close();
+        }
+
+        public bool IsPlaying
+        {
+            get { return isplaying; }
+        }
+
+        public bool IsReady
+        {
+            get { return WebReady && WaterMarkLoadedCount; }
+        }
+
+        public void Play()
+        {
+            try
+            {
+                isplaying = true;
+                webView.CoreWebView2.ExecuteScriptAsync("document.querySelector('.video-stream').play()");
+            }
+            catch { }
+        }
+
+        public void Pause()
+        {
+            try
+            {
+                isplaying = false;
+                webView.CoreWebView2.ExecuteScriptAsync("document.querySelector('.video-stream').pause()");
+            }
+            catch { }
+        }
+
+        /// <summary>
+        /// The dashboard's check tick calls this on every open viewer (Dashboard.3,
+        /// Window_Activating_Tick1); its twin of the same name pauses the player and hides its
+        /// watermark while a dialog covers it. It re-checks the player's licence to play: while the
+        /// watermark that marks the video is hidden (markhide) or off the screen, the video is
+        /// paused again, so nothing started from the page, a key or a stray Play runs it unmarked.
+        /// It never starts or allows playback, and reads or makes no key.
+        /// </summary>
+        public void testupdateLicenseKeyForTestingPurpality()
+        {
+            if (watermarkHidden || watermarkWindow.IsVisible == false)
+            {
+                Pause();
             }
         }
 
@@ -521,6 +672,7 @@ namespace MelleTia
                     else
                     {
                         var s = webView.CoreWebView2.ExecuteScriptAsync("document.querySelector('.video-stream').play()");
+                        isplaying = true;
                         watermarkWindow.Show();
                     }
                 }
@@ -566,12 +718,14 @@ namespace MelleTia
                 CoreWebView2EnvironmentOptions cd2 = new CoreWebView2EnvironmentOptions(null, null, null, true);
                 CoreWebView2Environment ddw = await CoreWebView2Environment.CreateAsync(null, tempPath, cd2);
 
-                webView.Source = new Uri("https://www.youtube.com/watch?v=bz9F0OwepVo&ab_channel=TamilMusicHistory");
-                // The initial Source is set before EnsureCoreWebView2Async, so navigation begins
-                // as soon as the core is ready. ConfigureAwait(true) keeps the rest of this method
-                // on the UI thread.
+                // The view is initialised with this environment before any Source is set; setting
+                // Source first would start a default initialisation and make this call throw.
+                // ConfigureAwait(true) keeps the rest of this method on the UI thread.
                 await webView.EnsureCoreWebView2Async(ddw).ConfigureAwait(true);
                 webView.CoreWebView2.WebMessageReceived += UpdateAddressBar;
+                // The view starts on about:blank, which the NavigationCompleted handler skips;
+                // jw_player loads the video page once the view is ready.
+                webView.Source = new Uri("about:blank");
 
                 // Clearing localStorage after each start means the page keeps no stored state
                 // between sessions.
@@ -592,15 +746,15 @@ namespace MelleTia
         {
             try
             {
-                // The first read with a non-null result stores the value as duration and as the
-                // progress bar maximum. WaterMarkLoadedCount then blocks further reads until
-                // duration is found to be zero again.
+                // The first read of the video's duration with a non-null result stores it as
+                // duration and as the progress bar maximum. WaterMarkLoadedCount then blocks further
+                // reads until duration is found to be zero again.
                 if (WaterMarkLoadedCount == false)
                 {
                     // ExecuteScriptAsync returns JSON, so a missing element or an unset value
                     // comes back as the string "null". Both continuations check for that before
                     // converting.
-                    webView.CoreWebView2.ExecuteScriptAsync("document.querySelector('.video-stream').currentTime").ContinueWith(t =>
+                    webView.CoreWebView2.ExecuteScriptAsync("document.querySelector('.video-stream').duration").ContinueWith(t =>
                     {
                         if (!t.IsFaulted)
                         {
@@ -653,13 +807,22 @@ namespace MelleTia
                                     return;
                                 }
 
-                                // This updates the in-memory resume entry whose mediaId contains
+                                // This updates the in-memory resume entry whose video_id contains
                                 // videoid. It is written to disk only when Save_Video_Resume_File
-                                // is called. FirstOrDefault returns null when no entry matches.
-                                VideoPlayBack.FirstOrDefault(_videoinfo => _videoinfo.mediaId.Contains(videoid)).last_played_seconds = ((int)current).ToString() ?? "";
+                                // is called. Load_Video_Resume_File keeps such an entry in the
+                                // list, so the lookup always finds one.
+                                VideoPlayBack.FirstOrDefault(_videoinfo => _videoinfo.video_id.Contains(videoid)).last_played_seconds = ((int)current).ToString() ?? "";
                                 TimeSpan time = TimeSpan.FromSeconds(current);
                                 string str = string.Format("{0:D2}:{1:D2}:{2:D2}", time.Hours, time.Minutes, time.Seconds);
                                 progressBar.Value = current;
+                                // The watch time left is reported whenever the position has moved
+                                // since the last report, so a paused video sends nothing.
+                                remaningtime = ((int)(duration - current)).ToString();
+                                if (lastCurrentTime != current)
+                                {
+                                    lastCurrentTime = current;
+                                    UpdateRemainingTimeInBackground();
+                                }
                                 // Zero-valued leading parts are dropped and parts are not
                                 // zero-padded. For example, 3725 seconds shows as "1:2:5" and 65
                                 // seconds shows as "1:5".
