@@ -33,7 +33,7 @@ namespace MelleTia
         string OTP = string.Empty;
         bool Is_FromSpashScreen = false;
         Models.Notes_and_Notification_Data Notes_and_notifications_Data_In_Local_Storage = null;
-        public double ApplicationVersion = 1.0;
+        public double ApplicationVersion = App.Version;
         private ButtonState _ButtonState;
         private string _UserDataFolder;
         public string UserDataFolder { get => _UserDataFolder; set => _UserDataFolder = value; }
@@ -52,6 +52,9 @@ namespace MelleTia
         private Modals.AllInOneUserData AID = null;
         UpdateApplication versionCheck = new UpdateApplication();
         public bool Back_From_Dashboard;
+        private bool Auto_Login_Started = false;
+        private bool Send_OTP = false;
+        private Modals.AllInOneUserData OTP_User_Data = null;
 
         public Login()
         {    
@@ -116,7 +119,7 @@ namespace MelleTia
                       .Child(Status_Collection)
                       .Child(AID.User_Data.user_data.id)
                       .Child(Application_Strings.REALTIME_KEY_ONLINE)
-                      .PutAsync("");
+                      .PutAsync<string>("");
              });
 
              Task T2 = Task.Run(async () =>
@@ -125,7 +128,7 @@ namespace MelleTia
                       .Child(Status_Collection)
                       .Child(AID.User_Data.user_data.id)
                       .Child("REALTIME_STATUS_ACTIVE")
-                      .PutAsync("REALTIME_STATUS_ACTIVE");
+                      .PutAsync<string>("REALTIME_STATUS_ACTIVE");
              });
 
              Task T3 = Task.Run(async () =>
@@ -134,7 +137,7 @@ namespace MelleTia
                        .Child(Status_Collection)
                        .Child(AID.User_Data.user_data.id)
                        .Child("login_name")
-                       .PutAsync(AID.User_Data.user_data.name);
+                       .PutAsync<string>(AID.User_Data.user_data.name);
              });
 
              Task T4 = Task.Run(async () =>
@@ -143,7 +146,7 @@ namespace MelleTia
                        .Child(Status_Collection)
                        .Child(AID.User_Data.user_data.id)
                        .Child(Application_Strings.REALTIME_KEY_USER_TYPE)
-                       .PutAsync(Application_Strings.REALTIME_USER_TYPE_TEACHERS);
+                       .PutAsync<string>(Application_Strings.REALTIME_USER_TYPE_TEACHERS);
              });
 
             Task.Run(async () =>
@@ -152,7 +155,7 @@ namespace MelleTia
                   .Child(Status_Collection)
                   .Child(AID.User_Data.user_data.id)
                   .Child(Application_Strings.REALTIME_KEY_PROFILE_PICTURE)
-                  .PutAsync(AID.User_Data.user_data.profile_picture);
+                  .PutAsync<string>(AID.User_Data.user_data.profile_picture);
             });
 
             Task T5 = Task.Run(async () =>
@@ -161,7 +164,7 @@ namespace MelleTia
                        .Child(Status_Collection)
                        .Child(AID.User_Data.user_data.id)
                        .Child(Application_Strings.REALTIME_KEY_COURSE)
-                       .PutAsync(Application_Strings.REALTIME_COURSE_VALUE);
+                       .PutAsync<string>(Application_Strings.REALTIME_COURSE_VALUE);
             });
         }
 
@@ -211,6 +214,8 @@ namespace MelleTia
             this.Dispatcher.Invoke(() =>
             {
                 this.Hide();
+                // The OTP login ends as the password login does: the dashboard opens with the user.
+                Loader_RunWorkerComplete(this, new RunWorkerCompletedEventArgs(OTP_User_Data, null, false));
             });
         }
 
@@ -352,7 +357,7 @@ namespace MelleTia
             }
         }
 
-        private async void Loader_DoWork(Object sender, DoWorkEventArgs e)
+        private void Loader_DoWork(Object sender, DoWorkEventArgs e)
         {
             String Un = String.Empty;
             String Ppwd = String.Empty;
@@ -373,7 +378,7 @@ namespace MelleTia
 
             if (Is_FromSpashScreen == false)
             {
-                nextUserResponse = await ApiClient.Login_User(Un, Ppwd, PC_ID, ApplicationVersion, "", "");
+                nextUserResponse = ApiClient.Login_User(Un, Ppwd, PC_ID, ApplicationVersion, "", "").Result;
             }
 
             try
@@ -382,13 +387,13 @@ namespace MelleTia
                 {
                     if (nextUserResponse.status == Application_Strings.Server_Response_OK)
                     {
-                        Modals.UserDataWithToken UserData = await ApiClient.GetUserDataWithToken(nextUserResponse.data.jwt);
+                        Modals.UserDataWithToken UserData = ApiClient.GetUserDataWithToken(nextUserResponse.data.jwt).Result;
 
                         if (UserData.status == Application_Strings.Server_Response_OK)
                         {
                             nextUserResponse.data.user_data = UserData.data;
 
-                            var Result = await ApiClient.GetVersionInfo(nextUserResponse.data.jwt, nextUserResponse.data.user_data.id);
+                            var Result = ApiClient.GetVersionInfo(nextUserResponse.data.jwt, nextUserResponse.data.user_data.id).Result;
                             if (Result.status == Application_Strings.Server_Response_OK)
                             {
                                 double version = 0;
@@ -415,14 +420,17 @@ namespace MelleTia
                                             MessageBoxResult result = System.Windows.MessageBox.Show("Uppdateringen måste fortsätta annars kommer inte MelleTia fungera i donsvättingarna detta sätt kommer melleTia kommer inte fungerna.", "Varning", MessageBoxButton.OK, MessageBoxImage.Warning);
                                         }
                                     });
-                                    Application.Current.Shutdown();
+                                    // The program closes on the UI thread; this login goes no further.
+                                    this.Dispatcher.Invoke(() => Application.Current.Shutdown());
+                                    nextUserResponse.message = Application_Strings.Version_Check_Failed_Message;
+                                    throw new Exception(Application_Strings.Version_Check_Failed_Message);
                                 }
                             }
                             else
                             {
                                 Modals.WholeCoursePositiveResponseFromServer Mwh =
-                                        await ApiClient.GetWholeCourse(LoginData.User_Data.user_data.id,
-                                        nextUserResponse.data.jwt, "", nextUserResponse.message, Application_Strings.Helpdesk_Login_Version_Title);
+                                        ApiClient.GetWholeCourse(nextUserResponse.data.user_data.id,
+                                        nextUserResponse.data.jwt, "", nextUserResponse.message, Application_Strings.Helpdesk_Login_Version_Title).Result;
                                 nextUserResponse.message = Application_Strings.Version_Check_Failed_Message;
                                 throw new Exception(Application_Strings.Password_Invalid_Message);
                             }
@@ -431,9 +439,9 @@ namespace MelleTia
                             LoginData.Course_List = new Modals.WholeCourseData();
 
                             // Get whole data
-                            Modals.WholeCoursePositiveResponseFromServer WholeCourses = await ApiClient.GetWholeCoursePositive(
+                            Modals.WholeCoursePositiveResponseFromServer WholeCourses = ApiClient.GetWholeCoursePositive(
                                 nextUserResponse.data.user_data.id,
-                                LoginData.User_Data.jwt);
+                                LoginData.User_Data.jwt).Result;
 
                             if (WholeCourses.status == Application_Strings.Server_Response_OK)
                             {
@@ -442,8 +450,8 @@ namespace MelleTia
                             else
                             {
                                 Modals.WholeCoursePositiveResponseFromServer Mwh =
-                                        await ApiClient.GetWholeCourse(LoginData.User_Data.user_data.id,
-                                        nextUserResponse.data.jwt, "", nextUserResponse.message, "Login Whole Course Data");
+                                        ApiClient.GetWholeCourse(LoginData.User_Data.user_data.id,
+                                        nextUserResponse.data.jwt, "", nextUserResponse.message, "Login Whole Course Data").Result;
                                 nextUserResponse.message = WholeCourses.message;
                                 throw new Exception(Application_Strings.Password_Invalid_Message);
                             }
@@ -451,8 +459,8 @@ namespace MelleTia
                         else
                         {
                             Modals.WholeCoursePositiveResponseFromServer Mwh =
-                                    await ApiClient.GetWholeCourse(LoginData.User_Data.user_data.id,
-                                    nextUserResponse.data.jwt, "", nextUserResponse.message, Application_Strings.Helpdesk_Login_User_Data_Title);
+                                    ApiClient.GetWholeCourse(nextUserResponse.data.user_data?.id,
+                                    nextUserResponse.data.jwt, "", nextUserResponse.message, Application_Strings.Helpdesk_Login_User_Data_Title).Result;
                             nextUserResponse.message = UserData.message;
                             throw new Exception(Application_Strings.Password_Invalid_Message);
                         }
@@ -460,8 +468,8 @@ namespace MelleTia
                     else
                     {
                         Modals.WholeCoursePositiveResponseFromServer Mwh =
-                                await ApiClient.GetWholeCourse(LoginData.User_Data.user_data.id,
-                                LoginData.User_Data.jwt, "", nextUserResponse.message, Application_Strings.Helpdesk_Login_Title);
+                                ApiClient.GetWholeCourse(nextUserResponse.data?.user_data?.id,
+                                nextUserResponse.data?.jwt, "", nextUserResponse.message, Application_Strings.Helpdesk_Login_Title).Result;
                         throw new Exception(Application_Strings.Login_Failed_Message);
                     }
                 }
@@ -472,6 +480,8 @@ namespace MelleTia
             }
             catch (Exception ex)
             {
+                // The profile form needs the user and token that the login returned.
+                LoginData.User_Data = nextUserResponse.data;
                 if (nextUserResponse.message.Contains(Application_Strings.Login_Error_Match_Text))
                 {
                     LoginData.Status = Application_Strings.Login_Error_Display_Text;
@@ -540,7 +550,8 @@ namespace MelleTia
             {
                 frm_Fill_Profile nextForm = new frm_Fill_Profile(ret);
                 var NextForm = nextForm.ShowDialog();
-                if (NextForm == false)
+                // The form answers true once the profile is saved; it has told the user either way.
+                if (NextForm == true)
                 {
                     MessageBoxButton btn = MessageBoxButton.OK;
                     MessageBox.Show(Application_Strings.Password_Update_Success_Message, "", btn);
@@ -570,6 +581,29 @@ namespace MelleTia
                 Check = false;
             }
             return Check;
+        }
+
+        /// <summary>
+        /// The first activation of the window starts the automatic login with the saved credentials.
+        /// </summary>
+        private void Window_Activated(object sender, EventArgs e)
+        {
+            if (Auto_Login_Started == false)
+            {
+                Auto_Login_Started = true;
+                Auto_Login_With_Location();
+            }
+        }
+
+        /// <summary>
+        /// The automatic login waits for the user when the user came back from the dashboard, when no
+        /// credentials were saved, or where the login button would refuse: a proxy or a virtual machine.
+        /// </summary>
+        private bool Is_Auto_Login_Blocked()
+        {
+            return Back_From_Dashboard
+                || String.IsNullOrWhiteSpace(emailTextBox.Text) || String.IsNullOrWhiteSpace(passwordTextBox.Text)
+                || Helper.If_Proxy_Available() || App.Virtual_Machine;
         }
 
         private void Reenumerate_Devices()
@@ -609,7 +643,7 @@ namespace MelleTia
 
                         LocationSearching Locator = new LocationSearching();
                         Locator.ShowDialog();
-                        if (Locator.Location_Found == true)
+                        if (Locator.Location_Found == false)
                         {
                             MessageBoxButton btn1 = MessageBoxButton.YesNo;
                             if (MessageBox.Show(Application_Strings.Location_not_enabled_Title_Msg_02, Application_Strings.Location_not_enabled_Title_Msg, btn1) == MelleTia.DialogResult.Yes)
@@ -818,13 +852,47 @@ namespace MelleTia
                 Login_Password = passwordTextBox.Text;
 
                 LoadingBackgroundWorker Loader = new LoadingBackgroundWorker();
-                Loader.DoWork += new DoWorkEventHandler(Loader_DoWork);
-                Loader.RunWorkerComplete += new RunWorkerCompletedEventHandler(Loader_RunWorkerComplete);
+                if (Send_OTP)
+                {
+                    Loader.DoWork += new DoWorkEventHandler(Loging_Loader_DoWork);
+                    Loader.RunWorkerComplete += new RunWorkerCompletedEventHandler(Loging_Loader_RunWorkerComplete);
+                }
+                else
+                {
+                    Loader.DoWork += new DoWorkEventHandler(Loader_DoWork);
+                    Loader.RunWorkerComplete += new RunWorkerCompletedEventHandler(Loader_RunWorkerComplete);
+                }
                 Loader.Show();
             }
         }
 
-      
+        /// <summary>
+        /// The OTP login passes the checks of the password login; its first request asks the server
+        /// to send the OTP.
+        /// </summary>
+        private void _Send_OTP_Click(object sender, RoutedEventArgs e)
+        {
+            Send_OTP = true;
+            _Submit_2_Click(sender, e);
+            Send_OTP = false;
+        }
+
+        private void Loging_Loader_RunWorkerComplete(Object sender, RunWorkerCompletedEventArgs e)
+        {
+            Models.Global_Responce result = e.Result as Models.Global_Responce;
+            if (result.status == true)
+            {
+                Anim_Completed(this, EventArgs.Empty);
+                otpGrid.Visibility = Visibility.Visible;
+                otpTextBox.Focus();
+            }
+            else
+            {
+                ErrorID = result.message;
+                Message_Displayer_Timer.Start();
+            }
+        }
+
         private void Loging_Loader_DoWork(Object sender, DoWorkEventArgs e)
         {
             String Un = String.Empty;
@@ -894,13 +962,27 @@ namespace MelleTia
 
                 Models.User_Data UD = JsonConvert.DeserializeObject<Models.User_Data>(Raw);
 
+                // Update_Users changes the one user row, so the database and that row must exist.
+                LocalDatabase.Create_Database_File();
+                if (String.IsNullOrEmpty(LocalDatabase.Get_From_Users("id")))
+                {
+                    LocalDatabase.Insert_User("", "", "", "", "", "", "");
+                }
+
                 Dictionary<String, String> Dict = new Dictionary<string, string>();
-                Dict.Add("login_password", Ppwd);
-                Dict.Add("login_name", UD.user_data.name);
-                Dict.Add("Token", UD.jwt);
-                Dict.Add("user_id", UD.user_data.id);
-                Dict.Add("login_data_raw", Helper.Base64Encode(JsonConvert.SerializeObject(UD)));
+                Dict.Add("password", Ppwd);
+                Dict.Add("UserName", UD.user_data.name);
+                Dict.Add("JWT", UD.jwt);
+                Dict.Add("id", UD.user_data.id);
+                Dict.Add("user_mobile", Un);
+                Dict.Add("user_data", Helper.Base64Encode(JsonConvert.SerializeObject(UD)));
                 LocalDatabase.Update_Users(Dict);
+
+                // The dashboard opens with this user; it asks for the courses itself.
+                OTP_User_Data = new Modals.AllInOneUserData();
+                OTP_User_Data.Status = Application_Strings.Server_Response_OK;
+                OTP_User_Data.User_Data = JsonConvert.DeserializeObject<Modals.SolmeNexUserDetails>(Raw);
+                OTP_User_Data.Course_List = new Modals.WholeCourseData();
 
                 Models.Global_Responce R1 = await_Job_Get_Video_List(UD);
 

@@ -76,21 +76,21 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// The window closes after either message, whether the update succeeded or not. A null
-        /// response counts as a failure.
+        /// The window closes after either message, whether the update succeeded or not, and tells the
+        /// login window which through its DialogResult. A null response counts as a failure.
         /// </summary>
         private void Data_Uploader_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             this.IsEnabled = true;
             if (update_Profile_Response?.status == "success")
             {
-                MessageBoxResult result = MessageBox.Show("Profile Information Updated Successfully", "", MessageBoxButton.OK);
-                this.Close();
+                MessageBox.Show("Profile Information Updated Successfully", "", MessageBoxButton.OK);
+                this.DialogResult = true;
             }
             else
             {
                 MessageBox.Show("SERVER ERROR: Failed to fill profile", "", MessageBoxButton.OK);
-                this.Close();
+                this.DialogResult = false;
             }
 
         }
@@ -182,19 +182,13 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// All three requests run inside Dispatcher.Invoke, so they block the UI thread and not
-        /// this worker.
+        /// The three requests run on this worker, so the UI thread stays free while they wait.
         /// </summary>
         private void Retrive_Required_Data_DoWork(object sender, DoWorkEventArgs e)
         {
-            this.Dispatcher.Invoke(() =>
-            {
-                state_Response = ApiClient.GetStates().Result;
-                college_List_Response = ApiClient.GetColleges(UserData.User_Data.user_data.id, UserData.User_Data.jwt).Result;
-                qualification_Response = ApiClient.GetQualifications(UserData.User_Data.user_data.id, UserData.User_Data.jwt).Result;
-
-            });
-
+            state_Response = ApiClient.GetStates().Result;
+            college_List_Response = ApiClient.GetColleges(UserData.User_Data.user_data.id, UserData.User_Data.jwt).Result;
+            qualification_Response = ApiClient.GetQualifications(UserData.User_Data.user_data.id, UserData.User_Data.jwt).Result;
         }
 
         /// <summary>
@@ -224,10 +218,7 @@ namespace MelleTia
         {
             try
             {
-                this.Dispatcher.Invoke(() =>
-                {
-                    city_Response = ApiClient.GetCities(City_Result_State).Result;
-                });
+                city_Response = ApiClient.GetCities(City_Result_State).Result;
             }
             catch
             {
@@ -253,6 +244,32 @@ namespace MelleTia
         private void Category_Selector_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
 
+        }
+
+        /// <summary>
+        /// Keeps the choices in the fields that the uploader reads and starts it. Every choice, the
+        /// date of birth and both files are needed, since the uploader reads them all.
+        /// </summary>
+        private void Submit_Click(object sender, RoutedEventArgs e)
+        {
+            if (categoryCombo.SelectedItem == null || stateCombo.SelectedItem == null || cityCombo.SelectedItem == null
+                || qualificationCombo.SelectedItem == null || passingYearCombo.SelectedItem == null || dobPicker.SelectedDate == null
+                || (otherCollegeCheckBox.IsChecked == true ? String.IsNullOrWhiteSpace(otherCollegeTextBox.Text) : collegeCombo.SelectedItem == null)
+                || Sign_File == null || Id_Proof_File == null)
+            {
+                MessageBox.Show("Please fill in every field and upload the signature and the ID proof.", "", MessageBoxButton.OK);
+                return;
+            }
+
+            Selected_Category = categoryCombo.SelectedItem as Category;
+            Current_state = stateCombo.SelectedItem as State;
+            Current_City = cityCombo.SelectedItem as City;
+            Selected_Qualification = qualificationCombo.SelectedItem as Qualification;
+            Selected_College = collegeCombo.SelectedItem as College;
+            Passing_Year = passingYearCombo.SelectedItem.ToString();
+
+            this.IsEnabled = false;
+            uploader.RunWorkerAsync();
         }
 
         private void Sign_Upload_Click(object sender, RoutedEventArgs e)
@@ -352,5 +369,13 @@ namespace MelleTia
         {
 
         }
+    }
+
+    /// <summary>
+    /// The file of an upload that the user has not picked yet: none.
+    /// </summary>
+    internal static class FileInfoHolder
+    {
+        internal static FileInfo FileDetails => null;
     }
 }
