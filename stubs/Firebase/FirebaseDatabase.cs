@@ -190,7 +190,12 @@ namespace Firebase.Database
         {
             Action[] current;
             lock (Gate) current = watchers.ToArray();
-            foreach (var changed in current) changed();
+            // A watcher's failure stays with its subscriber, as it would on the service's stream; the writer does not see it.
+            foreach (var changed in current)
+            {
+                try { changed(); }
+                catch (Exception) { }
+            }
         }
     }
 }

@@ -228,7 +228,7 @@ namespace MelleTia
 
         private void Document_Uploader_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            var output = e.Result as string;
+            var output = e.Error == null ? e.Result as string : null;
 
             Dispatcher.Invoke(() =>
             {
@@ -241,20 +241,27 @@ namespace MelleTia
         /// <summary>The uploaded image's address is sent as an image message.</summary>
         private void ImageUploader_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            var output = e.Result as string;
+            var output = e.Error == null ? e.Result as string : null;
             if (string.IsNullOrEmpty(output)) return;
-            SendMessageAsync(new MessageToSend()
+            try
             {
-                id = pendingMessage,
-                message = output,
-                is_active = Server_Tags.active_message,
-                name = lastMessageText,
-                type = Server_Tags.is_private_i,
-                message_type = Server_Tags.is_image,
-                date = DateTimeOffset.UtcNow.AddHours(5).AddMinutes(30).ToUnixTimeSeconds().ToString().Substring(0, 10),
-                profile_picture = bookmarkLabel,
-                erp_token = courseName
-            });
+                SendMessageAsync(new MessageToSend()
+                {
+                    id = pendingMessage,
+                    message = output,
+                    is_active = Server_Tags.active_message,
+                    name = lastMessageText,
+                    type = Server_Tags.is_private_i,
+                    message_type = Server_Tags.is_image,
+                    date = DateTimeOffset.UtcNow.AddHours(5).AddMinutes(30).ToUnixTimeSeconds().ToString().Substring(0, 10),
+                    profile_picture = bookmarkLabel,
+                    erp_token = courseName
+                });
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.ToString(), "", MessageBoxButton.OK);
+            }
         }
 
         /// <summary>
@@ -300,8 +307,8 @@ namespace MelleTia
         {
 
             var s = e.Argument as OpenFileDialog;
-            // No try here, so an upload failure reaches the completed handler as e.Error, and
-            // reading e.Result there would then throw.
+            // No try here, so an upload failure reaches the completed handler as e.Error, which
+            // then sends nothing.
             e.Result = UploadDocumentAsync(s).Result;
 
 
