@@ -5,7 +5,7 @@ using System.Net;
 using RestSharp;
 using System.Net.NetworkInformation;
 using System.Security.Cryptography.X509Certificates;
-using static SQLite_Handler.Queries;
+using Newtonsoft.Json;
 using System.Windows.Markup;
 
 namespace MelleTia
@@ -15,9 +15,36 @@ namespace MelleTia
         public static string[] Error = new string[0];
         public static string Data = "";
 
-        // Base end-point fo rthe web-service
+        // Base end-point fo rthe web-service. The environment variable MELLETIA_API_URL (ending
+        // with "/") points it, and ApiClient.BaseUrl with it, at another server.
 
-        private static string Base_Endpoint = "https://api.learning.example/";
+        internal static string Base_Endpoint = Environment.GetEnvironmentVariable("MELLETIA_API_URL") ?? "https://api.learning.example/";
+
+        /// <summary>
+        /// Posts the fields as a form to Base_Endpoint + endpoint with the given headers (none when
+        /// null) and reads the JSON reply. Data keeps the raw reply. A server that cannot be
+        /// reached, or a reply that is not JSON, gives status false with the reason as message.
+        /// </summary>
+        public static Models.Global_Responce Call_Api(string endpoint, Dictionary<string, string> headers, Dictionary<string, string> post)
+        {
+            try
+            {
+                RestClient client = new RestClient(Base_Endpoint + endpoint);
+                RestRequest request = new RestRequest(Method.POST);
+                if (headers != null)
+                    foreach (KeyValuePair<string, string> header in headers)
+                        request.AddHeader(header.Key, header.Value);
+                foreach (KeyValuePair<string, string> field in post)
+                    request.AddParameter(field.Key, field.Value);
+                IRestResponse response = client.Execute(request);
+                Data = response.Content;
+                return JsonConvert.DeserializeObject<Models.Global_Responce>(response.Content) ?? new Models.Global_Responce { status = false, message = response.ErrorMessage ?? response.StatusDescription };
+            }
+            catch (Exception ex)
+            {
+                return new Models.Global_Responce { status = false, message = ex.Message };
+            }
+        }
 
         #region Authentication
 

@@ -84,5 +84,24 @@ namespace MelleTia
             }
             return operatingSystem;
         }
+
+        /// <summary>
+        /// The computer's maker from WMI, or "" where WMI cannot answer.
+        /// </summary>
+        public static string GetManufecturer()
+        {
+            try
+            {
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select Manufacturer from Win32_ComputerSystem"))
+                {
+                    foreach (ManagementBaseObject item in searcher.Get())
+                        return (item["Manufacturer"] ?? "").ToString();
+                }
+            }
+            catch (Exception)
+            {
+            }
+            return "";
+        }
     }
 }

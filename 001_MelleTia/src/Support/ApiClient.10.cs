@@ -61,7 +61,7 @@ namespace Support
             request.AddHeader("Authorization", AuthToken);
             // User-Agent carries the user ID rather than a client name.
             request.AddHeader("User-Agent", userID);
-            request.AddHeader("App-Version", App.App_Version.ToString(""));
+            request.AddHeader("App-Version", App.Version.ToString(""));
             request.AddHeader("App-Platform", "Desktop");
             request.AddHeader("App-FCM-Token", "Desktop");
 
@@ -112,7 +112,7 @@ namespace Support
                     result.status = "1";
 
                 else
-                    result.status = StatusCodes.HTTP_OK;
+                    result.status = "0";
 
 
                 return result;
@@ -144,7 +144,7 @@ namespace Support
             request.AddParameter("application/x-www-form-urlencoded; charset=utf-8", KeyText, ParameterType.RequestBody);
 
             request.AddHeader("Authorization", Token);
-            request.AddHeader("App-Version", App.App_Version.ToString(""));
+            request.AddHeader("App-Version", App.Version.ToString(""));
             request.AddHeader("App-Platform", "Desktop");
             request.AddHeader("App-FCM-Token", "Desktop");
 
@@ -195,6 +195,20 @@ namespace Support
             {
                 return new JwPlayer_response() { status = "0", message = "Something went wrong !" };
             }
+        }
+
+        /// <summary>
+        /// The position, maker and system that the live update reports, as JSON of
+        /// Location_Information and System_Information.
+        /// </summary>
+        private static string GetDeviceInfo()
+        {
+            return JsonConvert.SerializeObject(new Location_Information { lat = App.lat.ToString(), lng = App.lng.ToString(), manufacturer = Win_APIs.GetManufecturer(), os_version = Environment.OSVersion.VersionString });
+        }
+
+        private static string GetSystemInfo()
+        {
+            return JsonConvert.SerializeObject(new System_Information { lat = App.lat.ToString(), lng = App.lng.ToString(), manufacturer = Win_APIs.GetManufecturer(), os_version = Environment.OSVersion.VersionString, os = Environment.OSVersion.Platform.ToString(), processor = Environment.ProcessorCount.ToString(), ram = GC.GetGCMemoryInfo().TotalAvailableMemoryBytes.ToString() });
         }
     }
 }

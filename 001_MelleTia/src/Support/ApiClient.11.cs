@@ -269,6 +269,12 @@ namespace Support
             private string ResponseContent;
             private MelleTia.Modals.Registration_Status_Getting_Positive_Responce Result;
             private MelleTia.Modals.ServerNegetiveResponseType1 ErrorResponse;
+            void System.Runtime.CompilerServices.IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => GetRegistrationStatus(AccessToken, ApiKey));
+
+            [System.Diagnostics.DebuggerHidden]
+            void System.Runtime.CompilerServices.IAsyncStateMachine.SetStateMachine(System.Runtime.CompilerServices.IAsyncStateMachine stateMachine)
+            {
+            }
         }
     }
 }

@@ -79,8 +79,7 @@ namespace Support
                 var payload = $"SD{token}RD{sessionId}KD{deviceId}Guide_ID{appVersion}TimeTD{platform}TD";
                 payload = Crypto.Encrypt_API_Data(payload) + "," + Convert.ToBase64String(Encoding.UTF8.GetBytes(Crypto.IV));
                 request.AddParameter("encryptedObj", payload, ParameterType.RequestBody);
-                request.AddHeader("Content-Type", checksum);
-                request.AddHeader("Authorization", token);
+                request.AddHeader("Authorization", checksum);
                 request.AddHeader("Content-Length", "0");
                 request.AddHeader("Messaging-Client", "Mozilla");
                 request.AddHeader("Connection", "keep-alive");

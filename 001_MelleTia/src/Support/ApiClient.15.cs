@@ -24,9 +24,9 @@ namespace Support
 
                 string payload;
 
-                // A position holding a dot is sent unchanged. Anything else must parse as a number
-                // or the outer catch returns the generic failure.
-                switch (Position.Contains("."))
+                // A position holding a dot, or a word such as the list call's "learner", is sent
+                // unchanged. A whole number of seconds is written as a time.
+                switch (Position.Contains(".") || !double.TryParse(Position, out _))
                 {
                     case true:
                         {

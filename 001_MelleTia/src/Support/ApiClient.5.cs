@@ -336,6 +336,13 @@ namespace Support
 			private BasicDataAPIResponce course;
 
 			private ServerNegetiveResponseType1 errorResponse;
+
+			void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => GetBasicDataFromServer(ClientKey, SessionToken, DeviceId));
+
+			[DebuggerHidden]
+			void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine)
+			{
+			}
 		}
 	}
 }

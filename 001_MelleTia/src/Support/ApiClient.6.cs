@@ -116,8 +116,10 @@ namespace Support
 
 
         //Request For Whole Course : Subject , Material , Content
+        // Callers send their error and help-desk reports through it: user id, jwt, lecture id,
+        // the message and a title.
 
-        public static async Task<WholeCoursePositiveResponseFromServer> GetWholeCourseFromServer(string ClientKey, string DeviceId, string CourseId, string CourseTitle, string Semester)
+        public static async Task<WholeCoursePositiveResponseFromServer> GetWholeCourse(string ClientKey, string DeviceId, string CourseId, string CourseTitle, string Semester)
         {
             var endpoint = StringTable.GetString2(31571);
             var client = new RestClient(string.Concat(ApiClient.BaseUrl, endpoint));
@@ -192,6 +194,14 @@ namespace Support
 
 
 
+
+        /// <summary>
+        /// The report that a video or its chat ended, sent the same way as GetWholeCourse.
+        /// </summary>
+        public static Task<WholeCoursePositiveResponseFromServer> VideoStatus(string ClientKey, string DeviceId, string CourseId, string CourseTitle, string Semester)
+        {
+            return GetWholeCourse(ClientKey, DeviceId, CourseId, CourseTitle, Semester);
+        }
 
         //Request For SubjectList Layer 1 i.e. Form ALL POssible Materails of a Perticular Student
 

@@ -238,6 +238,16 @@ namespace Support
             private kGetLiveLat_LongResponseWithAUth Result;
 
             private string ResponseContent;
+
+            /// <summary>
+            /// The request is GetLiveClassData; the category, group and term slots it has are not
+            /// sent, so they stay empty here.
+            /// </summary>
+            void System.Runtime.CompilerServices.IAsyncStateMachine.MoveNext() => RunMachine(ref this.Builder, () => GetLiveClassData(this.AuthToken, this.ClientKey, this.FieldValue10, this.FieldValue11, "", "", "", this.FieldValue12, this.FieldValue13, this.FieldValue14));
+
+            void System.Runtime.CompilerServices.IAsyncStateMachine.SetStateMachine(System.Runtime.CompilerServices.IAsyncStateMachine stateMachine)
+            {
+            }
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Support {
             string Addintional = StringTable.GetString2(32264);
             var client = new RestClient(BaseUrl + Addintional);
 
-            var request = new RestRequest(Method.GET);
+            var request = new RestRequest(Method.POST);
 
             string content = StringTable.GetString2(30546) + UserAssociatedSales + StringTable.GetString2(31332) + PassKey + StringTable.GetString2(31123) + CourseCode + StringTable.GetString2(31154) + Subject + StringTable.GetString2(32202) + Month + StringTable.GetString2(31363) + Year + StringTable.GetString2(30195);
             // The encrypted payload is sent together with the Base64 of the IV, so the server can

@@ -14,6 +14,20 @@ namespace Support
 	{
 		private sealed partial class UpdateProfileStateMachine : IAsyncStateMachine
 		{
+			public int State;
+			public AsyncTaskMethodBuilder<Update_Profile_Response> Builder;
+			public Profile_Request_Parameters ProfileParameters;
+			public string AuthToken;
+			public string ApiKey;
+			private string Endpoint;
+			private RestClient Client;
+			private RestRequest ApiRequest;
+			private string EncryptedBody;
+			private IRestResponse Response;
+			private string Content;
+			private Update_Profile_Response Result;
+			private ServerNegetiveResponseType1 ErrorResponse;
+
 			/// <summary>
 			/// There is no await, so the whole call runs synchronously on the first MoveNext. The
 			/// builder is completed exactly once, by either SetException or SetResult.

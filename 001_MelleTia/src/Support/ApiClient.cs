@@ -1,16 +1,12 @@
 using Amazon;
-using Amazon.CognitoIdentity;
-using Amazon.CognitoIdentity.Model;
 using Amazon.Runtime;
 using Amazon.S3;
 using Amazon.S3.Transfer;
-using Firebase.Auth;
-using MaterialDesignThemes.Wpf;
 using Microsoft.Web.WebView2.Core;
 using Newtonsoft.Json;
 using MelleTia.Modals;
-using NHttp;
 using RestSharp;
+using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Diagnostics;
@@ -28,41 +24,40 @@ namespace Support
     internal partial class ApiClient
     {
         /// <summary>
+        /// The learning server's address, ending with "/". It is the one setting that Api_Manager
+        /// reads too, so both clients always talk to the same server.
+        /// </summary>
+        internal static string BaseUrl => MelleTia.Api_Manager.Base_Endpoint;
+
+        /// <summary>
+        /// Signs in through Api_Manager.User_Login (mobile, password, OTP, PC id and version) and
+        /// hands its reply on in the form the login window reads: status "success" or "failed",
+        /// the message, and data carrying jwt and user_data. The last argument is not sent.
+        /// </summary>
+        public static async Task<LoginPositiveResponseFromUser> Login_User(string mobile, string password, string pcId, double applicationVersion, string otp, string reserved)
+        {
+            LoginPositiveResponseFromUser result = new LoginPositiveResponseFromUser();
+            try
+            {
+                MelleTia.Models.Global_Responce reply = MelleTia.Api_Manager.User_Login(mobile, password, otp, pcId, applicationVersion);
+                result.status = reply.status ? "success" : "failed";
+                result.message = reply.message ?? string.Empty;
+                if (reply.data != null)
+                    result.data = Newtonsoft.Json.Linq.JToken.FromObject(reply.data).ToObject<SolmeNexUserDetails>();
+            }
+            catch (Exception exception)
+            {
+                result.status = "failed";
+                result.message = exception.Message;
+            }
+            return result;
+        }
+
+        /// <summary>
         /// Each public method here only packs its arguments into a state machine and starts it. The
         /// request itself runs inside the machine type, and the returned task completes when that
         /// machine sets its result or exception.
         /// </summary>
-        [DebuggerStepThrough]
-        public static Task<SubjectlistLayer2Response> GetSubjectListLayer2(string authToken, string apiKey, string userId, string section, string sessionId, string classId, string year)
-        {
-            // The machine is created fresh on every call, so concurrent calls never share argument
-            // fields or state.
-            ApiClient.SubjectListLayer2Machine machine = new ApiClient.SubjectListLayer2Machine();
-            // The builder must exist before Start, since the machine reports its result and
-            // exceptions through it. A default builder would not be tied to the task returned
-            // below.
-            machine.Builder = AsyncTaskMethodBuilder<SubjectlistLayer2Response>.Create();
-            machine.AuthToken = authToken;
-            machine.ApiKey = apiKey;
-            machine.UserId = userId;
-            machine.Section = section;
-            machine.SessionId = sessionId;
-            machine.ClassId = classId;
-            machine.Year = year;
-            // The starting state is read from EmbeddedData rather than written as a literal. Each
-            // method reads its own offset, which steps by 4 bytes (one Int32) from 7548 upward.
-            // Changing an offset or the embedded data changes where every machine begins.
-            machine.State = EmbeddedData.ReadInt32(7548);
-            // Start runs the machine synchronously on the calling thread until its first
-            // incomplete await. So every field, including State, must be assigned before this
-            // line, or the first step sees unset values.
-            machine.Builder.Start<ApiClient.SubjectListLayer2Machine>(ref machine);
-            // The Task comes from the builder that was passed to Start by ref. Faults inside the
-            // machine surface when this task is awaited, not as exceptions thrown from this
-            // method.
-            return machine.Builder.Task;
-        }
-
         [DebuggerStepThrough]
         public static Task<UserRegistrationResponse> RegisterUser(string authToken, string clientKey, string fieldValue1, string fieldValue2, string fieldValue3, string fieldValue4, string fieldValue5, string fieldValue6, string fieldValue7, string fieldValue8, string fieldValue9)
         {
@@ -202,19 +197,6 @@ namespace Support
         }
 
         [DebuggerStepThrough]
-        public static Task<Registration_Status_Getting_Positive_Responce> GetRegistrationStatus(string accessToken, string apiKey)
-        {
-            // The access token is stored before the api key, in the same order as the parameters.
-            ApiClient.RegistrationStatusMachine machine = new ApiClient.RegistrationStatusMachine();
-            machine.Builder = AsyncTaskMethodBuilder<Registration_Status_Getting_Positive_Responce>.Create();
-            machine.AccessToken = accessToken;
-            machine.ApiKey = apiKey;
-            machine.State = EmbeddedData.ReadInt32(7576);
-            machine.Builder.Start<ApiClient.RegistrationStatusMachine>(ref machine);
-            return machine.Builder.Task;
-        }
-
-        [DebuggerStepThrough]
         public static Task<WholeCoursePositiveResponseFromServer> GetWholeCoursePositive(string accessToken, string sessionId)
         {
             ApiClient.WholeCoursePositiveMachine machine = new ApiClient.WholeCoursePositiveMachine();
@@ -245,25 +227,6 @@ namespace Support
         }
 
         [DebuggerStepThrough]
-        public static Task<GetPDFLayerOne> GetPdfLayerOne(string userId, string authToken, string courseId, string layerOneParamA, string layerOneParamB)
-        {
-            ApiClient.PdfLayerOneMachine machine = new ApiClient.PdfLayerOneMachine();
-            // This machine and the one for layer three use lowercase field names (builder, state),
-            // unlike the others. Renaming them must be done in the machine type as well.
-            machine.builder = AsyncTaskMethodBuilder<GetPDFLayerOne>.Create();
-            machine.userId = userId;
-            machine.authToken = authToken;
-            machine.courseId = courseId;
-            machine.layerOneParamA = layerOneParamA;
-            machine.layerOneParamB = layerOneParamB;
-            // The offset continues the 4-byte sequence. Inserting a new method between existing
-            // ones would require shifting the data, not renumbering these calls.
-            machine.state = EmbeddedData.ReadInt32(7588);
-            machine.builder.Start<ApiClient.PdfLayerOneMachine>(ref machine);
-            return machine.builder.Task;
-        }
-
-        [DebuggerStepThrough]
         public static Task<GetPDFLayerthree> GetPdfLayerThree(string userId, string authToken, string courseId, string layerThreeParamA, string layerThreeParamB)
         {
             ApiClient.PdfLayerThreeMachine machine = new ApiClient.PdfLayerThreeMachine();
@@ -280,6 +243,26 @@ namespace Support
             return machine.builder.Task;
         }
 
+        /// <summary>
+        /// Asks whether the chat may start or end for this course and subject; the last argument
+        /// says which. The request runs in CourseDetailsFetcher.
+        /// </summary>
+        [DebuggerStepThrough]
+        public static Task<BasicData_Course> GetStartTimePermission(string userName, string token, string courseCode, string semester, string batch, string studentId)
+        {
+            ApiClient.CourseDetailsFetcher machine = new ApiClient.CourseDetailsFetcher();
+            machine.builder = AsyncTaskMethodBuilder<BasicData_Course>.Create();
+            machine.userName = userName;
+            machine.token = token;
+            machine.courseCode = courseCode;
+            machine.semester = semester;
+            machine.batch = batch;
+            machine.studentId = studentId;
+            machine.state = -1;
+            machine.builder.Start<ApiClient.CourseDetailsFetcher>(ref machine);
+            return machine.builder.Task;
+        }
+
         [DebuggerStepThrough]
         public static Task<VersionInfoPositiveResponseFromServer> GetVersionInfo(string authToken, string userId)
         {
@@ -292,6 +275,97 @@ namespace Support
             machine.State = EmbeddedData.ReadInt32(7596);
             machine.Builder.Start<ApiClient.VersionInfoStateMachine>(ref machine);
             return machine.Builder.Task;
+        }
+
+        /// <summary>
+        /// Runs one request to completion for a machine's MoveNext and completes its builder once,
+        /// with the reply or with the exception, as the hand-written machines do.
+        /// </summary>
+        private static void RunMachine<T>(ref AsyncTaskMethodBuilder<T> builder, Func<Task<T>> request)
+        {
+            T result;
+            try
+            {
+                result = request().GetAwaiter().GetResult();
+            }
+            catch (Exception exception)
+            {
+                builder.SetException(exception);
+                return;
+            }
+            builder.SetResult(result);
+        }
+
+        private sealed class UpdateLiveLatLongMachine : IAsyncStateMachine
+        {
+            public int State;
+            public AsyncTaskMethodBuilder<kUpdateLiveLat_LongResponse> Builder;
+            public string AuthToken, ClientKey, FieldValue10, FieldValue15, FieldValue16, FieldValue17, FieldValue18, FieldValue5, FieldValue19, FieldValue12, FieldValue13, FieldValue14, FieldValue20, FieldValue21;
+            public double Latitude, Longitude;
+            public LiveClassLocationUpdate LocationUpdate;
+
+            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => LiveLatLangApi(AuthToken, ClientKey, FieldValue10, Latitude, Longitude, FieldValue15, FieldValue16, FieldValue17, FieldValue18, FieldValue5, FieldValue19, LocationUpdate == LiveClassLocationUpdate.In, FieldValue12, FieldValue13, FieldValue14, FieldValue20, FieldValue21));
+
+            void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine) { }
+        }
+
+        private sealed class JwPlayerMachine : IAsyncStateMachine
+        {
+            public int State;
+            public AsyncTaskMethodBuilder<JwPlayer_response> Builder;
+            public string Token, VideoId;
+
+            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => Update_Users_JwPlayer_Timestamp(Token, VideoId));
+
+            void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine) { }
+        }
+
+        private sealed class WholeCoursePositiveMachine : IAsyncStateMachine
+        {
+            public int State;
+            public AsyncTaskMethodBuilder<WholeCoursePositiveResponseFromServer> Builder;
+            public string AccessToken, SessionId;
+
+            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => RequestWholeCourse(AccessToken, SessionId));
+
+            void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine) { }
+        }
+
+        private sealed class AdmitCardStateMachine : IAsyncStateMachine
+        {
+            public int State;
+            public AsyncTaskMethodBuilder<ServerPositiveResponce> Builder;
+            public string AccessToken, SessionId, FirstArgument, SecondArgument, ThirdArgument, FourthArgument;
+
+            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => AdmitCard(AccessToken, SessionId, FirstArgument, SecondArgument, ThirdArgument, FourthArgument));
+
+            void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine) { }
+        }
+
+        private sealed class PdfLayerThreeMachine : IAsyncStateMachine
+        {
+            public int state;
+            public AsyncTaskMethodBuilder<GetPDFLayerthree> builder;
+            public string userId, authToken, courseId, layerThreeParamA, layerThreeParamB;
+
+            void IAsyncStateMachine.MoveNext() => RunMachine(ref builder, () => GetPDFLayerThree(userId, authToken, courseId, layerThreeParamA, layerThreeParamB));
+
+            void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine) { }
+        }
+
+        /// <summary>
+        /// The version check sends neither the token nor the user id; the server answers the
+        /// versions that every client needs.
+        /// </summary>
+        private sealed class VersionInfoStateMachine : IAsyncStateMachine
+        {
+            public int State;
+            public AsyncTaskMethodBuilder<VersionInfoPositiveResponseFromServer> Builder;
+            public string authToken, userId;
+
+            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => CheckMCQBasedOnMinimumVersion());
+
+            void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine) { }
         }
     }
 }

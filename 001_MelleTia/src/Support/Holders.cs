@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using MelleTia.Modals;
+using RestSharp;
 
 namespace Support
 {
@@ -32,5 +33,26 @@ namespace Support
     internal static class SharedStateHolder
     {
         internal static object SharedState => null;
+    }
+
+    // The values that a finished request machine leaves in its working fields: none.
+    internal static class TextHolder
+    {
+        internal static string Label => null;
+    }
+
+    internal static class RestClientHolder
+    {
+        internal static RestClient ApiClient => null;
+    }
+
+    internal static class RestRequestHolder
+    {
+        internal static RestRequest ApiRequest => null;
+    }
+
+    internal static class RestResponseHolder
+    {
+        internal static IRestResponse RestResponse => null;
     }
 }
