@@ -12,6 +12,10 @@ namespace MelleTia
             public string status { get => statusValue; set => statusValue = value; }
             public string message { get => messageValue; set => messageValue = value; }
             public RemainingTimeResponseData data { get => dataValue; set => dataValue = value; }
+            /// <summary>
+            /// The players read the reply's data under this name.
+            /// </summary>
+            public RemainingTimeResponseData result { get => dataValue; }
         }
 
         public class PDFInfo

@@ -22,6 +22,10 @@ namespace MelleTia
             public string p_main { get; set; } = string.Empty;
             public string c_code { get; set; } = string.Empty;
             public string mobile { get; set; } = string.Empty;
+            /// <summary>
+            /// The contact text that the watermark falls back to.
+            /// </summary>
+            public string contact { get; set; } = string.Empty;
             public string gender { get; set; } = string.Empty;
             public string father_name { get; set; } = string.Empty;
             public string college_name { get; set; } = string.Empty;

@@ -32,8 +32,8 @@ namespace Support
             try
             {
                 // Only the text before the first '^' is decrypted and the rest is dropped; a reply
-                // with no '^' is used whole. A null body throws here and ends in the no-connection
-                // result.
+                // with no '^' is used whole. A null body throws here, and an empty one (no server)
+                // reads as no reply; both end in the no-connection result.
                 responseBodyasstring = responseBodyasstring.Split('^')[0];
                 responseBodyasstring = Crypto.Decrypt_API_Data(responseBodyasstring);
 
@@ -52,7 +52,7 @@ namespace Support
                     result.status = NegativeResult.status;
                     result.message = NegativeResult.message;
                 }
-                return result;
+                return result ?? throw new FormatException("The reply is empty.");
             }
             catch (Exception)
             {
@@ -95,7 +95,7 @@ namespace Support
                     result.status = NegativeResult.status;
                     result.message = NegativeResult.message;
                 }
-                return result;
+                return result ?? throw new FormatException("The reply is empty.");
             }
             catch (Exception)
             {

@@ -33,8 +33,8 @@ namespace Support
                 // Only the text before the first "!~~!" is decrypted; a body without that marker
                 // is used whole.
                 ResponseBody = ResponseBody.Split(new[] { "!~~!" }, StringSplitOptions.None).First();
-                // A null body or failed decryption lands in the outer catch and yields the fixed
-                // error result.
+                // A null or empty body or failed decryption lands in the outer catch and yields the
+                // fixed error result.
                 ResponseBody = Crypto.Decrypt_API_Data(ResponseBody);
 
 
@@ -65,7 +65,7 @@ namespace Support
 
 
 
-                return Result;
+                return Result ?? throw new FormatException("The reply is empty.");
 
             }
 
@@ -124,7 +124,7 @@ namespace Support
 
 
 
-                return Result;
+                return Result ?? throw new FormatException("The reply is empty.");
 
             }
 
