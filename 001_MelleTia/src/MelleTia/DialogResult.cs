@@ -14,7 +14,7 @@ namespace MelleTia
         //
         // Summary:
         //     The dialog box return value is OK (usually sent from a button labeled OK).
-        Ok = 0x1,
+        OK = 0x1,
         //
         // Summary:
         //     The dialog box return value is Yes (usually sent from a button labeled Yes).
@@ -23,5 +23,9 @@ namespace MelleTia
         // Summary:
         //     The dialog box return value is No (usually sent from a button labeled No).
         No = 0x3,
+        //
+        // Summary:
+        //     Nothing was chosen (the dialog box was closed without a button).
+        None = 0x4,
     }
 }

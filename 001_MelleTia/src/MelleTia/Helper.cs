@@ -72,6 +72,17 @@ namespace MelleTia
                 }
             }
         }
+        /// <summary>
+        /// A proxy counts as on when the system proxy settings send web traffic through another
+        /// host; the program refuses to run then.
+        /// </summary>
+        public static bool If_Proxy_Available()
+        {
+            Uri Target = new Uri("http://www.google.com");
+            IWebProxy Proxy = WebRequest.GetSystemWebProxy();
+            Uri Through = Proxy.GetProxy(Target);
+            return Proxy.IsBypassed(Target) == false && Through != null && Through != Target;
+        }
         public static Size Get_Screen_Size()
         {
             return new Size(SystemParameters.PrimaryScreenWidth, SystemParameters.PrimaryScreenHeight);

@@ -26,6 +26,23 @@ namespace MelleTia
         public event RunWorkerCompletedEventHandler RunWorkerComplete;
 
         /// <summary>
+        /// Runs the caller's work on the worker thread; its e.Result reaches RunWorkerComplete.
+        /// </summary>
+        private void Backgroungworker_DoWork(object sender, DoWorkEventArgs e)
+        {
+            DoWork?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// The busy window closes before the caller's completion handler runs on the UI thread.
+        /// </summary>
+        private void Backgroungworker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            Close();
+            RunWorkerComplete?.Invoke(this, e);
+        }
+
+        /// <summary>
         /// Runs when the window is first laid out, so the job starts only once the window is shown.
         /// RunWorkerAsync throws InvalidOperationException if the worker is still busy, so it must
         /// not be called again before completion.

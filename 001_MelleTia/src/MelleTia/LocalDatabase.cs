@@ -13,7 +13,7 @@ namespace MelleTia
         /// the class is first used. Assigning a new path later changes where the file is checked
         /// and created, not where queries connect.
         /// </summary>
-        public static string DatabaseFilePath = $@"{App.Local_Application_Path}MELLETIA.db";
+        public static string DatabaseFilePath = $@"{App.Local_Application_Path}\MELLETIA.db";
         /// <summary>
         /// The file is opened with the SQLite version 3 format. Every method below opens its own
         /// connection from this string and closes it again.
@@ -126,13 +126,20 @@ namespace MelleTia
         {
             // This call also creates the missing parent folder, so the folder exists before
             // CreateFile writes the file.
-            if (Database_File_Exist() is false)
+            bool New_File = Database_File_Exist() is false;
+            if (New_File)
             {
                 SQLiteConnection.CreateFile($@"{DatabaseFilePath}");
             }
             // This runs even when the file already exists, so tables added to DatabaseTables are
             // created in older files too.
             Create_Tables();
+            // userOnly holds the one user of this computer. A new file gets that row empty, and
+            // Update_Users (which has no where clause) fills it in.
+            if (New_File)
+            {
+                Insert_User("", "", "", "", "", "", "");
+            }
         }
 
         /// <summary>
@@ -289,6 +296,54 @@ namespace MelleTia
             }
         }
         #endregion
+        #region Get From Users
+        /// <summary>
+        /// Reads one column of the user row. The key is a column name of userOnly and goes into the
+        /// SQL text as it is, as in Update_Users. With no row or no value the result is "".
+        /// </summary>
+        public static string Get_From_Users(string key)
+        {
+            using (SQLiteConnection sqlite_conn = new SQLiteConnection($"{connectionString}"))
+            {
+                sqlite_conn.Open();
+                SQLiteCommand sqlite_cmd = new SQLiteCommand($"select {key} from userOnly limit 1", sqlite_conn);
+                object value = sqlite_cmd.ExecuteScalar();
+                sqlite_conn.Close();
+                return value == null || value is DBNull ? "" : value.ToString();
+            }
+        }
+        #endregion
+
+        #region Get Subject List
+        /// <summary>
+        /// Returns every row of the subjects table, one dictionary of column name and value per
+        /// subject, the same shape Update_Subjects takes.
+        /// </summary>
+        public static List<Dictionary<string, string>> Get_Subject_List()
+        {
+            List<Dictionary<string, string>> Subjects = new List<Dictionary<string, string>>();
+            using (SQLiteConnection sqlite_conn = new SQLiteConnection($"{connectionString}"))
+            {
+                sqlite_conn.Open();
+                SQLiteCommand sqlite_cmd = new SQLiteCommand("select * from subjects", sqlite_conn);
+                using (SQLiteDataReader reader = sqlite_cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        Dictionary<string, string> Subject = new Dictionary<string, string>();
+                        for (int i = 0; i < reader.FieldCount; i += 1)
+                        {
+                            Subject.Add(reader.GetName(i), reader.IsDBNull(i) ? "" : reader.GetValue(i).ToString());
+                        }
+                        Subjects.Add(Subject);
+                    }
+                }
+                sqlite_conn.Close();
+            }
+            return Subjects;
+        }
+        #endregion
+
         #region Insert Subjects
         /// <summary>
         /// This is for inserting subject in the subjects table.

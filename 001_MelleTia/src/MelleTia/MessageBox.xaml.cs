@@ -19,7 +19,7 @@ namespace MelleTia
         /// This field hides Window.DialogResult and starts at None, so a window closed without a
         /// choice reports None to the caller.
         /// </summary>
-        public MelleTia.DialogResult DialogResult = DialogResult.None;
+        public new MelleTia.DialogResult DialogResult = DialogResult.None;
 
         MessageBoxButton _Buttons;
 
@@ -155,6 +155,9 @@ namespace MelleTia
 
         private void Button_Right_MouseDown(object sender, MouseButtonEventArgs e)
         {
+            // Handled keeps the press from reaching Border_MouseDown, whose DragMove would
+            // run on the closed window.
+            e.Handled = true;
             if (Buttons == MessageBoxButton.OK)
                 DialogResult = DialogResult.OK;
 
@@ -172,6 +175,7 @@ namespace MelleTia
 
         private void Button_Middle_MouseDown(object sender, MouseButtonEventArgs e)
         {
+            e.Handled = true;
             if (Buttons == MessageBoxButton.OK)
                 DialogResult = DialogResult.None;
 
@@ -189,6 +193,7 @@ namespace MelleTia
 
         private void Button_Left_MouseDown(object sender, MouseButtonEventArgs e)
         {
+            e.Handled = true;
             DialogResult = DialogResult.Cancel;
             Close();
         }

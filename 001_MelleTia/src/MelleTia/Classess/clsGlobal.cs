@@ -21,5 +21,19 @@ namespace MelleTia.Classess
         public static string _VodLogger = _folderPath + @"\VodLogger.txt";
         public static string _otherLogger = _folderPath + @"\other.txt";
 
+        /// <summary>
+        /// The profile photo is read from _cloudUrl + "/" + _user_detail.student_photo, as a URI of
+        /// kind _UriKind. _SignleLogin keeps the dashboard topmost.
+        /// </summary>
+        public static string _cloudUrl = String.Empty;
+        public static UserDetail _user_detail = new UserDetail();
+        public static UriKind _UriKind = UriKind.Absolute;
+        public static bool _SignleLogin = false;
+
+        public class UserDetail
+        {
+            public string student_photo { get; set; } = String.Empty;
+        }
+
     }
 }
