@@ -64,24 +64,25 @@ namespace MelleTia
 
             int Started_At = 0;
             int Progress_Out_Of = 14;
+            // Each step reports (Started_At + step) of Progress_Out_Of as a percentage.
 
             // Initialize the Geo Locator Objects
             Initialize_Geo_Location_Objects();
             // Initialize_Geo_Location_Objects only subscribes to events. lat and lng stay 0 until
             // a PositionChanged event arrives.
-            Loader.ReportProgress(Started_At + 1 / Progress_Out_Of);
+            Loader.ReportProgress((Started_At + 1) * 100 / Progress_Out_Of);
 
             // Check if debugging Mode is on . it is on if the debug file is present
             Debugging = IsDebug();
-            Loader.ReportProgress(Started_At + 3 / Progress_Out_Of);
+            Loader.ReportProgress((Started_At + 3) * 100 / Progress_Out_Of);
 
             // Define Program Name
             Name = Assembly.GetExecutingAssembly().FullName.Split(',').First();
-            Loader.ReportProgress(Started_At + 5 / Progress_Out_Of);
+            Loader.ReportProgress((Started_At + 5) * 100 / Progress_Out_Of);
 
             // Get PC ID
             PC_ID = Helper.GetPCID();
-            Loader.ReportProgress(Started_At + 7 / Progress_Out_Of);
+            Loader.ReportProgress((Started_At + 7) * 100 / Progress_Out_Of);
 
             // Define Application Paths
             Local_Application_Path = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\" + Name;
@@ -98,10 +99,14 @@ namespace MelleTia
                 Directory.CreateDirectory(Desktop_Path);
             }
 
-            Loader.ReportProgress(Started_At + 9 / Progress_Out_Of);
+            Loader.ReportProgress((Started_At + 9) * 100 / Progress_Out_Of);
 
             Virtual_Machine = IsVirtualMachine();
-            Loader.ReportProgress(Started_At + 11 / Progress_Out_Of);
+            Loader.ReportProgress((Started_At + 11) * 100 / Progress_Out_Of);
+
+            // The local database and its tables are made once the folder it lives in exists.
+            LocalDatabase.Create_Database_File();
+            Loader.ReportProgress((Started_At + 13) * 100 / Progress_Out_Of);
 
         }
 

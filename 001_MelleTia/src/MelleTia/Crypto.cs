@@ -126,6 +126,22 @@ namespace MelleTia
             return plaintext;
         }
 
+        /// <summary>
+        /// The reverse of Decrypt(byte[]), with the same key and IV, so Decrypt reads back what this
+        /// writes (Settings.Save and Settings.Load).
+        /// </summary>
+        public static byte[] Encrypt(string plainText)
+        {
+            using (Rijndael rijAlg = Rijndael.Create())
+            {
+                rijAlg.Key = GetMD5(Key);
+                rijAlg.IV = GetMD5(IV);
+                ICryptoTransform encryptor = rijAlg.CreateEncryptor(rijAlg.Key, rijAlg.IV);
+                byte[] plainBytes = Encoding.UTF8.GetBytes(plainText);
+                return encryptor.TransformFinalBlock(plainBytes, 0, plainBytes.Length);
+            }
+        }
+
         public static string Decrypt_API_Data(string data)
         {
             RijndaelManaged cipher = new RijndaelManaged();

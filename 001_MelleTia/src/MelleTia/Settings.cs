@@ -59,8 +59,11 @@ namespace MelleTia
                 if (F.Directory.Exists == false) F.Directory.Create();
                 String Json = JsonConvert.SerializeObject(settings);
 
-                // FileMode.Create empties any existing file.
+                // FileMode.Create empties any existing file; it then holds the encrypted JSON that
+                // Load decrypts.
                 using (FileStream FileStream = new FileStream(settingsPath, FileMode.Create)) {
+                    byte[] byteArray = Crypto.Encrypt(Json);
+                    FileStream.Write(byteArray, 0, byteArray.Length);
                     FileStream.Close();
                 }
 

@@ -42,6 +42,16 @@ namespace MelleTia
             T1.Start();
         }
 
+        /// <summary>
+        /// The first tick stops the timer and starts the start-up work, so it runs once.
+        /// </summary>
+        private void Timer_Tick(object sender, EventArgs e)
+        {
+            T1.Stop();
+            if (Bloader.IsBusy == false)
+                Bloader.RunWorkerAsync();
+        }
+
         private void Close_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             System.Windows.Application.Current.Shutdown();
@@ -76,7 +86,7 @@ namespace MelleTia
         private void Loader_DoWork(object sender, DoWorkEventArgs e)
         {
             App.Initialize_Data(Bloader);
-            Bloader.ReportProgress(1);
+            Bloader.ReportProgress(100);
         }
         #endregion
     }

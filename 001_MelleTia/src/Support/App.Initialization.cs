@@ -27,6 +27,8 @@ namespace Support
                     return;
                 }
 
+                // The local file server (SharedState) runs for the whole session.
+                SharedState.Start_Server();
                 GC.Collect();
                 MelleTia.App app = new MelleTia.App();
                 app.InitializeComponent();
@@ -43,22 +45,43 @@ namespace Support
 
         /// <summary>
         /// Errors from any thread land here; the report is sent before the message is shown, then
-        /// the app shuts down.
+        /// the app shuts down. The process ends when this handler returns, so it waits for the
+        /// report, and the message and shutdown run on the UI thread.
         /// </summary>
-        private static async void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs args)
+        private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs args)
         {
-            await ApiClient.GetWholeCourse(String.Empty, String.Empty, String.Empty, args.ExceptionObject.ToString() + M.ExceptionErrorLocation, MelleTia.Helper.Stack_Trace(11, M.ExceptionFrom));
-            MelleTia.MessageBox.Show(M.Exception + args.ExceptionObject.ToString(), "", System.Windows.MessageBoxButton.OK);
-            System.Windows.Application.Current.Shutdown();
+            Send_Report(args.ExceptionObject.ToString() + M.ExceptionErrorLocation, MelleTia.Helper.Stack_Trace(11, M.ExceptionFrom));
+            System.Windows.Application.Current.Dispatcher.Invoke(() =>
+            {
+                MelleTia.MessageBox.Show(M.Exception + args.ExceptionObject.ToString(), "", System.Windows.MessageBoxButton.OK);
+                System.Windows.Application.Current.Shutdown();
+            });
+        }
+
+        /// <summary>
+        /// Sends the crash report on a pool thread and waits for it; a report that cannot be sent
+        /// does not stop the message that follows.
+        /// </summary>
+        private static void Send_Report(string Error, string Location)
+        {
+            try
+            {
+                System.Threading.Tasks.Task.Run(() => ApiClient.GetWholeCourse(String.Empty, String.Empty, String.Empty, Error, Location)).Wait();
+            }
+            catch (Exception)
+            {
+            }
         }
 
         /// <summary>
         /// Errors on the UI thread; when the exception has no stack trace, one is built by
         /// Helper.Stack_Trace so the report always carries a location.
         /// </summary>
-        private static async void Dispatcher_UnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs args)
+        private static void Dispatcher_UnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs args)
         {
-            await ApiClient.GetWholeCourse(String.Empty, String.Empty, String.Empty, args.Exception.Message + M.ExceptionErrorLocation, args.Exception.StackTrace != null ? args.Exception.StackTrace : MelleTia.Helper.Stack_Trace(11, M.ExceptionFrom));
+            // Handled keeps WPF from ending the program before the report and the message.
+            args.Handled = true;
+            Send_Report(args.Exception.Message + M.ExceptionErrorLocation, args.Exception.StackTrace != null ? args.Exception.StackTrace : MelleTia.Helper.Stack_Trace(11, M.ExceptionFrom));
             MelleTia.DialogResult result = MelleTia.MessageBox.Show(M.Exception + args.Exception.ToString(), "", System.Windows.MessageBoxButton.OK);
             System.Windows.Application.Current.Shutdown();
         }

@@ -12,11 +12,25 @@ namespace Support
 
         public const double DefaultScale = 5.6;
 
-        public static System.Web.Http.HttpServer server;
+        public static HttpServer server;
 
         public static bool debugging;
 
         public static string debugFilePath;
+
+        /// <summary>
+        /// Starts the local file server on the loopback address: each request gets the file of
+        /// that path under the working directory. ListenPort 0 takes a free port, and ListenPort
+        /// then holds the port in use.
+        /// </summary>
+        public static void Start_Server()
+        {
+            server = new HttpServer();
+            server.EndPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, ListenPort);
+            server.RequestReceived += Http_Request;
+            server.Start();
+            ListenPort = server.EndPoint.Port;
+        }
 
         [STAThread]
         private static void Http_Request(object? sender, HttpRequestEventArgs e)

@@ -1,19 +1,20 @@
 using System;
+using System.IO;
 
 namespace MelleTia.Classess
 {
     /// <summary>
     /// Paths are built once from the app base directory, which ends in a separator, so the result
-    /// is BaseDirectory plus "Logs".
+    /// is BaseDirectory plus "Logs". The Logs folder is created then, before the first log write.
     /// </summary>
     public static class clsGlobal
     {
         public static string _DtFormat = "yyyyMMdd h:mm:ss";
         public static string _installedFile = String.Empty;
 
-        public static string _folderPath = AppDomain.CurrentDomain.BaseDirectory + "Logs";
+        public static string _folderPath = Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + "Logs").FullName;
         /// <summary>
-        /// Log paths use a backslash separator and nothing here creates the Logs folder.
+        /// Log paths use a backslash separator.
         /// </summary>
         public static string _kgetAPIRelatedLogger = _folderPath + @"\kgetAPIRelatedLogger.txt";
         public static string _kupdateAPIRelatedLogger = _folderPath + @"\kUpdateAPIRelatedLogger.txt";
