@@ -93,7 +93,7 @@ namespace MelleTia
                 // picker for the preview. Reselect_file_Click reverses this.
                 RowFileSelect.Height = new GridLength(0.0D);
                 RowUpload.Height = new GridLength(0.0D);
-                RowPreview.Height = new GridLength(1.0D);
+                RowPreview.Height = new GridLength(1.0D, GridUnitType.Star);
                 PdfUploadButton.Visibility = Visibility.Hidden;
                 PreviewImage.Visibility = Visibility.Visible;
                 // A PDF has no image preview, so a fixed icon stands in for it.
@@ -121,7 +121,7 @@ namespace MelleTia
                 }
                 RowFileSelect.Height = new GridLength(0.0D);
                 RowUpload.Height = new GridLength(0.0D);
-                RowPreview.Height = new GridLength(1.0D);
+                RowPreview.Height = new GridLength(1.0D, GridUnitType.Star);
 
                 PdfUploadButton.Visibility = Visibility.Hidden;
                 PreviewImage.Visibility = Visibility.Visible;
@@ -140,7 +140,7 @@ namespace MelleTia
                 // on the two buttons carry each other's labels.
                 if (Question_Cancel || Required || Question_Paper.Count() > 1)
                 {
-                    RowFileSelect.Height = new GridLength(1.0D);
+                    RowFileSelect.Height = new GridLength(1.0D, GridUnitType.Star);
                     RowPreview.Height = new GridLength(0.0D);
                     RowUpload.Height = new GridLength(0.0D);
                     RowInstructions.Height = new GridLength(0.0D);
@@ -171,7 +171,7 @@ namespace MelleTia
 
         private void Reselect_file_Click(object sender, RoutedEventArgs e)
         {
-            RowFileSelect.Height = new GridLength(1.0D);
+            RowFileSelect.Height = new GridLength(1.0D, GridUnitType.Star);
             RowPreview.Height = new GridLength(0.0D);
             RowUpload.Height = new GridLength(0.0D);
             OptionsPanel.Visibility = Visibility.Visible;
@@ -206,7 +206,7 @@ namespace MelleTia
                     return;
                 }
                 RowProgress.Height = new GridLength(0.0D);
-                RowStatus.Height = new GridLength(1.0D);
+                RowStatus.Height = new GridLength(1.0D, GridUnitType.Star);
 
                 var backgroundworker = new BackgroundWorker();
                 backgroundworker.DoWork += Document_Uploader_DoWorkAsync;

@@ -84,7 +84,6 @@ namespace MelleTia
                 myDispatcherTimer.Stop();
                 Time = 60;
                resendText.Text = StringTable.GetString(18272);
-                resendText.MouseDown += TextBlock_MouseDown;
                 resendText.Cursor = System.Windows.Input.Cursors.Hand;
             }
             else
@@ -99,9 +98,9 @@ namespace MelleTia
         {
             FinalCode = CodeNeedToSent == false ? "" : inputBox.Text;
 
-            // The code is required only once the button shows the submit label, which is set after
-            // a code was sent.
-            if (submitButton.Text == StringTable.GetString(18300))
+            // The code is required only when one is being checked and the button shows the submit
+            // label, which is set after a code was sent.
+            if (CodeNeedToSent && submitButton.Text == StringTable.GetString(18300))
             {
                 if (string.IsNullOrWhiteSpace(FinalCode))
                 {
@@ -166,7 +165,7 @@ namespace MelleTia
 
                 Report.Set(responce.message);
 
-                System.Windows.Forms.DialogResult S = MessageBox.Show(responce.message, StringTable.GetString(686), MessageBoxButton.OK);
+                MelleTia.DialogResult S = MessageBox.Show(responce.message, StringTable.GetString(686), MessageBoxButton.OK);
             }
             catch (Exception s)
             {
@@ -192,9 +191,9 @@ namespace MelleTia
 
         private void TextBlock_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            // Since CodeNeedToSent is now true, Button_Right_MouseDown refills FinalCode from
-            // inputBox, replacing the empty value.
-            if (myDispatcherTimer.IsEnabled == true) { CodeNeedToSent = true; FinalCode = ""; Button_Right_MouseDown(null, null); }
+            // Once the countdown has ended, a click asks the server for a new code: with
+            // CodeNeedToSent false, Button_Right_MouseDown sends no typed code.
+            if (myDispatcherTimer.IsEnabled == false) { CodeNeedToSent = false; FinalCode = ""; Button_Right_MouseDown(null, null); }
         }
 
         private void Blank(object sender, EventArgs e)

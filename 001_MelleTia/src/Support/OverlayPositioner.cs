@@ -52,6 +52,7 @@ namespace Support
             overlay = new MelleTia.frmVideoOverlay();
             overlay.Topmost = true;
             overlay.ShowInTaskbar = false;
+            overlayPosition = new System.Windows.Point(-1, -1);
         }
 
         public string Text
@@ -108,10 +109,9 @@ namespace Support
             if (overlayPosition.X == -1 && overlayPosition.Y == -1)
                 overlayPosition = new Point(150, 150);
 
-            else
-            {
-                var screenPosition = overlay.PointToScreen(overlayPosition);
-            }
+            // overlayPosition is a screen position; BringToTop moves the window to Left and Top.
+            overlay.Left = overlayPosition.X;
+            overlay.Top = overlayPosition.Y;
 
             overlay.OverlayText.Text = Text;
 
@@ -122,15 +122,17 @@ namespace Support
         {
             try
             {
-                // Translating the origin to itself yields (0,0), and PointFromScreen then treats
-                // that as a screen point, so localOrigin is the control-relative position of the
-                // screen's top-left corner.
+                // Translating the origin to itself yields (0,0), and PointToScreen then gives the
+                // screen position of the control's top-left corner, so the bounds below lie over
+                // the control on screen.
                 System.Windows.Point origin = webView.TranslatePoint(new System.Windows.Point(0.0, 0.0), webView);
-                System.Windows.Point localOrigin = webView.PointFromScreen(origin);
+                System.Windows.Point localOrigin = webView.PointToScreen(origin);
                 double minX = localOrigin.X + 10.0;
                 double minY = localOrigin.Y + 10.0;
-                double maxX = localOrigin.X + webView.Width - (10.0 + overlay.Width);
-                double maxY = localOrigin.Y + webView.Height - (10.0 + overlay.Height);
+                // The control is sized by its layout, so its actual size is used (Width and Height
+                // stay unset).
+                double maxX = localOrigin.X + webView.ActualWidth - (10.0 + overlay.Width);
+                double maxY = localOrigin.Y + webView.ActualHeight - (10.0 + overlay.Height);
                 // When the overlay plus the 10-unit margins does not fit, for example a 300-wide
                 // view with a 290-wide overlay gives minX 10 and maxX 0, the previous position is
                 // kept.
