@@ -126,20 +126,13 @@ namespace MelleTia
         {
             // This call also creates the missing parent folder, so the folder exists before
             // CreateFile writes the file.
-            bool New_File = Database_File_Exist() is false;
-            if (New_File)
+            if (Database_File_Exist() is false)
             {
                 SQLiteConnection.CreateFile($@"{DatabaseFilePath}");
             }
             // This runs even when the file already exists, so tables added to DatabaseTables are
             // created in older files too.
             Create_Tables();
-            // userOnly holds the one user of this computer. A new file gets that row empty, and
-            // Update_Users (which has no where clause) fills it in.
-            if (New_File)
-            {
-                Insert_User("", "", "", "", "", "", "");
-            }
         }
 
         /// <summary>

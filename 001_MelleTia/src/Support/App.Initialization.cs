@@ -27,8 +27,15 @@ namespace Support
                     return;
                 }
 
-                // The local file server (SharedState) runs for the whole session.
-                SharedState.Start_Server();
+                // The local file server (SharedState) runs for the whole session; without a free
+                // loopback port the program still starts.
+                try
+                {
+                    SharedState.Start_Server();
+                }
+                catch (Exception)
+                {
+                }
                 GC.Collect();
                 MelleTia.App app = new MelleTia.App();
                 app.InitializeComponent();
