@@ -693,7 +693,6 @@ namespace MelleTia
         {
             try
             {
-                is_volume_changed = true;
                 webView.CoreWebView2.ExecuteScriptAsync("document.getElementById(\"p1\").Vjs.volume(" + e.NewValue.ToString(CultureInfo.InvariantCulture) + ");");
             }
             catch { }

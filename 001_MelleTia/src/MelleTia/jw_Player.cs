@@ -98,7 +98,6 @@ namespace MelleTia
             // The watermark window and the keyboard hook exist before anything uses them.
             watermarkWindow = new watermark();
             _hook = new GlobalKeyboardHook();
-            VideoPlayBack = new List<Resume_Video_Info>();
             jw_Player_Update_Script = new DispatcherTimer() { Interval = TimeSpan.FromMilliseconds(500) };
             jw_Player_Update_Script.Tick += jw_PlayerTimer_Tick;
             jw_PlayerTimer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(1) };
