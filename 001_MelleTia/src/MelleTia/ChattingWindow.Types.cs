@@ -1,28 +1,12 @@
 using System.Collections.Generic;
 using Firebase.Auth;
 using Firebase.Database;
-using Support;
 
 namespace MelleTia
 {
     namespace Modals
     {
-        /// <summary>
-        /// The chat's message kinds, state words and node names. They are the entries that the
-        /// chat's other senders and readers read from the string table at the same places.
-        /// </summary>
-        public static class Server_Tags
-        {
-            public static string is_pdf => StringTable.GetString2(3114);
-            public static string is_image => StringTable.GetString2(3121);
-            public static string is_text => StringTable.GetString2(24451);
-            public static string is_private_i => StringTable.GetString2(3027);
-            public static string active_message => StringTable.GetString2(3594);
-            // Node of the support chat's messages, and of its typing flags.
-            public static string liveconcharsa => "liveconcharsa";
-            public static string is_writing => "is_writing";
-        }
-
+        /// <summary>The state word of an active message, as the support chat's PDF send names it.</summary>
         public static class APIURL
         {
             public static string concharsa => Server_Tags.active_message;
