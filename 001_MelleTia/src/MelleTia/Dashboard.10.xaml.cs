@@ -1,4 +1,3 @@
-using MelleTia.Lecture_tab_views;
 using MelleTia.Modals;
 using Support;
 using System;
@@ -6,7 +5,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Security.Cryptography;
-using System.Web.Http.Results;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -21,7 +19,7 @@ namespace MelleTia
     /// </summary>
     public partial class Dashboard : Window
     {
-        async void Window_Activating(object sender, EventArgs e)
+        private async void ChattingRoom_On_Bookmark_Delete(object sender, EventArgs e)
         {
             try
             {
@@ -36,7 +34,7 @@ namespace MelleTia
                 // The timer starts before the message box because MessageBox.Show blocks this
                 // handler, so Tick can fire only while the prompt is open. 600000 ms is 10
                 // minutes.
-                liveTimerOne.Tick += new EventHandler(Window_Activating_Tick);
+                liveTimerOne.Tick += new EventHandler(Window_Activating_Tick1);
                 liveTimerOne.Interval = TimeSpan.FromMilliseconds(600000);
                 liveTimerOne.Start();
                 MessageBoxResult result1 = System.Windows.MessageBox.Show("Do You Want To Delete This Bookmark?", "Bookmark", MessageBoxButton.YesNo);
@@ -66,7 +64,7 @@ namespace MelleTia
                 videoPlayer.markshow();
             }
         }
-        async void Window_Activating1(object sender, EventArgs e)
+        private async void Jw_ChattingRoom_On_Bookmark_Delete(object sender, EventArgs e)
         {
             try
             {
@@ -105,7 +103,7 @@ namespace MelleTia
                 jwPlayerView.markshow1();
             }
         }
-        async void At_Bookmark_Add_Click(object sender, EventArgs e)
+        public async void chattingroom_add_bookmark(object sender, EventArgs e)
         {
             try
             {
@@ -118,7 +116,7 @@ namespace MelleTia
                 catch { }
                 AddBookmark info = new AddBookmark(lecture_current_time);
                 info.Topmost = is_topmost;
-                liveTimerOne.Tick += new EventHandler(Window_Activating_Tick);
+                liveTimerOne.Tick += new EventHandler(Window_Activating_Tick1);
                 // 300000 ms is 5 minutes, the longest the dialog can stay open before the first
                 // Tick.
                 liveTimerOne.Interval = TimeSpan.FromMilliseconds(300000);

@@ -1,26 +1,22 @@
-using Microsoft.Win32;
 using MelleTia.Modals;
 using MelleTia.Classes;
 using MelleTia.Controls;
-using RestSharp;
 using Support;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using System.Management;
 using System.Net.NetworkInformation;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using Windows.Media.Playback;
 
 namespace MelleTia
 {
     public partial class Dashboard : System.Windows.Window, System.Windows.Markup.IComponentConnector {
         
-        private async void Window_Activating(object sender, EventArgs e)
+        public async void jw_chattingroom_add_bookmark(object sender, EventArgs e)
         {
             try
             {

@@ -1,8 +1,5 @@
 using MelleTia.Modals;
-using MelleTia.UTILITIES;
 using MelleTia.Models;
-using RestSharp;
-using bribeTro.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -16,9 +13,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using Newtonsoft.Json;
 using System.Security.Cryptography;
-using Microsoft.Win32;
-using MelleTia.Controls.ChattingRoom;
-using MelleTia.Googles;
 
 namespace MelleTia
 {
@@ -351,20 +345,5 @@ namespace MelleTia
             }
         }
 
-        private async void ChattingRoom_On_Bookmark_Delete(object sender, EventArgs e)
-        {
-        }
-
-        private async void Jw_ChattingRoom_On_Bookmark_Delete(object sender, EventArgs e)
-        {
-         
-        }
-
-        public async void chattingroom_add_bookmark(object sender, EventArgs e)
-        {
-        }
-        public async void jw_chattingroom_add_bookmark(object sender, EventArgs e)
-        {
-        }
     }
 }

@@ -1,10 +1,8 @@
-using biTsSCommonClasses;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using System.Management;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -12,13 +10,8 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using MelleTia.Classess;
 using MelleTia.Controls;
-using MelleTia.Functions;
 using MelleTia.Modals;
-using MelleTia.Popups;
-using NHttp;
-using RestSharp;
 using static MelleTia.Classess.APIServices;
-using static MelleTia.Diagnoses_Window;
 
 namespace MelleTia
 {
@@ -41,23 +34,6 @@ namespace MelleTia
 
         }
 
-        /// <summary>
-        /// Each present viewer gets its key refresh on the UI thread. Absent ones are skipped.
-        /// </summary>
-        private void Window_Activating_Tick1(object sender, EventArgs e)
-        {
-            this.Dispatcher.Invoke(new Action(() =>
-            {
-                if (videoPlayer != null)
-                    videoPlayer.testupdateLicenseKeyForTestingPurpality();
-                if (activePDFviewer != null)
-                    activePDFviewer.testupdateLicenseKeyForTestingPurpality();
-                if (jwPlayerView != null)
-                    jwPlayerView.testupdateLicenseKeyForTestingPurpality();
-
-            }));
-
-        }
         public async void showpdfsaver(object sender, EventArgs e)
         {
             try

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -9,19 +8,12 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Firebase.Database.Query;
 using Newtonsoft.Json;
-using WPFCustomMessageBox;
 using Formatting = Newtonsoft.Json.Formatting;
 using System.ComponentModel;
 using System.Net;
 using Path = System.IO.Path;
-using Microsoft.Web.WebView2.Core;
-using ObjectDumper;
 using Forms = System.Windows.Forms;
-using biTsStLogger;
 using MelleTia.Models;
-using RestSharp;
-using System.Web;
-using Microsoft.Web.WebView2.Wpf;
 using System.Threading.Tasks;
 
 namespace MelleTia

@@ -9,14 +9,9 @@ using MelleTia.Modals;
 using System.Net.Http;
 using System.Windows.Threading;
 using Newtonsoft.Json;
-using System.Management;
 using System.Runtime.InteropServices;
 using System.Net.Http.Headers;
 using System.Net.NetworkInformation;
-using static MelleTia.DataBaseHandler;
-using System.Windows.Forms;
-using Microsoft.Win32;
-using Microsoft.Web.WebView2.Core;
 using Support;
 
 namespace MelleTia

@@ -7,13 +7,9 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.IO;
 using System.Windows.Threading;
-using System.Data.SQLite;
-using Data;
-using SatelliteLib;
 using Newtonsoft.Json;
 using MelleTia.Models;
 using MelleTia.Modals;
-using RestSharp;
 using Support;
 
 namespace MelleTia

@@ -9,16 +9,12 @@ using System.Threading.Tasks;
 using System.Windows;
 
 using System.Windows.Controls;
-using Microsoft.Web.WebView2.Core;
-using Backend;
 
 using MelleTia.Modals;
 using MaterialDesignThemes.Wpf;
 using System.Net.Http;
-using System.Management;
 using Newtonsoft.Json;
 using MelleTia.Classess;
-using server_project.Modals;
 using Support;
 using Keys = System.Windows.Forms.Keys;
 

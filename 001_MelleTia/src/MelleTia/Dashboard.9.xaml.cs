@@ -1,15 +1,10 @@
 namespace MelleTia
 {
     using Support;
-    using biTsSCommonClasses;
-    using Microsoft.Web.WebView2.Core;
     using Modals;
     using Newtonsoft.Json;
-    using RestSharp;
     using System;
-    using System.Data.SQLite;
     using System.Linq;
-    using System.Management;
     using System.Net.NetworkInformation;
     using System.Windows;
     using System.Windows.Threading;

@@ -94,15 +94,15 @@ namespace MelleTia
 
 		public List<Modals.SubjectList> pdflist;
 
-		private List<TopicList> pdfTopics;
+		private List<Modals.TopicList> pdfTopics;
 
-		private List<StreamList> pdfStreams;
+		private List<Modals.StreamList> pdfStreams;
 
-		private List<StreamList> playlist;
+		private List<Modals.StreamList> playlist;
 
-		private List<TopicList> subjectTopics;
+		private List<Modals.TopicList> subjectTopics;
 
-		private List<StreamList> streamItems;
+		private List<Modals.StreamList> streamItems;
 
 		public string subjecttype;
 
@@ -178,7 +178,7 @@ namespace MelleTia
 
 		private Feedback_Data feedbackData;
 
-		private StreamList selectedStream;
+		private Modals.StreamList selectedStream;
 
 		private GetEncryptedURLPositiveResponse encryptedUrlResponse;
 
@@ -196,131 +196,13 @@ namespace MelleTia
 
 		private string pendingTitle;
 
-		private History viewHistory;
+		private Models.History viewHistory;
 
 		public string PDF_File_Path;
 
 		private int pendingIndex;
 
 		private bool isFeatureThreeEnabled;
-
-		internal Border mainBorder;
-
-		internal Grid topBarGrid;
-
-		internal Grid sideMenuGrid;
-
-		internal Grid contentHostGrid;
-
-		internal Grid notesGrid;
-
-		internal Grid pdfGrid;
-
-		internal Grid liveGrid;
-
-		internal Grid subjectGrid;
-
-		internal Grid topicGrid;
-
-		internal Grid streamGrid;
-
-		internal Grid videoGrid;
-
-		internal Grid historyGrid;
-
-		internal Grid feedbackGrid;
-
-		internal Grid chatGrid;
-
-		internal Grid loaderGrid;
-
-		internal TextBlock titleText;
-
-		internal Button backButton;
-
-		internal Label welcomeLabel;
-
-		internal PackIcon menuIcon;
-
-		internal TextBlock greetingText;
-
-		internal Grid profileGrid;
-
-		internal Label userNameLabel;
-
-		internal Grid backgroundGrid;
-
-		internal ImageBrush backgroundBrush;
-
-		internal TextBlock statusText;
-
-		internal Run dateRun;
-
-		internal Run timeRun;
-
-		internal Run countRun;
-
-		internal TextBlock emailText;
-
-		internal TextBlock mobileText;
-
-		internal TextBlock validityText;
-
-		internal Grid courseGrid;
-
-		internal ListView courseListView;
-
-		internal Grid emptyStateGrid;
-
-		internal Label emptyStateLabel;
-
-		internal WrapPanel cardWrapPanel;
-
-		internal Grid cardGrid;
-
-		internal TextBlock cardTitleText;
-
-		internal TextBlock cardSubtitleText;
-
-		internal TextBlock cardCountText;
-
-		internal TextBlock cardDateText;
-
-		internal TextBlock cardStatusText;
-
-		internal StackPanel CardsPanel;
-
-		internal Grid menuOverlayGrid;
-
-		internal ScrollViewer CourseScroll;
-
-		internal WrapPanel CoursesWrap;
-
-		internal ProgressBar LoadingBar;
-
-		internal TextBlock statusText2;
-
-		internal Label PdfLoadingLabel;
-
-		internal Grid footerGrid;
-
-		internal Grid headerGrid;
-
-		internal StackPanel breadcrumbPanel;
-
-		internal Label breadcrumbLabel;
-
-		internal Grid detailGrid;
-
-		internal Image logoImage;
-
-		internal TextBlock clockText;
-
-		internal TextBlock dateText;
-
-		internal Border shadowBorder;
-
-		private bool isClosing;
 
 		public Dashboard(Notes_and_Notification_Data Notification_Data, AllInOneUserData Data, Login Login_Window)
 		{
