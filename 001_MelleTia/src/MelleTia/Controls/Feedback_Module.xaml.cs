@@ -1,6 +1,7 @@
 using MelleTia.Modals;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -119,34 +120,34 @@ namespace MelleTia.Controls
             // larger values.
             if (Value > 4)
             {
-                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/5_Star.png");
-                AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/5_Star.png");
-                AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/10.png");
-                AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/5_Star.png");
-                AnswerImage5.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/5_Star.png");
+                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/5_Star.png");
+                AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/5_Star.png");
+                AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/10.png");
+                AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/5_Star.png");
+                AnswerImage5.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/5_Star.png");
 
             }
             else if (Value > 3)
             {
-                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/4_Emoji.png");
-                AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/4_Emoji.png");
-                AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/9.png");
-                AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/4_Emoji.png");
+                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/4_Emoji.png");
+                AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/4_Emoji.png");
+                AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/9.png");
+                AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/4_Emoji.png");
             }
             else if (Value > 2)
             {
-                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/3_Emoji.png");
-                AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/3_Emoji.png");
-                AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/8.png");
+                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/3_Emoji.png");
+                AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/3_Emoji.png");
+                AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/8.png");
             }
             else if (Value > 1)
             {
-                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/2_Emoji.png");
-                AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/2_Emoji.png");
+                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/2_Emoji.png");
+                AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/2_Emoji.png");
             }
             else if (Value > 0)
             {
-                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/1_Emoji.png");
+                AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/1_Emoji.png");
             }
 
 
@@ -167,34 +168,34 @@ namespace MelleTia.Controls
                 switch (Rating)
                 {
                     case 5:
-                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/5_Star.png");
-                        AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/5_Star.png");
-                        AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/10.png");
-                        AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/5_Star.png");
-                        AnswerImage5.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/5_Star.png");
+                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/5_Star.png");
+                        AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/5_Star.png");
+                        AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/10.png");
+                        AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/5_Star.png");
+                        AnswerImage5.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/5_Star.png");
                         break;
 
                     case 4:
-                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/4_Emoji.png");
-                        AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/4_Emoji.png");
-                        AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/9.png");
-                        AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/4_Emoji.png");
+                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/4_Emoji.png");
+                        AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/4_Emoji.png");
+                        AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/9.png");
+                        AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/4_Emoji.png");
 
                         break;
 
                     case 3:
-                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/3_Emoji.png");
-                        AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/3_Emoji.png");
-                        AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/8.png");
+                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/3_Emoji.png");
+                        AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/3_Emoji.png");
+                        AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/8.png");
                         break;
 
                     case 2:
-                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/2_Emoji.png");
-                        AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/2_Emoji.png");
+                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/2_Emoji.png");
+                        AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/2_Emoji.png");
                         break;
 
                     case 1:
-                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/1_Emoji.png");
+                        AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/1_Emoji.png");
 
                         break;
 
@@ -205,14 +206,14 @@ namespace MelleTia.Controls
 
         private void show_normal()
         {
-            AnswerImage5.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/10-small.png");
+            AnswerImage5.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/10-small.png");
 
-            AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/10-small.png");
+            AnswerImage3.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/10-small.png");
 
-            AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/10-small.png");
-            AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/10-small.png");
+            AnswerImage4.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/10-small.png");
+            AnswerImage2.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/10-small.png");
 
-            AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("CrewLearn;component/Resource/Images/Emoji/10-small.png");
+            AnswerImage1.Source = (ImageSource)Helper.GetImageFromResource("MelleTia;component/Resource/Images/Emoji/10-small.png");
 
         }
 
@@ -290,6 +291,9 @@ namespace MelleTia.Controls
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            // The five rating icons start at the small default image.
+            show_normal();
+
             // Questions must be built before the visibility checks below, because those checks
             // read QuestionsPanel.Children.Count.
             Get_Question();
@@ -327,9 +331,9 @@ namespace MelleTia.Controls
 
         private void Get_Question()
         {
-            // Each question gets its own t value, which starts at 30 and grows by 20 per question.
-            // With three questions the values are 30, 50 and 70.
-            int t = 30;
+            // Each question gets its number, 1 to n. A reload builds the questions afresh.
+            int t = 1;
+            QuestionsPanel.Children.Clear();
 
             try
             {
@@ -351,15 +355,65 @@ namespace MelleTia.Controls
             foreach (Modals.Question_list Question_Data in Local_Feedback_Data.question_list)
             {
                 Feedback_Question Control_New_Feedback_Question = new Feedback_Question(Question_Data, t);
-                // The width comes from the panel's current ActualWidth minus 50, read once when
-                // the question is created. Later resizes do not update it here.
-                Control_New_Feedback_Question.Width = QuestionsPanel.ActualWidth - 50;
+                // The width comes from the panel's current ActualWidth minus 50 (0 before layout);
+                // UserControl_SizeChanged updates it on later resizes.
+                Control_New_Feedback_Question.Width = Math.Max(0, QuestionsPanel.ActualWidth - 50);
 
                 QuestionsPanel.Children.Add(Control_New_Feedback_Question);
 
-                t = t + 20;
+                t = t + 1;
             }
 
+        }
+
+        /// <summary>
+        /// One entry per question, in the order shown: the option chosen, or "" where none was
+        /// chosen.
+        /// </summary>
+        public string[] GetAnswers()
+        {
+            return QuestionsPanel.Children.OfType<Feedback_Question>().Select(Question => Question.Answer == null ? "" : Question.Answer.option).ToArray();
+        }
+
+        /// <summary>
+        /// AnswerGrid1 to AnswerGrid5 stand for the ratings 1 to 5.
+        /// </summary>
+        private int Rating_Of(object sender)
+        {
+            return Array.IndexOf(new[] { AnswerGrid1, AnswerGrid2, AnswerGrid3, AnswerGrid4, AnswerGrid5 }, sender) + 1;
+        }
+
+        private void Answer_Mouse_Enter(object sender, MouseEventArgs e)
+        {
+            show_normal();
+            Display_Rating_Icon(Rating_Of(sender));
+        }
+
+        private void Answer_Mouse_Down(object sender, MouseButtonEventArgs e)
+        {
+            Rating = Rating_Of(sender);
+            Display_Rating();
+        }
+
+        private void Skip_Click(object sender, MouseButtonEventArgs e)
+        {
+            Skipped = true;
+            SkipFeedback?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void Next_Button_Click(object sender, RoutedEventArgs e)
+        {
+            Feedback = FeedbackTextBox.Text;
+            Submitted = true;
+            SubmitFeedback?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void UserControl_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            foreach (Feedback_Question Question in QuestionsPanel.Children)
+            {
+                Question.Width = Math.Max(0, QuestionsPanel.ActualWidth - 50);
+            }
         }
 
         public void Hide_Skip()
