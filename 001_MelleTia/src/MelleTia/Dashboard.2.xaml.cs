@@ -32,7 +32,7 @@ namespace MelleTia
         {
             this.Dispatcher.Invoke((Action)(() =>
             {
-                BlurEffect blur = (BlurEffect)LogoTxtBlur.Effect;
+                BlurEffect blur = (BlurEffect)logoImage.Effect;
                 DoubleAnimation doubleAnimation = new DoubleAnimation();
                 doubleAnimation.From = 0;
                 doubleAnimation.To = 100;
@@ -49,14 +49,17 @@ namespace MelleTia
         }
         private async void BeginLoadAsync()
         {
-            G_events.chattingRoom.Visibility = Visibility.Collapsed;
-            subjectGrids.Dispatcher.Invoke(new Action(() =>
+            if (chattingWindow != null)
+                chattingWindow.Visibility = Visibility.Collapsed;
+            subjectGrid.Dispatcher.Invoke(new Action(() =>
             {
                 LoadingBar.Visibility = Visibility.Collapsed;
                 statusText2.Visibility = Visibility.Visible;
                 PdfLoadingLabel.Visibility = Visibility.Visible;
                 breadcrumbPanel.Children.Clear();
             }));
+            // The notes view's top level: the course cards.
+            MySubject_Click(null, null);
         }
         private async void BeginRefreshAsync()
         {
@@ -64,6 +67,8 @@ namespace MelleTia
             statusText2.Visibility = Visibility.Collapsed;
             PdfLoadingLabel.Visibility = Visibility.Collapsed;
             breadcrumbPanel.Children.Clear();
+            // The subjects view's top level: the course cards.
+            MyCourse_Click(null, null);
         }
         private void ApplyNoticeStyles()
         {
@@ -86,6 +91,7 @@ namespace MelleTia
             LoadingBar.Visibility = Visibility.Collapsed;
             statusText2.Visibility = Visibility.Visible;
             PdfLoadingLabel.Visibility = Visibility.Collapsed;
+            breadcrumbPanel.Children.Clear();
             bool cool = true;
             // Cards alternate their last argument, starting true for each list, so the two lists
             // stripe independently.
@@ -94,6 +100,7 @@ namespace MelleTia
                 Grid subject = new Grid();
                 subject.Style = FindResource("NoticeGridTheme") as Style;
                 subject.Children.Add(new Controls.Notice(singleNotification.creation_time, Constant.notificationsubject, singleNotification.text, cool));
+                breadcrumbPanel.Children.Add(subject);
                 cool = cool == true ? false : true;
             }
             // Reset so the important notes list starts its striping with the same value as the
@@ -104,17 +111,34 @@ namespace MelleTia
                 Grid subject = new Grid();
                 subject.Style = FindResource("NoticeGridTheme") as Style;
                 subject.Children.Add(new Controls.Notice(singleImportantNotes.id, singleImportantNotes.subject_name, singleImportantNotes.title, cool));
+                breadcrumbPanel.Children.Add(subject);
                 cool = cool == true ? false : true;
             }
         }
+        /// <summary>
+        /// An expired course opens nothing: its card only brings up this notice.
+        /// </summary>
         private void EXpireCourse_Click(object sender, MouseButtonEventArgs e)
         {
-            MessageBoxResult dialogResult = MessageBox.Show("", "", MessageBoxButton.YesNo);
+            DialogResult dialogResult = MessageBox.Show("", "", MessageBoxButton.YesNo);
         }
 
+        /// <summary>
+        /// A course card of the subjects view: its subjects become the cards, Back returns to the
+        /// courses. When the course's basic data asks for an admit card, that dialog comes first.
+        /// </summary>
         private async void Subject_Click(object sender, MouseButtonEventArgs e)
         {
-
+            CourseList course = CardData(sender) as CourseList;
+            courseid = course.id;
+            subjectlist = course.subject_list;
+            await AskAdmitCard();
+            cardWrapPanel.Children.Clear();
+            foreach (var x in subjectlist)
+            {
+                AddCard(cardWrapPanel, Topic_Click, x.is_live == "liveclasses" ? "liveclasses" : x.image_icon, x.title, x);
+            }
+            subjecttype = "subjectlist";
         }
 
         /// <summary>
@@ -126,7 +150,8 @@ namespace MelleTia
         {
             try
             {
-                var result = Task.Run(() => { return Feedback_PositiveResponse_API.feedback_result(SubjectId); }).Result;
+                // The chosen video carries its feedback form.
+                var result = selectedStream.feedback_data;
                 if (result.status == "success")
                 {
                     feedbackData = result.data;
@@ -144,9 +169,21 @@ namespace MelleTia
                 return false;
             }
         }
+        /// <summary>
+        /// A course card of the notes view: its subjects become the cards, Back returns to the
+        /// courses.
+        /// </summary>
         private async void PDFSubject_Click(object sender, MouseButtonEventArgs e)
         {
-         
+            CourseList course = CardData(sender) as CourseList;
+            courseid = course.id;
+            pdflist = course.subject_list;
+            CoursesWrap.Children.Clear();
+            foreach (var x in pdflist)
+            {
+                AddCard(CoursesWrap, PDFTopic_Click, x.image_icon, x.title, x);
+            }
+            pdftype = "subjectlist";
         }
         /// <summary>
         /// Decrypts Base64 Rijndael text in CBC mode with a 256-bit block, so the key and IV
@@ -197,9 +234,92 @@ namespace MelleTia
             }
             return running;
         }
+        /// <summary>
+        /// A video or PDF card. A locked item asks for the subject's activation; a PDF is
+        /// downloaded and opened in the viewer; a video opens in its player, with the chat window
+        /// (bookmarks, feedback) beside it and the access-withdrawal check running while it plays.
+        /// </summary>
         private async void vedioPlayer_click(object sender, MouseButtonEventArgs e)
         {
-
+            selectedStream = CardData(sender) as Modals.StreamList;
+            if (selectedStream.is_locked == "1")
+            {
+                Subject_Activator activator = new Subject_Activator(subjectlist.Find(x => x.id == subjectid));
+                activator.ShowDialog();
+                return;
+            }
+            lectureid = selectedStream.id;
+            Video_Id = selectedStream.id;
+            chatnode = selectedStream.chat_node;
+            if (IsDocument(selectedStream))
+            {
+                tempText = selectedStream.file_url;
+                pendingValueA = System.IO.Path.GetTempPath() + "MelleTia_" + selectedStream.id + ".pdf";
+                pdfdownload = true;
+                legacyTimer.Start();
+                return;
+            }
+            bool islive = selectedStream.is_live == "1";
+            TrySubmitFeedback(courseid, subjectid);
+            chattingWindow = new ChattingWindow(userData.User_Data.user_data.name, islive ? chatnode : "", chatnode, false, userid, ERP_Token, userEmail, feedbackData, courseid, subjectid, topicid, Video_Id, selectedStream.media_id, selectedStream.video_type);
+            chattingWindow.Security_Video_Close += ChattingRoom_Security_Video_Close;
+            chattingWindow.Display_Image_Big += ChattingRoom_Display_Image_Big;
+            chattingWindow.close_imageg_big += ChattingRoom_Display_Image_close;
+            chattingWindow.Pause_Video += ChattingRoom_Pause_Video;
+            chattingWindow.Play_Video += ChattingRoom_Play_Video;
+            if (selectedStream.video_type == "jw")
+            {
+                jwPlayerView = new jw_Player();
+                jwPlayerView.address = selectedStream.file_url;
+                jwPlayerView.videoid = Video_Id;
+                jwPlayerView.courseid = courseid;
+                jwPlayerView.userid = userid;
+                jwPlayerView.userid1 = userid;
+                jwPlayerView.jwt = token;
+                jwPlayerView.token = selectedStream.token;
+                jwPlayerView.mediaId1 = selectedStream.media_id;
+                jwPlayerView.totaltiming = selectedStream.playtime;
+                jwPlayerView.remaningtime = selectedStream.remaining_time;
+                jwPlayerView.islive = islive;
+                jwPlayerView.chatcheck = true;
+                jwPlayerView.chatPanel.Children.Add(chattingWindow);
+                chattingWindow.On_Add_Bookmark_Click1 += jw_chattingroom_add_bookmark;
+                chattingWindow.On_Bookmark_Click1 += jw_ChattingRoom_On_Bookmark_Click;
+                chattingWindow.On_Bookmark_Delete1 += Jw_ChattingRoom_On_Bookmark_Delete;
+                jwPlayerView.Closed += (s, a) => { kUpdateLiveLat_Long3.Stop(); StopActivationTimer1(); };
+                jwPlayerView.Show();
+                kUpdateLiveLat_Long3.Start();
+            }
+            else
+            {
+                videoPlayer = new VedioPlayer();
+                videoPlayer.address = selectedStream.file_url;
+                videoPlayer.videoid = Video_Id;
+                videoPlayer.courseid = courseid;
+                videoPlayer.userid = userid;
+                videoPlayer.jwt = token;
+                videoPlayer.token = selectedStream.token;
+                videoPlayer.totaltiming = selectedStream.playtime;
+                videoPlayer.remaningtime = selectedStream.remaining_time;
+                videoPlayer.islive = islive;
+                videoPlayer.chatcheck = true;
+                videoPlayer.chatHost.Children.Add(chattingWindow);
+                chattingWindow.On_Add_Bookmark_Click += chattingroom_add_bookmark;
+                chattingWindow.On_Bookmark_Click += ChattingRoom_On_Bookmark_Click;
+                chattingWindow.On_Bookmark_Delete += ChattingRoom_On_Bookmark_Delete;
+                chattingWindow.Restrict_Video_Play += ChattingRoom_Restrict_Video_Play;
+                chattingWindow.Popup_Shown += ChattingRoom_Popup_Shown;
+                chattingWindow.Popup_Hidden += ChattingRoom_Popup_Hidden;
+                chattingWindow.Feedback_Skipped += ChattingRoom_Feedback_Skipped;
+                chattingWindow.Feedback_Submit += Show_Feedback;
+                videoPlayer.Check_Feedback_Triger_Time_and_Show += Player_Check_Feedback_Triger_Time_and_Show;
+                videoPlayer.updateremainingtime += updateremaningtimeonui1;
+                videoPlayer.Closed += (s, a) => { kUpdateLiveLat_Long2.Stop(); StopActivationTimer1(); };
+                videoPlayer.Show();
+                kUpdateLiveLat_Long2.Start();
+            }
+            EnableDisableChattingFeature1();
+            UpdateAllBookmarks();
         }
         /// <summary>
         /// Great-circle distance by the spherical law of cosines, returned in metres. Inputs are

@@ -34,6 +34,24 @@ namespace MelleTia
 
         }
 
+        /// <summary>
+        /// Each present viewer gets its key refresh on the UI thread. Absent ones are skipped.
+        /// The check timer (EnableDisableChattingFeature1) runs it while a player is open.
+        /// </summary>
+        private void Window_Activating_Tick2(object sender, EventArgs e)
+        {
+            this.Dispatcher.Invoke(new Action(() =>
+            {
+                if (videoPlayer != null)
+                    videoPlayer.testupdateLicenseKeyForTestingPurpality();
+                if (activePDFviewer != null)
+                    activePDFviewer.testupdateLicenseKeyForTestingPurpality();
+                if (jwPlayerView != null)
+                    jwPlayerView.testupdateLicenseKeyForTestingPurpality();
+
+            }));
+
+        }
         public async void showpdfsaver(object sender, EventArgs e)
         {
             try

@@ -36,9 +36,9 @@ namespace MelleTia
         {
             this.Dispatcher.Invoke(() =>
             {
-                this.DcPercentageLbl.Visibility = Visibility.Visible;
-                this.DcPercentageLbl.Content = (e.ProgressPercentage.ToString() + "%").ToString();
-                this.Data_Grid.IsEnabled = true;
+                this.PdfLoadingLabel.Visibility = Visibility.Visible;
+                this.PdfLoadingLabel.Content = (e.ProgressPercentage.ToString() + "%").ToString();
+                this.CoursesWrap.IsEnabled = true;
                 // The percentage stays shown until a report of exactly 100 arrives. If the
                 // download ends without one, the label stays visible.
                 if (e.ProgressPercentage != 100)
@@ -46,7 +46,7 @@ namespace MelleTia
                     return;
                 }
 
-                this.DcPercentageLbl.Visibility = Visibility.Collapsed;
+                this.PdfLoadingLabel.Visibility = Visibility.Collapsed;
             });
         }
 
@@ -135,11 +135,24 @@ namespace MelleTia
             }
             return new string(returnChar.ToArray());
         }
+        /// <summary>
+        /// A subject card of the subjects view: its topics become the cards, Back returns to the
+        /// subjects.
+        /// </summary>
         async private void Topic_Click(object sender, MouseButtonEventArgs e)
         {
             string type = "Topic";
+            Modals.SubjectList subject = CardData(sender) as Modals.SubjectList;
+            subjectid = subject.id;
+            subjectTopics = subject.topic_list;
+            cardWrapPanel.Children.Clear();
+            foreach (var x in subjectTopics)
+            {
+                AddCard(cardWrapPanel, stream_Click, x.is_live == "liveclasses" ? "liveclasses" : x.image_icon, x.title, x);
+            }
+            subjecttype = "topiclist";
             // OrderByKey with LimitToFirst(1) returns at most the one entry with the lowest key.
-            var historyItems = await Client.FirebaseDatabase.Child("history").OrderByKey().LimitToFirst(1).OnceAsync<History>();
+            var historyItems = await Client.FirebaseDatabase.Child("history").OrderByKey().LimitToFirst(1).OnceAsync<KnowledgeHistory>();
 
             // On an empty result this loop does nothing and "KnowledgeHistory" keeps whatever
             // value it held before.
@@ -163,15 +176,60 @@ namespace MelleTia
             e.Handled = true;
         }
 
+        /// <summary>
+        /// A topic card. In the subjects view its videos and PDFs become cards that open them; in
+        /// the notes view (Ischeck "false") its PDFs become note rows that download and open.
+        /// Back returns to the topics either way.
+        /// </summary>
         async private void stream_Click(object sender, MouseButtonEventArgs e)
         {
             string type = "Stream";
+            Modals.TopicList topic = CardData(sender) as Modals.TopicList;
+            topicid = topic.id;
+            if (Ischeck == "false")
+            {
+                pdfStreams = topic.stream_list.Where(IsDocument).ToList();
+                CoursesWrap.Children.Clear();
+                foreach (var x in pdfStreams)
+                {
+                    string local = $"{App.Local_Application_Path}pdficons\\{x.id}_{x.title}_Icon.png";
+                    bool saved = File.Exists(local);
+                    Controls.Notes note = new Controls.Notes(FileType.PDF, x.title, x.id, "", saved ? local : x.file_url, x.thumbnail_url, saved ? 2 : 0, x);
+                    note.Click += Note_Click;
+                    CoursesWrap.Children.Add(note);
+                }
+                pdftype = "topiclist";
+            }
+            else
+            {
+                playlist = topic.stream_list;
+                streamItems = playlist;
+                cardWrapPanel.Children.Clear();
+                foreach (var x in playlist)
+                {
+                    AddCard(cardWrapPanel, vedioPlayer_click, x.thumbnail_url, x.title == "" ? x.description : x.title, x);
+                }
+                subjecttype = "streamlist";
+            }
             e.Handled = true;
         }
+        /// <summary>
+        /// A subject card of the notes view: its topics become the cards, Back returns to the
+        /// subjects.
+        /// </summary>
         async private void PDFTopic_Click(object sender, MouseButtonEventArgs e)
         {
 
             string type = "Pdf";
+            Modals.SubjectList subject = CardData(sender) as Modals.SubjectList;
+            subjectid = subject.id;
+            pdfTopics = subject.topic_list;
+            CoursesWrap.Children.Clear();
+            foreach (var x in pdfTopics)
+            {
+                AddCard(CoursesWrap, stream_Click, x.image_icon, x.title, x);
+            }
+            pdftype = "pdflist";
 
             e.Handled = true;
         }
@@ -190,7 +248,7 @@ namespace MelleTia
         {
             Dispatcher.Invoke(() =>
             {
-                FinishVideoSession();
+                VModule_Exited1();
 
             });
 
@@ -202,7 +260,7 @@ namespace MelleTia
             {
                 // PlayLocalVideo is marshalled to the UI thread, so this worker thread only waits
                 // for it to finish.
-                PlayLocalVideo();
+                OpenVideo();
             });
 
 
@@ -334,6 +392,7 @@ namespace MelleTia
 
             breadcrumbLabel.Visibility = Visibility.Visible;
             streamGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            ShowNotifications();
             footerGrid.Visibility = Visibility.Visible;
             backButton.Visibility = Visibility.Visible;
             menuIcon.Visibility = Visibility.Visible;

@@ -19,15 +19,16 @@ namespace MelleTia
     public partial class Dashboard 
     {
         /// <summary>
-        /// Opens a note: a note in State 1 is queued for download, and any other state opens its
-        /// file in the viewer behind a modal loading dialog.
+        /// Opens a note: a note in State 0 (WAITING) is queued for download, and any other state
+        /// opens its file in the viewer behind a modal loading dialog.
         /// </summary>
         private void Note_Click(object sender, EventArgs e)
         {
             var current_Note = sender as Controls.Notes;
-            // State 1 is the only state that starts a download; the completion handler moves the
-            // note to State 2, so a second click after that opens the viewer.
-            if (current_Note.State == 1)
+            // State 0 is the only state that starts a download; the download shows State 1 and
+            // the completion handler moves the note to State 2, so a click after that opens the
+            // viewer.
+            if (current_Note.State == 0)
             {
                 // The note goes into notesList before the download starts; the completion handler
                 // removes it again by reference.
@@ -55,7 +56,7 @@ namespace MelleTia
         {
             // DoWork runs off the UI thread, so opening the file is marshalled back to the
             // dispatcher because it touches UI elements.
-            this.Dispatcher.Invoke(new Action(OpenPdfFile));
+            this.Dispatcher.Invoke(new Action(OpenPdf));
         }
 
         /// <summary>
@@ -91,8 +92,8 @@ namespace MelleTia
 
         /// <summary>
         /// Rebuilds the previous list level from lists already cached in memory. Two independent
-        /// stacks exist: Ischeck "subjectlist" uses pdftype over CoursesWrap, and any other value
-        /// uses subjecttype over cardWrapPanel.
+        /// stacks exist: Ischeck "false" (the notes view) uses pdftype over CoursesWrap, and any
+        /// other value uses subjecttype over cardWrapPanel.
         /// </summary>
         private void backbutton_click(object sender, RoutedEventArgs e)
         {
@@ -112,7 +113,7 @@ namespace MelleTia
                 // Leaving a list cancels PDF-download mode, so the next card click is treated as
                 // navigation.
                 pdfdownload = false;
-                if (Ischeck == "subjectlist")
+                if (Ischeck == "false")
                 {
 
                     CoursesWrap.Children.Clear();
@@ -156,7 +157,7 @@ namespace MelleTia
                         {
                             Grid Result = new Grid();
                             Result.Style = FindResource("BlackGrid") as Style;
-                            Result.MouseDown += PDFchapter_click;
+                            Result.MouseDown += stream_Click;
                             var objThickness = new Thickness();
                             objThickness.Left = 5;
                             objThickness.Right = 5;

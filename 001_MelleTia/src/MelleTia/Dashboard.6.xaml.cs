@@ -21,17 +21,17 @@ namespace MelleTia
     {
         private void GetVideoSize_LogChatViewer()
         {
-            BM.Close_Application(null, null);
+            videoPlayer.Close_Application(null, null);
         }
 
         private void GetStartTimePermission()
         {
-            Task<BasicData_Course> result = ApiClient.GetStartTimePermission(AllInOneUserData.User_Data.user_data.id, AllInOneUserData.User_Data.jwt, courseid, subjectid, chatnode, "StartPermisson");
+            Task<BasicData_Course> result = ApiClient.GetStartTimePermission(userData.User_Data.user_data.id, userData.User_Data.jwt, courseid, subjectid, chatnode, "StartPermisson");
         }
 
         private void GetEndTimePermission()
         {
-            Task<BasicData_Course> result = ApiClient.GetStartTimePermission(AllInOneUserData.User_Data.user_data.id, AllInOneUserData.User_Data.jwt, courseid, subjectid, chatnode, "EndPermisson");
+            Task<BasicData_Course> result = ApiClient.GetStartTimePermission(userData.User_Data.user_data.id, userData.User_Data.jwt, courseid, subjectid, chatnode, "EndPermisson");
         }
 
         private void StopActivationTimer()
@@ -55,7 +55,9 @@ namespace MelleTia
 
         private void EnableDisableChattingFeature1()
         {
-            timer_tw.Tick += new EventHandler(Window_Activating_Tick1);
+            // One subscription however often a player opens.
+            timer_tw.Tick -= Window_Activating_Tick2;
+            timer_tw.Tick += new EventHandler(Window_Activating_Tick2);
             timer_tw.Interval = TimeSpan.FromMilliseconds(500);
             timer_tw.Start();
         }
@@ -70,14 +72,14 @@ namespace MelleTia
             }
             else
             {
-                string username = AllInOneUserData.User_Data.user_data.name;
+                string username = userData.User_Data.user_data.name;
                 string doubtnode = "";
                 string password = "";
-                string profilepicture = AllInOneUserData.User_Data.user_data.profile_picture;
+                string profilepicture = userData.User_Data.user_data.profile_picture;
 
-                doubtnode = FirebaseHelperV5.doubtManagement.doubt_node;
-                password = FirebaseHelperV5.doubtManagement.doubt_password;
-                string allowparticipantunmute = FirebaseHelperV5.doubtManagement.allow_participant_to_unmute;
+                doubtnode = chattingWindow.doubtManagement.doubt_node;
+                password = chattingWindow.doubtManagement.doubt_password;
+                string allowparticipantunmute = chattingWindow.doubtManagement.allow_participant_to_unmute;
 
                 course_id1 = courseid;
                 subject_id1 = subjectid;
@@ -87,14 +89,14 @@ namespace MelleTia
                 // Marks the user online for this course, subject, topic and video before the
                 // session program starts; the ids are copied into the *_id1 fields first so the
                 // status and the arguments carry the same values.
-                FirebaseHelperV5.UpdateStatus(new UpdateChattingStatusMessage() { erp_token = ERP_Token, name = username, online = "true", profile_picture = "", type = "common", course_id = course_id1, subject_id = subject_id1, topic_id = topic_id1, video_id = video_id1 });
+                chattingWindow.UpdateStatus(new UpdateChattingStatusMessage() { erp_token = ERP_Token, name = username, online = "true", profile_picture = "", type = "common", course_id = course_id1, subject_id = subject_id1, topic_id = topic_id1, video_id = video_id1 });
 
                 string cd_uploader = AppDomain.CurrentDomain.BaseDirectory + "Uploader/Uploader.exe";
                 string Ar = "";
                 // Argument order is positional and must match what the uploader program reads; the
                 // token and unmute flag are not quoted, so a value containing a space would shift
                 // every later argument.
-                Ar = "\"" + ERP_Token + "\"" + " " + "\"" + username + "\"" + " " + "\"" + course_id1 + "\"" + " " + "\"" + topic_id1 + "\"" + " " + "\"" + doubtnode + "\"" + " " + "\"" + chatnode + "\"" + " " + "\"" + password + "\"" + " " + "\"" + AllInOneUserData.User_Data.user_data.email + "\"" + " " + "\"" + subject_id1 + "\"" + " " + "\"" + video_id1 + "\"" + " " + "\"" + AllInOneUserData.User_Data.user_data.id + "\"" + " " + AllInOneUserData.User_Data.jwt + " " + allowparticipantunmute + " " + "\"" + profilepicture+ "\"";
+                Ar = "\"" + ERP_Token + "\"" + " " + "\"" + username + "\"" + " " + "\"" + course_id1 + "\"" + " " + "\"" + topic_id1 + "\"" + " " + "\"" + doubtnode + "\"" + " " + "\"" + chatnode + "\"" + " " + "\"" + password + "\"" + " " + "\"" + userData.User_Data.user_data.email + "\"" + " " + "\"" + subject_id1 + "\"" + " " + "\"" + video_id1 + "\"" + " " + "\"" + userData.User_Data.user_data.id + "\"" + " " + userData.User_Data.jwt + " " + allowparticipantunmute + " " + "\"" + profilepicture+ "\"";
 
                 Startup_Form sf = new Startup_Form();
                 bool? result = sf.ShowDialog();
@@ -108,17 +110,17 @@ namespace MelleTia
                     // If the startup checks are not passed, the user is taken offline again and
                     // the session program is never started.
                     sf.Close();
-                    FirebaseHelperV5.UserControl_Unloaded(null, null);
+                    chattingWindow.UserControl_Unloaded(null, null);
                     doubtcheck = true;
                     return;
                 }
-                VModule = new Process();
-                VModule.StartInfo = new ProcessStartInfo(cd_uploader, Ar);
+                externalProcess = new Process();
+                externalProcess.StartInfo = new ProcessStartInfo(cd_uploader, Ar);
                 // Topmost is cleared so the launched program's window is not kept behind this one.
                 this.Topmost = false;
-                var enable_disable_button = VModule.Start();
+                var enable_disable_button = externalProcess.Start();
                 // Blocks the UI thread until the session program exits.
-                VModule.WaitForExit();
+                externalProcess.WaitForExit();
             }
         }
 
@@ -127,9 +129,9 @@ namespace MelleTia
             this.Topmost = false;
             // Only a non-empty error message is reported to the server as a chat end; sign-out
             // follows in both cases.
-            if (BM.errormessagge != "")
+            if (videoPlayer.errormessagge != "")
             {
-                Task<WholeCoursePositiveResponseFromServer> result3 = ApiClient.VideoStatus(AllInOneUserData.User_Data.user_data.id, AllInOneUserData.User_Data.jwt, lectureid, BM.errormessagge, "chat_ended");
+                Task<WholeCoursePositiveResponseFromServer> result3 = ApiClient.VideoStatus(userData.User_Data.user_data.id, userData.User_Data.jwt, lectureid, videoPlayer.errormessagge, "chat_ended");
             }
 
             Grid_SignOut_MouseDown(null, null);
@@ -149,7 +151,7 @@ namespace MelleTia
             {
                 statusText2.Visibility = Visibility.Visible;
                 PdfLoadingLabel.Visibility = Visibility.Visible;
-                bw.RunWorkerAsync();
+                loaderWorker.RunWorkerAsync();
             }
         }
 
@@ -157,7 +159,7 @@ namespace MelleTia
         {
             // Blocks until the viewer process has ended, so the position file is complete before
             // it is read.
-            VModule.WaitForExit();
+            externalProcess.WaitForExit();
 
             // The viewer writes the position where playback stopped into this file; if it is
             // absent the text is empty and the parse below throws, so the file must exist before
@@ -166,10 +168,10 @@ namespace MelleTia
             File.Delete(StartTime_txt);
             // View time is the old remaining value minus the new one, e.g. 900 - 600 = 300; the
             // old value must be read here before it is overwritten on the next line.
-            h.view_time = (Int64.Parse(video_data.remaining_time) - (Int64.Parse(end_time_string))).ToString();
-            video_data.remaining_time = end_time_string;
-            h.end_time = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
-            h.remaining_time = end_time_string;
+            viewHistory.view_time = (Int64.Parse(currentVideo.remaining_time) - (Int64.Parse(end_time_string))).ToString();
+            currentVideo.remaining_time = end_time_string;
+            viewHistory.end_time = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
+            viewHistory.remaining_time = end_time_string;
             RecordWatchProgress(video_data, h);
             // The cards are cleared before the rebuild so the refreshed lecture list does not add
             // duplicates beside the old entries.
@@ -183,11 +185,11 @@ namespace MelleTia
             string arguments = "";
             // The viewer gets the file, the resume position, and the path where it writes the stop
             // position; the file path is quoted so spaces survive.
-            arguments = "\"" + video_data.local_file_url + "\"" + " " + video_data.remaining_time + " " + StartTime_txt + " " + "invalid";
-            VModule = new Process();
-            VModule.StartInfo = new ProcessStartInfo(path, arguments);
-            var enable_disable_button = VModule.Start();
-            VModule.WaitForExit();
+            arguments = "\"" + currentVideo.local_file_url + "\"" + " " + currentVideo.remaining_time + " " + StartTime_txt + " " + "invalid";
+            externalProcess = new Process();
+            externalProcess.StartInfo = new ProcessStartInfo(path, arguments);
+            var enable_disable_button = externalProcess.Start();
+            externalProcess.WaitForExit();
         }
 
         private void OpenPdf()
@@ -196,10 +198,10 @@ namespace MelleTia
             // The PDF path is passed as a file URI without quotes, so a path with spaces splits
             // into several arguments.
             string arguments = "file://" + PDF_File_Path + " " + "";
-            VModule = new Process();
-            VModule.StartInfo = new ProcessStartInfo(path, arguments);
-            var enable_disable_button = VModule.Start();
-            VModule.WaitForExit();
+            externalProcess = new Process();
+            externalProcess.StartInfo = new ProcessStartInfo(path, arguments);
+            var enable_disable_button = externalProcess.Start();
+            externalProcess.WaitForExit();
         }
 
         public class NotesAndNews

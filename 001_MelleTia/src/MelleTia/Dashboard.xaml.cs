@@ -262,13 +262,22 @@ namespace MelleTia
 			ShowGreeting(Data.User_Data.user_data.name);
 			pdfDownloader.DownloadProgressChanged += Pdf_Downloader_DownloadProgressChanged;
 			pdfDownloader.DownloadFileCompleted += Pdf_Downloader_DownloadFileCompleted;
-			pdfDownloader.DownloadFileCompleted += Pdf_Downloader_DownloadFileCompleted;
 			loaderWorker = new BackgroundWorker();
 			internetCheckTimer.Tick += Internet_Checker_Timer_Tick;
 			// The connection is checked every 2 seconds, but only after Window_Loaded starts the
 			// timer.
 			internetCheckTimer.Interval = TimeSpan.FromSeconds(2.0);
-			loaderWorker.DoWork += Loader_DoWork;
+			loaderWorker.DoWork += LoaderWorker_DoWork;
+			legacyTimer.Tick += PdfDelayLoadTimer_Tick;
+			loadingWorker.Closed += LoadingWorker_Closed;
+			// The access-withdrawal checks run while a player is open: one for each player.
+			kUpdateLiveLat_Long2.Tick += LiveLocationTimer_Tick;
+			kUpdateLiveLat_Long2.Interval = TimeSpan.FromSeconds(1.0);
+			kUpdateLiveLat_Long3.Tick += kUpdateLiveLat_Long3_Tick;
+			kUpdateLiveLat_Long3.Interval = TimeSpan.FromSeconds(1.0);
+			// Back reads these lists before any card was opened.
+			subjectlist = new List<Modals.SubjectList>();
+			pdflist = new List<Modals.SubjectList>();
 			userEmail = Data.User_Data.user_data.email;
 			// Whether the window stays above others is decided by an embedded flag.
 			Topmost = EmbeddedData.ReadInt32(4028) != 0;
@@ -391,8 +400,8 @@ namespace MelleTia
 		/// </summary>
 		private void Close_MouseDown(object sender, MouseButtonEventArgs e)
 		{
-			MessageBoxResult dialogResult = MessageBox.Show(StringTable.GetString2(4717), StringTable.GetString2(4772), MessageBoxButton.OKCancel);
-			if (dialogResult == MessageBoxResult.OK)
+			DialogResult dialogResult = MessageBox.Show(StringTable.GetString2(4717), StringTable.GetString2(4772), MessageBoxButton.OKCancel);
+			if (dialogResult == DialogResult.OK)
 			{
 				Application.Current.Shutdown();
 			}
