@@ -13,6 +13,7 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using Newtonsoft.Json;
 using System.Security.Cryptography;
+using System.Text;
 
 namespace MelleTia
 {

@@ -11,6 +11,7 @@ using System.Windows.Input;
 using MelleTia.Classess;
 using MelleTia.Controls;
 using MelleTia.Modals;
+using Support;
 using static MelleTia.Classess.APIServices;
 
 namespace MelleTia
@@ -421,7 +422,7 @@ namespace MelleTia
                 ReponsePositive reponsePositive = null;
                 try
                 {
-                    reponsePositive = await APIServices.save_feedback_star(feedbackData.feedback_name, chattingWindow.TotalStar, feedbackData.id.ToString());
+                    reponsePositive = await save_feedback_star(feedbackData.feedback_name, chattingWindow.TotalStar, feedbackData.id.ToString());
                     // A LoginFreshLogin reply means the session was renewed. The save is retried
                     // once after SessionCheck_Login, and never more.
                     if (reponsePositive?.type == ResponseReponsePositiveType.LoginFreshLogin)
@@ -429,7 +430,7 @@ namespace MelleTia
                         ReponsePositive? response = await SessionCheck_Login();
                         if (response?.type == ResponseReponsePositiveType.LoginFreshLogin)
                         {
-                            reponsePositive = await APIServices.save_feedback_star(feedbackData.feedback_name, chattingWindow.TotalStar, feedbackData.id.ToString());
+                            reponsePositive = await save_feedback_star(feedbackData.feedback_name, chattingWindow.TotalStar, feedbackData.id.ToString());
                         }
                         else if (response?.type == ResponseReponsePositiveType.LoginInvalidSessionAccount || response?.type == ResponseReponsePositiveType.LoginInvalidSession)
                         {

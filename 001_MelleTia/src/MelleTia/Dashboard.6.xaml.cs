@@ -172,7 +172,7 @@ namespace MelleTia
             currentVideo.remaining_time = end_time_string;
             viewHistory.end_time = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
             viewHistory.remaining_time = end_time_string;
-            RecordWatchProgress(video_data, h);
+            RecordWatchProgress(currentVideo, viewHistory);
             // The cards are cleared before the rebuild so the refreshed lecture list does not add
             // duplicates beside the old entries.
             CardsPanel.Children.Clear();

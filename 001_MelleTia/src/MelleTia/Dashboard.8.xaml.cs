@@ -15,6 +15,7 @@ using MaterialDesignThemes.Wpf;
 using System.Net.Http;
 using Newtonsoft.Json;
 using MelleTia.Classess;
+using Site_Wrapper.Classes;
 using Support;
 using Keys = System.Windows.Forms.Keys;
 

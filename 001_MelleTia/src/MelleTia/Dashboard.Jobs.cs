@@ -170,6 +170,14 @@ namespace MelleTia
         }
 
         /// <summary>
+        /// On a window-state change the whole course is fetched again (GlobalWholeCourseIdUpdater).
+        /// </summary>
+        private void FetchCourseFallbackAsync()
+        {
+            GlobalWholeCourseIdUpdater(this, EventArgs.Empty);
+        }
+
+        /// <summary>
         /// The busy window closes once its work is done; a new one stands ready for the next Show.
         /// </summary>
         private void LoadingWorker_Closed(object sender, EventArgs e)

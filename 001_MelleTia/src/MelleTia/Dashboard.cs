@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Markup;
 using MelleTia.Classess;
+using Site_Wrapper.Classes;
 using Support;
 
 namespace MelleTia

@@ -18,6 +18,7 @@ using MelleTia.Controls;
 using MelleTia.Modals;
 using MelleTia.Models;
 using Newtonsoft.Json;
+using Site_Wrapper.Classes;
 using Support;
 using MethodInvoker = System.Windows.Forms.MethodInvoker;
 using Timer = System.Windows.Forms.Timer;
@@ -401,7 +402,7 @@ namespace MelleTia
 		private void Close_MouseDown(object sender, MouseButtonEventArgs e)
 		{
 			DialogResult dialogResult = MessageBox.Show(StringTable.GetString2(4717), StringTable.GetString2(4772), MessageBoxButton.OKCancel);
-			if (dialogResult == DialogResult.OK)
+			if (dialogResult == MelleTia.DialogResult.OK)
 			{
 				Application.Current.Shutdown();
 			}
