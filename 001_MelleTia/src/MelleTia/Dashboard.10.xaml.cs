@@ -121,14 +121,13 @@ namespace MelleTia
                 // Tick.
                 liveTimerOne.Interval = TimeSpan.FromMilliseconds(300000);
                 liveTimerOne.Start();
-                // The add request is sent only when the dialog returns false, so closing the
-                // bookmark dialog with a false result is what counts as confirming the add.
-                if (info.ShowDialog() == false)
+                // The add request is sent only when the dialog is confirmed (OK gives true).
+                if (info.ShowDialog() == true)
                 {
                     liveTimerOne.Stop();
                     // An add sends an empty ID, since the service assigns it.
                     var status_message = await ApiClient.BookmarkAddOrDelete(userData.User_Data.user_data.id, lectureid, info.Time, info.BookmarkInfo, "Add", "", userData.User_Data.jwt);
-                    if (status_message.status == "OK")
+                    if (status_message.status == "Success")
                     {
                         // Only the last entry in the response's data is taken as the new bookmark.
                         // If the list is empty, Last() throws and the outer catch runs
@@ -138,7 +137,7 @@ namespace MelleTia
                     }
                     else
                     {
-                        // If the status is not OK, playback is restored here and again by the step
+                        // If the status is not Success, playback is restored here and again by the step
                         // below.
                         this.Dispatcher.Invoke(new Action(PlayMainAndShow));
                     }

@@ -24,7 +24,7 @@ namespace MelleTia
             try
             {
                 Modals.BookMarkAddOrDeletePositiveResponseForomServer responsefromserver = await ApiClient.BookmarkAddOrDelete(userData.User_Data.user_data.id, this.lectureid, "learner", "vod", "list", "", jwt: userData.User_Data.jwt);
-                if (responsefromserver.status == "200")
+                if (responsefromserver.status == "Success")
                 {
                     // Second call depends on the first: Last() throws on an empty list, which the
                     // catch absorbs, so no update is sent when the user has no bookmarks.
@@ -36,7 +36,7 @@ namespace MelleTia
                 }
                 else
                 {
-                    // Any non-"200" status, including a null status, takes this path and ends in
+                    // Any status but "Success", including a null status, takes this path and ends in
                     // the empty catch.
                     throw new Exception("400 error or not 200");
                 }
