@@ -1,10 +1,8 @@
-using biTsSCommonClasses;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using System.Management;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -12,13 +10,9 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using MelleTia.Classess;
 using MelleTia.Controls;
-using MelleTia.Functions;
 using MelleTia.Modals;
-using MelleTia.Popups;
-using NHttp;
-using RestSharp;
+using Support;
 using static MelleTia.Classess.APIServices;
-using static MelleTia.Diagnoses_Window;
 
 namespace MelleTia
 {
@@ -43,8 +37,9 @@ namespace MelleTia
 
         /// <summary>
         /// Each present viewer gets its key refresh on the UI thread. Absent ones are skipped.
+        /// The check timer (EnableDisableChattingFeature1) runs it while a player is open.
         /// </summary>
-        private void Window_Activating_Tick1(object sender, EventArgs e)
+        private void Window_Activating_Tick2(object sender, EventArgs e)
         {
             this.Dispatcher.Invoke(new Action(() =>
             {
@@ -427,7 +422,7 @@ namespace MelleTia
                 ReponsePositive reponsePositive = null;
                 try
                 {
-                    reponsePositive = await APIServices.save_feedback_star(feedbackData.feedback_name, chattingWindow.TotalStar, feedbackData.id.ToString());
+                    reponsePositive = await save_feedback_star(feedbackData.feedback_name, chattingWindow.TotalStar, feedbackData.id.ToString());
                     // A LoginFreshLogin reply means the session was renewed. The save is retried
                     // once after SessionCheck_Login, and never more.
                     if (reponsePositive?.type == ResponseReponsePositiveType.LoginFreshLogin)
@@ -435,7 +430,7 @@ namespace MelleTia
                         ReponsePositive? response = await SessionCheck_Login();
                         if (response?.type == ResponseReponsePositiveType.LoginFreshLogin)
                         {
-                            reponsePositive = await APIServices.save_feedback_star(feedbackData.feedback_name, chattingWindow.TotalStar, feedbackData.id.ToString());
+                            reponsePositive = await save_feedback_star(feedbackData.feedback_name, chattingWindow.TotalStar, feedbackData.id.ToString());
                         }
                         else if (response?.type == ResponseReponsePositiveType.LoginInvalidSessionAccount || response?.type == ResponseReponsePositiveType.LoginInvalidSession)
                         {

@@ -18,6 +18,7 @@ using MelleTia.Controls;
 using MelleTia.Modals;
 using MelleTia.Models;
 using Newtonsoft.Json;
+using Site_Wrapper.Classes;
 using Support;
 using MethodInvoker = System.Windows.Forms.MethodInvoker;
 using Timer = System.Windows.Forms.Timer;
@@ -94,15 +95,15 @@ namespace MelleTia
 
 		public List<Modals.SubjectList> pdflist;
 
-		private List<TopicList> pdfTopics;
+		private List<Modals.TopicList> pdfTopics;
 
-		private List<StreamList> pdfStreams;
+		private List<Modals.StreamList> pdfStreams;
 
-		private List<StreamList> playlist;
+		private List<Modals.StreamList> playlist;
 
-		private List<TopicList> subjectTopics;
+		private List<Modals.TopicList> subjectTopics;
 
-		private List<StreamList> streamItems;
+		private List<Modals.StreamList> streamItems;
 
 		public string subjecttype;
 
@@ -178,7 +179,7 @@ namespace MelleTia
 
 		private Feedback_Data feedbackData;
 
-		private StreamList selectedStream;
+		private Modals.StreamList selectedStream;
 
 		private GetEncryptedURLPositiveResponse encryptedUrlResponse;
 
@@ -196,131 +197,13 @@ namespace MelleTia
 
 		private string pendingTitle;
 
-		private History viewHistory;
+		private Models.History viewHistory;
 
 		public string PDF_File_Path;
 
 		private int pendingIndex;
 
 		private bool isFeatureThreeEnabled;
-
-		internal Border mainBorder;
-
-		internal Grid topBarGrid;
-
-		internal Grid sideMenuGrid;
-
-		internal Grid contentHostGrid;
-
-		internal Grid notesGrid;
-
-		internal Grid pdfGrid;
-
-		internal Grid liveGrid;
-
-		internal Grid subjectGrid;
-
-		internal Grid topicGrid;
-
-		internal Grid streamGrid;
-
-		internal Grid videoGrid;
-
-		internal Grid historyGrid;
-
-		internal Grid feedbackGrid;
-
-		internal Grid chatGrid;
-
-		internal Grid loaderGrid;
-
-		internal TextBlock titleText;
-
-		internal Button backButton;
-
-		internal Label welcomeLabel;
-
-		internal PackIcon menuIcon;
-
-		internal TextBlock greetingText;
-
-		internal Grid profileGrid;
-
-		internal Label userNameLabel;
-
-		internal Grid backgroundGrid;
-
-		internal ImageBrush backgroundBrush;
-
-		internal TextBlock statusText;
-
-		internal Run dateRun;
-
-		internal Run timeRun;
-
-		internal Run countRun;
-
-		internal TextBlock emailText;
-
-		internal TextBlock mobileText;
-
-		internal TextBlock validityText;
-
-		internal Grid courseGrid;
-
-		internal ListView courseListView;
-
-		internal Grid emptyStateGrid;
-
-		internal Label emptyStateLabel;
-
-		internal WrapPanel cardWrapPanel;
-
-		internal Grid cardGrid;
-
-		internal TextBlock cardTitleText;
-
-		internal TextBlock cardSubtitleText;
-
-		internal TextBlock cardCountText;
-
-		internal TextBlock cardDateText;
-
-		internal TextBlock cardStatusText;
-
-		internal StackPanel CardsPanel;
-
-		internal Grid menuOverlayGrid;
-
-		internal ScrollViewer CourseScroll;
-
-		internal WrapPanel CoursesWrap;
-
-		internal ProgressBar LoadingBar;
-
-		internal TextBlock statusText2;
-
-		internal Label PdfLoadingLabel;
-
-		internal Grid footerGrid;
-
-		internal Grid headerGrid;
-
-		internal StackPanel breadcrumbPanel;
-
-		internal Label breadcrumbLabel;
-
-		internal Grid detailGrid;
-
-		internal Image logoImage;
-
-		internal TextBlock clockText;
-
-		internal TextBlock dateText;
-
-		internal Border shadowBorder;
-
-		private bool isClosing;
 
 		public Dashboard(Notes_and_Notification_Data Notification_Data, AllInOneUserData Data, Login Login_Window)
 		{
@@ -380,13 +263,22 @@ namespace MelleTia
 			ShowGreeting(Data.User_Data.user_data.name);
 			pdfDownloader.DownloadProgressChanged += Pdf_Downloader_DownloadProgressChanged;
 			pdfDownloader.DownloadFileCompleted += Pdf_Downloader_DownloadFileCompleted;
-			pdfDownloader.DownloadFileCompleted += Pdf_Downloader_DownloadFileCompleted;
 			loaderWorker = new BackgroundWorker();
 			internetCheckTimer.Tick += Internet_Checker_Timer_Tick;
 			// The connection is checked every 2 seconds, but only after Window_Loaded starts the
 			// timer.
 			internetCheckTimer.Interval = TimeSpan.FromSeconds(2.0);
-			loaderWorker.DoWork += Loader_DoWork;
+			loaderWorker.DoWork += LoaderWorker_DoWork;
+			legacyTimer.Tick += PdfDelayLoadTimer_Tick;
+			loadingWorker.Closed += LoadingWorker_Closed;
+			// The access-withdrawal checks run while a player is open: one for each player.
+			kUpdateLiveLat_Long2.Tick += LiveLocationTimer_Tick;
+			kUpdateLiveLat_Long2.Interval = TimeSpan.FromSeconds(1.0);
+			kUpdateLiveLat_Long3.Tick += kUpdateLiveLat_Long3_Tick;
+			kUpdateLiveLat_Long3.Interval = TimeSpan.FromSeconds(1.0);
+			// Back reads these lists before any card was opened.
+			subjectlist = new List<Modals.SubjectList>();
+			pdflist = new List<Modals.SubjectList>();
 			userEmail = Data.User_Data.user_data.email;
 			// Whether the window stays above others is decided by an embedded flag.
 			Topmost = EmbeddedData.ReadInt32(4028) != 0;
@@ -509,8 +401,8 @@ namespace MelleTia
 		/// </summary>
 		private void Close_MouseDown(object sender, MouseButtonEventArgs e)
 		{
-			MessageBoxResult dialogResult = MessageBox.Show(StringTable.GetString2(4717), StringTable.GetString2(4772), MessageBoxButton.OKCancel);
-			if (dialogResult == MessageBoxResult.OK)
+			DialogResult dialogResult = MessageBox.Show(StringTable.GetString2(4717), StringTable.GetString2(4772), MessageBoxButton.OKCancel);
+			if (dialogResult == MelleTia.DialogResult.OK)
 			{
 				Application.Current.Shutdown();
 			}
