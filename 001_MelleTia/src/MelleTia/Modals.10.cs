@@ -575,6 +575,10 @@ namespace MelleTia
         /// </summary>
         public class MessageDisplayerInfo
         {
+            /// <summary>
+            /// The message's date as a number, used to order what is shown.
+            /// </summary>
+            public double Message_Time { get; set; }
 
 
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]

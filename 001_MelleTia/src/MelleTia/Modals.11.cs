@@ -202,6 +202,21 @@ namespace MelleTia
             {
             }
 
+            /// <summary>
+            /// The server time of the first entry; null leaves the stored time as it is.
+            /// </summary>
+            public object timestamp { get; set; }
+
+            /// <summary>
+            /// Carries the bookmark time a status update hands on once.
+            /// </summary>
+            public StatusParams _params { get; set; } = new StatusParams();
+
+            public class StatusParams
+            {
+                public string _timestamp { get; set; } = string.Empty;
+            }
+
             public string erp_token
             {
                 get {return this.erpTokenValue; }
