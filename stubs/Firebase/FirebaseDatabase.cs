@@ -116,7 +116,7 @@ namespace Firebase.Database
             {
                 // Keys grow with the time of the push, so children listed by key come in the order they were sent.
                 lastPushStamp = Math.Max(DateTime.UtcNow.Ticks, lastPushStamp + 1);
-                key = "-" + lastPushStamp.ToString("D19");
+                key = "-K" + lastPushStamp.ToString("D19");
             }
             Set(path.Concat(new[] { key }).ToList(), value);
             return key;
@@ -190,7 +190,12 @@ namespace Firebase.Database
         {
             Action[] current;
             lock (Gate) current = watchers.ToArray();
-            foreach (var changed in current) changed();
+            // A watcher's failure stays with its subscriber, as it would on the service's stream; the writer does not see it.
+            foreach (var changed in current)
+            {
+                try { changed(); }
+                catch (Exception) { }
+            }
         }
     }
 }
