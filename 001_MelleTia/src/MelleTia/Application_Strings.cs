@@ -9,7 +9,7 @@ namespace MelleTia
     {
         // Status words of the server's replies.
         public static string Server_Response_OK = "success";
-        public static string Invalid_User = "Invalid User";
+        public static string Invalid_User = "Please complete your profile.";
         public static string Login_Error_Match_Text = "another computer";
         public static string Login_Error_Display_Text = "This account is registered on another computer. Please contact the help desk.";
 

@@ -962,8 +962,7 @@ namespace MelleTia
 
                 Models.User_Data UD = JsonConvert.DeserializeObject<Models.User_Data>(Raw);
 
-                // Update_Users changes the one user row, so the database and that row must exist.
-                LocalDatabase.Create_Database_File();
+                // Update_Users changes the one user row (the database is made at start), so the row must exist.
                 if (String.IsNullOrEmpty(LocalDatabase.Get_From_Users("id")))
                 {
                     LocalDatabase.Insert_User("", "", "", "", "", "", "");
