@@ -4,10 +4,12 @@ using System.Management;
 using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Threading;
+using MelleTia;
+using MelleTia.Modals;
 using Site_Wrapper.Classes;
 using ZOOM_SDK_DOTNET_WRAP;
 using zoom_sdk_demo.Modals;
-using zoom_sdk_demo.Modals.Models;
+using Support;
 
 namespace zoom_sdk_demo
 {
@@ -67,7 +69,7 @@ namespace zoom_sdk_demo
         /// </summary>
         private async void kUpdateLiveLat_Long_Tick1(object sender, EventArgs e)
         {
-            kGetLiveLat_LongResponseWithAUth getCurrentLocation1 = await SMSManager.kGetLiveLat_Long(UserModal.jwt, UserModal.user_id, UserModal.courseid, UserModal.streamid1, UserModal.subjectid, UserModal.topicid, UserModal.Video_Id);
+            kGetLiveLat_LongResponseWithAUth getCurrentLocation1 = await ApiClient.GetLiveLatLongWithAuth(UserModal.jwt, UserModal.user_id, UserModal.courseid, UserModal.streamid1, UserModal.subjectid, UserModal.topicid, UserModal.Video_Id);
             // Only this exact message ends the session; any other message lets it continue. A null
             // response throws here.
             if (getCurrentLocation1.message == "Unable to get Data")

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using zoom_sdk_demo.Helpers;
+using MelleTia;
 
 namespace zoom_sdk_demo
 {
@@ -117,15 +117,18 @@ namespace zoom_sdk_demo
         }
         private void Button_Right_MouseDown(object sender, MouseButtonEventArgs e)
         {
+            // Handled keeps the press from reaching Border_MouseDown, whose DragMove would then act
+            // on the closed window.
+            e.Handled = true;
             // The right button is always the affirmative choice: Ok for OK layouts and Yes for
             // Yes/No layouts.
             switch (Buttons)
             {
                 case MessageBoxButton.OK:
-                    DialogResult = DialogResult.Ok;
+                    DialogResult = DialogResult.OK;
                     break;
                 case MessageBoxButton.OKCancel:
-                    DialogResult = DialogResult.Ok;
+                    DialogResult = DialogResult.OK;
                     break;
                 case MessageBoxButton.YesNo:
                     DialogResult = DialogResult.Yes;
@@ -138,6 +141,7 @@ namespace zoom_sdk_demo
         }
         private void Button_Middle_MouseDown(object sender, MouseButtonEventArgs e)
         {
+            e.Handled = true;
             // The middle button is hidden for OK, so only Cancel or No are reachable in practice.
             switch (Buttons)
             {
@@ -158,6 +162,7 @@ namespace zoom_sdk_demo
         }
         private void Button_Left_MouseDown(object sender, MouseButtonEventArgs e)
         {
+            e.Handled = true;
             // The left button is shown only for YesNoCancel, where it is Cancel.
             DialogResult = DialogResult.Cancel;
             Close();

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 using System.Windows.Media;
 using ZOOM_SDK_DOTNET_WRAP;
+using MelleTia;
 using zoom_sdk_demo;
 using zoom_sdk_demo.Modals;
 using Window = System.Windows.Window;
@@ -66,7 +67,7 @@ namespace zoom_sdk_demo
                 case MeetingStatus.MEETING_STATUS_DISCONNECTING:
 
 
-                    if (MessagePop.Show("Meeting has been Ended?", "Warning!!", MessageBoxButton.YesNo) == System.Windows.Forms.DialogResult.Yes) {
+                    if (MessagePop.Show("Meeting has been Ended?", "Warning!!", MessageBoxButton.YesNo) == MelleTia.DialogResult.Yes) {
                         Application.Current.Shutdown();
                         Site_Wrapper.Classes.Taskbar.Show();
 
@@ -172,7 +173,7 @@ namespace zoom_sdk_demo
         /// </summary>
         public void onHostRequestStartAudio(IRequestStartAudioHandlerWrap handler) {
 
-            if (MessagePop.Show("Host is requesting to unmute your Audio!", "Unmute Request", MessageBoxButton.YesNo) == System.Windows.Forms.DialogResult.Yes)
+            if (MessagePop.Show("Host is requesting to unmute your Audio!", "Unmute Request", MessageBoxButton.YesNo) == MelleTia.DialogResult.Yes)
             {
                 imgaudiohide.Visibility = Visibility.Visible;
                 handler.Accept();
@@ -591,7 +592,7 @@ namespace zoom_sdk_demo
 
             // Leave comes before Close. Shutdown is then invoked so the whole application exits,
             // not just this window.
-            if (MessagePop.Show("Do you really want to exit from the meeting?", "Confirmation", MessageBoxButton.YesNo) == System.Windows.Forms.DialogResult.Yes)
+            if (MessagePop.Show("Do you really want to exit from the meeting?", "Confirmation", MessageBoxButton.YesNo) == MelleTia.DialogResult.Yes)
             {
                 CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().Leave(LeaveMeetingCmd.LEAVE_MEETING);
                 this.Close();
@@ -606,12 +607,6 @@ namespace zoom_sdk_demo
             {
                 // When the user declines, this window is put back on top.
                 Topmost= true;
-                System.Diagnostics.Process[] pname2 = System.Diagnostics.Process.GetProcessesByName("zoom_sdk_demo");
-                foreach (System.Diagnostics.Process item in pname2)
-                {
-                    item.Kill();
-                    item.Dispose();
-                }
             }
         }
     }
