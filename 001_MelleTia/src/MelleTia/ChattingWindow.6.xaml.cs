@@ -233,12 +233,16 @@ namespace MelleTia
             handlerCallStarted?.Invoke(sender, e);
         }
 
-        /// <summary>Keeps the address of the image to open big and tells the dashboard.</summary>
+        /// <summary>Keeps the address of the image, opens it big and tells the dashboard.</summary>
         private void Image_Displayer_Display_Image_Big(object sender, EventArgs e)
         {
             if (sender is Image_Displayer image)
             {
                 Selected_Image_source = new Uri(image.MessageInfo.Message);
+                // The big view is the image viewer window; closing it closes the big image.
+                PDFViewer viewer = new PDFViewer(image.PreviewImage.Source as System.Windows.Media.Imaging.BitmapImage, image.MessageInfo.UserName);
+                viewer.Display_Image_close += image.closeimage;
+                viewer.Show();
             }
             Display_Image_Big?.Invoke(this, e);
         }

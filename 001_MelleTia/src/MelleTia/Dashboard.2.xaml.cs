@@ -283,6 +283,8 @@ namespace MelleTia
                 jwPlayerView.remaningtime = selectedStream.remaining_time;
                 jwPlayerView.islive = islive;
                 jwPlayerView.chatcheck = true;
+                jwFeedbackAsked = false;
+                jwPlayerView.Check_Feedback_Triger_Time_and_Show += JwPlayer_Check_Feedback_Triger_Time_and_Show;
                 jwPlayerView.chatPanel.Children.Add(chattingWindow);
                 chattingWindow.On_Add_Bookmark_Click1 += jw_chattingroom_add_bookmark;
                 chattingWindow.On_Bookmark_Click1 += jw_ChattingRoom_On_Bookmark_Click;

@@ -31,6 +31,29 @@ namespace MelleTia
         private string StartTime_txt = Path.GetTempPath() + "MelleTia_StartTime.txt";
 
         /// <summary>
+        /// The live player asks at each tick whether feedback is due. Its feedback window asks once
+        /// a video, when the video has a feedback form and its feedback_time (minutes) has passed;
+        /// the answers are sent as the chat's form sends them.
+        /// </summary>
+        private async void JwPlayer_Check_Feedback_Triger_Time_and_Show(object sender, EventArgs e)
+        {
+            if (feedbackData == null || jwFeedbackAsked) return;
+            int minutes;
+            if (int.TryParse(feedbackData.feedback_time, out minutes) && jwPlayerView.current < minutes * 60) return;
+            jwFeedbackAsked = true;
+            jwPlayerView.Pause();
+            feedback_window window = new feedback_window(feedbackData);
+            if (window.ShowDialog() == true && window.Answers != null)
+            {
+                try { await ApiClient.SubmitFeedback(userData.User_Data.user_data.id, "", selectedStream.id, subjectid, window.Rating.ToString(), window.Feedback, feedbackData.feedback_time, window.Answers, userData.User_Data.jwt); }
+                catch { }
+            }
+            jwPlayerView.Play();
+        }
+
+        private bool jwFeedbackAsked;
+
+        /// <summary>
         /// The note control that a finished download hands on; none is held, so the next queued
         /// note is taken (fileDownload).
         /// </summary>
