@@ -228,7 +228,20 @@ namespace MelleTia
             if (data != null && data.is_admit_card == "1")
             {
                 Admit_Card admitCard = new Admit_Card(userid, courseid, data.admit_card_message, data.is_admit_required == "1", data.questions);
-                admitCard.ShowDialog();
+                // The card is sent once it is uploaded, or the answer once the student declined.
+                if (admitCard.ShowDialog() == true)
+                {
+                    try
+                    {
+                        if (admitCard.Cancelled_After_Answering)
+                            await ApiClient.AdmitCard(userid, token, courseid, "", "", admitCard.Que_Answer);
+                        else if (string.IsNullOrEmpty(admitCard.Uploaded_File_URL) == false)
+                            await ApiClient.AdmitCard(userid, token, courseid, admitCard.Uploaded_File_URL, admitCard.User_Roll_No, "");
+                    }
+                    catch
+                    {
+                    }
+                }
             }
         }
     }
