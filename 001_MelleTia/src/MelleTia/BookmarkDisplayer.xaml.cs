@@ -71,12 +71,12 @@ namespace MelleTia
 
         private void Delete_Click(object sender, RoutedEventArgs e)
         {
-            this.On_Delete?.Invoke(this, new EventArgs());
+            this.On_Delete(this, new EventArgs());
         }
 
         private void Grid_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            this.On_Control_Click?.Invoke(this, new EventArgs());
+            this.On_Control_Click(this, new EventArgs());
         }
     }
 }

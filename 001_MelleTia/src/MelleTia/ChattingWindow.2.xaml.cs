@@ -147,15 +147,14 @@ namespace MelleTia
 
         /// <summary>
         /// Adds one row to the bookmarks list. A click on the row keeps its time in
-        /// Clicked_Bookmark_Time and is passed on, as is a delete, through the bookmark events.
+        /// Clicked_Bookmark_Time and is passed on, as is a delete, through the bookmark events of
+        /// both players (the dashboard subscribes those of the player it opened).
         /// </summary>
         public void Add_Bookmark(string time, string info, string id, string media_id)
         {
             BookmarkDisplayer bookmark = new BookmarkDisplayer(time, info, id, media_id);
-            bookmark.On_Control_Click += (s, e) => { Clicked_Bookmark_Time = bookmark.Bookmark_Time; bookmarkClickHandler?.Invoke(s, e); };
-            bookmark.On_Control_Click1 += (s, e) => { Clicked_Bookmark_Time = bookmark.Bookmark_Time; bookmarkClick1Handler?.Invoke(s, e); };
-            bookmark.On_Delete += (s, e) => bookmarkDeleteHandler?.Invoke(s, e);
-            bookmark.On_Delete1 += (s, e) => bookmarkDelete1Handler?.Invoke(s, e);
+            bookmark.On_Control_Click += (s, e) => { Clicked_Bookmark_Time = bookmark.Bookmark_Time; bookmarkClickHandler?.Invoke(s, e); bookmarkClick1Handler?.Invoke(s, e); };
+            bookmark.On_Delete += (s, e) => { bookmarkDeleteHandler?.Invoke(s, e); bookmarkDelete1Handler?.Invoke(s, e); };
             bookmarkListBox.Items.Add(bookmark);
         }
 

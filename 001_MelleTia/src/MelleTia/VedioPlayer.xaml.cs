@@ -1081,15 +1081,15 @@ namespace MelleTia
             RestrictRunningofMultipleVideoplayers();
         }
         /// <summary>
-        /// Counts the running copies of the program that holds this player (its own executable
-        /// name) through WMI. This runs on the security BackgroundWorker, so the UI work must go
-        /// through Dispatcher.Invoke. The threshold is more than two, not more than one: for
-        /// example, two running copies are allowed and a third triggers the shutdown.
+        /// Counts every vidplay.exe process through WMI. This runs on the security
+        /// BackgroundWorker, so the UI work must go through Dispatcher.Invoke. The threshold is
+        /// more than two, not more than one: for example, two running copies are allowed and a
+        /// third triggers the shutdown.
         /// </summary>
         private void RestrictRunningofMultipleVideoplayers()
         {
             ManagementObjectCollection procEntries;
-            using (ManagementObjectSearcher procSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_Process WHERE Name = '" + System.Diagnostics.Process.GetCurrentProcess().ProcessName + ".exe'"))
+            using (ManagementObjectSearcher procSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_Process WHERE Name = 'vidplay.exe'"))
             {
                 procEntries = procSearcher.Get();
             }

@@ -34,9 +34,8 @@ namespace MelleTia.Controls
                 {
                     // The exact pattern needs a dash-separated date, a space and a colon-separated
                     // time; single-letter fields accept "2021-3-7 9:5:0" as well as zero-padded
-                    // parts. Any mismatch or null falls to the catch. The server's date is read the
-                    // same on every machine; the month name below is shown in the user's culture.
-                    var date = System.DateTime.ParseExact(value, "yyyy-M-d H:m:s", System.Globalization.CultureInfo.InvariantCulture);
+                    // parts. Any mismatch or null falls to the catch.
+                    var date = System.DateTime.ParseExact(value, "yyyy-M-d H:m:s", System.Globalization.CultureInfo.CurrentCulture);
                     this.dateRun.Text = date.ToString("dd");
                     // Eleven M's still give the full month name, so this run shows the month, not
                     // a time.
