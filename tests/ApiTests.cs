@@ -28,10 +28,7 @@ namespace Tests
 
         public ApiTests()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = FreePort();
             Server = new LearningServer.Server(port, ServerConsole);
             Server.Start();
             Api_Manager.Base_Endpoint = "http://127.0.0.1:" + port + "/";
@@ -41,6 +38,18 @@ namespace Tests
         {
             Api_Manager.Base_Endpoint = Before;
             Server.Dispose();
+        }
+
+        /// <summary>
+        /// A 127.0.0.1 port that nothing listens on at this moment.
+        /// </summary>
+        internal static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
         }
 
         private static MelleTia.Models.Global_Responce Login(string mobile, string password, string otp, string pcId = PcId)
@@ -107,14 +116,16 @@ namespace Tests
             Assert.Contains("another computer", otherPc.message);
         }
 
+        /// <summary>
+        /// The account activation (activate); the subject activation (Activate_Unit) is CoreTests'
+        /// SubjectActivationTests.
+        /// </summary>
         [Fact]
         public void ActivationAlwaysRefusesAndLeavesTheSubjectClosed()
         {
             string jwt = SignIn();
 
             Assert.False(Api_Manager.User_Activation(Mobile, Password, "ANY-KEY").status);
-            Assert.True(Login(Mobile, Password, "").status);
-            Assert.False(Api_Manager.Activate_Subject(jwt, UserId, "501", Mobile, LastOtp()).status);
 
             Assert.Empty(Subjects(Api_Manager.Get_Video_List(jwt, UserId)).subject_list);
         }
@@ -227,6 +238,10 @@ namespace Tests
             Assert.Equal("640", video.remaining_time);
         }
 
+        /// <summary>
+        /// In the forms the Dashboard sends them: the add, the list and its update (UpdateAllBookmarks), the delete
+        /// by the bookmark's id; each is read as done on "Success".
+        /// </summary>
         [Fact]
         public void BookmarksAreAddedListedAndDeletedPerUserAndVideo()
         {
@@ -239,7 +254,10 @@ namespace Tests
             Assert.Equal("Viktig formel", bookmark.info);
 
             Assert.Empty(ApiClient.BookmarkAddOrDelete(UserId, "5012", "learner", "vod", "list", "", jwt).Result.data);
-            Assert.Equal(bookmark.id, Assert.Single(ApiClient.BookmarkAddOrDelete(UserId, "5011", "learner", "vod", "list", "", jwt).Result.data).id);
+            var listed = ApiClient.BookmarkAddOrDelete(UserId, "5011", "learner", "vod", "list", "", jwt).Result;
+            Assert.Equal("Success", listed.status);
+            var updated = ApiClient.BookmarkAddOrDelete(UserId, "5011", "learner", "vod", "update", listed.data.Last().id, jwt).Result;
+            Assert.Equal(bookmark.id, Assert.Single(updated.data).id);
 
             var deleted = ApiClient.BookmarkAddOrDelete(UserId, "5011", "75.5", "", "Delete", bookmark.id, jwt).Result;
             Assert.Equal("Success", deleted.status);

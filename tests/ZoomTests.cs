@@ -1,6 +1,4 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using MelleTia;
 using Support;
@@ -20,12 +18,8 @@ namespace Tests
             // UserModal fields, and any reply but "Unable to get Data" keeps the class open. The call's
             // start state and endpoint are hidden strings, so it stops before sending anything: the tick
             // gets an exception, never a reply that would keep the class open.
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
             string before = Api_Manager.Base_Endpoint;
-            Api_Manager.Base_Endpoint = "http://127.0.0.1:" + port + "/";
+            Api_Manager.Base_Endpoint = "http://127.0.0.1:" + ApiTests.FreePort() + "/";
             try
             {
                 UserModal.jwt = "jwt";
