@@ -132,6 +132,7 @@ namespace MelleTia
         {
             CourseList course = CardData(sender) as CourseList;
             courseid = course.id;
+            streamid = course.stream_id;
             subjectlist = course.subject_list;
             await AskAdmitCard();
             cardWrapPanel.Children.Clear();
@@ -177,6 +178,13 @@ namespace MelleTia
         private async void PDFSubject_Click(object sender, MouseButtonEventArgs e)
         {
             CourseList course = CardData(sender) as CourseList;
+            // Back builds these course cards without the expiry check of MySubject_Click: an
+            // expired course still brings up only its notice.
+            if (course.is_expire != "")
+            {
+                EXpireCourse_Click(sender, e);
+                return;
+            }
             courseid = course.id;
             pdflist = course.subject_list;
             CoursesWrap.Children.Clear();

@@ -188,7 +188,8 @@ namespace MelleTia
             topicid = topic.id;
             if (Ischeck == "false")
             {
-                pdfStreams = topic.stream_list.Where(IsDocument).ToList();
+                // A locked PDF is not offered here; in the subjects view it asks for activation.
+                pdfStreams = topic.stream_list.Where(x => IsDocument(x) && x.is_locked != "1").ToList();
                 CoursesWrap.Children.Clear();
                 foreach (var x in pdfStreams)
                 {
@@ -392,7 +393,9 @@ namespace MelleTia
 
             breadcrumbLabel.Visibility = Visibility.Visible;
             streamGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
-            ShowNotifications();
+            // The password login brings no notices (only the OTP login reads them).
+            if (notesData != null)
+                ShowNotifications();
             footerGrid.Visibility = Visibility.Visible;
             backButton.Visibility = Visibility.Visible;
             menuIcon.Visibility = Visibility.Visible;

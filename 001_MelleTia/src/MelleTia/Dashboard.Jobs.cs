@@ -102,11 +102,14 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// Sign out: the checks and timers of this window stop, and the login window comes back
-        /// (told that it comes from the Dashboard) as this one closes.
+        /// Sign out: an open player closes (its access check stops with it), the checks and timers
+        /// of this window stop, and the login window comes back (told that it comes from the
+        /// Dashboard) as this one closes.
         /// </summary>
         private void Grid_SignOut_MouseDown(object sender, MouseButtonEventArgs e)
         {
+            videoPlayer?.Close();
+            jwPlayerView?.Close();
             ResetNavigationPanels();
             chatGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
             internetCheckTimer.Stop();
