@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
-using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using Firebase.Database;
 using MelleTia.Classess;
@@ -143,7 +142,7 @@ namespace MelleTia
 
         private static class bi3
         {
-            internal static ImageSource FromUri(Uri uri) => new BitmapImage(uri);
+            internal static ImageSource FromUri(Uri uri) => throw new NotSupportedException();
         }
 
         private static class Constant
