@@ -511,6 +511,9 @@ namespace MelleTia
                 if (this.Is_FromSpashScreen == true)
                 {
                     this.Hide();
+                    // The automatic login's result serves once: after a sign out the login button
+                    // asks the server again.
+                    this.Is_FromSpashScreen = false;
                 }
 
                 Save_User_Login();
@@ -977,7 +980,7 @@ namespace MelleTia
                 Dict.Add("user_data", Helper.Base64Encode(JsonConvert.SerializeObject(UD)));
                 LocalDatabase.Update_Users(Dict);
 
-                // The dashboard opens with this user; it asks for the courses itself.
+                // The dashboard opens with this user and the notes below; this login reads no course list.
                 OTP_User_Data = new Modals.AllInOneUserData();
                 OTP_User_Data.Status = Application_Strings.Server_Response_OK;
                 OTP_User_Data.User_Data = JsonConvert.DeserializeObject<Modals.SolmeNexUserDetails>(Raw);
