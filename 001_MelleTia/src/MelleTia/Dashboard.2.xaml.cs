@@ -144,7 +144,7 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// Blocks the calling thread until the feedback request finishes. On a non-"success" status
+        /// Takes the feedback form that the chosen video carries. On a non-"success" status
         /// or any exception, feedbackData is cleared and false is returned, so callers never see
         /// stale data from an earlier subject.
         /// </summary>

@@ -259,7 +259,7 @@ namespace MelleTia
         {
             Dispatcher.Invoke(() =>
             {
-                // PlayLocalVideo is marshalled to the UI thread, so this worker thread only waits
+                // OpenVideo is marshalled to the UI thread, so this worker thread only waits
                 // for it to finish.
                 OpenVideo();
             });

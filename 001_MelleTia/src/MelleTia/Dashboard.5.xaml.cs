@@ -41,7 +41,7 @@ namespace MelleTia
             PDF_Viewer_Loader.DoWork += PDF_Viewer_Loader_DoWork;
             PDF_Viewer_Loader.RunWorkerComplete += PDF_Viewer_Loader_RunWorkerComplete;
             // The path is stored in a field because the worker's DoWork handler takes no argument
-            // and OpenPdfFile reads it from there.
+            // and OpenPdf reads it from there.
             PDF_File_Path = current_Note.File_Url;
             // The window stays disabled while the dialog is shown, so ShowDialog blocks this
             // handler until the loader closes and no other card can be clicked meanwhile.
