@@ -132,6 +132,7 @@ namespace MelleTia
         {
             CourseList course = CardData(sender) as CourseList;
             courseid = course.id;
+            streamid = course.stream_id;
             subjectlist = course.subject_list;
             await AskAdmitCard();
             cardWrapPanel.Children.Clear();
@@ -143,7 +144,7 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// Blocks the calling thread until the feedback request finishes. On a non-"success" status
+        /// Takes the feedback form that the chosen video carries. On a non-"success" status
         /// or any exception, feedbackData is cleared and false is returned, so callers never see
         /// stale data from an earlier subject.
         /// </summary>
@@ -177,6 +178,13 @@ namespace MelleTia
         private async void PDFSubject_Click(object sender, MouseButtonEventArgs e)
         {
             CourseList course = CardData(sender) as CourseList;
+            // Back builds these course cards without the expiry check of MySubject_Click: an
+            // expired course still brings up only its notice.
+            if (course.is_expire != "")
+            {
+                EXpireCourse_Click(sender, e);
+                return;
+            }
             courseid = course.id;
             pdflist = course.subject_list;
             CoursesWrap.Children.Clear();
