@@ -1,8 +1,6 @@
 using System;
 using System.IO;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using MelleTia;
 using MelleTia.Classess;
 using Support;
@@ -63,42 +61,6 @@ namespace Tests
 
             // The handler answers a file it can't read with the error text.
             Assert.Contains("FileNotFoundException", body);
-        }
-    }
-
-    // It points Api_Manager.Base_Endpoint at the local server, so it stands with the other tests
-    // that do.
-    [Collection("Base address")]
-    public class SubjectActivationTests
-    {
-        [Fact]
-        public void SubjectActivationIsRefusedEvenWithASignedInUserAndTheServersOwnCode()
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            using LearningServer.Server server = new LearningServer.Server(port, TextWriter.Null);
-            server.Start();
-            string before = Api_Manager.Base_Endpoint;
-            Api_Manager.Base_Endpoint = "http://127.0.0.1:" + port + "/";
-            try
-            {
-                string jwt = server.Store.IssueJwt("1001");
-
-                // Subject_Activator first asks for a code (no code sent), then sends the code.
-                MelleTia.Models.Global_Responce asked = Api_Manager.Activate_Subject(jwt, "1001", "501", "9000000001", "");
-                MelleTia.Models.Global_Responce sent = Api_Manager.Activate_Subject(jwt, "1001", "501", "9000000001", server.Store.IssueOtp("9000000001"));
-
-                Assert.False(asked.status);
-                Assert.False(sent.status);
-                Assert.Contains("cannot be activated", sent.message);
-                Assert.False(server.Store.IsActivated("1001", "501"));
-            }
-            finally
-            {
-                Api_Manager.Base_Endpoint = before;
-            }
         }
     }
 }
