@@ -6,6 +6,7 @@ using Microsoft.Win32;
 using Newtonsoft.Json;
 using Support;
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -1026,6 +1027,13 @@ namespace MelleTia
                     Models.Subject_Stream_Data_Server_Response SpecificData = JsonConvert.DeserializeObject<Models.Subject_Stream_Data_Server_Response>(Raw);
                     var List1 = SpecificData.subject_list;
                     var List2 = LocalDatabase.Get_Subject_List();
+                    // A subject the database doesn't hold yet is stored with its files.
+                    foreach (var subject in List1.Where(x => List2.Any(row => row["id"] == x.id) == false))
+                    {
+                        LocalDatabase.Insert_Subject(subject.id, subject.title, "", subject.image_icon, "", "", "");
+                        foreach (var file in subject.stream_list)
+                            LocalDatabase.Insert_Pdf(file.id, subject.id, file.thumbnail_url, file.title, file.file_url, "", "", file.description, file.file_type);
+                    }
                 }
             }
             catch (Exception ex)
@@ -1050,6 +1058,13 @@ namespace MelleTia
                     Models.Subject_Stream_Data_Server_Response SpecificData = JsonConvert.DeserializeObject<Models.Subject_Stream_Data_Server_Response>(Raw);
                     var List1 = SpecificData.subject_list;
                     var List2 = LocalDatabase.Get_Subject_List();
+                    // A subject the database doesn't hold yet is stored with its videos.
+                    foreach (var subject in List1.Where(x => List2.Any(row => row["id"] == x.id) == false))
+                    {
+                        LocalDatabase.Insert_Subject(subject.id, subject.title, "", subject.image_icon, "", "", "");
+                        foreach (var video in subject.stream_list)
+                            LocalDatabase.Insert_Videos(video.id, subject.id, video.thumbnail_url, video.title, "", "", "", video.description, video.file_type, video.video_type, video.playtime, video.remaining_time);
+                    }
                 }
             }
             catch (Exception ex)
