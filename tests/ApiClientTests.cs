@@ -1,6 +1,4 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
 using MelleTia;
 using Newtonsoft.Json.Linq;
 using Support;
@@ -15,11 +13,7 @@ namespace Tests
     {
         private static string ClosedAddress()
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return "http://127.0.0.1:" + port + "/";
+            return "http://127.0.0.1:" + ApiTests.FreePort() + "/";
         }
 
         [Fact]
