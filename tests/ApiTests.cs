@@ -117,15 +117,16 @@ namespace Tests
         }
 
         /// <summary>
-        /// The account activation (activate); the subject activation (Activate_Unit) is CoreTests'
-        /// SubjectActivationTests.
+        /// The subject activation that Subject_Activator submits (Activate_Unit).
         /// </summary>
         [Fact]
         public void ActivationAlwaysRefusesAndLeavesTheSubjectClosed()
         {
             string jwt = SignIn();
 
-            Assert.False(Api_Manager.User_Activation(Mobile, Password, "ANY-KEY").status);
+            var reply = Api_Manager.Activate_Subject(jwt, UserId, "501", Mobile, "123456");
+            Assert.False(reply.status);
+            Assert.Contains("cannot be activated", reply.message);
 
             Assert.Empty(Subjects(Api_Manager.Get_Video_List(jwt, UserId)).subject_list);
         }

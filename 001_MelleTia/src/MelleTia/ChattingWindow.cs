@@ -165,6 +165,7 @@ namespace MelleTia
             this.IsVOD               = IsChatOnlyVisible;
 
             this.pendingMessage               = ID;
+            user_unique_doc_name = ID;
 
             // Chat-only mode hides the bookmark, preview, live and composer controls, so the
             // learner can read but not type.

@@ -270,7 +270,7 @@ namespace MelleTia
             }
             bool islive = selectedStream.is_live == "1";
             TrySubmitFeedback(courseid, subjectid);
-            chattingWindow = new ChattingWindow(userData.User_Data.user_data.name, islive ? chatnode : "", chatnode, false, userid, ERP_Token, userEmail, feedbackData, courseid, subjectid, topicid, Video_Id, selectedStream.media_id, selectedStream.video_type);
+            chattingWindow = new ChattingWindow(userData.User_Data.user_data.name, islive ? chatnode : "", chatnode, !islive, userid, ERP_Token, userEmail, feedbackData, courseid, subjectid, topicid, Video_Id, selectedStream.media_id, selectedStream.video_type);
             chattingWindow.Security_Video_Close += ChattingRoom_Security_Video_Close;
             chattingWindow.Display_Image_Big += ChattingRoom_Display_Image_Big;
             chattingWindow.close_imageg_big += ChattingRoom_Display_Image_close;

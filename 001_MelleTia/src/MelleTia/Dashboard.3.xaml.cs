@@ -122,12 +122,12 @@ namespace MelleTia
                         {
                             ((UIElement)chattingWindow.tx_comment).Focus();
                             fileWriter.writeByStream(clsGlobal._otherLogger, string.Concat(new string[] { DateTime.Now.ToString(clsGlobal._DtFormat), Environment.NewLine, 49764.GetCustomString(), DateTime.Now.ToString(clsGlobal._DtFormat), Environment.NewLine, 49765.GetCustomString() }));
-                            ((UIElement)userData.firebase_connection.get_query(Spotlight_Class.Subject_id, Spotlight_Class.Course_id, Spotlight_Class.lecture_id, C.cEnum.UserType[Spotlight_Class.userType], "", "enter").command).IsEnabled = true;
+                            ((UIElement)userData.firebase_connection().get_query(Spotlight_Class.Subject_id, Spotlight_Class.Course_id, Spotlight_Class.lecture_id, C.cEnum.UserType[Spotlight_Class.userType], "", "enter").command).IsEnabled = true;
                             // The registry keeps the enter event to one push per lecture; valueadd
                             // records the lecture so that later clicks skip the push.
                             if (!LectureRegistry.IsEntered(Spotlight_Class.lecture_id))
                             {
-                                userData.firebase_connection.push_value_in_query(Spotlight_Class.Subject_id, Spotlight_Class.Course_id, Spotlight_Class.lecture_id, C.cEnum.UserType[Spotlight_Class.userType], userData.User_Data.new_spotlight_added ? C.cEnum.table_name.users.ToString() : C.cEnum.table_name.student.ToString(), userData.User_Data.user_data.id, "enter", DateTime.Now.ToString("dd MMMM yyyy hh:mm tt"));
+                                userData.firebase_connection().push_value_in_query(Spotlight_Class.Subject_id, Spotlight_Class.Course_id, Spotlight_Class.lecture_id, C.cEnum.UserType[Spotlight_Class.userType], userData.User_Data.new_spotlight_added() ? C.cEnum.table_name.users.ToString() : C.cEnum.table_name.student.ToString(), userData.User_Data.user_data.id, "enter", DateTime.Now.ToString("dd MMMM yyyy hh:mm tt"));
                                 Spotlight_Class.valueadd(lectureid);
                             }
                         }));
@@ -147,7 +147,7 @@ namespace MelleTia
                         // registry.
                         if (!LectureRegistry.IsEntered(Spotlight_Class.lecture_id))
                         {
-                            userData.firebase_connection.push_value_in_query(Spotlight_Class.Subject_id, Spotlight_Class.Course_id, Spotlight_Class.lecture_id, C.cEnum.UserType[Spotlight_Class.userType], userData.User_Data.new_spotlight_added ? C.cEnum.table_name.users.ToString() : C.cEnum.table_name.student.ToString(), userData.User_Data.user_data.id, "leave", DateTime.Now.ToString("dd MMMM yyyy hh:mm tt"));
+                            userData.firebase_connection().push_value_in_query(Spotlight_Class.Subject_id, Spotlight_Class.Course_id, Spotlight_Class.lecture_id, C.cEnum.UserType[Spotlight_Class.userType], userData.User_Data.new_spotlight_added() ? C.cEnum.table_name.users.ToString() : C.cEnum.table_name.student.ToString(), userData.User_Data.user_data.id, "leave", DateTime.Now.ToString("dd MMMM yyyy hh:mm tt"));
                         }
                     }));
                 }
@@ -422,7 +422,7 @@ namespace MelleTia
                 ReponsePositive reponsePositive = null;
                 try
                 {
-                    reponsePositive = await save_feedback_star(feedbackData.feedback_name, chattingWindow.TotalStar, feedbackData.id.ToString());
+                    reponsePositive = await save_feedback_star(feedbackData.feedback_name(), chattingWindow.TotalStar, feedbackData.id().ToString());
                     // A LoginFreshLogin reply means the session was renewed. The save is retried
                     // once after SessionCheck_Login, and never more.
                     if (reponsePositive?.type == ResponseReponsePositiveType.LoginFreshLogin)
@@ -430,7 +430,7 @@ namespace MelleTia
                         ReponsePositive? response = await SessionCheck_Login();
                         if (response?.type == ResponseReponsePositiveType.LoginFreshLogin)
                         {
-                            reponsePositive = await save_feedback_star(feedbackData.feedback_name, chattingWindow.TotalStar, feedbackData.id.ToString());
+                            reponsePositive = await save_feedback_star(feedbackData.feedback_name(), chattingWindow.TotalStar, feedbackData.id().ToString());
                         }
                         else if (response?.type == ResponseReponsePositiveType.LoginInvalidSessionAccount || response?.type == ResponseReponsePositiveType.LoginInvalidSession)
                         {

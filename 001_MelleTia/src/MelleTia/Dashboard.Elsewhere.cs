@@ -61,22 +61,13 @@ namespace MelleTia
             internal void push_value_in_query(string subject, string course, string lecture, string userType, string table, string user, string state, string time) => throw new NotSupportedException();
         }
 
-        extension(AllInOneUserData data)
-        {
-            internal FirebaseConnection firebase_connection => throw new NotSupportedException();
-        }
+        internal static FirebaseConnection firebase_connection(this AllInOneUserData data) => throw new NotSupportedException();
 
-        extension(SolmeNexUserDetails details)
-        {
-            internal bool new_spotlight_added => throw new NotSupportedException();
-        }
+        internal static bool new_spotlight_added(this SolmeNexUserDetails details) => throw new NotSupportedException();
 
-        extension(Feedback_Data feedback)
-        {
-            internal string feedback_name => throw new NotSupportedException();
+        internal static string feedback_name(this Feedback_Data feedback) => throw new NotSupportedException();
 
-            internal string id => throw new NotSupportedException();
-        }
+        internal static string id(this Feedback_Data feedback) => throw new NotSupportedException();
     }
 
     public partial class Dashboard

@@ -34,7 +34,7 @@ namespace MelleTia
         string OTP = string.Empty;
         bool Is_FromSpashScreen = false;
         Models.Notes_and_Notification_Data Notes_and_notifications_Data_In_Local_Storage = null;
-        public double ApplicationVersion = App.Version;
+        public double ApplicationVersion = 1.0;
         private ButtonState _ButtonState;
         private string _UserDataFolder;
         public string UserDataFolder { get => _UserDataFolder; set => _UserDataFolder = value; }

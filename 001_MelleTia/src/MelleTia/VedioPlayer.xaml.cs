@@ -226,7 +226,8 @@ namespace MelleTia
                 // Until the page's p1 element reports a "ready" attribute, the duration is
                 // unknown. ExecuteScriptAsync returns the JSON text "null" when the attribute is
                 // missing, which is why the result is compared with that string rather than with a
-                // null reference.
+                // null reference; a present value arrives as a JSON string ("\"12.5\"") and is read
+                // from that JSON before it is converted.
                 if (_mediaOpened == false)
                 {
                     var ResponseJson2 = webView.CoreWebView2.ExecuteScriptAsync(
@@ -242,7 +243,7 @@ namespace MelleTia
                             {
                                 if (result != "null")
                                 {
-                                    duration = Convert.ToDouble(result);
+                                    duration = Convert.ToDouble(JsonConvert.DeserializeObject<string>(result));
                                     progressBar.Maximum = duration;
                                     _mediaOpened = true;
                                     // A pending resume is applied once only, and only after the
@@ -275,7 +276,7 @@ namespace MelleTia
                         {
                             if (result != "null")
                             {
-                                current = Convert.ToDouble(result);
+                                current = Convert.ToDouble(JsonConvert.DeserializeObject<string>(result));
                                 currenttime = current.ToString();
                                 // A duration of zero means the ready read has not succeeded yet.
                                 // Clearing _mediaOpened makes the next tick query "ready" again
@@ -1166,7 +1167,7 @@ namespace MelleTia
                         {
                             if (time != "null")
                             {
-                                current = Convert.ToDouble(time);
+                                current = Convert.ToDouble(JsonConvert.DeserializeObject<string>(time));
                                 if (duration == 0)
                                 {
                                     _mediaOpened = false;
@@ -1205,7 +1206,7 @@ namespace MelleTia
                         {
                             if (time != "null")
                             {
-                                current = Convert.ToDouble(time);
+                                current = Convert.ToDouble(JsonConvert.DeserializeObject<string>(time));
                                 if (duration == 0)
                                 {
                                     _mediaOpened = false;

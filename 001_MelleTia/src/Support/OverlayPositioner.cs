@@ -52,6 +52,7 @@ namespace Support
             overlay = new MelleTia.frmVideoOverlay();
             overlay.Topmost = true;
             overlay.ShowInTaskbar = false;
+            overlay.ShowActivated = false;
             overlayPosition = new System.Windows.Point(-1, -1);
         }
 
@@ -115,6 +116,8 @@ namespace Support
 
             overlay.OverlayText.Text = Text;
 
+            // Shown without activation, so the window has a handle for BringToTop to place.
+            overlay.Show();
             BringToTop(overlay);
         }
 
