@@ -1014,6 +1014,9 @@ namespace MelleTia
             }
         }
 
+        // The subjects the database held when the video list was read; the PDF list stores its files beside them.
+        private List<Dictionary<string, string>> Subjects_Before_Lists;
+
         private Models.Global_Responce await_Job_Get_PDF_List(Models.User_Data ud)
         {
             Models.Global_Responce _temp = Api_Manager.Get_PDF_List(ud.jwt, ud.user_data.id);
@@ -1027,10 +1030,12 @@ namespace MelleTia
                     Models.Subject_Stream_Data_Server_Response SpecificData = JsonConvert.DeserializeObject<Models.Subject_Stream_Data_Server_Response>(Raw);
                     var List1 = SpecificData.subject_list;
                     var List2 = LocalDatabase.Get_Subject_List();
-                    // A subject the database doesn't hold yet is stored with its files.
-                    foreach (var subject in List1.Where(x => List2.Any(row => row["id"] == x.id) == false))
+                    // A subject the database didn't hold before the video list is stored with its files; the video list
+                    // may have stored the subject itself already.
+                    foreach (var subject in List1.Where(x => Subjects_Before_Lists.Any(row => row["id"] == x.id) == false))
                     {
-                        LocalDatabase.Insert_Subject(subject.id, subject.title, "", subject.image_icon, "", "", "");
+                        if (List2.Any(row => row["id"] == subject.id) == false)
+                            LocalDatabase.Insert_Subject(subject.id, subject.title, "", subject.image_icon, "", "", "");
                         foreach (var file in subject.stream_list)
                             LocalDatabase.Insert_Pdf(file.id, subject.id, file.thumbnail_url, file.title, file.file_url, "", "", file.description, file.file_type);
                     }
@@ -1058,6 +1063,7 @@ namespace MelleTia
                     Models.Subject_Stream_Data_Server_Response SpecificData = JsonConvert.DeserializeObject<Models.Subject_Stream_Data_Server_Response>(Raw);
                     var List1 = SpecificData.subject_list;
                     var List2 = LocalDatabase.Get_Subject_List();
+                    Subjects_Before_Lists = List2;
                     // A subject the database doesn't hold yet is stored with its videos.
                     foreach (var subject in List1.Where(x => List2.Any(row => row["id"] == x.id) == false))
                     {
