@@ -84,12 +84,9 @@ namespace LearningServer
             string path = context.Request.Url.AbsolutePath.Trim('/');
             string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
             var headers = context.Request.Headers;
-            // The profile check carries the mobile as the last path segment.
+            // The profile check carries the mobile as the last path segment too (it is read from AuthToken).
             if (path.StartsWith("Student/UserData_Profile_Complete/"))
-            {
-                headers = new NameValueCollection(headers) { ["X-Path-Mobile"] = path.Split('/').Last() };
                 path = path.Substring(0, path.LastIndexOf('/'));
-            }
             int code = 200;
             string reply;
             try
@@ -249,7 +246,7 @@ namespace LearningServer
                     (status, message) = ("400", "Unknown bookmark action.");
                     break;
             }
-            return Sealed(new { status, message, data = Store.BookmarkList(userId, videoId).ToList() }, "|");
+            return Sealed(new { status, message, data = Store.BookmarkList(userId, videoId) }, "|");
         }
 
         private string Feedback(NameValueCollection headers, string body)
@@ -272,7 +269,7 @@ namespace LearningServer
         /// </summary>
         private string ProfileComplete(NameValueCollection headers, string body)
         {
-            JObject user = Store.User("mobile", headers["X-Path-Mobile"]);
+            JObject user = Store.User("mobile", headers["AuthToken"]);
             if (user == null)
                 return Sealed(new { status = "1002", message = "No account with this mobile number." }, "^");
             var data = (JObject)user.DeepClone();
