@@ -2,6 +2,7 @@
 // an in-memory user table of this process. Only the members the client calls.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace Firebase.Auth
@@ -10,10 +11,7 @@ namespace Firebase.Auth
     {
         public FirebaseConfig(string apiKey)
         {
-            ApiKey = apiKey;
         }
-
-        public string ApiKey { get; }
     }
 
     public class FirebaseAuthLink
@@ -38,22 +36,13 @@ namespace Firebase.Auth
 
     public class FirebaseAuthProvider
     {
-        class Account
-        {
-            public string Password;
-            public string DisplayName;
-        }
-
         static readonly object Gate = new object();
-        static readonly Dictionary<string, Account> Users = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
+        static readonly Dictionary<string, string> Users = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<string, FirebaseAuthLink> Tokens = new Dictionary<string, FirebaseAuthLink>();
 
         public FirebaseAuthProvider(FirebaseConfig config)
         {
-            Config = config;
         }
-
-        FirebaseConfig Config { get; }
 
         public Task<FirebaseAuthLink> SignInWithEmailAndPasswordAsync(string email, string password)
         {
@@ -61,7 +50,7 @@ namespace Firebase.Auth
             {
                 lock (Gate)
                 {
-                    if (email == null || !Users.TryGetValue(email, out Account account) || account.Password != password)
+                    if (email == null || !Users.TryGetValue(email, out string stored) || stored != password)
                         throw new InvalidOperationException("INVALID_LOGIN_CREDENTIALS");
                 }
                 return Issue(email);
@@ -78,7 +67,7 @@ namespace Firebase.Auth
                         throw new InvalidOperationException("INVALID_EMAIL");
                     if (Users.ContainsKey(email))
                         throw new InvalidOperationException("EMAIL_EXISTS");
-                    Users[email] = new Account { Password = password, DisplayName = displayName };
+                    Users[email] = password;
                 }
                 return Issue(email);
             });
@@ -107,6 +96,9 @@ namespace Firebase.Auth
             {
                 if (email == null || !Users.ContainsKey(email))
                     throw new InvalidOperationException("USER_NOT_FOUND");
+                // Every request signs in again, so expired tokens leave the table as new ones come.
+                foreach (var expired in Tokens.Where(t => t.Value.IsExpired()).Select(t => t.Key).ToList())
+                    Tokens.Remove(expired);
                 var link = new FirebaseAuthLink { Email = email, FirebaseToken = Guid.NewGuid().ToString("N") };
                 Tokens[link.FirebaseToken] = link;
                 return link;

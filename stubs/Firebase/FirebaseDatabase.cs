@@ -23,11 +23,8 @@ namespace Firebase.Database
     {
         public FirebaseClient(string baseUrl, FirebaseOptions options = null)
         {
-            BaseUrl = baseUrl;
             Options = options ?? new FirebaseOptions();
         }
-
-        public string BaseUrl { get; }
 
         internal FirebaseOptions Options { get; }
 
@@ -70,7 +67,7 @@ namespace Firebase.Database
     {
         internal static readonly object Gate = new object();
         static JObject root = new JObject();
-        static readonly List<Action> watchers = new List<Action>();
+        static readonly List<(List<string> path, Action changed)> watchers = new List<(List<string>, Action)>();
         static long lastPushStamp;
 
         internal static JToken Get(IList<string> path)
@@ -92,7 +89,7 @@ namespace Firebase.Database
             {
                 Place(path, value);
             }
-            Notify();
+            Notify(path);
         }
 
         internal static void Merge(IList<string> path, JObject values)
@@ -106,7 +103,7 @@ namespace Firebase.Database
                 foreach (var property in values.Properties())
                     Place(path.Concat(Split(property.Name)).ToList(), property.Value);
             }
-            Notify();
+            Notify(path);
         }
 
         internal static string Push(IList<string> path, JToken value)
@@ -180,16 +177,18 @@ namespace Firebase.Database
             return (path ?? "").Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).ToList();
         }
 
-        internal static IDisposable Watch(Action changed)
+        internal static IDisposable Watch(List<string> path, Action changed)
         {
-            lock (Gate) watchers.Add(changed);
-            return Disposable.Create(() => { lock (Gate) watchers.Remove(changed); });
+            var watcher = (path, changed);
+            lock (Gate) watchers.Add(watcher);
+            return Disposable.Create(() => { lock (Gate) watchers.Remove(watcher); });
         }
 
-        static void Notify()
+        /// <summary>Wakes the watchers of the written path, of the nodes above it and of those below it: no other view can have changed.</summary>
+        static void Notify(IList<string> path)
         {
             Action[] current;
-            lock (Gate) current = watchers.ToArray();
+            lock (Gate) current = watchers.Where(w => w.path.Take(path.Count).SequenceEqual(path.Take(w.path.Count))).Select(w => w.changed).ToArray();
             // A watcher's failure stays with its subscriber, as it would on the service's stream; the writer does not see it.
             foreach (var changed in current)
             {
@@ -219,7 +218,6 @@ namespace Firebase.Database.Query
         readonly FirebaseClient client;
         readonly List<string> path;
         string orderBy;
-        bool filtered;
         JToken equalTo;
         int limitToFirst = -1, limitToLast = -1;
 
@@ -238,7 +236,7 @@ namespace Firebase.Database.Query
 
         public ChildQuery OrderByKey() => With(q => q.orderBy = "$key");
 
-        public ChildQuery EqualTo(string value) => With(q => { q.filtered = true; q.equalTo = value; });
+        public ChildQuery EqualTo(string value) => With(q => q.equalTo = value);
 
         public ChildQuery LimitToFirst(int count) => With(q => q.limitToFirst = count);
 
@@ -286,17 +284,14 @@ namespace Firebase.Database.Query
             Tree.Set(path, null);
         }
 
-        /// <summary>The value at this path (the filtered children when filters are set), or default when nothing stands there.</summary>
+        /// <summary>The value at this path, or default when nothing stands there.</summary>
         public async Task<T> OnceSingleAsync<T>()
         {
             await client.Authorize();
             JToken value;
             lock (Tree.Gate)
             {
-                value = Tree.Get(path);
-                if (value is JObject && Filtering)
-                    value = new JObject(Children().Select(c => new JProperty(c.Key, c.Value)));
-                value = value?.DeepClone();
+                value = Tree.Get(path)?.DeepClone();
             }
             return Convert<T>(value);
         }
@@ -341,18 +336,13 @@ namespace Firebase.Database.Query
                                 if (!subscription.IsDisposed) observer.OnNext(e);
                         }
                     };
-                    lock (Tree.Gate)
-                    {
-                        if (subscription.IsDisposed) return;
-                        subscription.Add(Tree.Watch(changed));
-                    }
+                    // Added after the subscription is disposed, the watch is disposed at once.
+                    subscription.Add(Tree.Watch(path, changed));
                     changed();
                 });
                 return subscription;
             });
         }
-
-        bool Filtering => orderBy != null || filtered || limitToFirst >= 0 || limitToLast >= 0;
 
         /// <summary>Children of this path, ordered and filtered; a plain value stands as one child under its own key. Call under Tree.Gate.</summary>
         IEnumerable<KeyValuePair<string, JToken>> Children()
@@ -366,7 +356,7 @@ namespace Firebase.Database.Query
             var children = o.Properties().Select(p => new KeyValuePair<string, JToken>(p.Name, p.Value))
                 .OrderBy(c => Rank(orderValue(c))).ThenBy(c => Number(orderValue(c))).ThenBy(c => orderValue(c)?.ToString(), StringComparer.Ordinal).ThenBy(c => c.Key, StringComparer.Ordinal)
                 .ToList();
-            if (filtered)
+            if (equalTo != null)
                 children = children.Where(c => orderValue(c) != null && orderValue(c).ToString() == equalTo.ToString()).ToList();
             if (limitToFirst >= 0) children = children.Take(limitToFirst).ToList();
             if (limitToLast >= 0) children = children.Skip(Math.Max(0, children.Count - limitToLast)).ToList();

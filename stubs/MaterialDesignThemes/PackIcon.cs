@@ -14,15 +14,7 @@ namespace MaterialDesignThemes.Wpf
 
     public class PackIcon : Control
     {
-        public static readonly DependencyProperty KindProperty = DependencyProperty.Register(
-            nameof(Kind), typeof(PackIconKind), typeof(PackIcon),
-            new FrameworkPropertyMetadata(PackIconKind.ArrowLeft, FrameworkPropertyMetadataOptions.AffectsRender));
-
-        public PackIconKind Kind
-        {
-            get => (PackIconKind)GetValue(KindProperty);
-            set => SetValue(KindProperty, value);
-        }
+        public PackIconKind Kind { get; set; }
 
         public PackIcon()
         {
