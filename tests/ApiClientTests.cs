@@ -11,7 +11,7 @@ namespace Tests
     [Collection("Base address")]
     public class ApiClientTests
     {
-        private static string ClosedAddress()
+        internal static string ClosedAddress()
         {
             return "http://127.0.0.1:" + ApiTests.FreePort() + "/";
         }

@@ -19,7 +19,7 @@ namespace Tests
             // start state and endpoint are hidden strings, so it stops before sending anything: the tick
             // gets an exception, never a reply that would keep the class open.
             string before = Api_Manager.Base_Endpoint;
-            Api_Manager.Base_Endpoint = "http://127.0.0.1:" + ApiTests.FreePort() + "/";
+            Api_Manager.Base_Endpoint = ApiClientTests.ClosedAddress();
             try
             {
                 UserModal.jwt = "jwt";
