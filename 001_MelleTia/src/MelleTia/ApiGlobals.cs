@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace MelleTia
 {
@@ -19,7 +20,7 @@ namespace MelleTia
     {
         public static double appVersionCode => App.Version;
         public static string device_uid => App.PC_ID;
-        public static string gps => App.lat.ToString() + "," + App.lng.ToString();
+        public static string gps => App.lat.ToString(CultureInfo.InvariantCulture) + "," + App.lng.ToString(CultureInfo.InvariantCulture);
     }
 
     public static class Globals

@@ -271,7 +271,7 @@ namespace MelleTia
                     if (LocalDatabase.Get_From_Users(Application_Strings.Local_Login_Email_Key).Length > 0)
                     {
                         emailTextBox.Text = LocalDatabase.Get_From_Users(Application_Strings.Local_Login_Email_Key);
-                        passwordTextBox.Text = LocalDatabase.Get_From_Users("login_password");
+                        passwordTextBox.Text = LocalDatabase.Get_From_Users("password");
                     }
                 }
             }
