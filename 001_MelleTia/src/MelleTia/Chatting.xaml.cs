@@ -66,7 +66,7 @@ namespace MelleTia
                         course_id = displayerInfo.course_id,
                         subject_id = displayerInfo.subject_id,
                         topic_id = displayerInfo.topic_id,
-                        video_id = displayerInfo.topic_id
+                        video_id = displayerInfo.video_id
                     };
                     // Not awaited, so a failure inside the send is not caught by the handler
                     // below.
