@@ -32,13 +32,19 @@ namespace MelleTia
 
             string tempfile = await OpenFileBase64();
 
-            // A null result means the dialog was cancelled, so nothing is shown or sent.
+            // A null result means the dialog was cancelled or the file could not be read, so
+            // nothing is shown or sent.
             if (tempfile == null)
             {
                 return;
             }
 
-            SendMessageDisplayerPDF(tempfile);
+            SendMessageDisplayerPDF(new MessageDisplayerInfo()
+            {
+                Message = tempfile,
+                type = Server_Tags.is_pdf,
+                UserID = pendingMessage,
+            });
 
             savePdfFile(tempfile);
 
@@ -61,9 +67,18 @@ namespace MelleTia
 
             if (result == true)
             {
-                string prefile = Convert.ToBase64String(File.ReadAllBytes(dlg.FileName));
+                try
+                {
+                    string prefile = Convert.ToBase64String(File.ReadAllBytes(dlg.FileName));
 
-                return prefile;
+                    return prefile;
+                }
+                catch (Exception ex)
+                {
+                    // A file that is locked or unreadable is reported, and nothing is shown or sent.
+                    System.Windows.MessageBox.Show(ex.Message);
+                    return null;
+                }
 
             }
             else
@@ -109,19 +124,10 @@ namespace MelleTia
         /// The lock is static, so it is shared by every ChattingWindow instance.
         /// </summary>
         static object LockObject = new object();
-        private async void SendMessageDisplayerPDF(string filepath)
+        private async void SendMessageDisplayerPDF(MessageDisplayerInfo m)
         {
             try
             {
-
-                MessageDisplayerInfo m = new MessageDisplayerInfo()
-                {
-                    Message = filepath,
-                    type = Server_Tags.is_pdf,
-                    UserID = pendingMessage,
-                };
-
-
                 // Invoke runs synchronously on the UI thread. This is needed because the Firebase
                 // subscription calls this method from a non-UI thread, and MessageList may only be
                 // touched on the UI thread.
@@ -225,7 +231,7 @@ namespace MelleTia
 
         private void VOD_Message_Displayer_Start_9(MessageDisplayerInfo message)
         {
-            SendMessageDisplayerPDF(message.Message);
+            SendMessageDisplayerPDF(message);
         }
 
         private void closepdffile(object sender, EventArgs e)
@@ -384,7 +390,7 @@ namespace MelleTia
 
                             {
 
-                                SendMessageDisplayerPDF(m.message);
+                                SendMessageDisplayerPDF(m_req);
 
                             }
                             else
@@ -444,7 +450,7 @@ namespace MelleTia
 
                         // The value matches "yes" regardless of case and surrounding spaces; any
                         // other value is ignored.
-                        if (t.Object.ToLower().Trim() == "yes")
+                        if (t.Object?.ToLower().Trim() == "yes")
 
                         {
 
