@@ -31,9 +31,8 @@ namespace MelleTia
             InitializeComponent();
             this.CurrentInfo = MessageInfo;
             userNameBox.Text = MessageInfo.UserName;
-            // Only the text after the last ':' is shown, so "Bob: hi" becomes " hi"; text without
-            // ':' stays whole, and text made only of colons throws from Last().
-            messageBox.Text = MessageInfo.Message.Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries).Last();
+            // The message is shown whole, colons included.
+            messageBox.Text = MessageInfo.Message;
             // A missing or blank date leaves the date box empty instead of showing whitespace.
             if (string.IsNullOrWhiteSpace(MessageInfo.date) == false)
             {
