@@ -226,7 +226,9 @@ namespace MelleTia
                     // GetMessageSortTime instead.
                     MessageDisplayerInfo graph = new MessageDisplayerInfo() { UserID = childSnap.Object.id, UserName = childSnap.Object.name, Message = childSnap.Object.message, ColorAlter = feedbackRating, UserImage = "", date = date.ToString("yyyy/M/d h:m:s"), Name = name, type = childSnap.Object.message_type };
 
-                    pendingMessages.Add(graph);
+                    // The list is sorted and replaced by the redraw tick on the UI thread, so the
+                    // message joins it there.
+                    Dispatcher.InvokeAsync(() => pendingMessages.Add(graph));
                     lock (stateLock)
                     {
                         // Each accepted message pushes lastIndex ahead of unreadCount. The tick
@@ -258,7 +260,7 @@ namespace MelleTia
                     feedbackRating = childSnap.Object.id == pendingMessage ? 1 : 0;
                     MessageDisplayerInfo graph = new MessageDisplayerInfo() { UserID = childSnap.Object.id, UserName = childSnap.Object.name, Message = childSnap.Object.message, ColorAlter = feedbackRating, UserImage = "", date = date.ToString("yyyy/M/d h:m:s"), Name = name, type = childSnap.Object.message_type };
 
-                    displayedMessages.Add(graph);
+                    Dispatcher.InvokeAsync(() => displayedMessages.Add(graph));
                     lock (messagesLock)
                     {
                         // Same settling scheme as the live handler, using pageIndex and maxItems,
