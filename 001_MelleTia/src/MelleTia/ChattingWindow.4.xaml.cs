@@ -88,6 +88,7 @@ namespace MelleTia
             // so its list becomes visible again.
             RowTop.Height = new GridLength(1, GridUnitType.Star);
             RowBottom.Height = new GridLength(1, GridUnitType.Star);
+            RowInput.Height = new GridLength(1, GridUnitType.Star);
             ClickActiveButton();
             
 
