@@ -402,6 +402,9 @@ namespace MelleTia
             await Task.Delay(10);
 
             Modals.MessageDisplayerInfo passed_info=(Modals.MessageDisplayerInfo)e.Argument;
+            // Each run builds its own message, so a run that starts while another awaits cannot
+            // change the text that the other one posts.
+            Modals.MessageToSend outgoingMessage = new Modals.MessageToSend();
 
 
             pendingMessages.Clear();
@@ -462,7 +465,7 @@ namespace MelleTia
                 {
                     try
                     {
-                        Message_Script.time = Convert.ToDateTime(System.DateTime.Now.ToString("u")).AddSeconds((double)(Test_Object.openedOn + 1 +
+                        Message_Script.time = System.DateTime.Now.AddSeconds((double)(Test_Object.openedOn + 1 +
                                                          (this.VOD_Start_Time == -1 ? 0 : this.VOD_Start_Time))).ToString("u");
                     }
                     catch (Exception)
@@ -479,9 +482,6 @@ namespace MelleTia
                 outgoingMessage.date = Message_Script.time;
                 outgoingMessage.erp_token = Message_Script.erp_token;
                 outgoingMessage.name = Message_Script.UserName;
-
-                // Not awaited. It posts the same message object through its own retry path.
-                SendMessageAsync(outgoingMessage);
 
 
                 await Task.Delay(1000);
