@@ -143,9 +143,9 @@ namespace MelleTia
                     {
                         ((UIElement)chattingWindow.tx_comment).Focus();
                         fileWriter.writeByStream(clsGlobal._otherLogger, string.Concat(new string[] { DateTime.Now.ToString(clsGlobal._DtFormat), Environment.NewLine, 49766.GetCustomString(), DateTime.Now.ToString(clsGlobal._DtFormat), Environment.NewLine, 49767.GetCustomString() }));
-                        // A leave is pushed only while the lecture is not marked as entered in the
+                        // A leave is pushed only once the lecture is marked as entered in the
                         // registry.
-                        if (!LectureRegistry.IsEntered(Spotlight_Class.lecture_id))
+                        if (LectureRegistry.IsEntered(Spotlight_Class.lecture_id))
                         {
                             userData.firebase_connection().push_value_in_query(Spotlight_Class.Subject_id, Spotlight_Class.Course_id, Spotlight_Class.lecture_id, C.cEnum.UserType[Spotlight_Class.userType], userData.User_Data.new_spotlight_added() ? C.cEnum.table_name.users.ToString() : C.cEnum.table_name.student.ToString(), userData.User_Data.user_data.id, "leave", DateTime.Now.ToString("dd MMMM yyyy hh:mm tt"));
                         }
@@ -174,8 +174,7 @@ namespace MelleTia
             {
                 this.Dispatcher.Invoke(new Action(() =>
                 {
-                    // Opening uses the first image viewer and comment grid, while closing uses the
-                    // second pair.
+                    // Opening and closing both use the first image viewer and comment grid.
                     imageViewer1.Visibility = Visibility.Visible;
                     UC_WebView1.Source = chattingWindow.Selected_Image_source;
                     gr_Comment1.Visibility = Visibility.Hidden;
@@ -189,8 +188,8 @@ namespace MelleTia
             {
                 this.Dispatcher.Invoke(new Action(() =>
                 {
-                    imageViewer2.Visibility = Visibility.Hidden;
-                    gr_Comment2.Visibility = Visibility.Visible;
+                    imageViewer1.Visibility = Visibility.Hidden;
+                    gr_Comment1.Visibility = Visibility.Visible;
                 }));
             }
             catch { }
