@@ -773,8 +773,7 @@ namespace MelleTia
                 List<StreamList> chaptergroup= streamItems.Where(x => x.file_url == id).OrderBy(m => m.file_url).ToList();
                 StreamList streamLoad = chaptergroup[0];
                 // Navigation and the window stay disabled while the document loads. They are
-                // re-enabled only when playnow reports true in Item1, so a false result leaves
-                // them disabled.
+                // re-enabled once playnow returns, whatever it reports, or fails.
                 this.IsEnabled = false;
                 sp_Next.IsEnabled = false;
                 sp_Priv.IsEnabled = false;
@@ -858,17 +857,20 @@ namespace MelleTia
                         activePDFviewer.dispose();
                         Spotlight_bunny.CreateandAttachNotification("Unable to reach server!");
                     }
-                    cardWrapPanel.IsEnabled = true;
-                    sp_Next.IsEnabled = true;
-                    sp_Priv.IsEnabled = true;
-                    light_dashboard.IsEnabled = true;
-                    this.IsEnabled = true;
                 }
 
             }
             catch (Exception err)
             {
                 var result = MessageBox.Show("ERROR :" + err.ToString(), "", MessageBoxButton.OK);
+            }
+            finally
+            {
+                cardWrapPanel.IsEnabled = true;
+                sp_Next.IsEnabled = true;
+                sp_Priv.IsEnabled = true;
+                light_dashboard.IsEnabled = true;
+                this.IsEnabled = true;
             }
         }
 
@@ -963,16 +965,19 @@ namespace MelleTia
                         activePDFviewer.dispose();
                         Spotlight_bunny.CreateandAttachNotification("Unable to reach server!");
                     }
-                    cardWrapPanel.IsEnabled = true;
-                    sp_Next.IsEnabled = true;
-                    sp_Priv.IsEnabled = true;
-                    light_dashboard.IsEnabled = true;
-                    this.IsEnabled = true;
                 }
             }
             catch (Exception err)
             {
                 var result = MessageBox.Show("ERROR:" + err.ToString(), "", MessageBoxButton.OK);
+            }
+            finally
+            {
+                cardWrapPanel.IsEnabled = true;
+                sp_Next.IsEnabled = true;
+                sp_Priv.IsEnabled = true;
+                light_dashboard.IsEnabled = true;
+                this.IsEnabled = true;
             }
         }
         #endregion
