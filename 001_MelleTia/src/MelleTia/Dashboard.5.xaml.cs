@@ -65,15 +65,18 @@ namespace MelleTia
         /// </summary>
         private void Pdf_Downloader_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
-            // State 2 makes the next Note_Click open the viewer instead of downloading again.
-            currentNote.State = 2;
+            // State 2 makes the next Note_Click open the viewer instead of downloading again. A
+            // failed or cancelled download goes back to State 0 with its web address and no partial
+            // file, so the next click downloads it again.
+            bool downloaded = e.Error == null && !e.Cancelled;
+            currentNote.State = downloaded ? 2 : 0;
             Dictionary<string, string> Claim = new Dictionary<string, string>();
             // Example: ID 12 and Name "Polity" give
             // "<Local_Application_Path>pdficons\12_Polity_Icon.png". Local_Application_Path is
             // used as given, with no separator added, so it must end with one.
             var File_Url = $"{App.Local_Application_Path}pdficons\\{ currentNote.ID}_{currentNote.Name}_Icon.png";
             Claim.Add("file_for", File_Url);
-            currentNote.File_Url = $"{File_Url}";
+            if (downloaded) currentNote.File_Url = $"{File_Url}"; else System.IO.File.Delete(File_Url);
             // The returned bool is kept but never checked, so a note that was not in the list is
             // ignored without error.
             var notesListresult = notesList.Remove(currentNote);
