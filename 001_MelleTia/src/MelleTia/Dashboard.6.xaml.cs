@@ -162,9 +162,9 @@ namespace MelleTia
             externalProcess.WaitForExit();
 
             // The viewer writes the position where playback stopped into this file; if it is
-            // absent the text is empty and the parse below throws, so the file must exist before
-            // this runs.
-            String end_time_string = File.Exists(StartTime_txt) ? File.ReadAllText(StartTime_txt) : "";
+            // absent (the viewer ended without writing it) the old remaining value stays, so no
+            // view time is counted.
+            String end_time_string = File.Exists(StartTime_txt) ? File.ReadAllText(StartTime_txt) : currentVideo.remaining_time;
             File.Delete(StartTime_txt);
             // View time is the old remaining value minus the new one, e.g. 900 - 600 = 300; the
             // old value must be read here before it is overwritten on the next line.
@@ -184,8 +184,8 @@ namespace MelleTia
             String path = Environment.CurrentDirectory + "/WatchingDataManager/WatchingDataManager.exe";
             string arguments = "";
             // The viewer gets the file, the resume position, and the path where it writes the stop
-            // position; the file path is quoted so spaces survive.
-            arguments = "\"" + currentVideo.local_file_url + "\"" + " " + currentVideo.remaining_time + " " + StartTime_txt + " " + "invalid";
+            // position; both paths are quoted so spaces survive.
+            arguments = "\"" + currentVideo.local_file_url + "\"" + " " + currentVideo.remaining_time + " " + "\"" + StartTime_txt + "\"" + " " + "invalid";
             externalProcess = new Process();
             externalProcess.StartInfo = new ProcessStartInfo(path, arguments);
             var enable_disable_button = externalProcess.Start();
@@ -195,11 +195,11 @@ namespace MelleTia
         private void OpenPdf()
         {
             String path = Environment.CurrentDirectory + "/PDF/PDF.exe";
-            // The PDF path is passed as a file URI without quotes, so a path with spaces splits
-            // into several arguments.
-            string arguments = "file://" + PDF_File_Path + " " + "";
+            // The PDF path is passed as a file URI in an argument list, so a path with spaces
+            // stays one argument.
+            string arguments = "file://" + PDF_File_Path;
             externalProcess = new Process();
-            externalProcess.StartInfo = new ProcessStartInfo(path, arguments);
+            externalProcess.StartInfo = new ProcessStartInfo(path, new[] { arguments });
             var enable_disable_button = externalProcess.Start();
             externalProcess.WaitForExit();
         }
