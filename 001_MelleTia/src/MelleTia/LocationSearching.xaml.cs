@@ -26,6 +26,9 @@ namespace MelleTia
             InitializeComponent();
             searchTimer.Interval = TimeSpan.FromSeconds(1);
             searchTimer.Tick += Searching_timer_Tick; ;
+            // A window that the user closes first stops its search, so no later tick shows the
+            // error or closes it again.
+            Closed += (sender, e) => searchTimer.Stop();
             searchTimer.Start();
         }
 
