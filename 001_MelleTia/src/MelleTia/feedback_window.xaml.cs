@@ -93,9 +93,9 @@ namespace MelleTia
             {
                 this.Dispatcher.Invoke(() => {
                     var a = MessageBox.Show("К-во процессов:" + searcher_process.Count, "", MessageBoxButton.OK);
-                    // This closes with true, the same result as submit, but Answers and Feedback
-                    // stay null and Rating keeps its default.
-                    DialogResult = true;
+                    // This closes with false, as a skip does: nothing was answered, so Answers
+                    // and Feedback stay null and Rating keeps its default.
+                    DialogResult = false;
                     Close();
                 });
             }
