@@ -240,12 +240,19 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// Closes with DialogResult true even when e.Result is not a string, in which case
-        /// Uploaded_File_URL ends up null. The roll number is read here on the UI thread, after the
-        /// upload has finished.
+        /// Closes with DialogResult true once the upload has returned its address; a failed upload
+        /// (an error, or no address) is told to the user and the dialog stays open to try again. The
+        /// roll number is read here on the UI thread, after the upload has finished.
         /// </summary>
         void Document_Uploader_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null || e.Result == null)
+            {
+                RowProgress.Height = GridLength.Auto;
+                RowStatus.Height = new GridLength(0.0D);
+                MessageBox.Show("Upload failed, please try again", "Failed", MessageBoxButton.OK);
+                return;
+            }
             this.Uploaded_File_URL = e.Result as string;
             this.User_Roll_No = RollNumberTextBox.Text;
             this.DialogResult = true;
