@@ -160,11 +160,17 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// This reads all three responses without null checks. Any of them being missing makes this
-        /// handler throw.
+        /// A request that failed leaves its response, or the response's data, missing: the user is
+        /// told and the window closes as failed, as after a failed update.
         /// </summary>
         private void Retrive_Required_Data_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (state_Response?.data == null || college_List_Response?.data == null || qualification_Response?.data == null)
+            {
+                MessageBox.Show("SERVER ERROR: Failed to load the profile lists", "", MessageBoxButton.OK);
+                this.DialogResult = false;
+                return;
+            }
             this.Dispatcher.Invoke(() =>
             {
                 this.IsEnabled = true;
