@@ -198,7 +198,8 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// If city_Response is null, the exception is caught and the city list stays unchanged.
+        /// A failed city request empties the city list, so no city of the state chosen before
+        /// stays on offer for the new state.
         /// </summary>
         private void Retrive_City_List_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -207,7 +208,7 @@ namespace MelleTia
                 this.Dispatcher.Invoke(() =>
                 {
                     this.IsEnabled = true;
-                    cityCombo.ItemsSource = city_Response.data.ToList();
+                    cityCombo.ItemsSource = city_Response?.data?.ToList();
                 });
             }
             catch
@@ -218,7 +219,7 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// A failed city request is swallowed, and city_Response keeps its previous value.
+        /// A failed city request is swallowed and leaves no response.
         /// </summary>
         private void Retrive_City_List_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -228,6 +229,7 @@ namespace MelleTia
             }
             catch
             {
+                city_Response = null;
 
             }
         }
