@@ -160,11 +160,17 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// This reads all three responses without null checks. Any of them being missing makes this
-        /// handler throw.
+        /// A request that failed leaves its response, or the response's data, missing: the user is
+        /// told and the window closes as failed, as after a failed update.
         /// </summary>
         private void Retrive_Required_Data_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (state_Response?.data == null || college_List_Response?.data == null || qualification_Response?.data == null)
+            {
+                MessageBox.Show("SERVER ERROR: Failed to load the profile lists", "", MessageBoxButton.OK);
+                this.DialogResult = false;
+                return;
+            }
             this.Dispatcher.Invoke(() =>
             {
                 this.IsEnabled = true;
@@ -192,7 +198,8 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// If city_Response is null, the exception is caught and the city list stays unchanged.
+        /// A failed city request empties the city list, so no city of the state chosen before
+        /// stays on offer for the new state.
         /// </summary>
         private void Retrive_City_List_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -201,7 +208,7 @@ namespace MelleTia
                 this.Dispatcher.Invoke(() =>
                 {
                     this.IsEnabled = true;
-                    cityCombo.ItemsSource = city_Response.data.ToList();
+                    cityCombo.ItemsSource = city_Response?.data?.ToList();
                 });
             }
             catch
@@ -212,7 +219,7 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// A failed city request is swallowed, and city_Response keeps its previous value.
+        /// A failed city request is swallowed and leaves no response.
         /// </summary>
         private void Retrive_City_List_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -222,6 +229,7 @@ namespace MelleTia
             }
             catch
             {
+                city_Response = null;
 
             }
         }
