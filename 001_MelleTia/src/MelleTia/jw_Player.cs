@@ -214,10 +214,10 @@ namespace MelleTia
             {
                 // The API call starts on the worker thread, and its result is awaited on the
                 // dispatcher. Exceptions inside the async lambda are not caught by the surrounding
-                // try.
+                // try, so the lambda catches a failed call itself.
                 Dispatcher.Invoke(new Action(async () =>
                 {
-                    var jsonElement = (await result).data;
+                    try { var jsonElement = (await result).data; } catch { }
 
                 }));
 
@@ -493,20 +493,20 @@ namespace MelleTia
             if (flag_backgroundWorker)
             {
                 flag_backgroundWorker = false;
-                Create_WebView2_Environment();
-                Wait();
+                Wait(Create_WebView2_Environment());
 
                 return;
             }
         }
 
-        private void Wait()
+        private void Wait(Task environment)
         {
 
             // Blocks the UI thread until CoreWebView2InitializationCompleted sets WebReady,
             // pumping messages with DoEvents so that the event can still be delivered. If
-            // initialization fails, WebReady stays false and this loop never ends.
-            while (WebReady == false)
+            // initialization fails, WebReady stays false and the loop ends when the environment
+            // call has finished.
+            while (WebReady == false && environment.IsCompleted == false)
             {
                 System.Windows.Forms.Application.DoEvents();
             }
@@ -706,7 +706,7 @@ namespace MelleTia
         private void EnsureHttps(object? sender, CoreWebView2NavigationStartingEventArgs args)
         {
         }
-        async void Create_WebView2_Environment()
+        async Task Create_WebView2_Environment()
         {
             try
             {
@@ -765,7 +765,7 @@ namespace MelleTia
                             {
                                 if (d != "null")
                                 {
-                                    this.duration = Convert.ToDouble(d);
+                                    this.duration = Convert.ToDouble(d, CultureInfo.InvariantCulture);
                                     progressBar.Maximum = duration;
                                     WaterMarkLoadedCount = true;
 
@@ -794,8 +794,8 @@ namespace MelleTia
                         {
                             if (d != "null")
                             {
-                                this.current = Convert.ToDouble(d);
-                                currenttime = this.current.ToString() ?? "";
+                                this.current = Convert.ToDouble(d, CultureInfo.InvariantCulture);
+                                currenttime = this.current.ToString(CultureInfo.InvariantCulture) ?? "";
 
                                 // A zero duration clears WaterMarkLoadedCount, so the next tick
                                 // reads it again. Progress and resume data are not updated until
