@@ -243,7 +243,7 @@ namespace MelleTia
                             {
                                 if (result != "null")
                                 {
-                                    duration = Convert.ToDouble(JsonConvert.DeserializeObject<string>(result));
+                                    duration = Convert.ToDouble(JsonConvert.DeserializeObject<string>(result), CultureInfo.InvariantCulture);
                                     progressBar.Maximum = duration;
                                     _mediaOpened = true;
                                     // A pending resume is applied once only, and only after the
@@ -276,8 +276,8 @@ namespace MelleTia
                         {
                             if (result != "null")
                             {
-                                current = Convert.ToDouble(JsonConvert.DeserializeObject<string>(result));
-                                currenttime = current.ToString();
+                                current = Convert.ToDouble(JsonConvert.DeserializeObject<string>(result), CultureInfo.InvariantCulture);
+                                currenttime = current.ToString(CultureInfo.InvariantCulture);
                                 // A duration of zero means the ready read has not succeeded yet.
                                 // Clearing _mediaOpened makes the next tick query "ready" again
                                 // instead of updating the time display.
@@ -632,7 +632,7 @@ namespace MelleTia
                     volumeBar.Value = Volume;
 
                     var Response = webView.CoreWebView2.ExecuteScriptAsync(
-                    "document.getElementById(\"p1\").Vjs.volume(" + Volume.ToString() + ");"
+                    "document.getElementById(\"p1\").Vjs.volume(" + Volume.ToString(CultureInfo.InvariantCulture) + ");"
                     );
                 }
             }
@@ -664,7 +664,7 @@ namespace MelleTia
                 volumeIconOn.Visibility = Visibility.Hidden;
                 muteImage.Visibility = Visibility.Visible;
 
-                var Response = webView.CoreWebView2.ExecuteScriptAsync("document.getElementById(\"p1\").Vjs.volume(" + Volume.ToString() + ");");
+                var Response = webView.CoreWebView2.ExecuteScriptAsync("document.getElementById(\"p1\").Vjs.volume(" + Volume.ToString(CultureInfo.InvariantCulture) + ");");
             }
             catch { }
 
@@ -751,7 +751,7 @@ namespace MelleTia
                     Volume = per * progressBar.Maximum;
                     progressBar.Value = Volume;
                     webView.CoreWebView2.ExecuteScriptAsync(
-                "document.getElementById(\"p1\").Vjs.currentTime(" + Volume.ToString() + ");"
+                "document.getElementById(\"p1\").Vjs.currentTime(" + Volume.ToString(CultureInfo.InvariantCulture) + ");"
 
                 );
                 }
@@ -780,7 +780,7 @@ namespace MelleTia
                     progressBar.Value = Volume;
 
                     var ResponseJson = webView.CoreWebView2.ExecuteScriptAsync(
-                "document.getElementById(\"p1\").Vjs.currentTime(" + Volume.ToString() + ");"
+                "document.getElementById(\"p1\").Vjs.currentTime(" + Volume.ToString(CultureInfo.InvariantCulture) + ");"
 
                 );
                 }
@@ -917,7 +917,7 @@ namespace MelleTia
             {
                 string timeString = value;
                 double totalSeconds = TimeSpan.Parse(timeString).TotalSeconds;
-                javaScriptCode = "document.getElementById(\"p1\").Vjs.currentTime(" + totalSeconds.ToString() + ");";
+                javaScriptCode = "document.getElementById(\"p1\").Vjs.currentTime(" + totalSeconds.ToString(CultureInfo.InvariantCulture) + ");";
                 webView.CoreWebView2.ExecuteScriptAsync(javaScriptCode);
             }
             else
@@ -1167,7 +1167,7 @@ namespace MelleTia
                         {
                             if (time != "null")
                             {
-                                current = Convert.ToDouble(JsonConvert.DeserializeObject<string>(time));
+                                current = Convert.ToDouble(JsonConvert.DeserializeObject<string>(time), CultureInfo.InvariantCulture);
                                 if (duration == 0)
                                 {
                                     _mediaOpened = false;
@@ -1178,7 +1178,7 @@ namespace MelleTia
                                     // played. Otherwise the seek is to the same position. For
                                     // example, 7 s stays at 7 s.
                                     var Response = webView.CoreWebView2.ExecuteScriptAsync(
-                                            "document.getElementById(\"p1\").Vjs.currentTime(" + (current > 10 ? current - 10 : current).ToString() + ");"
+                                            "document.getElementById(\"p1\").Vjs.currentTime(" + (current > 10 ? current - 10 : current).ToString(CultureInfo.InvariantCulture) + ");"
 
                                         );
                                 }
@@ -1206,7 +1206,7 @@ namespace MelleTia
                         {
                             if (time != "null")
                             {
-                                current = Convert.ToDouble(JsonConvert.DeserializeObject<string>(time));
+                                current = Convert.ToDouble(JsonConvert.DeserializeObject<string>(time), CultureInfo.InvariantCulture);
                                 if (duration == 0)
                                 {
                                     _mediaOpened = false;
@@ -1216,7 +1216,7 @@ namespace MelleTia
                                     // Skips forward only when at least 10 seconds remain. For
                                     // example, with a 600 s video, 595 s stays at 595 s.
                                     var Response = webView.CoreWebView2.ExecuteScriptAsync(
-                                            "document.getElementById(\"p1\").Vjs.currentTime(" + (current < duration - 10 ? current + 10 : current).ToString() + ");"
+                                            "document.getElementById(\"p1\").Vjs.currentTime(" + (current < duration - 10 ? current + 10 : current).ToString(CultureInfo.InvariantCulture) + ");"
 
                                         );
                                 }
@@ -1316,7 +1316,7 @@ namespace MelleTia
             {
                 Volume = temp_volume_before_change;
                 volumeBar.Value = Volume;
-                var responsejsonstring = webView.CoreWebView2.ExecuteScriptAsync("document.getElementById(\"p1\").Vjs.volume(" + Volume.ToString() + ");");
+                var responsejsonstring = webView.CoreWebView2.ExecuteScriptAsync("document.getElementById(\"p1\").Vjs.volume(" + Volume.ToString(CultureInfo.InvariantCulture) + ");");
                 volumeIconOn.Visibility = Visibility.Visible;
                 muteImage.Visibility = Visibility.Hidden;
             }
