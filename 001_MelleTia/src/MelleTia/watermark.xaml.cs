@@ -94,7 +94,7 @@ namespace MelleTia
                     margin = new Thickness(800);
                     frameworkElement.Margin = margin;
                 }
-                else if (ResetSpamScore == 818)
+                else if (ResetSpamScore == 816)
                 {
                     margin = new Thickness(816);
                     frameworkElement.Margin = margin;
