@@ -35,7 +35,7 @@ namespace MelleTia.Controls
             
             var count = Question.answer.Count;
             // Only counts 2 to 4 pick their own icon set. A count of 5 falls to default and keeps
-            // the field initializers, which already cover five distinct active icons.
+            // the field initializers, in which the first two active icons are the same picture.
             switch (count)
 
             {
