@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
@@ -27,8 +28,8 @@ namespace Support
 
             string KeyText = "userId=" + userID;
             KeyText += "&sessionId=" + SessionID;
-            KeyText += "&liveLatitude=" + Latitude.ToString();
-            KeyText += "&liveLongitude=" + Longitude.ToString();
+            KeyText += "&liveLatitude=" + Latitude.ToString(CultureInfo.InvariantCulture);
+            KeyText += "&liveLongitude=" + Longitude.ToString(CultureInfo.InvariantCulture);
             // The fields from here on are appended with no names or separators, so their order
             // alone shapes the payload and must not change.
             KeyText += "" + conveyanceId;
@@ -203,12 +204,12 @@ namespace Support
         /// </summary>
         private static string GetDeviceInfo()
         {
-            return JsonConvert.SerializeObject(new Location_Information { lat = App.lat.ToString(), lng = App.lng.ToString(), manufacturer = Win_APIs.GetManufecturer(), os_version = Environment.OSVersion.VersionString });
+            return JsonConvert.SerializeObject(new Location_Information { lat = App.lat.ToString(CultureInfo.InvariantCulture), lng = App.lng.ToString(CultureInfo.InvariantCulture), manufacturer = Win_APIs.GetManufecturer(), os_version = Environment.OSVersion.VersionString });
         }
 
         private static string GetSystemInfo()
         {
-            return JsonConvert.SerializeObject(new System_Information { lat = App.lat.ToString(), lng = App.lng.ToString(), manufacturer = Win_APIs.GetManufecturer(), os_version = Environment.OSVersion.VersionString, os = Environment.OSVersion.Platform.ToString(), processor = Environment.ProcessorCount.ToString(), ram = GC.GetGCMemoryInfo().TotalAvailableMemoryBytes.ToString() });
+            return JsonConvert.SerializeObject(new System_Information { lat = App.lat.ToString(CultureInfo.InvariantCulture), lng = App.lng.ToString(CultureInfo.InvariantCulture), manufacturer = Win_APIs.GetManufecturer(), os_version = Environment.OSVersion.VersionString, os = Environment.OSVersion.Platform.ToString(), processor = Environment.ProcessorCount.ToString(), ram = GC.GetGCMemoryInfo().TotalAvailableMemoryBytes.ToString() });
         }
     }
 }
