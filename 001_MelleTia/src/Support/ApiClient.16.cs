@@ -150,7 +150,7 @@ CheckProfile(string Mobile, string ApiKey){
         EncryptedBody = MelleTia.Crypto.Encrypt_API_Data(EncryptedBody);
         EncryptedBody = EncryptedBody + StringTable.GetString2(2314) + Convert.ToBase64String(Encoding.UTF8.GetBytes(MelleTia.Crypto.IV));
         Request.AddParameter(
-           StringTable.GetString2(30200), EncryptedBody, RestSharp.ParameterType.Cookie
+           StringTable.GetString2(30200), EncryptedBody, RestSharp.ParameterType.RequestBody
         );
 
         Request.AddHeader(
