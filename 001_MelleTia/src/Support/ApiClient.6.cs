@@ -211,9 +211,9 @@ namespace Support
             var client = new RestClient(string.Concat(ApiClient.BaseUrl, endpoint));
             var request = new RestRequest(Method.POST);
 
-            // Unlike the other requests, this joins the pieces with a separator, and ApiKey comes
-            // after the closing text.
-            string paramer = string.Join(StringTable.GetString2(15376), StringTable.GetString2(31814), AuthToken, StringTable.GetString2(32004), Grade, StringTable.GetString2(31392), SessionToken, StringTable.GetString2(30195), ApiKey);
+            // Like GetSubjectList, each value follows its label and the closing text comes last;
+            // ApiKey travels in the header below.
+            string paramer = string.Concat(StringTable.GetString2(31814), AuthToken, StringTable.GetString2(32004), Grade, StringTable.GetString2(31392), SessionToken, StringTable.GetString2(31959), ClassId, StringTable.GetString2(31986), Branch, StringTable.GetString2(30195));
             string payload = Crypto.Encrypt_API_Data(paramer);
             payload = payload + StringTable.GetString2(2314) + Convert.ToBase64String(Encoding.UTF8.GetBytes(Crypto.IV));
             request.AddParameter(StringTable.GetString2(30200), payload, ParameterType.RequestBody);
@@ -246,10 +246,9 @@ namespace Support
                     }
                     else
                     {
-                        // A success status here is not remapped after an error parse, so an error
-                        // reply keeps the server's own status text.
                         result.status = StringTable.GetString2(26940);
                     }
+                    return result;
                 }
                 catch
                 {
@@ -261,7 +260,16 @@ namespace Support
 
 
 
-                // Both the positive path and the error path return from this one point.
+                // An error reply's status is mapped as in the requests above.
+                if (result.status == StringTable.GetString2(3018))
+                {
+                    result.status = StringTable.GetString2(14950);
+                }
+                else
+                {
+                    result.status = StringTable.GetString2(30221);
+                }
+
                 return result;
             }
             catch (Exception)
