@@ -29,9 +29,9 @@ namespace Support
 			Request.AddHeader(StringTable.GetString2(27946), AccessToken);
 			Request.AddHeader(StringTable.GetString2(27959), StringTable.GetString2(27986));
 
-			// Execute is synchronous, so this method runs without awaiting and blocks the calling
-			// thread for the whole request.
-			var Response = Client.Execute(Request);
+			// The request is awaited, so the calling thread is free while it runs; the rest of the
+			// method does not need the caller's context.
+			var Response = await Client.ExecuteAsync(Request).ConfigureAwait(false);
 			var ResponseContent = Response.Content;
 
 			try

@@ -13,8 +13,8 @@ namespace Support
     {
         /// <summary>
         /// Async state machine for registration: it encrypts the profile fields, posts them and
-        /// turns the reply into a success or failure result. It has no await points, so it runs to
-        /// completion in one MoveNext call.
+        /// turns the reply into a success or failure result. It awaits the request, so MoveNext
+        /// returns while the request runs and runs again from the reply.
         /// </summary>
         private sealed class RegisterUserMachine : 
         System.Runtime.CompilerServices.IAsyncStateMachine
@@ -55,6 +55,8 @@ namespace Support
 
             private IRestResponse Response;
 
+            private System.Threading.Tasks.Task<IRestResponse> Sending;
+
             private string ResponseContent;
 
             private UserRegistrationResponse Result;
@@ -66,6 +68,7 @@ namespace Support
                 UserRegistrationResponse registrationResult;
                 try
                 {
+                    if (this.Sending != null) goto Sent;
                     this.EndpointPath = StringTable.GetString2(32060);
                     this.Client = new RestClient(ApiClient.BaseUrl + this.EndpointPath);
                     this.Request = new RestRequest((Method)EmbeddedData.ReadInt32(15696));
@@ -107,9 +110,18 @@ namespace Support
                     this.Request.AddHeader(StringTable.GetString2(27910), EmbeddedData.ReadDouble(15792).ToString(StringTable.GetString2(15940)));
                     this.Request.AddHeader(StringTable.GetString2(27925), StringTable.GetString2(1192));
                     this.Request.AddHeader(StringTable.GetString2(27959), StringTable.GetString2(27986));
-                    // The request runs synchronously inside the state machine, so the calling
-                    // thread blocks until the server answers or the request fails.
-                    this.Response = this.Client.Execute(this.Request);
+                    // The request is awaited: MoveNext returns until the server answers or the
+                    // request fails, and then goes on from Sent.
+                    this.Sending = this.Client.ExecuteAsync(this.Request);
+                    if (!this.Sending.IsCompleted)
+                    {
+                        System.Runtime.CompilerServices.TaskAwaiter<IRestResponse> awaiter = this.Sending.GetAwaiter();
+                        RegisterUserMachine machine = this;
+                        this.Builder.AwaitUnsafeOnCompleted(ref awaiter, ref machine);
+                        return;
+                    }
+                Sent:
+                    this.Response = this.Sending.GetAwaiter().GetResult();
                     this.ResponseContent = this.Response.Content;
                     try
                     {
@@ -182,6 +194,7 @@ namespace Support
                     this.Request = null;
                     this.EncryptedPayload = default(string);
                     this.Response = null;
+                    this.Sending = null;
                     this.ResponseContent = default(string);
                     this.Builder.SetException(exception);
                     return;
@@ -194,6 +207,7 @@ namespace Support
                 this.Request = null;
                 this.EncryptedPayload = default(string);
                 this.Response = null;
+                this.Sending = null;
                 this.ResponseContent = default(string);
                 this.Builder.SetResult(registrationResult);
             }
