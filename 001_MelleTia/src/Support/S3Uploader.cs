@@ -82,21 +82,19 @@ namespace Support
 
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                // Unlike UploadFileAsync, failure returns the exception text instead of null, so
-                // callers cannot tell an error from a web address by nullness alone.
-                return ex.ToString();
+                // As in UploadFileAsync, failure yields null instead of an address.
+                return null;
 
             }
         }
 
 
-        public void DownloadFileAsync(string filePath, string suffix, string key)
+        public Task DownloadFileAsync(string filePath, string suffix, string key)
         {
-            // The returned task is discarded, so the download runs in the background and its
-            // errors never reach the caller.
-            transferUtility.DownloadAsync(filePath, bucketName + StringTable.GetString2(16339) + suffix, key);
+            // The download's task is returned, so the caller can await the file and see its errors.
+            return transferUtility.DownloadAsync(filePath, bucketName + StringTable.GetString2(16339) + suffix, key);
         }
 
         public void DownloadFile(string filePath, string suffix, string key)
