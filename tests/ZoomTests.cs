@@ -37,5 +37,12 @@ namespace Tests
                 Api_Manager.Base_Endpoint = before;
             }
         }
+
+        [Fact]
+        public void SplitByCharactersPutsTheSeparatorOnlyBetweenPieces()
+        {
+            Assert.Equal("1234 5678", zoom_custom_ui_wpf.Helpers.StringHelper.SplitByCharacters("12345678", 4, " "));
+            Assert.Equal("1234 5678 9", zoom_custom_ui_wpf.Helpers.StringHelper.SplitByCharacters("123456789", 4, " "));
+        }
     }
 }
