@@ -98,9 +98,9 @@ namespace zoom_sdk_demo
             {
                 uint userID = (uint)lstUserID.GetValue(i);
                 IUserInfoDotNetWrap userInfo = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingParticipantsController().GetUserByUserID(userID);
-                // Looks the user up a second time. A user who cannot be found makes IsHost throw
-                // here, before the null check on userInfo below.
-                bool IsSelfHost = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingParticipantsController().GetUserByUserID(userID).IsHost();
+                // Looks the user up a second time. A user who cannot be found counts as not the
+                // host, as userInfo is checked below.
+                bool IsSelfHost = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingParticipantsController().GetUserByUserID(userID)?.IsHost() == true;
                 if(IsSelfHost)
                 {
                     // The host is pinned to the first view so the host stays in front on the video
@@ -324,9 +324,9 @@ namespace zoom_sdk_demo
             double speed = data.Count() / seconds;
 
             // Example: 50,000 bytes in 0.5 s gives a speed of 100,000. The adjusted value is
-            // Truncate(100,000 × 10,000) / 100 = 10,000,000, and 10,000,000 × 0.000008 = 80, so
-            // "80 Mbps" is shown.
-            double speedAdjusted = Math.Truncate(speed * 10000) / 100;
+            // Truncate(100,000 × 100) / 100 = 100,000, and 100,000 × 0.000008 = 0.8, so
+            // "0.8 Mbps" is shown.
+            double speedAdjusted = Math.Truncate(speed * 100) / 100;
             string str = "Network Speed : ";
             double speedinMbps = (speedAdjusted * 0.000008);
 

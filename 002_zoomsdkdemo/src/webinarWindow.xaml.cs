@@ -93,10 +93,9 @@ namespace zoom_sdk_demo
                 var idUser = (uint)lstUserID.GetValue(array);
                 var infoUser = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingParticipantsController()
                     .GetUserByUserID(idUser);
-                // IsHost is called with no null check, so this expects every listed id to resolve
-                // to a user. Only infoUser is checked below.
+                // An id that resolves to no user counts as not the host, as infoUser is checked below.
                 var isHost = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingParticipantsController()
-                    .GetUserByUserID(idUser).IsHost();
+                    .GetUserByUserID(idUser)?.IsHost() == true;
                 // Host video is pinned to the first view.
                 if (isHost)
                 {
@@ -279,7 +278,7 @@ namespace zoom_sdk_demo
             }
 
             // The taskbar is shown and Topmost cleared so the confirmation box can come to the
-            // front. On No, only Topmost is restored.
+            // front. On No, both are put back as embedZoom left them.
             Taskbar.Show();
             Topmost = false;
             if (MessageBox.Show(this, "Do you really want to exit from the meeting?", "Confirmation",
@@ -295,6 +294,7 @@ namespace zoom_sdk_demo
             else
             {
                 Topmost = true;
+                Taskbar.Hide();
             }
         }
 
