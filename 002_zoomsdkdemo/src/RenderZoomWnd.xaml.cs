@@ -575,25 +575,26 @@ namespace zoom_sdk_demo
 
         private void leaveMeeting_OnClick(object sender, RoutedEventArgs e)
         {
-            // The speed timer is stopped before the helper processes are ended.
-            InternetSpeed.Stop();
-            System.Diagnostics.Process[] pname = System.Diagnostics.Process.GetProcessesByName("Watermark_mover");
-            foreach (System.Diagnostics.Process item in pname)
-            {
-                item.Kill();
-                item.Dispose();
-            }
-            System.Diagnostics.Process[] pname1 = System.Diagnostics.Process.GetProcessesByName("Live Session");
-            foreach (System.Diagnostics.Process item in pname1)
-            {
-                item.Kill();
-                item.Dispose();
-            }
-
             // Leave comes before Close. Shutdown is then invoked so the whole application exits,
             // not just this window.
             if (MessagePop.Show("Do you really want to exit from the meeting?", "Confirmation", MessageBoxButton.YesNo) == MelleTia.DialogResult.Yes)
             {
+                // Once the answer is Yes, the speed timer is stopped before the helper processes are
+                // ended; on No the meeting and its helpers go on.
+                InternetSpeed.Stop();
+                System.Diagnostics.Process[] pname = System.Diagnostics.Process.GetProcessesByName("Watermark_mover");
+                foreach (System.Diagnostics.Process item in pname)
+                {
+                    item.Kill();
+                    item.Dispose();
+                }
+                System.Diagnostics.Process[] pname1 = System.Diagnostics.Process.GetProcessesByName("Live Session");
+                foreach (System.Diagnostics.Process item in pname1)
+                {
+                    item.Kill();
+                    item.Dispose();
+                }
+
                 CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().Leave(LeaveMeetingCmd.LEAVE_MEETING);
                 this.Close();
                 this.Dispatcher.Invoke(new Action(() =>

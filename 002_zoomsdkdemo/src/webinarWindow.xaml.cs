@@ -269,14 +269,6 @@ namespace zoom_sdk_demo
 
         private void leaveMeeting_OnClick(object sender, RoutedEventArgs e)
         {
-            // Every process with this name is killed before the prompt, even if the answer is No.
-            // Nothing in this method restarts it.
-            var webinarProcess = Process.GetProcessesByName("Watermark_mover");
-            foreach (var process in webinarProcess)
-            {
-                process.Kill();
-            }
-
             // The taskbar is shown and Topmost cleared so the confirmation box can come to the
             // front. On No, both are put back as embedZoom left them.
             Taskbar.Show();
@@ -284,6 +276,14 @@ namespace zoom_sdk_demo
             if (MessageBox.Show(this, "Do you really want to exit from the meeting?", "Confirmation",
                 MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
             {
+                // Every process with this name is killed once the answer is Yes; on No the meeting,
+                // and its watermark, go on.
+                var webinarProcess = Process.GetProcessesByName("Watermark_mover");
+                foreach (var process in webinarProcess)
+                {
+                    process.Kill();
+                }
+
                 // The meeting is left before the window closes and the application shuts down.
                 CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().Leave(LeaveMeetingCmd.LEAVE_MEETING);
                 Close();

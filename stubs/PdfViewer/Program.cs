@@ -13,7 +13,7 @@ namespace PdfViewer
         [STAThread]
         public static void Main(string[] args)
         {
-            // The client passes the file URI unquoted, so a path with spaces arrives in several arguments.
+            // The client passes the file URI as one argument; joining the arguments keeps it whole.
             var webView = new WebView2
             {
                 CreationProperties = new CoreWebView2CreationProperties { UserDataFolder = Path.Combine(Path.GetTempPath(), "PDF") },

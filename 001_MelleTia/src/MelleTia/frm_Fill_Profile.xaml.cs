@@ -154,8 +154,8 @@ namespace MelleTia
             });
             
             // The response is stored in a field that Data_Uploader_RunWorkerCompleted reads once
-            // this worker ends.
-            update_Profile_Response = ApiClient.UpdateProfile(data, UserData.User_Data.user_data.id, UserData.User_Data.jwt).Result;
+            // this worker ends; a failed upload (no address) sends no update and leaves it null.
+            update_Profile_Response = Sign_File == null || Id_File == null ? null : ApiClient.UpdateProfile(data, UserData.User_Data.user_data.id, UserData.User_Data.jwt).Result;
 
         }
 
