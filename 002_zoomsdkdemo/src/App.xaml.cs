@@ -40,7 +40,7 @@ namespace zoom_sdk_demo
                         }
                         else if (i == 3) //webinarToken
                         {
-                            Modals.UserModal.tk = e.Args[i];
+                            Modals.UserModal.Webinar_Token = e.Args[i];
                         }
                         else if (i == 4)
                         {

@@ -492,7 +492,7 @@ namespace zoom_sdk_demo
             apijoin.meetingNumber = ulong.Parse(UserModal.Meeting_Id);
             apijoin.userName = UserModal.User_Name;
             apijoin.psw = UserModal.Meeting_Password;
-            apijoin.webinarToken = UserModal.tk;
+            apijoin.webinarToken = UserModal.Webinar_Token;
             join.withoutloginJoin = apijoin;
 
             SDKError err = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().Join(join);

@@ -198,7 +198,7 @@ namespace zoom_sdk_demo
                 meetingNumber = ulong.Parse(Modals.UserModal.Meeting_Id),
                 userName = Modals.UserModal.User_Name,
                 psw = Modals.UserModal.Meeting_Password,
-                webinarToken = Modals.UserModal.tk,
+                webinarToken = Modals.UserModal.Webinar_Token,
             };
             // The user type must match the join struct that is filled in, here the without-login
             // one.

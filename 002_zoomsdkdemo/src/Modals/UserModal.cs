@@ -9,7 +9,7 @@ namespace zoom_sdk_demo.Modals
         public static string Meeting_Id = "";
         public static string Meeting_Password = "";
         public static string User_Name = "";
-        public static string tk = "";
+        public static string Webinar_Token = "";
         public static string mobileNumber = "";
         public static string user_id = "";
         public static string courseid = "";
