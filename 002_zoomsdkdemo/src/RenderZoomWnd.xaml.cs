@@ -86,7 +86,7 @@ namespace zoom_sdk_demo
                 embedZoom();
             }
             // These view settings are applied on every join notification, not only the first one.
-            SDKError ret1 = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingVideoController().HideOrShowNoVideoUserOnVideoWall(true);
+            SDKError hideVideoWallRet = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingVideoController().HideOrShowNoVideoUserOnVideoWall(true);
             SDKError ret = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingConfiguration().SetFloatVideoWndVisibility(false);
             // A null list still gets the embedding and view settings above; it only skips the
             // per-user loop.
@@ -100,8 +100,8 @@ namespace zoom_sdk_demo
                 IUserInfoDotNetWrap userInfo = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingParticipantsController().GetUserByUserID(userID);
                 // Looks the user up a second time. A user who cannot be found counts as not the
                 // host, as userInfo is checked below.
-                bool IsSelfHost = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingParticipantsController().GetUserByUserID(userID)?.IsHost() == true;
-                if(IsSelfHost)
+                bool isHost = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingParticipantsController().GetUserByUserID(userID)?.IsHost() == true;
+                if(isHost)
                 {
                     // The host is pinned to the first view so the host stays in front on the video
                     // wall.
@@ -285,11 +285,11 @@ namespace zoom_sdk_demo
             // Reparents the SDK's top-level meeting window into the WinForms panel hosted in this
             // WPF window. The handle arrives as a 64-bit value, so it is cast through Int64 to
             // build the IntPtr.
-            int ret = SetParent((System.IntPtr)(Int64)firstHwd.value, CBox1.Handle);
+            int ret = SetParent((System.IntPtr)(Int64)firstHwd.value, ZoomPanel.Handle);
             Console.WriteLine("after call GetMeetingUIWnd: firstHwd.value = " + firstHwd.value);
             // Maximizing the reparented window makes it fill the panel. Without this, it keeps its
             // own size inside the host.
-            int CB_flag = SendMessage((System.IntPtr)(Int64)firstHwd.value, WM_SYSCOMMAND, SC_MAXIMIZE, 0);
+            int maximizeRet = SendMessage((System.IntPtr)(Int64)firstHwd.value, WM_SYSCOMMAND, SC_MAXIMIZE, 0);
 
             // The embedded flag is set only when GetMeetingUIWnd succeeded. SetParent and
             // SendMessage above run whatever the result, so a failed lookup leaves the flag false
@@ -309,7 +309,7 @@ namespace zoom_sdk_demo
         /// <summary>
         /// Times one download of a web page and shows the result as a speed.
         /// </summary>
-        private void InternetSpeed1(object sender, EventArgs e)
+        private void InternetSpeed_Tick(object sender, EventArgs e)
         {
 
             System.Diagnostics.Stopwatch stopWatch = new System.Diagnostics.Stopwatch();
@@ -421,7 +421,7 @@ namespace zoom_sdk_demo
             IMeetingUIControllerDotNetWrap UIcontroller = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetUIController();
             // The chat handle field must be set before the call, because the SDK fills the struct
             // through the boxed ref.
-            ValueType ct = new ShowChatDlgParam()
+            ValueType chatDlgParam = new ShowChatDlgParam()
             {
 
                 hChatWnd = new HWNDDotNet()
@@ -434,8 +434,8 @@ namespace zoom_sdk_demo
                 Topmost = false;
                 txtUnseenChatCount.Visibility = Visibility.Hidden;
                 unseenChatCounts = 0;
-                SDKError err = UIcontroller.ShowChatDlg(ref ct);
-                ShowChatDlgParam chatReturnObj = (ShowChatDlgParam)ct;
+                SDKError err = UIcontroller.ShowChatDlg(ref chatDlgParam);
+                ShowChatDlgParam chatReturnObj = (ShowChatDlgParam)chatDlgParam;
                 HWNDDotNet hWnd = (HWNDDotNet)chatReturnObj.hChatWnd;
                 UInt64 intval = hWnd.value;
                 ischatOpen = true;
@@ -528,8 +528,8 @@ namespace zoom_sdk_demo
         {
             
             // Every process with this name is ended when the window closes.
-            System.Diagnostics.Process[] pname = System.Diagnostics.Process.GetProcessesByName("Watermark_mover");
-            foreach (System.Diagnostics.Process item in pname)
+            System.Diagnostics.Process[] watermarkProcesses = System.Diagnostics.Process.GetProcessesByName("Watermark_mover");
+            foreach (System.Diagnostics.Process item in watermarkProcesses)
             {
                 item.Kill();
             }
@@ -582,14 +582,14 @@ namespace zoom_sdk_demo
                 // Once the answer is Yes, the speed timer is stopped before the helper processes are
                 // ended; on No the meeting and its helpers go on.
                 InternetSpeed.Stop();
-                System.Diagnostics.Process[] pname = System.Diagnostics.Process.GetProcessesByName("Watermark_mover");
-                foreach (System.Diagnostics.Process item in pname)
+                System.Diagnostics.Process[] watermarkProcesses = System.Diagnostics.Process.GetProcessesByName("Watermark_mover");
+                foreach (System.Diagnostics.Process item in watermarkProcesses)
                 {
                     item.Kill();
                     item.Dispose();
                 }
-                System.Diagnostics.Process[] pname1 = System.Diagnostics.Process.GetProcessesByName("Live Session");
-                foreach (System.Diagnostics.Process item in pname1)
+                System.Diagnostics.Process[] liveSessionProcesses = System.Diagnostics.Process.GetProcessesByName("Live Session");
+                foreach (System.Diagnostics.Process item in liveSessionProcesses)
                 {
                     item.Kill();
                     item.Dispose();
