@@ -88,9 +88,9 @@ namespace zoom_sdk_demo
             // The loop uses the array's own bounds, so a list with a nonzero lower bound is still
             // walked in full. Each element must be a boxed uint, or the cast throws
             // InvalidCastException.
-            for (var array = lstUserID.GetLowerBound(0); array <= lstUserID.GetUpperBound(0); array++)
+            for (var i = lstUserID.GetLowerBound(0); i <= lstUserID.GetUpperBound(0); i++)
             {
-                var idUser = (uint)lstUserID.GetValue(array);
+                var idUser = (uint)lstUserID.GetValue(i);
                 var infoUser = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingParticipantsController()
                     .GetUserByUserID(idUser);
                 // An id that resolves to no user counts as not the host, as infoUser is checked below.
@@ -193,7 +193,7 @@ namespace zoom_sdk_demo
 
             // ulong.Parse throws on a null, non-numeric or out-of-range meeting id. Nothing here
             // catches it, so the exception escapes the Loaded handler.
-            var tempJoinP3 = new JoinParam4WithoutLogin
+            var withoutLoginJoin = new JoinParam4WithoutLogin
             {
                 meetingNumber = ulong.Parse(Modals.UserModal.Meeting_Id),
                 userName = Modals.UserModal.User_Name,
@@ -203,12 +203,12 @@ namespace zoom_sdk_demo
             // The user type must match the join struct that is filled in, here the without-login
             // one.
             joinParam.userType = SDKUserType.SDK_UT_WITHOUT_LOGIN;
-            joinParam.withoutloginJoin = tempJoinP3;
+            joinParam.withoutloginJoin = withoutLoginJoin;
 
             var joinResult = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().Join(joinParam);
 
 
-            var detroyResult = CZoomSDKeDotNetWrap.Instance.GetCustomizedUIMgrWrap().DestroyAllVideoContainer();
+            var destroyResult = CZoomSDKeDotNetWrap.Instance.GetCustomizedUIMgrWrap().DestroyAllVideoContainer();
 
             var meetingType = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingInfo().GetMeetingType();
             var strChatLegalNotice = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingChatController()
@@ -261,8 +261,8 @@ namespace zoom_sdk_demo
             Dispatcher.Invoke(
                            () =>
                            {
-                               var temp = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingVideoController();
-                               temp.MuteVideo();
+                               var videoController = CZoomSDKeDotNetWrap.Instance.GetMeetingServiceWrap().GetMeetingVideoController();
+                               videoController.MuteVideo();
                            }
                        );
         }
@@ -278,8 +278,8 @@ namespace zoom_sdk_demo
             {
                 // Every process with this name is killed once the answer is Yes; on No the meeting,
                 // and its watermark, go on.
-                var webinarProcess = Process.GetProcessesByName("Watermark_mover");
-                foreach (var process in webinarProcess)
+                var watermarkProcesses = Process.GetProcessesByName("Watermark_mover");
+                foreach (var process in watermarkProcesses)
                 {
                     process.Kill();
                 }
