@@ -18,7 +18,7 @@ namespace zoom_sdk_demo
         private int count = 1;
         private int checkcount = 4;
         private int checkhide = 5;
-        System.Windows.Threading.DispatcherTimer Window_Activating = new System.Windows.Threading.DispatcherTimer();
+        System.Windows.Threading.DispatcherTimer topmostTimer = new System.Windows.Threading.DispatcherTimer();
         public watermark()
         {
             InitializeComponent();
@@ -204,19 +204,19 @@ namespace zoom_sdk_demo
         {
             // The poll runs every 200 ms. Each tick puts the window back on top until it becomes
             // active again.
-            Window_Activating.Tick += Window_Activating_Tick;
-            Window_Activating.Interval = TimeSpan.FromMilliseconds(200);
-            Window_Activating.Start();
+            topmostTimer.Tick += TopmostTimer_Tick;
+            topmostTimer.Interval = TimeSpan.FromMilliseconds(200);
+            topmostTimer.Start();
         }
 
-        private void Window_Activating_Tick(object sender, EventArgs e)
+        private void TopmostTimer_Tick(object sender, EventArgs e)
         {
             this.Dispatcher.Invoke(delegate
             {
                 // The poll ends once the window is active, so it does not keep forcing Topmost.
                 if (this.IsActive)
                 {
-                    Window_Activating.Stop();
+                    topmostTimer.Stop();
                 }
                 else
                 {
