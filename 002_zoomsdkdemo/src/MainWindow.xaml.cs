@@ -51,9 +51,9 @@ namespace zoom_sdk_demo
         private void getMultipleDisplayDedect()
         {
             ManagementObjectCollection moc;
-            using (ManagementObjectSearcher objvide = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity WHERE Service = 'monitor'"))
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity WHERE Service = 'monitor'"))
             {
-                moc = objvide.Get();
+                moc = searcher.Get();
             }
             if (moc.Count > 1)
             {
