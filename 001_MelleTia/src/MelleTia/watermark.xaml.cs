@@ -23,7 +23,7 @@ namespace MelleTia
         public watermark()
         {
             chatcheck = true;
-            timer1 = new System.Windows.Threading.DispatcherTimer();
+            positionTimer = new System.Windows.Threading.DispatcherTimer();
             SaveCount = 0;
             ResetSpamScore = 0;
             RegionAddCount = 0;
@@ -32,7 +32,7 @@ namespace MelleTia
             RegionAdded = false;
             LastPos = null;
 
-            timer_Check_Position = new DispatcherTimer();
+            topmostTimer = new DispatcherTimer();
 
             InitializeComponent();
         }
@@ -41,7 +41,7 @@ namespace MelleTia
 
         #region Timer Stuff
 
-        DispatcherTimer timer1;
+        DispatcherTimer positionTimer;
 
         int SaveCount;
         int ResetSpamScore;
@@ -234,15 +234,15 @@ namespace MelleTia
 
         }
 
-        DispatcherTimer timer_Check_Position;
+        DispatcherTimer topmostTimer;
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            timer1.Tick += new EventHandler(Watermark_Position_Change_Tick);
-            timer1.Interval = TimeSpan.FromMilliseconds(30);
-            timer1.Start();
+            positionTimer.Tick += new EventHandler(Watermark_Position_Change_Tick);
+            positionTimer.Interval = TimeSpan.FromMilliseconds(30);
+            positionTimer.Start();
         }
         /// <summary>
-        /// Moves the notice to a random spot inside the grid. It is called every 30 ms by timer1
+        /// Moves the notice to a random spot inside the grid. It is called every 30 ms by positionTimer
         /// and also directly from Change_Size_and_Location, where the sender is null.
         /// </summary>
         void Watermark_Position_Change_Tick(object sender, EventArgs e)
@@ -264,11 +264,11 @@ namespace MelleTia
                         // grid width minus the text width. If the text is wider than the grid, the
                         // upper bound drops below 0 and Random.Next throws. The catch then skips
                         // this tick, so the notice keeps its last spot.
-                        var top = randomnum.Next(0, (int)(WatermarkGrid.ActualWidth - WatermarkText.ActualWidth));
-                        var left = randomnum.Next(0, (int)(WatermarkGrid.ActualHeight - WatermarkText.ActualHeight));
+                        var left = randomnum.Next(0, (int)(WatermarkGrid.ActualWidth - WatermarkText.ActualWidth));
+                        var top = randomnum.Next(0, (int)(WatermarkGrid.ActualHeight - WatermarkText.ActualHeight));
                         // The margin is given as left, top, right, bottom, so this places the
                         // text's top-left corner at the random offset inside the grid.
-                        WatermarkText.Margin = new Thickness(top, left, 0, 0);
+                        WatermarkText.Margin = new Thickness(left, top, 0, 0);
                         RegionVer = 0;
                         // Topmost is asserted again on every tick so the overlay stays above other
                         // windows even after they are brought forward.
@@ -327,9 +327,9 @@ namespace MelleTia
         /// </summary>
         private void Window_Deactivated(object sender, EventArgs e)
         {
-            timer_Check_Position.Tick += MakingTopMostTimer_Tick;
-            timer_Check_Position.Interval = TimeSpan.FromMilliseconds(250);
-            timer_Check_Position.Start();
+            topmostTimer.Tick += MakingTopMostTimer_Tick;
+            topmostTimer.Interval = TimeSpan.FromMilliseconds(250);
+            topmostTimer.Start();
         }
         /// <summary>
         /// This is a one-shot tick: the timer stops on its first tick, and Topmost is reclaimed
@@ -337,7 +337,7 @@ namespace MelleTia
         /// </summary>
         private void MakingTopMostTimer_Tick(object sender, EventArgs e)
         {
-            timer_Check_Position.Stop();
+            topmostTimer.Stop();
             if (IsActive == false)
             {
                 Make_Topmost();
