@@ -26,7 +26,7 @@ namespace MelleTia
         public string address;
 
         DispatcherTimer timer = new DispatcherTimer();
-        private bool is_dragging_Slider_Progress;
+        private bool is_dragging_Volume_Bar;
         public double duration;
         public double current;
         bool _mediaOpened = false;
@@ -42,7 +42,7 @@ namespace MelleTia
         public bool chatcheck, islive;
         private frmVideoOverlay videoOverlay;
         private BackgroundWorker VideoTimeUpdatingBackgroundWorker;
-        private watermark MessageBoxShown_global_markshow_hide;
+        private watermark watermarkWindow;
         public string remaningtime;
 
         public event EventHandler LogoutHalder;
@@ -61,7 +61,7 @@ namespace MelleTia
         {
             InitializeComponent();
             // The watermark window exists before anything shows, hides or places it.
-            MessageBoxShown_global_markshow_hide = new watermark();
+            watermarkWindow = new watermark();
             timer.Interval = TimeSpan.FromSeconds(1);
             timer.Tick += PlayerTime;
             VideoStartTimer.Interval = TimeSpan.FromMilliseconds(500);
@@ -320,14 +320,14 @@ namespace MelleTia
                                         {
                                             if (chatMenuItem.IsVisible)
                                             {
-                                                MessageBoxShown_global_markshow_hide.Hide();
+                                                watermarkWindow.Hide();
                                             }
                                             else
                                             {
-                                                MessageBoxShown_global_markshow_hide.Show();
+                                                watermarkWindow.Show();
                                             }
                                         }
-                                        MessageBoxShown_global_markshow_hide.Make_Topmost();
+                                        watermarkWindow.Make_Topmost();
                                     }
                                     catch { }
                                     // The play and pause images are re-enabled only after a valid
@@ -409,7 +409,7 @@ namespace MelleTia
 
         public event EventHandler Check_Feedback_Triger_Time_and_Show;
         int feedbackcheck = 0;
-        int tempcurrentprogressvalue = 0;
+        int updatesSinceCollect = 0;
 
         public void Stop()
         {
@@ -436,7 +436,7 @@ namespace MelleTia
             try
             {
                 webView.Dispose();
-                MessageBoxShown_global_markshow_hide.Close();
+                watermarkWindow.Close();
             }
             catch { }
         }
@@ -463,14 +463,14 @@ namespace MelleTia
         {
             Task<UpdateRemainingTimePositiveServerResponse> response = ApiClient.UpdateRemainingTime(User_Id, CourseID, VideoID, Total_Time, Remaining_Time, Token);
 
-            if (tempcurrentprogressvalue > 10)
+            if (updatesSinceCollect > 10)
             {
                 GC.Collect();
-                tempcurrentprogressvalue = 0;
+                updatesSinceCollect = 0;
             }
             else
             {
-                tempcurrentprogressvalue += 1;
+                updatesSinceCollect += 1;
             }
         }
 
@@ -565,7 +565,7 @@ namespace MelleTia
         /// </summary>
         public void testupdateLicenseKeyForTestingPurpality()
         {
-            if (is_Play_Restricted || MessageBoxShown_global_markshow_hide.IsVisible == false)
+            if (is_Play_Restricted || watermarkWindow.IsVisible == false)
             {
                 _Pause_MouseDown(null, null);
             }
@@ -655,7 +655,7 @@ namespace MelleTia
         {
             try
             {
-                is_dragging_Slider_Progress = true;
+                is_dragging_Volume_Bar = true;
 
                 double curr = e.GetPosition(volumeBar).X;
                 double per = curr / volumeBar.ActualWidth;
@@ -680,7 +680,7 @@ namespace MelleTia
         /// </summary>
         private void Volume_Bar_MouseMove(object sender, MouseEventArgs e)
         {
-            if (is_dragging_Slider_Progress && Mouse.LeftButton == MouseButtonState.Pressed)
+            if (is_dragging_Volume_Bar && Mouse.LeftButton == MouseButtonState.Pressed)
             {
                 Volume = e.GetPosition(volumeBar).X / volumeBar.ActualWidth * volumeBar.Maximum;
                 volumeBar.Value = Volume;
@@ -837,7 +837,7 @@ namespace MelleTia
             try
             {
                 allow_to_hide_mediaplayer = false;
-                MessageBoxShown_global_markshow_hide.Hide();
+                watermarkWindow.Hide();
             }
             catch { }
         }
@@ -847,7 +847,7 @@ namespace MelleTia
             try
             {
                 allow_to_hide_mediaplayer = false;
-                MessageBoxShown_global_markshow_hide.Show();
+                watermarkWindow.Show();
             }
             catch { }
         }
@@ -928,7 +928,7 @@ namespace MelleTia
         }
         private void Volume_Bar_MouseUp(object sender, MouseButtonEventArgs e)
         {
-            is_dragging_Slider_Progress = false;
+            is_dragging_Volume_Bar = false;
         }
 
         /// <summary>
@@ -1000,7 +1000,7 @@ namespace MelleTia
                     "document.getElementsByTagName('video')[0].addEventListener('pause', function (e) { e.preventDefault(); }, false);"
                     );
 
-                        MessageBoxShown_global_markshow_hide.Show();
+                        watermarkWindow.Show();
                         chatMenuItem.Visibility = Visibility.Hidden;
                     }
                     else
@@ -1011,7 +1011,7 @@ namespace MelleTia
                         var Response2 = webView.CoreWebView2.ExecuteScriptAsync(
                     "document.getElementsByTagName('video')[0].addEventListener('pause', function (e) { e.preventDefault(); }, false);"
                     );
-                        MessageBoxShown_global_markshow_hide.Show();
+                        watermarkWindow.Show();
                     }
                 }
             }
@@ -1036,10 +1036,10 @@ namespace MelleTia
             {
                 for_minimize = false;
                 InitializeWebViewEnvironment();
-                backgroundworkermethod();
+                Wait_For_WebView2_Loaded();
             }
         }
-        private void backgroundworkermethod()
+        private void Wait_For_WebView2_Loaded()
         {
             // This blocks the UI thread until the CoreWebView2 initialisation event sets
             // isWebView2Loaded. DoEvents keeps pumping messages so that the event can actually
@@ -1106,7 +1106,7 @@ namespace MelleTia
                     webView.Visibility = Visibility.Hidden;
                     timer.Stop();
                     webView.Dispose();
-                    MessageBoxShown_global_markshow_hide.Hide();
+                    watermarkWindow.Hide();
                     Close();
                     System.Windows.Forms.DialogResult ddd = System.Windows.Forms.MessageBox.Show("You are not eligible to open this player now. Total " + procEntries.Count.ToString(), "", System.Windows.Forms.MessageBoxButtons.OK);
                     System.Environment.Exit(1);
@@ -1123,7 +1123,7 @@ namespace MelleTia
             double Width = videoColumn.ActualWidth;
             double Height = videoRow.ActualHeight;
             System.Windows.Point TopLeft = webView.PointToScreen(new System.Windows.Point(0, 0));
-            MessageBoxShown_global_markshow_hide.Change_Size_and_Location(new System.Windows.Size(Width, Height), TopLeft, new System.Windows.Size(this.ActualWidth, this.ActualHeight));
+            watermarkWindow.Change_Size_and_Location(new System.Windows.Size(Width, Height), TopLeft, new System.Windows.Size(this.ActualWidth, this.ActualHeight));
         }
 
         /// <summary>
@@ -1135,12 +1135,12 @@ namespace MelleTia
             if (speedMenuItem.IsVisible == true)
             {
                 allow_to_hide_mediaplayer = false;
-                MessageBoxShown_global_markshow_hide.Hide();
+                watermarkWindow.Hide();
             }
             else
             {
                 allow_to_hide_mediaplayer = true;
-                MessageBoxShown_global_markshow_hide.Show();
+                watermarkWindow.Show();
             }
             if (isplaying)
                 _Play_MouseDown(playImage, null);
@@ -1285,19 +1285,19 @@ namespace MelleTia
             if (is_Play_Restricted)
             {
                 e.Handled = true;
-                MessageBoxShown_global_markshow_hide.Hide();
+                watermarkWindow.Hide();
                 allow_to_hide_mediaplayer = false;
                 System.Windows.Forms.DialogResult ddd = System.Windows.Forms.MessageBox.Show("Sorry, You are not authorized this video for play or not able to play due to streaming server error.", "", System.Windows.Forms.MessageBoxButtons.OK);
                 allow_to_hide_mediaplayer = true;
-                MessageBoxShown_global_markshow_hide.Show();
+                watermarkWindow.Show();
             }
         }
 
         /// <summary>
-        /// Saves the current volume, then mutes. _Volume_0_MouseDown restores this saved value,
+        /// Saves the current volume, then mutes. _Unmute_MouseDown restores this saved value,
         /// which stays 0 until a mute has happened.
         /// </summary>
-        private void _Volume_2_MouseDown(object sender, MouseButtonEventArgs e)
+        private void _Mute_MouseDown(object sender, MouseButtonEventArgs e)
         {
             try
             {
@@ -1310,7 +1310,7 @@ namespace MelleTia
             catch { }
         }
 
-        private void _Volume_0_MouseDown(object sender, MouseButtonEventArgs e)
+        private void _Unmute_MouseDown(object sender, MouseButtonEventArgs e)
         {
             try
             {
