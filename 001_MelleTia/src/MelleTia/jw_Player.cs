@@ -43,11 +43,11 @@ namespace MelleTia
         public double duration;
         public double current;
         DispatcherTimer jw_PlayerTimer;
-        DispatcherTimer jw_Player_Update_Script;
+        DispatcherTimer VideoStartTimer;
         public string userid;
         public string jwt;
         public string token;
-        bool WaterMarkLoadedCount = false;
+        bool mediaOpened = false;
         public string currenttime;
         public MemoryStream postDataStream;
         watermark watermarkWindow;
@@ -78,7 +78,7 @@ namespace MelleTia
         public event EventHandler EnableBookmarkHalder1;
         public event EventHandler Check_Feedback_Triger_Time_and_Show;
 
-        DispatcherTimer InternetSpeedTimer;
+        DispatcherTimer DisplayAndKeyCheckTimer;
         private GlobalKeyboardHook _hook;
         private double Check_Add_or_Remove_Time_At_vedio_info;
 
@@ -98,21 +98,21 @@ namespace MelleTia
             // The watermark window and the keyboard hook exist before anything uses them.
             watermarkWindow = new watermark();
             _hook = new GlobalKeyboardHook();
-            jw_Player_Update_Script = new DispatcherTimer() { Interval = TimeSpan.FromMilliseconds(500) };
-            jw_Player_Update_Script.Tick += jw_PlayerTimer_Tick;
+            VideoStartTimer = new DispatcherTimer() { Interval = TimeSpan.FromMilliseconds(500) };
+            VideoStartTimer.Tick += VideoStartTimer_Tick;
             jw_PlayerTimer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(1) };
             jw_PlayerTimer.Tick += PlayerTime;
             TimerSecurity = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(1) };
-            TimerSecurity.Tick += TimerSecurity_Tick1;
+            TimerSecurity.Tick += TimerSecurity_Tick;
             BackgroundWorkerSecurity = new BackgroundWorker();
             BackgroundWorkerSecurity.DoWork += BackgroundWorkerSecurity_DoWork;
             VideoTimeUpdatingBackgroundWorker = new BackgroundWorker();
             VideoTimeUpdatingBackgroundWorker.DoWork += VideoTimeUpdatingBackgroundWorker_DoWork;
-            InternetSpeedTimer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(5) };
-            InternetSpeedTimer.Tick += InternetSpeed2;
-            jw_Player_Update_Script.Start();
+            DisplayAndKeyCheckTimer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(5) };
+            DisplayAndKeyCheckTimer.Tick += DisplayAndKeyCheck_Tick;
+            VideoStartTimer.Start();
             TimerSecurity.Start();
-            InternetSpeedTimer.Start();
+            DisplayAndKeyCheckTimer.Start();
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace MelleTia
             return time;
 
         }
-        private void InternetSpeed2(object? sender, EventArgs e)
+        private void DisplayAndKeyCheck_Tick(object? sender, EventArgs e)
         {
             try
             {
@@ -223,23 +223,23 @@ namespace MelleTia
 
             }
             catch { }
-            // The counter i is shared across calls, so a full GC is forced on roughly every 22nd
-            // remaining-time update.
-            if (i > 20)
+            // The counter updatesSinceCollect is shared across calls, so a full GC is forced on
+            // roughly every 22nd remaining-time update.
+            if (updatesSinceCollect > 20)
             {
                 GC.Collect();
-                i = 0;
+                updatesSinceCollect = 0;
             }
             else
             {
-                i = i + 1;
+                updatesSinceCollect = updatesSinceCollect + 1;
             }
 
         }
         #endregion
 
 
-        int i = 0;
+        int updatesSinceCollect = 0;
         private void PlayPauseChange(object? sender, EventArgs e)
         {
         }
@@ -250,7 +250,7 @@ namespace MelleTia
         }
 
         DispatcherTimer TimerSecurity = null;
-        public void TimerSecurity_Tick1(object? sender, EventArgs e)
+        public void TimerSecurity_Tick(object? sender, EventArgs e)
         {
             // A tick is skipped while the previous WMI query is still running. RunWorkerAsync
             // would throw if the worker were busy.
@@ -290,11 +290,11 @@ namespace MelleTia
             }
         }
 
-        private void jw_PlayerTimer_Tick(object? sender, EventArgs e)
+        private void VideoStartTimer_Tick(object? sender, EventArgs e)
         {
             if (WebReady == true)
             {
-                jw_Player_Update_Script.Stop();
+                VideoStartTimer.Stop();
                 jw_player(address);
                 return;
             }
@@ -356,10 +356,10 @@ namespace MelleTia
         /// </summary>
         private void Window_Closed(object sender, EventArgs e)
         {
-            jw_Player_Update_Script.Stop();
+            VideoStartTimer.Stop();
             jw_PlayerTimer.Stop();
             TimerSecurity.Stop();
-            InternetSpeedTimer.Stop();
+            DisplayAndKeyCheckTimer.Stop();
             _hook.Dispose();
             try
             {
@@ -390,7 +390,7 @@ namespace MelleTia
 
         public bool IsReady
         {
-            get { return WebReady && WaterMarkLoadedCount; }
+            get { return WebReady && mediaOpened; }
         }
 
         public void Play()
@@ -632,10 +632,10 @@ namespace MelleTia
             switch (msg)
             {
                 case WM_SYSCOMMAND:
-                    // The low four bravenor of a WM_SYSCOMMAND wParam are used by the system, so
-                    // they are masked off before comparing. 0xf010 is the same value as SC_MOVE.
+                    // The low four bits of a WM_SYSCOMMAND wParam are used by the system, so
+                    // they are masked off before comparing with SC_MOVE.
                     int command = wParam.ToInt32() & 0xfff0;
-                    if (command == 0xf010)
+                    if (command == SC_MOVE)
                     {
                         // Marking SC_MOVE as handled stops the window from being dragged or moved
                         // from the system menu. Every other message passes through unchanged
@@ -688,8 +688,8 @@ namespace MelleTia
             var player_height = videoRow.ActualHeight;
             // The watermark window is placed in screen coordinates, 64 units below the top of the
             // web view, and sized to the video cell.
-            System.Windows.Point GridSizeChanged = webView.PointToScreen(new System.Windows.Point(0, 64));
-            watermarkWindow.Change_Size_and_Location(new System.Windows.Size(player_width, player_height), GridSizeChanged, new System.Windows.Size((Double)ActualWidth, (Double)ActualHeight));
+            System.Windows.Point location = webView.PointToScreen(new System.Windows.Point(0, 64));
+            watermarkWindow.Change_Size_and_Location(new System.Windows.Size(player_width, player_height), location, new System.Windows.Size(ActualWidth, ActualHeight));
 
         }
 
@@ -746,9 +746,9 @@ namespace MelleTia
             try
             {
                 // The first read of the video's duration with a non-null result stores it as
-                // duration and as the progress bar maximum. WaterMarkLoadedCount then blocks further
+                // duration and as the progress bar maximum. mediaOpened then blocks further
                 // reads until duration is found to be zero again.
-                if (WaterMarkLoadedCount == false)
+                if (mediaOpened == false)
                 {
                     // ExecuteScriptAsync returns JSON, so a missing element or an unset value
                     // comes back as the string "null". Both continuations check for that before
@@ -767,7 +767,7 @@ namespace MelleTia
                                 {
                                     this.duration = Convert.ToDouble(d, CultureInfo.InvariantCulture);
                                     progressBar.Maximum = duration;
-                                    WaterMarkLoadedCount = true;
+                                    mediaOpened = true;
 
                                     // The resume seek is delayed until the video reports a value,
                                     // so that setting currentTime is not lost on a stream that is
@@ -797,12 +797,12 @@ namespace MelleTia
                                 this.current = Convert.ToDouble(d, CultureInfo.InvariantCulture);
                                 currenttime = this.current.ToString(CultureInfo.InvariantCulture) ?? "";
 
-                                // A zero duration clears WaterMarkLoadedCount, so the next tick
+                                // A zero duration clears mediaOpened, so the next tick
                                 // reads it again. Progress and resume data are not updated until
                                 // it is set.
                                 if (duration == 0)
                                 {
-                                    WaterMarkLoadedCount = false;
+                                    mediaOpened = false;
                                     return;
                                 }
 
