@@ -23,7 +23,7 @@ namespace MelleTia.Controls
         public CornerRadius CornerRadius
         {
             get { return border.CornerRadius; }
-            set { _cr = value; _customCorners = true; border.CornerRadius = value; }
+            set { _cornerRadius = value; _customCorners = true; border.CornerRadius = value; }
         }
 
         public double FontSize
@@ -31,7 +31,7 @@ namespace MelleTia.Controls
             get { return textBlock.FontSize; }
             set
             {
-                _fs = value;
+                _fontSize = value;
                 textBlock.FontSize = value;
             }
         }
@@ -40,7 +40,7 @@ namespace MelleTia.Controls
             get { return textBlock.Text; }
             set
             {
-                _t = value;
+                _text = value;
                 textBlock.Text = value;
             }
         }
@@ -53,12 +53,12 @@ namespace MelleTia.Controls
 
 
         //for corners
-        private CornerRadius _cr;
+        private CornerRadius _cornerRadius;
         private bool _customCorners;
 
         //Content
-        private string _t;
-        private double _fs;
+        private string _text;
+        private double _fontSize;
 
         /// <summary>
         /// The fields are set before InitializeComponent because border and textBlock are null
@@ -66,13 +66,13 @@ namespace MelleTia.Controls
         /// </summary>
         public ASR_Button()
         {
-            _cr = new CornerRadius();
+            _cornerRadius = new CornerRadius();
             _customCorners = false;
-            _t = "Test";
-            _fs = 12;
+            _text = "Test";
+            _fontSize = 12;
             InitializeComponent();
-            textBlock.Text = _t;
-            textBlock.FontSize = _fs;
+            textBlock.Text = _text;
+            textBlock.FontSize = _fontSize;
             // This reads back border.CornerRadius itself, so the XAML value is kept.
             border.CornerRadius = CornerRadius;
             border.Background = Background;

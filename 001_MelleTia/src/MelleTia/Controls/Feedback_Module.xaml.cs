@@ -332,7 +332,7 @@ namespace MelleTia.Controls
         private void Get_Question()
         {
             // Each question gets its number, 1 to n. A reload builds the questions afresh.
-            int t = 1;
+            int questionNumber = 1;
             QuestionsPanel.Children.Clear();
 
             try
@@ -354,14 +354,14 @@ namespace MelleTia.Controls
 
             foreach (Modals.Question_list Question_Data in Local_Feedback_Data.question_list)
             {
-                Feedback_Question Control_New_Feedback_Question = new Feedback_Question(Question_Data, t);
+                Feedback_Question Control_New_Feedback_Question = new Feedback_Question(Question_Data, questionNumber);
                 // The width comes from the panel's current ActualWidth minus 50 (0 before layout);
                 // UserControl_SizeChanged updates it on later resizes.
                 Control_New_Feedback_Question.Width = Math.Max(0, QuestionsPanel.ActualWidth - 50);
 
                 QuestionsPanel.Children.Add(Control_New_Feedback_Question);
 
-                t = t + 1;
+                questionNumber = questionNumber + 1;
             }
 
         }

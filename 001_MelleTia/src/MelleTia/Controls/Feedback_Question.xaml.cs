@@ -13,15 +13,15 @@ namespace MelleTia.Controls
     {
         /// <summary>
         /// Expects Question.answer to hold two to five entries; AddAnswers reads answer[0] and
-        /// answer[1] unconditionally. que defaults to -1, which drops the number from the heading.
+        /// answer[1] unconditionally. questionNumber defaults to -1, which drops the number from the heading.
         /// </summary>
-        public Feedback_Question(Question_list Question , int que = -1)
+        public Feedback_Question(Question_list Question , int questionNumber = -1)
         {
             InitializeComponent();
             this.Question = Question;
 
-            // For example, que = 3 gives "Question 3: ..." and que = -1 gives "Question : ...".
-            QuestionText.Text = "Question " + ((que == -1 ) ? "" :que.ToString()) + ": " + Question.question;
+            // For example, questionNumber 3 gives "Question 3: ..." and -1 gives "Question : ...".
+            QuestionText.Text = "Question " + ((questionNumber == -1 ) ? "" :questionNumber.ToString()) + ": " + Question.question;
 
 
             AddAnswers();
@@ -151,28 +151,28 @@ namespace MelleTia.Controls
 
 
         /// <summary>
-        /// cor is one-based and lights a single icon. Values of 5 or more light the fifth icon, and
+        /// position is one-based and lights a single icon. Values of 5 or more light the fifth icon, and
         /// 0 or less lights none.
         /// </summary>
-        void MouseOverChange(int cor)
+        void MouseOverChange(int position)
         {
-            if (cor > 4)
+            if (position > 4)
             {
                 FifthAnswerImage.Source = Helper.GetImageFromResource(A5_Active);
             }
-            else if (cor > 3)
+            else if (position > 3)
             {
                 FourthAnswerImage.Source = Helper.GetImageFromResource(A4_Active);
             }
-            else if (cor > 2)
+            else if (position > 2)
             {
                 ThirdAnswerImage.Source = Helper.GetImageFromResource(A3_Active);
             }
-            else if (cor > 1)
+            else if (position > 1)
             {
                 SecondAnswerImage.Source = Helper.GetImageFromResource(A2_Active);
             }
-            else if (cor > 0) 
+            else if (position > 0) 
             {
                 FirstAnswerImage.Source = Helper.GetImageFromResource(A1_Active);
             }
@@ -244,8 +244,8 @@ namespace MelleTia.Controls
         {
             // This relies on the Image being the first child of each answer Grid, since its Tag
             // holds the Answer set in AddAnswers.
-            var a = (sender as Grid).Children[0] as Image;
-            Answer = a.Tag as Answer;
+            var answerImage = (sender as Grid).Children[0] as Image;
+            Answer = answerImage.Tag as Answer;
 
             // Converts to one-based, so clicking the third choice stores 3.
             Index = Question.answer.IndexOf(Answer) + 1;
