@@ -52,27 +52,27 @@ namespace MelleTia.Controls
 		#endregion
 
 		#region Functions
-		private BitmapImage LocationType_SelectedIcon(FileType File_Type)
+		private BitmapImage FileType_Icon(FileType File_Type)
 		{
-			var bi3 = new BitmapImage();
-			bi3.BeginInit();
+			var icon = new BitmapImage();
+			icon.BeginInit();
 			switch (File_Type)
 			{
 				case FileType.Other:
-					bi3.UriSource = new Uri("Resources/Icons/Resource_other.png", UriKind.Relative);
+					icon.UriSource = new Uri("Resources/Icons/Resource_other.png", UriKind.Relative);
 					break;
 				case FileType.PDF:
-					bi3.UriSource = new Uri("Resources/Icons/Resource_PDF.png", UriKind.Relative);
+					icon.UriSource = new Uri("Resources/Icons/Resource_PDF.png", UriKind.Relative);
 					break;
 				case FileType.PPT:
-					bi3.UriSource = new Uri("Resources/Icons/Resource_presentation.png", UriKind.Relative);
+					icon.UriSource = new Uri("Resources/Icons/Resource_presentation.png", UriKind.Relative);
 					break;
 				case FileType.TXT:
-					bi3.UriSource = new Uri("Resources/Icons/Resource_txt.png", UriKind.Relative);
+					icon.UriSource = new Uri("Resources/Icons/Resource_txt.png", UriKind.Relative);
 					break;
 			}
-			bi3.EndInit();
-			return bi3;
+			icon.EndInit();
+			return icon;
 		}
 		private void SetImage(string url)
 		{
@@ -97,7 +97,7 @@ namespace MelleTia.Controls
 			set
 			{
 				this.File_type = value;
-				this.thumbBrush.ImageSource = LocationType_SelectedIcon(value);
+				this.thumbBrush.ImageSource = FileType_Icon(value);
 			}
 		}
 

@@ -93,7 +93,7 @@ namespace MelleTia.Controls
                 {
                     this.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Transparent);
                 }
-                else this.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb((byte)247, (byte)245, (byte)245, (byte)245));
+                else this.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(247, 245, 245, 245));
             }
         }
     }

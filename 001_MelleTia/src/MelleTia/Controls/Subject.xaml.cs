@@ -50,7 +50,7 @@ namespace MelleTia.Controls
                 {
                     // The new thread only hands work back to the UI dispatcher, so the image is
                     // still created on the UI thread.
-                    Thread thread = new Thread(() => this.dwn(URL));
+                    Thread thread = new Thread(() => this.Load_Thumbnail(URL));
                     thread.Start();
                 }
                 else
@@ -59,14 +59,14 @@ namespace MelleTia.Controls
                     {
                         // Random.Next's upper bound is exclusive, so this picks a stock picture
                         // from 1 to 26.
-                        int v = new System.Random().Next(1,27);
-                        this.thumbImage.Source = new BitmapImage(new System.Uri(@"CDN/" + App.Name + @"/production/" + v + @".jpg", System.UriKind.Relative));
+                        int pictureNumber = new System.Random().Next(1,27);
+                        this.thumbImage.Source = new BitmapImage(new System.Uri(@"CDN/" + App.Name + @"/production/" + pictureNumber + @".jpg", System.UriKind.Relative));
                     }
                     catch (System.Exception e)
                     {
                         // Shows the full exception text to the user instead of leaving the image
                         // empty.
-                        var m = MessageBox.Show(e.ToString(), "", MessageBoxButton.OK);
+                        MessageBox.Show(e.ToString(), "", MessageBoxButton.OK);
                     }
                 }
             }
@@ -127,7 +127,7 @@ namespace MelleTia.Controls
         }
 
 
-        private void dwn(string URL)
+        private void Load_Thumbnail(string URL)
         {
             // Invoke blocks the worker thread until the UI thread has run this block.
             this.Dispatcher.Invoke(() =>
@@ -139,23 +139,23 @@ namespace MelleTia.Controls
                 catch
                 {
                     // Fallback picks 1 to 6; 8 is reserved for the placeholder case below.
-                    int v = new System.Random().Next(1,7);
+                    int pictureNumber = new System.Random().Next(1,7);
                     // Reads the current property, so a later Thumb_URL assignment can change this
                     // choice.
                     if (Thumb_URL == "placeholder.png")
                     {
-                        v = 8;
+                        pictureNumber = 8;
                     }
-                    BitmapImage b = new BitmapImage();
-                    b.BeginInit();
+                    BitmapImage fallbackImage = new BitmapImage();
+                    fallbackImage.BeginInit();
                     // Only the placeholder fallback uses a .png file; the stock pictures are .jpg.
-                    if (v != 8)
+                    if (pictureNumber != 8)
                     {
-                        b.UriSource = new System.Uri(@"CDN/" + App.Name + @"/production/" + v + @".jpg", System.UriKind.Relative);
+                        fallbackImage.UriSource = new System.Uri(@"CDN/" + App.Name + @"/production/" + pictureNumber + @".jpg", System.UriKind.Relative);
                     }
-                    else b.UriSource = new System.Uri(@"CDN/" + App.Name + @"/production/" + v + @".png", System.UriKind.Relative);
-                    b.EndInit();
-                    this.thumbImage.Source = b;
+                    else fallbackImage.UriSource = new System.Uri(@"CDN/" + App.Name + @"/production/" + pictureNumber + @".png", System.UriKind.Relative);
+                    fallbackImage.EndInit();
+                    this.thumbImage.Source = fallbackImage;
                 }
             });
             
