@@ -800,15 +800,15 @@ namespace MelleTia
         /// </summary>
         private void _FullScreen_Out_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            ChattingWindow ff = chatHost.Children[0] as ChattingWindow;
+            ChattingWindow chattingWindow = chatHost.Children[0] as ChattingWindow;
             this.WindowStyle = System.Windows.WindowStyle.SingleBorderWindow;
-            chatColumn.Width = new GridLength(ff.feedback_visible ? 600 : 400);
+            chatColumn.Width = new GridLength(chattingWindow.feedback_visible ? 600 : 400);
             fullScreenOutImage.ToolTip = "Exit Fullscreen";
             fullScreenInImage.Visibility = Visibility.Visible;
             fullScreenOutImage.Visibility = Visibility.Hidden;
             chatcheck = true;
             playerGrid.Margin = new Thickness(10);
-            ff.Begin_Message_Resetting();
+            chattingWindow.Begin_Message_Resetting();
         }
 
         /// <summary>
@@ -947,13 +947,13 @@ namespace MelleTia
             }
             else
             {
-                ChattingWindow ff = chatHost.Children[0] as ChattingWindow;
-                chatColumn.Width = new GridLength(ff.feedback_visible ? 600 : 400);
+                ChattingWindow chattingWindow = chatHost.Children[0] as ChattingWindow;
+                chatColumn.Width = new GridLength(chattingWindow.feedback_visible ? 600 : 400);
                 fullScreenOutImage.ToolTip = "Exit Fullscreen";
                 fullScreenInImage.Visibility = Visibility.Hidden;
                 fullScreenOutImage.Visibility = Visibility.Visible;
                 chatcheck = true;
-                ff.Begin_Message_Resetting();
+                chattingWindow.Begin_Message_Resetting();
             }
         }
         

@@ -125,17 +125,17 @@ namespace MelleTia
         {
             if (value.Contains("Add"))
             {
-                string timee = value.Replace("Add", "").Trim();
-                TimeSpan t = TimeSpan.Parse(timee);
+                string markerTime = value.Replace("Add", "").Trim();
+                TimeSpan t = TimeSpan.Parse(markerTime);
                 Check_Add_or_Remove_Time_At_vedio_info = t.TotalSeconds;
-                int secondss = (int)Check_Add_or_Remove_Time_At_vedio_info;
-                var additionaltimeresult = webView.CoreWebView2.ExecuteScriptAsync("addMarker(" + secondss.ToString() + ");");
+                int markerSeconds = (int)Check_Add_or_Remove_Time_At_vedio_info;
+                var additionaltimeresult = webView.CoreWebView2.ExecuteScriptAsync("addMarker(" + markerSeconds.ToString() + ");");
             }
             else
             {
-                var resultegetaddtime = (int)(value.Contains(':') ? TimeSpan.Parse(value).TotalSeconds : double.Parse(value, CultureInfo.InvariantCulture));
+                var seekSeconds = (int)(value.Contains(':') ? TimeSpan.Parse(value).TotalSeconds : double.Parse(value, CultureInfo.InvariantCulture));
                 var changecheck2 = webView.CoreWebView2.ExecuteScriptAsync("removeMarkerAddTime();");
-                var seek = webView.CoreWebView2.ExecuteScriptAsync("document.querySelector('.video-stream').currentTime=" + resultegetaddtime.ToString() + ";");
+                var seek = webView.CoreWebView2.ExecuteScriptAsync("document.querySelector('.video-stream').currentTime=" + seekSeconds.ToString() + ";");
 
             }
 
@@ -514,18 +514,18 @@ namespace MelleTia
         }
         private void _FullScreen_Out_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            var feed = chatPanel.Children[0] as ChattingWindow;
+            var chattingWindow = chatPanel.Children[0] as ChattingWindow;
 
             this.WindowStyle = WindowStyle.SingleBorderWindow; ;
             // The chat column is set back to 400 only when the chat feedback is visible. This
             // depends on a ChattingWindow being the first child of chatPanel.
-            chatColumn.Width = new GridLength(feed.feedback_visible == false ? 0 : 400);
+            chatColumn.Width = new GridLength(chattingWindow.feedback_visible == false ? 0 : 400);
             chatShowImage.ToolTip = "Full Screen Mode" + " ( F8 )";
             chatShowImage.Visibility = Visibility.Visible;
             chatHideImage.Visibility = Visibility.Hidden;
             chatcheck = false;
             contentGrid.Margin = new System.Windows.Thickness(0);
-            feed.Begin_Message_Resetting();
+            chattingWindow.Begin_Message_Resetting();
         }
 
         private void _FullScreen_In_MouseDown(object sender, MouseButtonEventArgs e)
@@ -596,13 +596,13 @@ namespace MelleTia
             {
                 try
                 {
-                    var feed = chatPanel.Children[0] as ChattingWindow;
-                    chatColumn.Width = new GridLength(feed.feedback_visible == false ? 0 : 400);
+                    var chattingWindow = chatPanel.Children[0] as ChattingWindow;
+                    chatColumn.Width = new GridLength(chattingWindow.feedback_visible == false ? 0 : 400);
                     chatShowImage.ToolTip = "Full Screen Mode" + " ( F8 )";
                     chatShowImage.Visibility = Visibility.Visible;
                     chatHideImage.Visibility = Visibility.Hidden;
                     chatcheck = false;
-                    feed.Begin_Message_Resetting();
+                    chattingWindow.Begin_Message_Resetting();
                 }
                 catch (Exception ex)
                 {
@@ -714,13 +714,13 @@ namespace MelleTia
                 // The fourth argument allows single sign-on with the OS primary account. The user
                 // data folder is the system temp path, so browser data is shared with any other
                 // app that uses the same folder.
-                CoreWebView2EnvironmentOptions cd2 = new CoreWebView2EnvironmentOptions(null, null, null, true);
-                CoreWebView2Environment ddw = await CoreWebView2Environment.CreateAsync(null, tempPath, cd2);
+                CoreWebView2EnvironmentOptions options = new CoreWebView2EnvironmentOptions(null, null, null, true);
+                CoreWebView2Environment webView2Environment = await CoreWebView2Environment.CreateAsync(null, tempPath, options);
 
                 // The view is initialised with this environment before any Source is set; setting
                 // Source first would start a default initialisation and make this call throw.
                 // ConfigureAwait(true) keeps the rest of this method on the UI thread.
-                await webView.EnsureCoreWebView2Async(ddw).ConfigureAwait(true);
+                await webView.EnsureCoreWebView2Async(webView2Environment).ConfigureAwait(true);
                 webView.CoreWebView2.WebMessageReceived += UpdateAddressBar;
                 // The view starts on about:blank, which the NavigationCompleted handler skips;
                 // jw_player loads the video page once the view is ready.
@@ -731,8 +731,8 @@ namespace MelleTia
                 await webView.CoreWebView2.ExecuteScriptAsync("localStorage.clear()");
 
                 tempPath = string.Empty;
-                cd2 = null;
-                ddw = null;
+                options = null;
+                webView2Environment = null;
             }
             catch
             {
