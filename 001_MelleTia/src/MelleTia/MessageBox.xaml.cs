@@ -122,7 +122,7 @@ namespace MelleTia
             _Relocate = false;
         }
 
-        private void Close_Application(object sender, RoutedEventArgs e)
+        private void Close_Button_Click(object sender, RoutedEventArgs e)
         {
             // Closing with the X reports None, the same as never choosing.
             DialogResult = DialogResult.None;
@@ -148,12 +148,12 @@ namespace MelleTia
 
             // ShowDialog blocks until Close is called. Its bool result is ignored, and the choice
             // is read from the DialogResult field the handlers set.
-            Nullable<bool> e = messageBox.ShowDialog();
+            messageBox.ShowDialog();
 
             return messageBox.DialogResult;
         }
 
-        private void Button_Right_MouseDown(object sender, MouseButtonEventArgs e)
+        private void Button_Left_MouseDown(object sender, MouseButtonEventArgs e)
         {
             // Handled keeps the press from reaching Border_MouseDown, whose DragMove would
             // run on the closed window.
@@ -191,7 +191,7 @@ namespace MelleTia
             Close();
         }
 
-        private void Button_Left_MouseDown(object sender, MouseButtonEventArgs e)
+        private void Button_Right_MouseDown(object sender, MouseButtonEventArgs e)
         {
             e.Handled = true;
             DialogResult = DialogResult.Cancel;
