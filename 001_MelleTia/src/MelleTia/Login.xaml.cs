@@ -25,7 +25,7 @@ namespace MelleTia
     /// </summary>
     public partial class Login : Window
     {
-        string ErrorID = string.Empty;
+        string Error_Message = string.Empty;
         DispatcherTimer Message_Displayer_Timer = new DispatcherTimer();
         DispatcherTimer Open_Dashboard_Timer = new DispatcherTimer();
         string Login_UserName = string.Empty;
@@ -224,7 +224,7 @@ namespace MelleTia
         {
             Message_Displayer_Timer.Stop();
             MessageBoxButton btn = MessageBoxButton.OKCancel;
-            DialogResult Result = MessageBox.Show(ErrorID, "MELLETIA", btn);
+            DialogResult Result = MessageBox.Show(Error_Message, "MELLETIA", btn);
         }
 
         private bool Load_User_Login()
@@ -538,7 +538,7 @@ namespace MelleTia
                     Button_for_Category.Foreground = new SolidColorBrush(Colors.Black);
                     Button_for_Category.HorizontalAlignment = HorizontalAlignment.Center;
                     Button_for_Category.VerticalAlignment = VerticalAlignment.Stretch;
-                    int isX = nextForm.courseListView.Items.Add(Button_for_Category);
+                    nextForm.courseListView.Items.Add(Button_for_Category);
                 }
 
                 if (ret.User_Data.user_data.profile_picture != "")
@@ -553,9 +553,9 @@ namespace MelleTia
             else if (ret.Status == Application_Strings.Invalid_User)
             {
                 frm_Fill_Profile nextForm = new frm_Fill_Profile(ret);
-                var NextForm = nextForm.ShowDialog();
+                var Profile_Saved = nextForm.ShowDialog();
                 // The form answers true once the profile is saved; it has told the user either way.
-                if (NextForm == true)
+                if (Profile_Saved == true)
                 {
                     MessageBoxButton btn = MessageBoxButton.OK;
                     MessageBox.Show(Application_Strings.Password_Update_Success_Message, "", btn);
@@ -753,13 +753,13 @@ namespace MelleTia
 
         }
 
-        private void _Submit_2_Click(object sender, RoutedEventArgs e)
+        private void Login_Click(object sender, RoutedEventArgs e)
         {
             try
             {
                 var Count = (int)App.Geo_Status;
                 LocationSearching Locator = new LocationSearching();
-                var NextForm = Locator.ShowDialog();
+                Locator.ShowDialog();
 
 
                 var Location = App.locator.GetGeopositionAsync();
@@ -858,8 +858,8 @@ namespace MelleTia
                 LoadingBackgroundWorker Loader = new LoadingBackgroundWorker();
                 if (Send_OTP)
                 {
-                    Loader.DoWork += new DoWorkEventHandler(Loging_Loader_DoWork);
-                    Loader.RunWorkerComplete += new RunWorkerCompletedEventHandler(Loging_Loader_RunWorkerComplete);
+                    Loader.DoWork += new DoWorkEventHandler(Send_OTP_Loader_DoWork);
+                    Loader.RunWorkerComplete += new RunWorkerCompletedEventHandler(Send_OTP_Loader_RunWorkerComplete);
                 }
                 else
                 {
@@ -877,11 +877,11 @@ namespace MelleTia
         private void _Send_OTP_Click(object sender, RoutedEventArgs e)
         {
             Send_OTP = true;
-            _Submit_2_Click(sender, e);
+            Login_Click(sender, e);
             Send_OTP = false;
         }
 
-        private void Loging_Loader_RunWorkerComplete(Object sender, RunWorkerCompletedEventArgs e)
+        private void Send_OTP_Loader_RunWorkerComplete(Object sender, RunWorkerCompletedEventArgs e)
         {
             Models.Global_Responce result = e.Result as Models.Global_Responce;
             if (result.status == true)
@@ -892,29 +892,29 @@ namespace MelleTia
             }
             else
             {
-                ErrorID = result.message;
+                Error_Message = result.message;
                 Message_Displayer_Timer.Start();
             }
         }
 
-        private void Loging_Loader_DoWork(Object sender, DoWorkEventArgs e)
+        private void Send_OTP_Loader_DoWork(Object sender, DoWorkEventArgs e)
         {
             String Un = String.Empty;
             String Ppwd = String.Empty;
-            String Fpwwd = String.Empty;
+            String Forgot_Mobile = String.Empty;
 
             Dispatcher.Invoke(() =>
             {
                 Un = Login_UserName;
                 Ppwd = Login_Password;
-                Fpwwd = Forgot_Password_Mobile;
+                Forgot_Mobile = Forgot_Password_Mobile;
             });
 
             Models.Global_Responce Result = Api_Manager.User_Login(Un, Ppwd, "", App.PC_ID, App.Version);
             e.Result = Result;
         }
 
-        private void _Submit_3_Click(object sender, RoutedEventArgs e)
+        private void OTP_Submit_Click(object sender, RoutedEventArgs e)
         {
             if (App.Virtual_Machine == true)
             {
@@ -949,16 +949,16 @@ namespace MelleTia
         {
             String Un = String.Empty;
             String Ppwd = String.Empty;
-            String Fpwwd = String.Empty;
+            String OTP_Code = String.Empty;
 
             Dispatcher.Invoke(() =>
             {
                 Un = Login_UserName;
                 Ppwd = Login_Password;
-                Fpwwd = OTP;
+                OTP_Code = OTP;
             });
 
-            Models.Global_Responce JR = Api_Manager.User_Login(Un, Ppwd, Fpwwd, App.PC_ID, App.Version);
+            Models.Global_Responce JR = Api_Manager.User_Login(Un, Ppwd, OTP_Code, App.PC_ID, App.Version);
 
             if (JR.status)
             {
@@ -987,7 +987,7 @@ namespace MelleTia
                 OTP_User_Data.User_Data = JsonConvert.DeserializeObject<Modals.SolmeNexUserDetails>(Raw);
                 OTP_User_Data.Course_List = new Modals.WholeCourseData();
 
-                Models.Global_Responce R1 = await_Job_Get_Video_List(UD);
+                Models.Global_Responce R1 = Store_Video_List(UD);
 
                 if (R1.status == false)
                 {
@@ -995,7 +995,7 @@ namespace MelleTia
                 }
                 else
                 {
-                    Models.Global_Responce R2 = await_Job_Get_PDF_List(UD);
+                    Models.Global_Responce R2 = Store_PDF_List(UD);
 
                     if (R2.status == false)
                     {
@@ -1017,7 +1017,7 @@ namespace MelleTia
         // The subjects the database held when the video list was read; the PDF list stores its files beside them.
         private List<Dictionary<string, string>> Subjects_Before_Lists;
 
-        private Models.Global_Responce await_Job_Get_PDF_List(Models.User_Data ud)
+        private Models.Global_Responce Store_PDF_List(Models.User_Data ud)
         {
             Models.Global_Responce _temp = Api_Manager.Get_PDF_List(ud.jwt, ud.user_data.id);
 
@@ -1050,7 +1050,7 @@ namespace MelleTia
             return _temp;
         }
 
-        private Models.Global_Responce await_Job_Get_Video_List(Models.User_Data ud)
+        private Models.Global_Responce Store_Video_List(Models.User_Data ud)
         {
             Models.Global_Responce _temp = Api_Manager.Get_Video_List(ud.jwt, ud.user_data.id);
 
@@ -1082,7 +1082,7 @@ namespace MelleTia
             return _temp;
         }
 
-        private Models.Global_Responce await_Job_Get_Notes_And_Notification_List(Models.User_Data ud)
+        private Models.Global_Responce Read_Notes_And_Notification_List(Models.User_Data ud)
         {
             Models.Global_Responce _temp = Api_Manager.Get_Notes_And_Notification_List(ud.jwt, ud.user_data.id);
 
@@ -1121,13 +1121,13 @@ namespace MelleTia
                     }
                     catch (Exception ex)
                     {
-                        ErrorID = ex.ToString();
+                        Error_Message = ex.ToString();
                         Message_Displayer_Timer.Start();
                     }
                 }
                 else
                 {
-                    ErrorID = result.message;
+                    Error_Message = result.message;
                     Message_Displayer_Timer.Start();
                 }
             });
@@ -1156,7 +1156,7 @@ namespace MelleTia
         {
             if (e.Key == Key.Enter)
             {
-                _Submit_2_Click(null, null);
+                Login_Click(null, null);
             }
         }
 
