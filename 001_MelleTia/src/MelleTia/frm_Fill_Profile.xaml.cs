@@ -47,7 +47,7 @@ namespace MelleTia
         string Passing_Year = "";
         College Selected_College;
 
-        bool Activate = true;
+        bool First_Activation = true;
         string City_Result_State = "";
         Point mouseCoordinate = new Point(0,0);
 
@@ -175,8 +175,6 @@ namespace MelleTia
             {
                 this.IsEnabled = true;
 
-                List<Category> cat_list = new List<Category>();
-                cat_list = state_Response.data.category.ToList();
                 categoryCombo.ItemsSource = state_Response.data.category.ToList();
                 stateCombo.ItemsSource = state_Response.data.states.ToList();
                 collegeCombo.ItemsSource = college_List_Response.data.ToList();
@@ -240,9 +238,9 @@ namespace MelleTia
         /// </summary>
         private void Window_Activated(object sender, EventArgs e)
         {
-            if (Activate)
+            if (First_Activation)
             {
-                Activate = false;
+                First_Activation = false;
                 this.IsEnabled = true;
                 requiredDataRetriver.RunWorkerAsync();
             }
