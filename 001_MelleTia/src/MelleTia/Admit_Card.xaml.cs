@@ -55,7 +55,7 @@ namespace MelleTia
                     btn_Question_Option.FontSize = 22;
                     btn_Question_Option.VerticalAlignment = VerticalAlignment.Center;
                     btn_Question_Option.FontWeight = StatusText.FontWeight;
-                    btn_Question_Option.Checked += R_buttton_Checked;
+                    btn_Question_Option.Checked += Question_Option_Checked;
                     OptionsPanel.Children.Add(btn_Question_Option);
                     Grid space_Holder = new Grid();
                     space_Holder.Height = 20;
@@ -64,12 +64,12 @@ namespace MelleTia
             }
         }
 
-        private void R_buttton_Checked(object sender, RoutedEventArgs e)
+        private void Question_Option_Checked(object sender, RoutedEventArgs e)
         {
-            RadioButton checkbox = sender as RadioButton;
+            RadioButton option = sender as RadioButton;
             // The option text itself is kept as the answer, so options with the same text cannot
             // be told apart.
-            Que_Answer = checkbox.Tag as string;
+            Que_Answer = option.Tag as string;
         }
 
         private void PDF_Upload_Click(object sender, RoutedEventArgs e)
