@@ -18,11 +18,11 @@ namespace MelleTia
     {
         private BackgroundWorker Bloader = null;
 
-        private DispatcherTimer T1 = null;
+        private DispatcherTimer Start_Delay_Timer = null;
 
         public Startup_Loading()
         {
-            T1 = new DispatcherTimer();
+            Start_Delay_Timer = new DispatcherTimer();
             Bloader = new BackgroundWorker();
             InitializeComponent();
             Bloader.WorkerReportsProgress = true;
@@ -37,9 +37,9 @@ namespace MelleTia
         /// </summary>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            T1.Interval = TimeSpan.FromSeconds(8);
-            T1.Tick += new EventHandler(Timer_Tick);
-            T1.Start();
+            Start_Delay_Timer.Interval = TimeSpan.FromSeconds(8);
+            Start_Delay_Timer.Tick += new EventHandler(Timer_Tick);
+            Start_Delay_Timer.Start();
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace MelleTia
         /// </summary>
         private void Timer_Tick(object sender, EventArgs e)
         {
-            T1.Stop();
+            Start_Delay_Timer.Stop();
             if (Bloader.IsBusy == false)
                 Bloader.RunWorkerAsync();
         }
