@@ -21,7 +21,7 @@ namespace MelleTia
         public Settings() {
             // The result of Load is ignored, so a failed load leaves the dictionary empty and the
             // program starts with no settings.
-            bool S = Load();
+            Load();
         }
         public bool SetValue(string Name, object Value) {
             try {
