@@ -18,30 +18,30 @@ namespace MelleTia
         public static byte[] Encrypt(byte[] plainText)
         {
             RijndaelManaged cipher = new RijndaelManaged();
-            cipher.KeySize = Convert.ToInt32(128);
-            cipher.BlockSize = Convert.ToInt32(128);
-            cipher.Mode = (CipherMode)Convert.ToInt32(CipherMode.CBC);
-            cipher.Padding = (PaddingMode)Convert.ToInt32(PaddingMode.PKCS7);
+            cipher.KeySize = 128;
+            cipher.BlockSize = 128;
+            cipher.Mode = CipherMode.CBC;
+            cipher.Padding = PaddingMode.PKCS7;
             ICryptoTransform transform;
             byte[] key = GetMD5(pas);
             //Create encryptor from cipher
             transform = cipher.CreateEncryptor(key, new byte[16]);
             //transform plaintext to ciphered bytes
-            byte[] cipheredText = transform.TransformFinalBlock(plainText, Convert.ToInt32(0), plainText.Length);
+            byte[] cipheredText = transform.TransformFinalBlock(plainText, 0, plainText.Length);
             return cipheredText;
         }
 
         public static byte[] Decrypttext(byte[] encryptedData)
         {
             RijndaelManaged cipher = new RijndaelManaged();
-            cipher.KeySize = Convert.ToInt32(128);
-            cipher.BlockSize = Convert.ToInt32(128);
-            cipher.Mode = (CipherMode)Convert.ToInt32(CipherMode.CBC);
-            cipher.Padding = (PaddingMode)Convert.ToInt32(PaddingMode.Zeros);
+            cipher.KeySize = 128;
+            cipher.BlockSize = 128;
+            cipher.Mode = CipherMode.CBC;
+            cipher.Padding = PaddingMode.Zeros;
             ICryptoTransform transform;
             byte[] key = GetMD5(pas);
             transform = cipher.CreateDecryptor(key, new byte[16]);
-            byte[] plainTextBytes = transform.TransformFinalBlock(encryptedData, Convert.ToInt32(0), encryptedData.Length);
+            byte[] plainTextBytes = transform.TransformFinalBlock(encryptedData, 0, encryptedData.Length);
             return plainTextBytes;
         }
         public static string EncryptString(string plainText, string key)
@@ -98,11 +98,11 @@ namespace MelleTia
 
         public static string Decrypt(byte[] cipherText)
         {
-            if (cipherText == null || cipherText.Length == Convert.ToInt32(0))
+            if (cipherText == null || cipherText.Length == 0)
                 throw new ArgumentNullException("cipherText");
-            if (Key == null || Key.Length == Convert.ToInt32(0))
+            if (Key == null || Key.Length == 0)
                 throw new ArgumentNullException("Key");
-            if (IV == null || IV.Length == Convert.ToInt32(0))
+            if (IV == null || IV.Length == 0)
                 throw new ArgumentNullException("IV");
 
             string plaintext = "";
@@ -114,7 +114,7 @@ namespace MelleTia
                 ICryptoTransform decryptor = rijAlg.CreateDecryptor(rijAlg.Key, rijAlg.IV);
                 using (MemoryStream msDecrypt = new MemoryStream(cipherText))
                 {
-                    using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor,(CryptoStreamMode)Convert.ToInt32(CryptoStreamMode.Read)))
+                    using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor,CryptoStreamMode.Read))
                     {
                         using (StreamReader srDecrypt = new StreamReader(csDecrypt))
                         {
@@ -145,42 +145,42 @@ namespace MelleTia
         public static string Decrypt_API_Data(string data)
         {
             RijndaelManaged cipher = new RijndaelManaged();
-            cipher.Mode = (CipherMode)Convert.ToInt32(CipherMode.CBC);
-            cipher.KeySize = Convert.ToInt32(128);
-            cipher.BlockSize = Convert.ToInt32(128);
+            cipher.Mode = CipherMode.CBC;
+            cipher.KeySize = 128;
+            cipher.BlockSize = 128;
             cipher.Key = System.Text.Encoding.UTF8.GetBytes(GetKeyText(Token));
             cipher.IV = System.Text.Encoding.UTF8.GetBytes(GetIVText(Token));
             ICryptoTransform transform = cipher.CreateDecryptor();
             byte[] _data = Convert.FromBase64String(data);
-            byte[] final = transform.TransformFinalBlock(_data, Convert.ToInt32(0), _data.Length);
+            byte[] final = transform.TransformFinalBlock(_data, 0, _data.Length);
             return System.Text.Encoding.UTF8.GetString(final);
         }
         public static string Encrypt_API_Data(string data)
         {
             RijndaelManaged cipher = new RijndaelManaged();
-            cipher.Mode = (CipherMode)Convert.ToInt32(CipherMode.CBC);
-            cipher.KeySize = Convert.ToInt32(128);
-            cipher.BlockSize = Convert.ToInt32(128);
+            cipher.Mode = CipherMode.CBC;
+            cipher.KeySize = 128;
+            cipher.BlockSize = 128;
             cipher.Key = System.Text.Encoding.UTF8.GetBytes(GetKeyText(Token));
             cipher.IV = System.Text.Encoding.UTF8.GetBytes(GetIVText(Token));
             ICryptoTransform transform = cipher.CreateEncryptor();
             byte[] _data = System.Text.Encoding.UTF8.GetBytes(data);
-            byte[] final = transform.TransformFinalBlock(_data, Convert.ToInt32(0), _data.Length);
+            byte[] final = transform.TransformFinalBlock(_data, 0, _data.Length);
             return Convert.ToBase64String(final);
         }
 
-        public static string Encrypt_API_Data1(string data)
+        public static string Encrypt_API_Data_New_Token(string data)
         {
             string ct = ReferenceKey.keysValue.new_Token;
             RijndaelManaged cipher = new RijndaelManaged();
-            cipher.Mode = (CipherMode)Convert.ToInt32(CipherMode.CBC);
-            cipher.KeySize = Convert.ToInt32(128);
-            cipher.BlockSize = Convert.ToInt32(128);
+            cipher.Mode = CipherMode.CBC;
+            cipher.KeySize = 128;
+            cipher.BlockSize = 128;
             cipher.Key = Encoding.UTF8.GetBytes(GetKeyText(ct));
             cipher.IV = Encoding.UTF8.GetBytes(GetIVText(ct));
             ICryptoTransform transform = cipher.CreateEncryptor();
             byte[] _data = Encoding.UTF8.GetBytes(data);
-            byte[] final = transform.TransformFinalBlock(_data, Convert.ToInt32(0), _data.Length);
+            byte[] final = transform.TransformFinalBlock(_data, 0, _data.Length);
             return Convert.ToBase64String(final);
         }
 
