@@ -114,7 +114,7 @@ namespace MelleTia
         {
             this.AID = AID;
 
-             Task T1 = Task.Run(async () =>
+             Task.Run(async () =>
              {
                     await FirebaseDatabase
                       .Child(Status_Collection)
@@ -123,7 +123,7 @@ namespace MelleTia
                       .PutAsync<string>("");
              });
 
-             Task T2 = Task.Run(async () =>
+             Task.Run(async () =>
              {
                     await FirebaseDatabase
                       .Child(Status_Collection)
@@ -132,7 +132,7 @@ namespace MelleTia
                       .PutAsync<string>("REALTIME_STATUS_ACTIVE");
              });
 
-             Task T3 = Task.Run(async () =>
+             Task.Run(async () =>
              {
                     await FirebaseDatabase
                        .Child(Status_Collection)
@@ -141,7 +141,7 @@ namespace MelleTia
                        .PutAsync<string>(AID.User_Data.user_data.name);
              });
 
-             Task T4 = Task.Run(async () =>
+             Task.Run(async () =>
              {
                     await FirebaseDatabase
                        .Child(Status_Collection)
@@ -159,7 +159,7 @@ namespace MelleTia
                   .PutAsync<string>(AID.User_Data.user_data.profile_picture);
             });
 
-            Task T5 = Task.Run(async () =>
+            Task.Run(async () =>
             {
                     await FirebaseDatabase
                        .Child(Status_Collection)
@@ -522,8 +522,6 @@ namespace MelleTia
                 nextForm = new Dashboard(Notes_and_notifications_Data_In_Local_Storage, ret, this);
                 this.Delete_Temp_Files();
 
-                string Temp_User_ID = Application_Strings.User_ID;
-
                 nextForm.dateRun.Text = ret.User_Data.user_data.email;
                 nextForm.timeRun.Text = ret.User_Data.user_data.mobile;
                 nextForm.statusText.Text = ret.User_Data.user_data.name;
@@ -625,15 +623,11 @@ namespace MelleTia
                 return;
             }
 
-            var LG = App.Geo_Status;
-            var LA = App.lat;
-            var LN = App.lng;
-
             if (App.Geo_Status != Windows.Devices.Geolocation.PositionStatus.NotAvailable)
             {
                 if (App.Geo_Status != Windows.Devices.Geolocation.PositionStatus.Ready)
                 {
-                    var Location = App.locator.GetGeopositionAsync();
+                    App.locator.GetGeopositionAsync();
 
                     while (true)
                     {
@@ -757,12 +751,11 @@ namespace MelleTia
         {
             try
             {
-                var Count = (int)App.Geo_Status;
                 LocationSearching Locator = new LocationSearching();
                 Locator.ShowDialog();
 
 
-                var Location = App.locator.GetGeopositionAsync();
+                App.locator.GetGeopositionAsync();
             }
             catch { };
 
@@ -803,10 +796,6 @@ namespace MelleTia
                     }
                 }
 
-                var LG = App.Geo_Status;
-                var LA = App.lat;
-                var LN = App.lng;
-
                 if (App.Geo_Status != Windows.Devices.Geolocation.PositionStatus.NotAvailable)
                 {
                     if (App.Geo_Status != Windows.Devices.Geolocation.PositionStatus.Ready)
@@ -818,7 +807,7 @@ namespace MelleTia
                             bool Settings_Opened = Task.Run(async () => await Windows.System.Launcher.LaunchUriAsync(new Uri(Application_Strings.Location_Settings_URI))).Result;
                             try
                             {
-                                var Location = App.locator.GetGeopositionAsync();
+                                App.locator.GetGeopositionAsync();
                             }
                             catch
                             {
@@ -1003,8 +992,7 @@ namespace MelleTia
                     }
                     else
                     {
-                        Models.Global_Responce R3 = Api_Manager.Get_Notes_And_Notification_List(UD.jwt, UD.user_data.id);
-                        e.Result = R3;
+                        e.Result = Api_Manager.Get_Notes_And_Notification_List(UD.jwt, UD.user_data.id);
                     }
                 }
             }
