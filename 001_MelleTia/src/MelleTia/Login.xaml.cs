@@ -265,7 +265,7 @@ namespace MelleTia
                 if (LocalDatabase.Database_File_Exist())
                 {
                     offlinePanel.Margin = new Thickness(0, 0, 0, 0);
-                    loadingGrid.Visibility = Visibility.Hidden;
+                    loginGrid.Visibility = Visibility.Hidden;
                     otpGrid.Visibility = Visibility.Hidden;
 
                     if (LocalDatabase.Get_From_Users(Application_Strings.Local_Login_Email_Key).Length > 0)
@@ -741,9 +741,9 @@ namespace MelleTia
             }
         }
 
-        private void Anim_Completed(object sender, EventArgs e)
+        private void Hide_Login_Grid(object sender, EventArgs e)
         {
-            loadingGrid.Visibility = Visibility.Hidden;
+            loginGrid.Visibility = Visibility.Hidden;
 
         }
 
@@ -863,7 +863,7 @@ namespace MelleTia
         /// The OTP login passes the checks of the password login; its first request asks the server
         /// to send the OTP.
         /// </summary>
-        private void _Send_OTP_Click(object sender, RoutedEventArgs e)
+        private void Send_OTP_Click(object sender, RoutedEventArgs e)
         {
             Send_OTP = true;
             Login_Click(sender, e);
@@ -875,7 +875,7 @@ namespace MelleTia
             Models.Global_Responce result = e.Result as Models.Global_Responce;
             if (result.status == true)
             {
-                Anim_Completed(this, EventArgs.Empty);
+                Hide_Login_Grid(this, EventArgs.Empty);
                 otpGrid.Visibility = Visibility.Visible;
                 otpTextBox.Focus();
             }
