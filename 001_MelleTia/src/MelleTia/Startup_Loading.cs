@@ -16,19 +16,19 @@ namespace MelleTia
     /// </summary>
     public partial class Startup_Loading : Window
     {
-        private BackgroundWorker Bloader = null;
+        private BackgroundWorker Loader = null;
 
         private DispatcherTimer Start_Delay_Timer = null;
 
         public Startup_Loading()
         {
             Start_Delay_Timer = new DispatcherTimer();
-            Bloader = new BackgroundWorker();
+            Loader = new BackgroundWorker();
             InitializeComponent();
-            Bloader.WorkerReportsProgress = true;
-            Bloader.DoWork += Loader_DoWork;
-            Bloader.ProgressChanged += Loader_ProgressChanged;
-            Bloader.RunWorkerCompleted += Loader_RunWorkerCompleted;
+            Loader.WorkerReportsProgress = true;
+            Loader.DoWork += Loader_DoWork;
+            Loader.ProgressChanged += Loader_ProgressChanged;
+            Loader.RunWorkerCompleted += Loader_RunWorkerCompleted;
         }
 
         /// <summary>
@@ -48,8 +48,8 @@ namespace MelleTia
         private void Timer_Tick(object sender, EventArgs e)
         {
             Start_Delay_Timer.Stop();
-            if (Bloader.IsBusy == false)
-                Bloader.RunWorkerAsync();
+            if (Loader.IsBusy == false)
+                Loader.RunWorkerAsync();
         }
 
         private void Close_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
@@ -85,8 +85,8 @@ namespace MelleTia
         /// </summary>
         private void Loader_DoWork(object sender, DoWorkEventArgs e)
         {
-            App.Initialize_Data(Bloader);
-            Bloader.ReportProgress(100);
+            App.Initialize_Data(Loader);
+            Loader.ReportProgress(100);
         }
         #endregion
     }
