@@ -86,7 +86,7 @@ namespace MelleTia
                 // still accepted.
                 if (finfo.Length > 2097152)
                 {
-                    DialogResult result = MessageBox.Show("Size of selected file is too large. Allowed size is 2mb", "Invalid File", MessageBoxButton.OK);
+                    MessageBox.Show("Size of selected file is too large. Allowed size is 2mb", "Invalid File", MessageBoxButton.OK);
                     return;
                 }
                 // Collapsing the file-select and upload rows and opening the preview row swaps the
@@ -116,7 +116,7 @@ namespace MelleTia
                 FileInfo finfo = new FileInfo(openFileDialog.FileName);
                 if (finfo.Length > 2097152)
                 {
-                    DialogResult result = MessageBox.Show("Size of selected file is too large. Allowed size is 2mb", "Invalid File", MessageBoxButton.OK);
+                    MessageBox.Show("Size of selected file is too large. Allowed size is 2mb", "Invalid File", MessageBoxButton.OK);
                     return;
                 }
                 RowFileSelect.Height = new GridLength(0.0D);
@@ -197,7 +197,7 @@ namespace MelleTia
             {
                 if (string.IsNullOrWhiteSpace(File_URL))
                 {
-                    DialogResult result = MessageBox.Show("Please select file", "Failed", MessageBoxButton.OK);
+                    MessageBox.Show("Please select file", "Failed", MessageBoxButton.OK);
                     return;
                 }
                 if (string.IsNullOrWhiteSpace(RollNumberTextBox.Text))
@@ -217,7 +217,7 @@ namespace MelleTia
             {
                 if (string.IsNullOrWhiteSpace(Que_Answer))
                 {
-                    DialogResult result = MessageBox.Show("Please select only one option!", "Important!", MessageBoxButton.OK);
+                    MessageBox.Show("Please select only one option!", "Important!", MessageBoxButton.OK);
                     return;
                 }
                 // Callers can tell this close apart from a finished upload because

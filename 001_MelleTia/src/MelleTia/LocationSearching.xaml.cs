@@ -25,7 +25,7 @@ namespace MelleTia
         {
             InitializeComponent();
             searchTimer.Interval = TimeSpan.FromSeconds(1);
-            searchTimer.Tick += Searching_timer_Tick; ;
+            searchTimer.Tick += Searching_timer_Tick;
             // A window that the user closes first stops its search, so no later tick shows the
             // error or closes it again.
             Closed += (sender, e) => searchTimer.Stop();
@@ -51,7 +51,7 @@ namespace MelleTia
                 Dispatcher.Invoke(() =>
                 {
                     Location_Found = false;
-                    System.Windows.MessageBoxResult result = System.Windows.MessageBox.Show("Can't find your device's location!", "Error", MessageBoxButton.OK);
+                    System.Windows.MessageBox.Show("Can't find your device's location!", "Error", MessageBoxButton.OK);
                     Close();
                 });
             }

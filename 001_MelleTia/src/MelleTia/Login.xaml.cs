@@ -224,7 +224,7 @@ namespace MelleTia
         {
             Message_Displayer_Timer.Stop();
             MessageBoxButton btn = MessageBoxButton.OKCancel;
-            DialogResult Result = MessageBox.Show(Error_Message, "MELLETIA", btn);
+            MessageBox.Show(Error_Message, "MELLETIA", btn);
         }
 
         private bool Load_User_Login()
@@ -566,7 +566,7 @@ namespace MelleTia
             else
             {
                 MessageBoxButton btn = MessageBoxButton.OK;
-                DialogResult Result = MessageBox.Show(ret.Status, "", btn);
+                MessageBox.Show(ret.Status, "", btn);
             }
         }
 
@@ -762,7 +762,7 @@ namespace MelleTia
             if (Helper.Check_Internet_Connection() == false)
             {
                 MessageBoxButton btn = MessageBoxButton.OK;
-                DialogResult Result = MessageBox.Show(Application_Strings.Internet_Connection_Name_MSG, "", btn);
+                MessageBox.Show(Application_Strings.Internet_Connection_Name_MSG, "", btn);
             }
             else
             if (Helper.If_Proxy_Available() == true)
