@@ -55,7 +55,7 @@ namespace MelleTia
                     btn_Question_Option.FontSize = 22;
                     btn_Question_Option.VerticalAlignment = VerticalAlignment.Center;
                     btn_Question_Option.FontWeight = StatusText.FontWeight;
-                    btn_Question_Option.Checked += R_buttton_Checked;
+                    btn_Question_Option.Checked += Question_Option_Checked;
                     OptionsPanel.Children.Add(btn_Question_Option);
                     Grid space_Holder = new Grid();
                     space_Holder.Height = 20;
@@ -64,12 +64,12 @@ namespace MelleTia
             }
         }
 
-        private void R_buttton_Checked(object sender, RoutedEventArgs e)
+        private void Question_Option_Checked(object sender, RoutedEventArgs e)
         {
-            RadioButton checkbox = sender as RadioButton;
+            RadioButton option = sender as RadioButton;
             // The option text itself is kept as the answer, so options with the same text cannot
             // be told apart.
-            Que_Answer = checkbox.Tag as string;
+            Que_Answer = option.Tag as string;
         }
 
         private void PDF_Upload_Click(object sender, RoutedEventArgs e)
@@ -86,7 +86,7 @@ namespace MelleTia
                 // still accepted.
                 if (finfo.Length > 2097152)
                 {
-                    DialogResult result = MessageBox.Show("Size of selected file is too large. Allowed size is 2mb", "Invalid File", MessageBoxButton.OK);
+                    MessageBox.Show("Size of selected file is too large. Allowed size is 2mb", "Invalid File", MessageBoxButton.OK);
                     return;
                 }
                 // Collapsing the file-select and upload rows and opening the preview row swaps the
@@ -116,7 +116,7 @@ namespace MelleTia
                 FileInfo finfo = new FileInfo(openFileDialog.FileName);
                 if (finfo.Length > 2097152)
                 {
-                    DialogResult result = MessageBox.Show("Size of selected file is too large. Allowed size is 2mb", "Invalid File", MessageBoxButton.OK);
+                    MessageBox.Show("Size of selected file is too large. Allowed size is 2mb", "Invalid File", MessageBoxButton.OK);
                     return;
                 }
                 RowFileSelect.Height = new GridLength(0.0D);
@@ -197,7 +197,7 @@ namespace MelleTia
             {
                 if (string.IsNullOrWhiteSpace(File_URL))
                 {
-                    DialogResult result = MessageBox.Show("Please select file", "Failed", MessageBoxButton.OK);
+                    MessageBox.Show("Please select file", "Failed", MessageBoxButton.OK);
                     return;
                 }
                 if (string.IsNullOrWhiteSpace(RollNumberTextBox.Text))
@@ -217,7 +217,7 @@ namespace MelleTia
             {
                 if (string.IsNullOrWhiteSpace(Que_Answer))
                 {
-                    DialogResult result = MessageBox.Show("Please select only one option!", "Important!", MessageBoxButton.OK);
+                    MessageBox.Show("Please select only one option!", "Important!", MessageBoxButton.OK);
                     return;
                 }
                 // Callers can tell this close apart from a finished upload because

@@ -25,7 +25,7 @@ namespace MelleTia
     /// </summary>
     public partial class Login : Window
     {
-        string ErrorID = string.Empty;
+        string Error_Message = string.Empty;
         DispatcherTimer Message_Displayer_Timer = new DispatcherTimer();
         DispatcherTimer Open_Dashboard_Timer = new DispatcherTimer();
         string Login_UserName = string.Empty;
@@ -114,7 +114,7 @@ namespace MelleTia
         {
             this.AID = AID;
 
-             Task T1 = Task.Run(async () =>
+             Task.Run(async () =>
              {
                     await FirebaseDatabase
                       .Child(Status_Collection)
@@ -123,7 +123,7 @@ namespace MelleTia
                       .PutAsync<string>("");
              });
 
-             Task T2 = Task.Run(async () =>
+             Task.Run(async () =>
              {
                     await FirebaseDatabase
                       .Child(Status_Collection)
@@ -132,7 +132,7 @@ namespace MelleTia
                       .PutAsync<string>("REALTIME_STATUS_ACTIVE");
              });
 
-             Task T3 = Task.Run(async () =>
+             Task.Run(async () =>
              {
                     await FirebaseDatabase
                        .Child(Status_Collection)
@@ -141,7 +141,7 @@ namespace MelleTia
                        .PutAsync<string>(AID.User_Data.user_data.name);
              });
 
-             Task T4 = Task.Run(async () =>
+             Task.Run(async () =>
              {
                     await FirebaseDatabase
                        .Child(Status_Collection)
@@ -159,7 +159,7 @@ namespace MelleTia
                   .PutAsync<string>(AID.User_Data.user_data.profile_picture);
             });
 
-            Task T5 = Task.Run(async () =>
+            Task.Run(async () =>
             {
                     await FirebaseDatabase
                        .Child(Status_Collection)
@@ -224,7 +224,7 @@ namespace MelleTia
         {
             Message_Displayer_Timer.Stop();
             MessageBoxButton btn = MessageBoxButton.OKCancel;
-            DialogResult Result = MessageBox.Show(ErrorID, "MELLETIA", btn);
+            MessageBox.Show(Error_Message, "MELLETIA", btn);
         }
 
         private bool Load_User_Login()
@@ -265,7 +265,7 @@ namespace MelleTia
                 if (LocalDatabase.Database_File_Exist())
                 {
                     offlinePanel.Margin = new Thickness(0, 0, 0, 0);
-                    loadingGrid.Visibility = Visibility.Hidden;
+                    loginGrid.Visibility = Visibility.Hidden;
                     otpGrid.Visibility = Visibility.Hidden;
 
                     if (LocalDatabase.Get_From_Users(Application_Strings.Local_Login_Email_Key).Length > 0)
@@ -522,8 +522,6 @@ namespace MelleTia
                 nextForm = new Dashboard(Notes_and_notifications_Data_In_Local_Storage, ret, this);
                 this.Delete_Temp_Files();
 
-                string Temp_User_ID = Application_Strings.User_ID;
-
                 nextForm.dateRun.Text = ret.User_Data.user_data.email;
                 nextForm.timeRun.Text = ret.User_Data.user_data.mobile;
                 nextForm.statusText.Text = ret.User_Data.user_data.name;
@@ -538,7 +536,7 @@ namespace MelleTia
                     Button_for_Category.Foreground = new SolidColorBrush(Colors.Black);
                     Button_for_Category.HorizontalAlignment = HorizontalAlignment.Center;
                     Button_for_Category.VerticalAlignment = VerticalAlignment.Stretch;
-                    int isX = nextForm.courseListView.Items.Add(Button_for_Category);
+                    nextForm.courseListView.Items.Add(Button_for_Category);
                 }
 
                 if (ret.User_Data.user_data.profile_picture != "")
@@ -553,9 +551,9 @@ namespace MelleTia
             else if (ret.Status == Application_Strings.Invalid_User)
             {
                 frm_Fill_Profile nextForm = new frm_Fill_Profile(ret);
-                var NextForm = nextForm.ShowDialog();
+                var Profile_Saved = nextForm.ShowDialog();
                 // The form answers true once the profile is saved; it has told the user either way.
-                if (NextForm == true)
+                if (Profile_Saved == true)
                 {
                     MessageBoxButton btn = MessageBoxButton.OK;
                     MessageBox.Show(Application_Strings.Password_Update_Success_Message, "", btn);
@@ -568,7 +566,7 @@ namespace MelleTia
             else
             {
                 MessageBoxButton btn = MessageBoxButton.OK;
-                DialogResult Result = MessageBox.Show(ret.Status, "", btn);
+                MessageBox.Show(ret.Status, "", btn);
             }
         }
 
@@ -625,15 +623,11 @@ namespace MelleTia
                 return;
             }
 
-            var LG = App.Geo_Status;
-            var LA = App.lat;
-            var LN = App.lng;
-
             if (App.Geo_Status != Windows.Devices.Geolocation.PositionStatus.NotAvailable)
             {
                 if (App.Geo_Status != Windows.Devices.Geolocation.PositionStatus.Ready)
                 {
-                    var Location = App.locator.GetGeopositionAsync();
+                    App.locator.GetGeopositionAsync();
 
                     while (true)
                     {
@@ -747,29 +741,28 @@ namespace MelleTia
             }
         }
 
-        private void Anim_Completed(object sender, EventArgs e)
+        private void Hide_Login_Grid(object sender, EventArgs e)
         {
-            loadingGrid.Visibility = Visibility.Hidden;
+            loginGrid.Visibility = Visibility.Hidden;
 
         }
 
-        private void _Submit_2_Click(object sender, RoutedEventArgs e)
+        private void Login_Click(object sender, RoutedEventArgs e)
         {
             try
             {
-                var Count = (int)App.Geo_Status;
                 LocationSearching Locator = new LocationSearching();
-                var NextForm = Locator.ShowDialog();
+                Locator.ShowDialog();
 
 
-                var Location = App.locator.GetGeopositionAsync();
+                App.locator.GetGeopositionAsync();
             }
             catch { };
 
             if (Helper.Check_Internet_Connection() == false)
             {
                 MessageBoxButton btn = MessageBoxButton.OK;
-                DialogResult Result = MessageBox.Show(Application_Strings.Internet_Connection_Name_MSG, "", btn);
+                MessageBox.Show(Application_Strings.Internet_Connection_Name_MSG, "", btn);
             }
             else
             if (Helper.If_Proxy_Available() == true)
@@ -803,10 +796,6 @@ namespace MelleTia
                     }
                 }
 
-                var LG = App.Geo_Status;
-                var LA = App.lat;
-                var LN = App.lng;
-
                 if (App.Geo_Status != Windows.Devices.Geolocation.PositionStatus.NotAvailable)
                 {
                     if (App.Geo_Status != Windows.Devices.Geolocation.PositionStatus.Ready)
@@ -818,7 +807,7 @@ namespace MelleTia
                             bool Settings_Opened = Task.Run(async () => await Windows.System.Launcher.LaunchUriAsync(new Uri(Application_Strings.Location_Settings_URI))).Result;
                             try
                             {
-                                var Location = App.locator.GetGeopositionAsync();
+                                App.locator.GetGeopositionAsync();
                             }
                             catch
                             {
@@ -858,8 +847,8 @@ namespace MelleTia
                 LoadingBackgroundWorker Loader = new LoadingBackgroundWorker();
                 if (Send_OTP)
                 {
-                    Loader.DoWork += new DoWorkEventHandler(Loging_Loader_DoWork);
-                    Loader.RunWorkerComplete += new RunWorkerCompletedEventHandler(Loging_Loader_RunWorkerComplete);
+                    Loader.DoWork += new DoWorkEventHandler(Send_OTP_Loader_DoWork);
+                    Loader.RunWorkerComplete += new RunWorkerCompletedEventHandler(Send_OTP_Loader_RunWorkerComplete);
                 }
                 else
                 {
@@ -874,47 +863,47 @@ namespace MelleTia
         /// The OTP login passes the checks of the password login; its first request asks the server
         /// to send the OTP.
         /// </summary>
-        private void _Send_OTP_Click(object sender, RoutedEventArgs e)
+        private void Send_OTP_Click(object sender, RoutedEventArgs e)
         {
             Send_OTP = true;
-            _Submit_2_Click(sender, e);
+            Login_Click(sender, e);
             Send_OTP = false;
         }
 
-        private void Loging_Loader_RunWorkerComplete(Object sender, RunWorkerCompletedEventArgs e)
+        private void Send_OTP_Loader_RunWorkerComplete(Object sender, RunWorkerCompletedEventArgs e)
         {
             Models.Global_Responce result = e.Result as Models.Global_Responce;
             if (result.status == true)
             {
-                Anim_Completed(this, EventArgs.Empty);
+                Hide_Login_Grid(this, EventArgs.Empty);
                 otpGrid.Visibility = Visibility.Visible;
                 otpTextBox.Focus();
             }
             else
             {
-                ErrorID = result.message;
+                Error_Message = result.message;
                 Message_Displayer_Timer.Start();
             }
         }
 
-        private void Loging_Loader_DoWork(Object sender, DoWorkEventArgs e)
+        private void Send_OTP_Loader_DoWork(Object sender, DoWorkEventArgs e)
         {
             String Un = String.Empty;
             String Ppwd = String.Empty;
-            String Fpwwd = String.Empty;
+            String Forgot_Mobile = String.Empty;
 
             Dispatcher.Invoke(() =>
             {
                 Un = Login_UserName;
                 Ppwd = Login_Password;
-                Fpwwd = Forgot_Password_Mobile;
+                Forgot_Mobile = Forgot_Password_Mobile;
             });
 
             Models.Global_Responce Result = Api_Manager.User_Login(Un, Ppwd, "", App.PC_ID, App.Version);
             e.Result = Result;
         }
 
-        private void _Submit_3_Click(object sender, RoutedEventArgs e)
+        private void OTP_Submit_Click(object sender, RoutedEventArgs e)
         {
             if (App.Virtual_Machine == true)
             {
@@ -949,16 +938,16 @@ namespace MelleTia
         {
             String Un = String.Empty;
             String Ppwd = String.Empty;
-            String Fpwwd = String.Empty;
+            String OTP_Code = String.Empty;
 
             Dispatcher.Invoke(() =>
             {
                 Un = Login_UserName;
                 Ppwd = Login_Password;
-                Fpwwd = OTP;
+                OTP_Code = OTP;
             });
 
-            Models.Global_Responce JR = Api_Manager.User_Login(Un, Ppwd, Fpwwd, App.PC_ID, App.Version);
+            Models.Global_Responce JR = Api_Manager.User_Login(Un, Ppwd, OTP_Code, App.PC_ID, App.Version);
 
             if (JR.status)
             {
@@ -987,7 +976,7 @@ namespace MelleTia
                 OTP_User_Data.User_Data = JsonConvert.DeserializeObject<Modals.SolmeNexUserDetails>(Raw);
                 OTP_User_Data.Course_List = new Modals.WholeCourseData();
 
-                Models.Global_Responce R1 = await_Job_Get_Video_List(UD);
+                Models.Global_Responce R1 = Store_Video_List(UD);
 
                 if (R1.status == false)
                 {
@@ -995,7 +984,7 @@ namespace MelleTia
                 }
                 else
                 {
-                    Models.Global_Responce R2 = await_Job_Get_PDF_List(UD);
+                    Models.Global_Responce R2 = Store_PDF_List(UD);
 
                     if (R2.status == false)
                     {
@@ -1003,8 +992,7 @@ namespace MelleTia
                     }
                     else
                     {
-                        Models.Global_Responce R3 = Api_Manager.Get_Notes_And_Notification_List(UD.jwt, UD.user_data.id);
-                        e.Result = R3;
+                        e.Result = Api_Manager.Get_Notes_And_Notification_List(UD.jwt, UD.user_data.id);
                     }
                 }
             }
@@ -1017,7 +1005,7 @@ namespace MelleTia
         // The subjects the database held when the video list was read; the PDF list stores its files beside them.
         private List<Dictionary<string, string>> Subjects_Before_Lists;
 
-        private Models.Global_Responce await_Job_Get_PDF_List(Models.User_Data ud)
+        private Models.Global_Responce Store_PDF_List(Models.User_Data ud)
         {
             Models.Global_Responce _temp = Api_Manager.Get_PDF_List(ud.jwt, ud.user_data.id);
 
@@ -1050,7 +1038,7 @@ namespace MelleTia
             return _temp;
         }
 
-        private Models.Global_Responce await_Job_Get_Video_List(Models.User_Data ud)
+        private Models.Global_Responce Store_Video_List(Models.User_Data ud)
         {
             Models.Global_Responce _temp = Api_Manager.Get_Video_List(ud.jwt, ud.user_data.id);
 
@@ -1082,7 +1070,7 @@ namespace MelleTia
             return _temp;
         }
 
-        private Models.Global_Responce await_Job_Get_Notes_And_Notification_List(Models.User_Data ud)
+        private Models.Global_Responce Read_Notes_And_Notification_List(Models.User_Data ud)
         {
             Models.Global_Responce _temp = Api_Manager.Get_Notes_And_Notification_List(ud.jwt, ud.user_data.id);
 
@@ -1121,13 +1109,13 @@ namespace MelleTia
                     }
                     catch (Exception ex)
                     {
-                        ErrorID = ex.ToString();
+                        Error_Message = ex.ToString();
                         Message_Displayer_Timer.Start();
                     }
                 }
                 else
                 {
-                    ErrorID = result.message;
+                    Error_Message = result.message;
                     Message_Displayer_Timer.Start();
                 }
             });
@@ -1156,7 +1144,7 @@ namespace MelleTia
         {
             if (e.Key == Key.Enter)
             {
-                _Submit_2_Click(null, null);
+                Login_Click(null, null);
             }
         }
 

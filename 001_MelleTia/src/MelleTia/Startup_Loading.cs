@@ -16,19 +16,19 @@ namespace MelleTia
     /// </summary>
     public partial class Startup_Loading : Window
     {
-        private BackgroundWorker Bloader = null;
+        private BackgroundWorker Loader = null;
 
-        private DispatcherTimer T1 = null;
+        private DispatcherTimer Start_Delay_Timer = null;
 
         public Startup_Loading()
         {
-            T1 = new DispatcherTimer();
-            Bloader = new BackgroundWorker();
+            Start_Delay_Timer = new DispatcherTimer();
+            Loader = new BackgroundWorker();
             InitializeComponent();
-            Bloader.WorkerReportsProgress = true;
-            Bloader.DoWork += Loader_DoWork;
-            Bloader.ProgressChanged += Loader_ProgressChanged;
-            Bloader.RunWorkerCompleted += Loader_RunWorkerCompleted;
+            Loader.WorkerReportsProgress = true;
+            Loader.DoWork += Loader_DoWork;
+            Loader.ProgressChanged += Loader_ProgressChanged;
+            Loader.RunWorkerCompleted += Loader_RunWorkerCompleted;
         }
 
         /// <summary>
@@ -37,9 +37,9 @@ namespace MelleTia
         /// </summary>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            T1.Interval = TimeSpan.FromSeconds(8);
-            T1.Tick += new EventHandler(Timer_Tick);
-            T1.Start();
+            Start_Delay_Timer.Interval = TimeSpan.FromSeconds(8);
+            Start_Delay_Timer.Tick += new EventHandler(Timer_Tick);
+            Start_Delay_Timer.Start();
         }
 
         /// <summary>
@@ -47,9 +47,9 @@ namespace MelleTia
         /// </summary>
         private void Timer_Tick(object sender, EventArgs e)
         {
-            T1.Stop();
-            if (Bloader.IsBusy == false)
-                Bloader.RunWorkerAsync();
+            Start_Delay_Timer.Stop();
+            if (Loader.IsBusy == false)
+                Loader.RunWorkerAsync();
         }
 
         private void Close_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
@@ -85,8 +85,8 @@ namespace MelleTia
         /// </summary>
         private void Loader_DoWork(object sender, DoWorkEventArgs e)
         {
-            App.Initialize_Data(Bloader);
-            Bloader.ReportProgress(100);
+            App.Initialize_Data(Loader);
+            Loader.ReportProgress(100);
         }
         #endregion
     }
