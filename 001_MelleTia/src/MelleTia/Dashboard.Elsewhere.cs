@@ -14,7 +14,8 @@ using Microsoft.Web.WebView2.Wpf;
 
 namespace MelleTia
 {
-    // Names that Dashboard pieces 2-4 carry from another program: its spotlight lectures, realtime
+    // Names that Dashboard.CoursesAndPlayers.cs, Dashboard.ChatAndViewerEvents.cs and
+    // Dashboard.TopicsAndTabs.cs carry from another program: its spotlight lectures, realtime
     // chat queries, PDF viewer, AWS loader, notification helpers and their window elements.
     // Nothing in this program makes, fills or shows them; they get only what those lines need to
     // compile, and what would do that other program's work throws NotSupportedException.

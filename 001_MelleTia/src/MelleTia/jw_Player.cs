@@ -414,7 +414,7 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// The dashboard's check tick calls this on every open viewer (Dashboard.3,
+        /// The dashboard's check tick calls this on every open viewer (Dashboard.ChatAndViewerEvents.cs,
         /// Window_Activating_Tick2); the tick of the same job, Window_Activating_Tick1, pauses the player and hides its
         /// watermark while a dialog covers it. It re-checks the player's licence to play: while the
         /// watermark that marks the video is hidden (markhide) or off the screen, the video is
