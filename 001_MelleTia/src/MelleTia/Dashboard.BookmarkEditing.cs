@@ -34,7 +34,7 @@ namespace MelleTia
                 // The timer starts before the message box because MessageBox.Show blocks this
                 // handler, so Tick can fire only while the prompt is open. 600000 ms is 10
                 // minutes.
-                liveTimerOne.Tick += new EventHandler(Window_Activating_Tick1);
+                liveTimerOne.Tick += new EventHandler(PausePlayerUnderDialog_Tick);
                 liveTimerOne.Interval = TimeSpan.FromMilliseconds(600000);
                 liveTimerOne.Start();
                 MessageBoxResult result1 = System.Windows.MessageBox.Show("Do You Want To Delete This Bookmark?", "Bookmark", MessageBoxButton.YesNo);
@@ -76,7 +76,7 @@ namespace MelleTia
                 catch { }
                 // The Tick interval here is 1000 ms, so the tick handler can run about once a
                 // second while the prompt is open.
-                liveTimerOne.Tick += new EventHandler(Window_Activating_Tick1);
+                liveTimerOne.Tick += new EventHandler(PausePlayerUnderDialog_Tick);
                 liveTimerOne.Interval = TimeSpan.FromMilliseconds(1000);
                 liveTimerOne.Start();
                 MessageBoxResult result1 = System.Windows.MessageBox.Show("Do You Want To Delete This Bookmark?", "Bookmark", MessageBoxButton.YesNo);
@@ -116,7 +116,7 @@ namespace MelleTia
                 catch { }
                 AddBookmark info = new AddBookmark(lecture_current_time);
                 info.Topmost = is_topmost;
-                liveTimerOne.Tick += new EventHandler(Window_Activating_Tick1);
+                liveTimerOne.Tick += new EventHandler(PausePlayerUnderDialog_Tick);
                 // 300000 ms is 5 minutes, the longest the dialog can stay open before the first
                 // Tick.
                 liveTimerOne.Interval = TimeSpan.FromMilliseconds(300000);

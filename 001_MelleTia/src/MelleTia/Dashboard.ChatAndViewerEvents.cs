@@ -25,7 +25,7 @@ namespace MelleTia
         /// The profile image is reloaded from the cloud url on every tick, so a changed photo
         /// appears without a restart.
         /// </summary>
-        private void Window_Activating_Tick(object sender, EventArgs e)
+        private void RefreshProfileImage_Tick(object sender, EventArgs e)
         {
             this.Dispatcher.Invoke(new Action(() =>
             {
@@ -37,9 +37,9 @@ namespace MelleTia
 
         /// <summary>
         /// Each present viewer gets its key refresh on the UI thread. Absent ones are skipped.
-        /// The check timer (EnableDisableChattingFeature1) runs it while a player is open.
+        /// The check timer (StartPlayerCheck) runs it while a player is open.
         /// </summary>
-        private void Window_Activating_Tick2(object sender, EventArgs e)
+        private void PlayerCheck_Tick(object sender, EventArgs e)
         {
             this.Dispatcher.Invoke(new Action(() =>
             {

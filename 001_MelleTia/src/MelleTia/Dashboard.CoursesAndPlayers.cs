@@ -297,10 +297,10 @@ namespace MelleTia
                 chattingWindow.On_Add_Bookmark_Click1 += jw_chattingroom_add_bookmark;
                 chattingWindow.On_Bookmark_Click1 += jw_ChattingRoom_On_Bookmark_Click;
                 chattingWindow.On_Bookmark_Delete1 += Jw_ChattingRoom_On_Bookmark_Delete;
-                jwPlayerView.Closed += (s, a) => { kUpdateLiveLat_Long3.Stop(); StopActivationTimer1(); secureStore.Dismiss(); };
+                jwPlayerView.Closed += (s, a) => { jwPlayerAccessTimer.Stop(); StopPlayerCheck(); secureStore.Dismiss(); };
                 jwPlayerView.Show();
                 secureStore = new Support.OverlayPositioner(jwPlayerView, jwPlayerView.webView);
-                kUpdateLiveLat_Long3.Start();
+                jwPlayerAccessTimer.Start();
             }
             else
             {
@@ -326,15 +326,15 @@ namespace MelleTia
                 chattingWindow.Feedback_Submit += Show_Feedback;
                 videoPlayer.Check_Feedback_Triger_Time_and_Show += Player_Check_Feedback_Triger_Time_and_Show;
                 videoPlayer.updateremainingtime += updateremaningtimeonui1;
-                videoPlayer.Closed += (s, a) => { kUpdateLiveLat_Long2.Stop(); StopActivationTimer1(); secureStore.Dismiss(); };
+                videoPlayer.Closed += (s, a) => { videoPlayerAccessTimer.Stop(); StopPlayerCheck(); secureStore.Dismiss(); };
                 videoPlayer.Show();
                 secureStore = new Support.OverlayPositioner(videoPlayer, videoPlayer.webView);
-                kUpdateLiveLat_Long2.Start();
+                videoPlayerAccessTimer.Start();
             }
             // The overlay moves over the player's page carrying the user's name and mobile.
             secureStore.Text = userData.User_Data.user_data.name + "@" + userData.User_Data.user_data.mobile;
             secureStore.Show();
-            EnableDisableChattingFeature1();
+            StartPlayerCheck();
             UpdateAllBookmarks();
         }
         /// <summary>

@@ -34,32 +34,32 @@ namespace MelleTia
             Task<BasicData_Course> result = ApiClient.GetStartTimePermission(userData.User_Data.user_data.id, userData.User_Data.jwt, courseid, subjectid, chatnode, "EndPermisson");
         }
 
-        private void StopActivationTimer()
+        private void StopProfileImageRefresh()
         {
-            timer_tw.Stop();
+            playerCheckTimer.Stop();
         }
 
-        private void StopActivationTimer1()
+        private void StopPlayerCheck()
         {
-            timer_tw.Stop();
+            playerCheckTimer.Stop();
         }
 
-        private void EnableDisableChattingFeature()
+        private void StartProfileImageRefresh()
         {
             // Each call adds another Tick handler to the same timer, so repeated calls make the
             // handler run several times per tick.
-            timer_tw.Tick += new EventHandler(Window_Activating_Tick);
-            timer_tw.Interval = TimeSpan.FromMilliseconds(500);
-            timer_tw.Start();
+            playerCheckTimer.Tick += new EventHandler(RefreshProfileImage_Tick);
+            playerCheckTimer.Interval = TimeSpan.FromMilliseconds(500);
+            playerCheckTimer.Start();
         }
 
-        private void EnableDisableChattingFeature1()
+        private void StartPlayerCheck()
         {
             // One subscription however often a player opens.
-            timer_tw.Tick -= Window_Activating_Tick2;
-            timer_tw.Tick += new EventHandler(Window_Activating_Tick2);
-            timer_tw.Interval = TimeSpan.FromMilliseconds(500);
-            timer_tw.Start();
+            playerCheckTimer.Tick -= PlayerCheck_Tick;
+            playerCheckTimer.Tick += new EventHandler(PlayerCheck_Tick);
+            playerCheckTimer.Interval = TimeSpan.FromMilliseconds(500);
+            playerCheckTimer.Start();
         }
 
         private void CheckProxy()
@@ -155,7 +155,7 @@ namespace MelleTia
             }
         }
 
-        private void VModule_Exited1()
+        private void LocalVideoViewer_Exited()
         {
             // Blocks until the viewer process has ended, so the position file is complete before
             // it is read.

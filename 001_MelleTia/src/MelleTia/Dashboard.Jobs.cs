@@ -20,13 +20,14 @@ namespace MelleTia
     public partial class Dashboard
     {
         /// <summary>
-        /// The check timer of EnableDisableChattingFeature(1): it runs while a player is open.
+        /// The check timer of StartPlayerCheck (and StartProfileImageRefresh): it runs while a
+        /// player is open.
         /// </summary>
-        private DispatcherTimer timer_tw = new DispatcherTimer();
+        private DispatcherTimer playerCheckTimer = new DispatcherTimer();
 
         /// <summary>
         /// Where the local video viewer writes the position it stopped at (OpenVideo,
-        /// VModule_Exited1).
+        /// LocalVideoViewer_Exited).
         /// </summary>
         private string StartTime_txt = Path.GetTempPath() + "MelleTia_StartTime.txt";
 
@@ -114,11 +115,11 @@ namespace MelleTia
             chatGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
             internetCheckTimer.Stop();
             legacyTimer.Stop();
-            timer_tw.Stop();
-            kUpdateLiveLat_Long2.Stop();
-            kUpdateLiveLat_Long3.Stop();
-            kUpdateLiveLat_Long2.Tick -= LiveLocationTimer_Tick;
-            kUpdateLiveLat_Long3.Tick -= kUpdateLiveLat_Long3_Tick;
+            playerCheckTimer.Stop();
+            videoPlayerAccessTimer.Stop();
+            jwPlayerAccessTimer.Stop();
+            videoPlayerAccessTimer.Tick -= VideoPlayerAccessCheck_Tick;
+            jwPlayerAccessTimer.Tick -= JwPlayerAccessCheck_Tick;
             securityMonitor.Screen_ShareNotice -= SecurityManager_SecurityNotice;
             loginWindow.Back_From_Dashboard = true;
             loginWindow.Show();

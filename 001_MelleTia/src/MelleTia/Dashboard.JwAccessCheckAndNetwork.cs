@@ -30,7 +30,7 @@ namespace MelleTia
         /// <summary>
         /// Checks whether the current video session is still valid and closes the player when the server reports otherwise
         /// </summary>
-        private async void kUpdateLiveLat_Long3_Tick(object sender, EventArgs e)
+        private async void JwPlayerAccessCheck_Tick(object sender, EventArgs e)
         {
             string errorMessage;
             try
@@ -51,7 +51,7 @@ namespace MelleTia
                     retryWatermark.Hide();
                     jwPlayerView.Close();
                     // Stopping the timer keeps later ticks from running against a closed player.
-                    kUpdateLiveLat_Long3.Stop();
+                    jwPlayerAccessTimer.Stop();
                 }
             }
             catch (Exception lastException)

@@ -38,10 +38,10 @@ namespace MelleTia
                 bookmarkWindow.Topmost = (EmbeddedData.ReadInt32(13340) != 0);
 
                 // The timer starts before ShowDialog because that call blocks;
-                // Window_Activating_Tick1 is then the only code that runs while the dialog is up.
+                // PausePlayerUnderDialog_Tick is then the only code that runs while the dialog is up.
                 // Each call adds the handler again, so repeated bookmarks attach it more than
                 // once.
-                this.liveTimerTwo.Tick += new System.EventHandler(Window_Activating_Tick1);
+                this.liveTimerTwo.Tick += new System.EventHandler(PausePlayerUnderDialog_Tick);
                 this.liveTimerTwo.Interval = TimeSpan.FromMilliseconds(EmbeddedData.ReadDouble(13344));
                 this.liveTimerTwo.Start();
                 bool? dialogResult = bookmarkWindow.ShowDialog();
@@ -131,7 +131,7 @@ namespace MelleTia
 
         }
 
-        public async void Window_Activating_Tick1(object sender, EventArgs e)
+        public async void PausePlayerUnderDialog_Tick(object sender, EventArgs e)
         {
             try
             {

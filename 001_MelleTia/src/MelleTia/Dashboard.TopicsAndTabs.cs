@@ -249,7 +249,7 @@ namespace MelleTia
         {
             Dispatcher.Invoke(() =>
             {
-                VModule_Exited1();
+                LocalVideoViewer_Exited();
 
             });
 

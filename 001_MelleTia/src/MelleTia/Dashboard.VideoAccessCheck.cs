@@ -13,7 +13,7 @@ namespace MelleTia
         /// Timer handlers are async void, so every failure must be caught here or it would escape
         /// to the dispatcher.
         /// </summary>
-        private async void LiveLocationTimer_Tick(object sender, EventArgs e)
+        private async void VideoPlayerAccessCheck_Tick(object sender, EventArgs e)
         {
             try
             {
@@ -29,8 +29,8 @@ namespace MelleTia
                     watermarkWindow.Hide();
                     videoPlayer.Close();
                     // Both timers stop so no further access checks follow a withdrawal.
-                    kUpdateLiveLat_Long2.Stop();
-                    kUpdateLiveLat_Long3.Stop();
+                    videoPlayerAccessTimer.Stop();
+                    jwPlayerAccessTimer.Stop();
                 }
             }
             catch (Exception ex)

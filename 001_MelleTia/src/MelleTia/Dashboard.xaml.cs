@@ -272,10 +272,10 @@ namespace MelleTia
 			legacyTimer.Tick += PdfDelayLoadTimer_Tick;
 			loadingWorker.Closed += LoadingWorker_Closed;
 			// The access-withdrawal checks run while a player is open: one for each player.
-			kUpdateLiveLat_Long2.Tick += LiveLocationTimer_Tick;
-			kUpdateLiveLat_Long2.Interval = TimeSpan.FromSeconds(1.0);
-			kUpdateLiveLat_Long3.Tick += kUpdateLiveLat_Long3_Tick;
-			kUpdateLiveLat_Long3.Interval = TimeSpan.FromSeconds(1.0);
+			videoPlayerAccessTimer.Tick += VideoPlayerAccessCheck_Tick;
+			videoPlayerAccessTimer.Interval = TimeSpan.FromSeconds(1.0);
+			jwPlayerAccessTimer.Tick += JwPlayerAccessCheck_Tick;
+			jwPlayerAccessTimer.Interval = TimeSpan.FromSeconds(1.0);
 			// Back reads these lists before any card was opened.
 			subjectlist = new List<Modals.SubjectList>();
 			pdflist = new List<Modals.SubjectList>();
@@ -287,9 +287,9 @@ namespace MelleTia
 		/// <summary>
 		/// These timers are static, so every Dashboard instance shares them.
 		/// </summary>
-		public static DispatcherTimer kUpdateLiveLat_Long3 = new DispatcherTimer();
+		public static DispatcherTimer jwPlayerAccessTimer = new DispatcherTimer();
 
-		public static DispatcherTimer kUpdateLiveLat_Long2 = new DispatcherTimer();
+		public static DispatcherTimer videoPlayerAccessTimer = new DispatcherTimer();
 
 		private void SecurityManager_SecurityNotice(object sender, EventArgs e)
 		{

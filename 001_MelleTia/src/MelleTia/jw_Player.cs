@@ -415,7 +415,7 @@ namespace MelleTia
 
         /// <summary>
         /// The dashboard's check tick calls this on every open viewer (Dashboard.ChatAndViewerEvents.cs,
-        /// Window_Activating_Tick2); the tick of the same job, Window_Activating_Tick1, pauses the player and hides its
+        /// PlayerCheck_Tick); the tick of the same job, PausePlayerUnderDialog_Tick, pauses the player and hides its
         /// watermark while a dialog covers it. It re-checks the player's licence to play: while the
         /// watermark that marks the video is hidden (markhide) or off the screen, the video is
         /// paused again, so nothing started from the page, a key or a stray Play runs it unmarked.
