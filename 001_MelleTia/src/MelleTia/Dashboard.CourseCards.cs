@@ -18,7 +18,7 @@ namespace MelleTia
             try
             {
                 loadingWorker.Show();
-                legacyTimer.Stop();
+                pdfDelayLoadTimer.Stop();
                 // Marks the dashboard as being in PDF-notes mode, the opposite of MyCourse_Click,
                 // which sets it false.
                 pdfdownload = true;
@@ -86,7 +86,7 @@ namespace MelleTia
             try
             {
                 loadingWorker.Show();
-                legacyTimer.Stop();
+                pdfDelayLoadTimer.Stop();
                 pdfdownload = false;
                 PdfLoadingLabel.Visibility = Visibility.Collapsed;
                 List<CourseList> courseList = userData.Course_List.course_list;

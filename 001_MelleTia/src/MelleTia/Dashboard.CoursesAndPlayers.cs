@@ -148,7 +148,7 @@ namespace MelleTia
         /// or any exception, feedbackData is cleared and false is returned, so callers never see
         /// stale data from an earlier subject.
         /// </summary>
-        private bool TrySubmitFeedback(string courseid, string SubjectId)
+        private bool TryTakeFeedbackForm(string courseid, string SubjectId)
         {
             try
             {
@@ -262,14 +262,14 @@ namespace MelleTia
             chatnode = selectedStream.chat_node;
             if (IsDocument(selectedStream))
             {
-                tempText = selectedStream.file_url;
-                pendingValueA = System.IO.Path.GetTempPath() + "MelleTia_" + selectedStream.id + ".pdf";
+                pdfUrl = selectedStream.file_url;
+                pdfTempPath = System.IO.Path.GetTempPath() + "MelleTia_" + selectedStream.id + ".pdf";
                 pdfdownload = true;
-                legacyTimer.Start();
+                pdfDelayLoadTimer.Start();
                 return;
             }
             bool islive = selectedStream.is_live == "1";
-            TrySubmitFeedback(courseid, subjectid);
+            TryTakeFeedbackForm(courseid, subjectid);
             chattingWindow = new ChattingWindow(userData.User_Data.user_data.name, islive ? chatnode : "", chatnode, !islive, userid, ERP_Token, userEmail, feedbackData, courseid, subjectid, topicid, Video_Id, selectedStream.media_id, selectedStream.video_type);
             chattingWindow.Security_Video_Close += ChattingRoom_Security_Video_Close;
             chattingWindow.Display_Image_Big += ChattingRoom_Display_Image_Big;
@@ -297,9 +297,9 @@ namespace MelleTia
                 chattingWindow.On_Add_Bookmark_Click1 += jw_chattingroom_add_bookmark;
                 chattingWindow.On_Bookmark_Click1 += jw_ChattingRoom_On_Bookmark_Click;
                 chattingWindow.On_Bookmark_Delete1 += Jw_ChattingRoom_On_Bookmark_Delete;
-                jwPlayerView.Closed += (s, a) => { jwPlayerAccessTimer.Stop(); StopPlayerCheck(); secureStore.Dismiss(); };
+                jwPlayerView.Closed += (s, a) => { jwPlayerAccessTimer.Stop(); StopPlayerCheck(); watermarkOverlay.Dismiss(); };
                 jwPlayerView.Show();
-                secureStore = new Support.OverlayPositioner(jwPlayerView, jwPlayerView.webView);
+                watermarkOverlay = new Support.OverlayPositioner(jwPlayerView, jwPlayerView.webView);
                 jwPlayerAccessTimer.Start();
             }
             else
@@ -326,14 +326,14 @@ namespace MelleTia
                 chattingWindow.Feedback_Submit += Show_Feedback;
                 videoPlayer.Check_Feedback_Triger_Time_and_Show += Player_Check_Feedback_Triger_Time_and_Show;
                 videoPlayer.updateremainingtime += updateremaningtimeonui1;
-                videoPlayer.Closed += (s, a) => { videoPlayerAccessTimer.Stop(); StopPlayerCheck(); secureStore.Dismiss(); };
+                videoPlayer.Closed += (s, a) => { videoPlayerAccessTimer.Stop(); StopPlayerCheck(); watermarkOverlay.Dismiss(); };
                 videoPlayer.Show();
-                secureStore = new Support.OverlayPositioner(videoPlayer, videoPlayer.webView);
+                watermarkOverlay = new Support.OverlayPositioner(videoPlayer, videoPlayer.webView);
                 videoPlayerAccessTimer.Start();
             }
             // The overlay moves over the player's page carrying the user's name and mobile.
-            secureStore.Text = userData.User_Data.user_data.name + "@" + userData.User_Data.user_data.mobile;
-            secureStore.Show();
+            watermarkOverlay.Text = userData.User_Data.user_data.name + "@" + userData.User_Data.user_data.mobile;
+            watermarkOverlay.Show();
             StartPlayerCheck();
             UpdateAllBookmarks();
         }

@@ -114,7 +114,7 @@ namespace MelleTia
             ResetNavigationPanels();
             chatGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
             internetCheckTimer.Stop();
-            legacyTimer.Stop();
+            pdfDelayLoadTimer.Stop();
             playerCheckTimer.Stop();
             videoPlayerAccessTimer.Stop();
             jwPlayerAccessTimer.Stop();
@@ -158,8 +158,8 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// The PDF listing load that legacyTimer starts: its state machine downloads tempText to
-        /// pendingValueA.
+        /// The PDF listing load that pdfDelayLoadTimer starts: its state machine downloads pdfUrl to
+        /// pdfTempPath.
         /// </summary>
         private Task LoadCourseListAsync()
         {

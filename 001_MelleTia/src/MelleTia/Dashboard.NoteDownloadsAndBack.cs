@@ -102,11 +102,11 @@ namespace MelleTia
         {
             // The flag stays true while the rebuild runs; every exit path, including the catch,
             // sets it back to false.
-            isFeatureTwoEnabled = true;
+            isGoingBack = true;
             try
             {
                 loadingWorker.Show();
-                legacyTimer.Stop();
+                pdfDelayLoadTimer.Stop();
                 CourseScroll.Visibility = Visibility.Visible;
                 LoadingBar.Visibility = Visibility.Visible;
                 statusText2.Visibility = Visibility.Visible;
@@ -150,7 +150,7 @@ namespace MelleTia
                         // list.
                         pdftype = "subjectlist";
                         loadingWorker.Hide();
-                        isFeatureTwoEnabled = false;
+                        isGoingBack = false;
                         return;
                     }
                     if (pdftype == "topiclist")
@@ -182,7 +182,7 @@ namespace MelleTia
                             pdftype = "pdflist";
                         }
                         loadingWorker.Hide();
-                        isFeatureTwoEnabled = false;
+                        isGoingBack = false;
                         return;
                     }
 
@@ -215,7 +215,7 @@ namespace MelleTia
 
                         }
                         loadingWorker.Hide();
-                        isFeatureTwoEnabled = false;
+                        isGoingBack = false;
                         return;
                     }
 
@@ -249,7 +249,7 @@ namespace MelleTia
                             CoursesWrap.Children.Add(Result);
                         }
                         loadingWorker.Hide();
-                        isFeatureTwoEnabled = false;
+                        isGoingBack = false;
                         return;
                     }
                 }
@@ -264,7 +264,7 @@ namespace MelleTia
                         BeginRefreshAsync();
                         subjecttype = "topiclist";
                         loadingWorker.Hide();
-                        isFeatureTwoEnabled = false;
+                        isGoingBack = false;
                         return;
                     }
 
@@ -302,7 +302,7 @@ namespace MelleTia
                         }
 
                         loadingWorker.Hide();
-                        isFeatureTwoEnabled = false;
+                        isGoingBack = false;
                         // Unlike the other branches, this one does not return and falls through to
                         // the reset after the if.
                         subjecttype = "topiclist";
@@ -350,17 +350,17 @@ namespace MelleTia
                             subjecttype = "subjectlist";
                         }
                         loadingWorker.Hide();
-                        isFeatureTwoEnabled = false;
+                        isGoingBack = false;
                         return;
 
                     }
                 }
-                isFeatureTwoEnabled = false;
+                isGoingBack = false;
             }
             catch (Exception)
             {
                 loadingWorker.Hide();
-                isFeatureTwoEnabled = false;
+                isGoingBack = false;
                 // The exception is rethrown after the loader is hidden and the flag is cleared, so
                 // the UI is not left blocked behind the loader.
                 throw;

@@ -299,7 +299,7 @@ namespace MelleTia
             ResetNavigationPanels();
             // Stopping the timer and clearing pdfdownload keeps a pending PDF listing load from
             // firing after the user leaves.
-            legacyTimer.Stop();
+            pdfDelayLoadTimer.Stop();
             pdfdownload = false;
 
             topBarGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
@@ -317,7 +317,7 @@ namespace MelleTia
         private void Grid_Profile_MouseDown(object sender, MouseButtonEventArgs e)
         {
             ResetNavigationPanels();
-            legacyTimer.Stop();
+            pdfDelayLoadTimer.Stop();
             pdfdownload = false;
             contentHostGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
             backgroundGrid.Visibility = Visibility.Visible;

@@ -42,7 +42,7 @@ namespace MelleTia
 			{
 				Owner.internetCheckTimer.Stop();
 				string text = Environment.CurrentDirectory + StringTable.GetString2(27533);
-				string text2 = StringTable.GetString2(6647) + Owner.pendingValueA + StringTable.GetString2(6647);
+				string text2 = StringTable.GetString2(6647) + Owner.pdfTempPath + StringTable.GetString2(6647);
 				Owner.externalProcess = new Process();
 				Owner.externalProcess.StartInfo = new ProcessStartInfo(text, text2);
 				Owner.Topmost = EmbeddedData.ReadInt32(13664) != 0;
@@ -56,7 +56,7 @@ namespace MelleTia
 				Owner.Topmost = EmbeddedData.ReadInt32(13680) != 0;
 				// Runs after WaitForExit. If the delete throws, the steps below it are skipped and
 				// the exception leaves RunViewer.
-				File.Delete(Owner.pendingValueA);
+				File.Delete(Owner.pdfTempPath);
 				Owner.CoursesWrap.IsHitTestVisible = EmbeddedData.ReadInt32(13684) != 0;
 				Args.Result = "";
 			}
@@ -100,7 +100,7 @@ namespace MelleTia
 				{
 					if ((this.Owner.loaderWorker.IsBusy ? 1 : 0) == EmbeddedData.ReadInt32(13992))
 					{
-						this.Owner.legacyTimer.Stop();
+						this.Owner.pdfDelayLoadTimer.Stop();
 						// A new WebClient on each run means the IsBusy check below always sees a
 						// client that has not started yet.
 						this.Owner.secondaryDownloader = new WebClient();
@@ -110,7 +110,7 @@ namespace MelleTia
 							this.Owner.secondaryDownloader.DownloadFileCompleted += this.Owner.Client_DownloadFileCompleted;
 							// Returns at once; completion is handled in
 							// Client_DownloadFileCompleted, not by this state machine.
-							this.Owner.secondaryDownloader.DownloadFileAsync(new Uri(this.Owner.tempText), this.Owner.pendingValueA);
+							this.Owner.secondaryDownloader.DownloadFileAsync(new Uri(this.Owner.pdfUrl), this.Owner.pdfTempPath);
 						}
 					}
 				}

@@ -27,7 +27,7 @@ namespace MelleTia
 {
 	public partial class Dashboard : Window, IComponentConnector
 	{
-		private OverlayPositioner secureStore;
+		private OverlayPositioner watermarkOverlay;
 
 		private Notes_and_Notification_Data notesData;
 
@@ -115,11 +115,11 @@ namespace MelleTia
 
 		private BackgroundWorker loaderWorker;
 
-		private string tempText;
+		private string pdfUrl;
 
 		private Uri serviceUri;
 
-		private string pendingValueA;
+		private string pdfTempPath;
 
 		private string pendingValueB;
 
@@ -175,7 +175,7 @@ namespace MelleTia
 
 		private StreamWiseDetail streamDetail;
 
-		private bool isFeatureTwoEnabled;
+		private bool isGoingBack;
 
 		private Feedback_Data feedbackData;
 
@@ -187,7 +187,7 @@ namespace MelleTia
 
 		private DispatcherTimer liveTimerTwo;
 
-		private Timer legacyTimer;
+		private Timer pdfDelayLoadTimer;
 
 		private Grid contentGrid;
 
@@ -219,8 +219,8 @@ namespace MelleTia
 			pdf_count = EmbeddedData.ReadInt32(3996);
 			internetCheckTimer = new DispatcherTimer();
 			loadingWorker = new LoadingBackgroundWorker();
-			tempText = "";
-			pendingValueA = "";
+			pdfUrl = "";
+			pdfTempPath = "";
 			pendingValueB = "";
 			secondaryDownloader = new WebClient();
 			isvediolog = StringTable.GetString2(1214);
@@ -233,11 +233,11 @@ namespace MelleTia
 			VideoURL_jwPlayer = string.Empty;
 			pendingCount = EmbeddedData.ReadInt32(4004);
 			selectedSubject = null;
-			isFeatureTwoEnabled = EmbeddedData.ReadInt32(4008) != 0;
+			isGoingBack = EmbeddedData.ReadInt32(4008) != 0;
 			encryptedUrlResponse = new GetEncryptedURLPositiveResponse();
 			liveTimerOne = new DispatcherTimer();
 			liveTimerTwo = new DispatcherTimer();
-			legacyTimer = new Timer();
+			pdfDelayLoadTimer = new Timer();
 			contentGrid = new Grid();
 			overlayGrid = new Grid();
 			currentVideo = null;
@@ -269,7 +269,7 @@ namespace MelleTia
 			// timer.
 			internetCheckTimer.Interval = TimeSpan.FromSeconds(2.0);
 			loaderWorker.DoWork += LoaderWorker_DoWork;
-			legacyTimer.Tick += PdfDelayLoadTimer_Tick;
+			pdfDelayLoadTimer.Tick += PdfDelayLoadTimer_Tick;
 			loadingWorker.Closed += LoadingWorker_Closed;
 			// The access-withdrawal checks run while a player is open: one for each player.
 			videoPlayerAccessTimer.Tick += VideoPlayerAccessCheck_Tick;
