@@ -66,7 +66,7 @@ namespace MelleTia
                 // catch hides it instead.
                 loadingWorker.Hide();
                 backButton.Visibility = Visibility.Visible;
-                menuIcon.Visibility = Visibility.Collapsed;
+                backIcon.Visibility = Visibility.Collapsed;
                 // Records the notes database name so later PDF handling knows which store this
                 // view belongs to.
                 pdftype = MyDownloads.Name_Of_Databse;
@@ -133,7 +133,7 @@ namespace MelleTia
                 }
                 loadingWorker.Hide();
                 backButton.Visibility = Visibility.Visible;
-                menuIcon.Visibility = Visibility.Collapsed;
+                backIcon.Visibility = Visibility.Collapsed;
             }
             catch (Exception ex)
             {

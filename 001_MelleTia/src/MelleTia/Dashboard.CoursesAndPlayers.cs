@@ -27,7 +27,7 @@ namespace MelleTia
             LoadingBar.Visibility = Visibility.Visible;
             statusText2.Visibility = Visibility.Collapsed;
             PdfLoadingLabel.Visibility = Visibility.Collapsed;
-            breadcrumbPanel.Children.Clear();
+            noticeList.Children.Clear();
         }
         private void PostToUi(string ipname)
         {
@@ -52,12 +52,12 @@ namespace MelleTia
         {
             if (chattingWindow != null)
                 chattingWindow.Visibility = Visibility.Collapsed;
-            subjectGrid.Dispatcher.Invoke(new Action(() =>
+            notesTab.Dispatcher.Invoke(new Action(() =>
             {
                 LoadingBar.Visibility = Visibility.Collapsed;
                 statusText2.Visibility = Visibility.Visible;
                 PdfLoadingLabel.Visibility = Visibility.Visible;
-                breadcrumbPanel.Children.Clear();
+                noticeList.Children.Clear();
             }));
             // The notes view's top level: the course cards.
             MySubject_Click(null, null);
@@ -67,7 +67,7 @@ namespace MelleTia
             LoadingBar.Visibility = Visibility.Collapsed;
             statusText2.Visibility = Visibility.Collapsed;
             PdfLoadingLabel.Visibility = Visibility.Collapsed;
-            breadcrumbPanel.Children.Clear();
+            noticeList.Children.Clear();
             // The subjects view's top level: the course cards.
             MyCourse_Click(null, null);
         }
@@ -92,7 +92,7 @@ namespace MelleTia
             LoadingBar.Visibility = Visibility.Collapsed;
             statusText2.Visibility = Visibility.Visible;
             PdfLoadingLabel.Visibility = Visibility.Collapsed;
-            breadcrumbPanel.Children.Clear();
+            noticeList.Children.Clear();
             bool cool = true;
             // Cards alternate their last argument, starting true for each list, so the two lists
             // stripe independently.
@@ -101,7 +101,7 @@ namespace MelleTia
                 Grid subject = new Grid();
                 subject.Style = FindResource("NoticeGridTheme") as Style;
                 subject.Children.Add(new Controls.Notice(singleNotification.creation_time, Constant.notificationsubject, singleNotification.text, cool));
-                breadcrumbPanel.Children.Add(subject);
+                noticeList.Children.Add(subject);
                 cool = cool == true ? false : true;
             }
             // Reset so the important notes list starts its striping with the same value as the
@@ -112,7 +112,7 @@ namespace MelleTia
                 Grid subject = new Grid();
                 subject.Style = FindResource("NoticeGridTheme") as Style;
                 subject.Children.Add(new Controls.Notice(singleImportantNotes.id, singleImportantNotes.subject_name, singleImportantNotes.title, cool));
-                breadcrumbPanel.Children.Add(subject);
+                noticeList.Children.Add(subject);
                 cool = cool == true ? false : true;
             }
         }

@@ -112,7 +112,7 @@ namespace MelleTia
             videoPlayer?.Close();
             jwPlayerView?.Close();
             ResetNavigationPanels();
-            chatGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            signOutTab.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
             internetCheckTimer.Stop();
             pdfDelayLoadTimer.Stop();
             playerCheckTimer.Stop();

@@ -226,7 +226,7 @@ namespace MelleTia
                         backButton.Visibility = Visibility.Visible;
                         // The menu icon is hidden only at the top level; the deeper levels leave
                         // it as it is.
-                        menuIcon.Visibility = Visibility.Hidden;
+                        backIcon.Visibility = Visibility.Hidden;
                         foreach (var x in userData.Course_List.course_list)
                         {
                             Grid Result = new Grid();

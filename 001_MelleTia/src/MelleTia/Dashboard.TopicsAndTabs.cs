@@ -275,19 +275,19 @@ namespace MelleTia
         /// </summary>
         private void ResetNavigationPanels()
         {
-            topBarGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
-            profileGrid.Visibility = Visibility.Hidden;
-            contentHostGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
-            backgroundGrid.Visibility = Visibility.Hidden;
-            pdfGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
-            emptyStateGrid.Visibility = Visibility.Hidden;
-            subjectGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
-            menuOverlayGrid.Visibility = Visibility.Hidden;
-            streamGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
-            footerGrid.Visibility = Visibility.Hidden;
-            historyGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
-            detailGrid.Visibility = Visibility.Hidden;
-            chatGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            homeTab.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            homeView.Visibility = Visibility.Hidden;
+            profileTab.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            profileView.Visibility = Visibility.Hidden;
+            subjectsTab.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            subjectsView.Visibility = Visibility.Hidden;
+            notesTab.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            notesView.Visibility = Visibility.Hidden;
+            noticesTab.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            noticesView.Visibility = Visibility.Hidden;
+            supportTab.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            supportView.Visibility = Visibility.Hidden;
+            signOutTab.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
 
         }
 
@@ -302,10 +302,10 @@ namespace MelleTia
             pdfDelayLoadTimer.Stop();
             pdfdownload = false;
 
-            topBarGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
-            profileGrid.Visibility = Visibility.Visible;
+            homeTab.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            homeView.Visibility = Visibility.Visible;
             backButton.Visibility = Visibility.Visible;
-            menuIcon.Visibility = Visibility.Visible;
+            backIcon.Visibility = Visibility.Visible;
             LoadingBar.Visibility = Visibility.Visible;
             statusText2.Visibility = Visibility.Visible;
             PdfLoadingLabel.Visibility = Visibility.Visible;
@@ -319,10 +319,10 @@ namespace MelleTia
             ResetNavigationPanels();
             pdfDelayLoadTimer.Stop();
             pdfdownload = false;
-            contentHostGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
-            backgroundGrid.Visibility = Visibility.Visible;
+            profileTab.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            profileView.Visibility = Visibility.Visible;
             backButton.Visibility = Visibility.Visible;
-            menuIcon.Visibility = Visibility.Visible;
+            backIcon.Visibility = Visibility.Visible;
             LoadingBar.Visibility = Visibility.Visible;
             statusText2.Visibility = Visibility.Visible;
             PdfLoadingLabel.Visibility = Visibility.Visible;
@@ -337,7 +337,7 @@ namespace MelleTia
             ResetNavigationPanels();
 
             cardWrapPanel.Children.Clear();
-            emptyStateGrid.Visibility = Visibility.Visible;
+            subjectsView.Visibility = Visibility.Visible;
 
             // The refresh runs whenever the count was zero or more before this increment.
             subject_count = subject_count + 1;
@@ -351,9 +351,9 @@ namespace MelleTia
 
 
 
-            pdfGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            subjectsTab.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
             backButton.Visibility = Visibility.Visible;
-            menuIcon.Visibility = Visibility.Visible;
+            backIcon.Visibility = Visibility.Visible;
             // Ischeck is kept as the strings "true" and "false", not a bool. Subjects sets "true"
             // and Notes sets "false".
             Ischeck = "true";
@@ -366,9 +366,9 @@ namespace MelleTia
 
             ResetNavigationPanels();
 
-            subjectGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            notesTab.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
 
-            menuOverlayGrid.Visibility = Visibility.Visible;
+            notesView.Visibility = Visibility.Visible;
             Ischeck = "false";
             pdf_count = pdf_count + 1;
             if (pdf_count > 0)
@@ -384,21 +384,21 @@ namespace MelleTia
 
 
             backButton.Visibility = Visibility.Visible;
-            menuIcon.Visibility = Visibility.Visible;
+            backIcon.Visibility = Visibility.Visible;
             loadingWorker.Hide();
         }
-        private void Grid_History_MouseDown(object sender, MouseButtonEventArgs e)
+        private void Grid_Notices_MouseDown(object sender, MouseButtonEventArgs e)
         {
             ResetNavigationPanels();
 
-            breadcrumbLabel.Visibility = Visibility.Visible;
-            streamGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            noticesLabel.Visibility = Visibility.Visible;
+            noticesTab.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
             // The password login brings no notices (only the OTP login reads them).
             if (notesData != null)
                 ShowNotifications();
-            footerGrid.Visibility = Visibility.Visible;
+            noticesView.Visibility = Visibility.Visible;
             backButton.Visibility = Visibility.Visible;
-            menuIcon.Visibility = Visibility.Visible;
+            backIcon.Visibility = Visibility.Visible;
             LoadingBar.Visibility = Visibility.Visible;
             statusText2.Visibility = Visibility.Visible;
             PdfLoadingLabel.Visibility = Visibility.Visible;
@@ -408,10 +408,10 @@ namespace MelleTia
         {
             ResetNavigationPanels();
 
-            historyGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
-            detailGrid.Visibility = Visibility.Visible;
+            supportTab.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            supportView.Visibility = Visibility.Visible;
             backButton.Visibility = Visibility.Visible;
-            menuIcon.Visibility = Visibility.Visible;
+            backIcon.Visibility = Visibility.Visible;
             LoadingBar.Visibility = Visibility.Visible;
             statusText2.Visibility = Visibility.Visible;
             PdfLoadingLabel.Visibility = Visibility.Visible;
