@@ -610,7 +610,7 @@ namespace MelleTia
 
             }
         }
-        private void updateremaningtimeonui(object? sender, EventArgs e)
+        private void PdfViewer_UpdateRemainingTime(object? sender, EventArgs e)
         {
             try
             {
@@ -686,7 +686,7 @@ namespace MelleTia
                 }));
             }
         }
-        private void updateremaningtimeonui1(object? sender, EventArgs e)
+        private void VideoPlayer_UpdateRemainingTime(object? sender, EventArgs e)
         {
             try
             {

@@ -29,7 +29,7 @@ namespace MelleTia
             PdfLoadingLabel.Visibility = Visibility.Collapsed;
             noticeList.Children.Clear();
         }
-        private void PostToUi(string ipname)
+        private void AnimateLogoBlur(string ipname)
         {
             this.Dispatcher.Invoke((Action)(() =>
             {
@@ -48,7 +48,7 @@ namespace MelleTia
                 blur.BeginAnimation(BlurEffect.RadiusProperty, doubleAnimation1);
             }));
         }
-        private async void BeginLoadAsync()
+        private async void ShowNotesCourses()
         {
             if (chattingWindow != null)
                 chattingWindow.Visibility = Visibility.Collapsed;
@@ -62,7 +62,7 @@ namespace MelleTia
             // The notes view's top level: the course cards.
             MySubject_Click(null, null);
         }
-        private async void BeginRefreshAsync()
+        private async void ShowSubjectsCourses()
         {
             LoadingBar.Visibility = Visibility.Collapsed;
             statusText2.Visibility = Visibility.Collapsed;
@@ -325,7 +325,7 @@ namespace MelleTia
                 chattingWindow.Feedback_Skipped += ChattingRoom_Feedback_Skipped;
                 chattingWindow.Feedback_Submit += Show_Feedback;
                 videoPlayer.Check_Feedback_Triger_Time_and_Show += Player_Check_Feedback_Triger_Time_and_Show;
-                videoPlayer.updateremainingtime += updateremaningtimeonui1;
+                videoPlayer.updateremainingtime += VideoPlayer_UpdateRemainingTime;
                 videoPlayer.Closed += (s, a) => { videoPlayerAccessTimer.Stop(); StopPlayerCheck(); watermarkOverlay.Dismiss(); };
                 videoPlayer.Show();
                 watermarkOverlay = new Support.OverlayPositioner(videoPlayer, videoPlayer.webView);

@@ -19,7 +19,7 @@ namespace MelleTia
     /// </summary>
     public partial class Dashboard : Window
     {
-        private void GetVideoSize_LogChatViewer()
+        private void CloseVideoPlayerApplication()
         {
             videoPlayer.Close_Application(null, null);
         }

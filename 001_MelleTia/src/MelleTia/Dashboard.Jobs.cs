@@ -130,7 +130,7 @@ namespace MelleTia
         /// The response to a screen-share notice (Opcode): the players close and, once told, the
         /// program ends.
         /// </summary>
-        private void Timer_Tick(object sender, EventArgs e)
+        private void CloseForScreenShare(object sender, EventArgs e)
         {
             if (videoPlayer != null)
                 videoPlayer.Close();

@@ -22,7 +22,7 @@ namespace MelleTia
             {
                 // Captures the player position before any dialog opens, so the bookmark is offered
                 // at the moment the student acted rather than after the dialog was dismissed.
-                string currentID = jwPlayerView.currenttime;
+                string currentTime = jwPlayerView.currenttime;
                 bool IS_BOOKMARK_ALLOWD_IN_TOP_LAYER = (EmbeddedData.ReadInt32(13336) != 0);
 
                 try
@@ -33,7 +33,7 @@ namespace MelleTia
                 }
                 catch { }
 
-                AddBookmark bookmarkWindow = new AddBookmark(currentID);
+                AddBookmark bookmarkWindow = new AddBookmark(currentTime);
                 
                 bookmarkWindow.Topmost = (EmbeddedData.ReadInt32(13340) != 0);
 
@@ -82,7 +82,7 @@ namespace MelleTia
                 try { this.Dispatcher.Invoke(new Action(StopAndShowSecondaryAlt)); }
                 catch { this.liveTimerTwo.Stop(); }
 
-                currentID = null;
+                currentTime = null;
                 bookmarkWindow = null;
 
 

@@ -261,7 +261,7 @@ namespace MelleTia
                     {
                         // The top subject level is reloaded through the refresh call rather than
                         // from a cached list.
-                        BeginRefreshAsync();
+                        ShowSubjectsCourses();
                         subjecttype = "topiclist";
                         loadingWorker.Hide();
                         isGoingBack = false;

@@ -344,7 +344,7 @@ namespace MelleTia
             if (subject_count > 0)
             {
                 // This is not awaited, so Hide below can run before the refresh ends.
-                BeginRefreshAsync();
+                ShowSubjectsCourses();
 
             }
             loadingWorker.Hide();
@@ -377,7 +377,7 @@ namespace MelleTia
                 // cards.
                 CoursesWrap.Children.Clear();
 
-                BeginLoadAsync();
+                ShowNotesCourses();
 
 
             }

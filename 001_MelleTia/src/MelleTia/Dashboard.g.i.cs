@@ -43,7 +43,7 @@ namespace MelleTia {
             }
         }
         
-        private void backimg_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e) {
+        private void backIcon_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e) {
             backbutton_click(null, Support.RoutedEventArgsHolder.RoutedArgs);
         }
         

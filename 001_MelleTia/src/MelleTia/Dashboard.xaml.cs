@@ -295,11 +295,11 @@ namespace MelleTia
 		{
 			try
 			{
-				// The notice can arrive off the UI thread, so Timer_Tick is marshalled onto the
+				// The notice can arrive off the UI thread, so CloseForScreenShare is marshalled onto the
 				// dispatcher and given null sender and args.
 				Dispatcher.Invoke((MethodInvoker)delegate
 				{
-					Timer_Tick(null, null);
+					CloseForScreenShare(null, null);
 				});
 			}
 			catch (Exception ex)

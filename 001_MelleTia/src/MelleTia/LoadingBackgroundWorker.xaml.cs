@@ -11,14 +11,14 @@ namespace MelleTia
     /// </summary>
     public partial class LoadingBackgroundWorker : Window
     {
-        BackgroundWorker backgroungworker = new BackgroundWorker();
+        BackgroundWorker worker = new BackgroundWorker();
         public LoadingBackgroundWorker()
         {
             InitializeComponent();
             // Both handlers are attached before Window_Loaded can start the worker, so no
             // completion is missed.
-            backgroungworker.DoWork += Backgroungworker_DoWork;
-            backgroungworker.RunWorkerCompleted += Backgroungworker_RunWorkerCompleted;
+            worker.DoWork += Worker_DoWork;
+            worker.RunWorkerCompleted += Worker_RunWorkerCompleted;
         }
 
         public event DoWorkEventHandler DoWork;
@@ -28,7 +28,7 @@ namespace MelleTia
         /// <summary>
         /// Runs the caller's work on the worker thread; its e.Result reaches RunWorkerComplete.
         /// </summary>
-        private void Backgroungworker_DoWork(object sender, DoWorkEventArgs e)
+        private void Worker_DoWork(object sender, DoWorkEventArgs e)
         {
             DoWork?.Invoke(this, e);
         }
@@ -36,7 +36,7 @@ namespace MelleTia
         /// <summary>
         /// The busy window closes before the caller's completion handler runs on the UI thread.
         /// </summary>
-        private void Backgroungworker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             Close();
             RunWorkerComplete?.Invoke(this, e);
@@ -49,7 +49,7 @@ namespace MelleTia
         /// </summary>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            backgroungworker.RunWorkerAsync();
+            worker.RunWorkerAsync();
         }
 
         private void Grid_MouseDown(object sender, MouseButtonEventArgs e)
