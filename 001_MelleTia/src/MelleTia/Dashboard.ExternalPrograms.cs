@@ -62,7 +62,7 @@ namespace MelleTia
             playerCheckTimer.Start();
         }
 
-        private void CheckProxy()
+        private void StartDoubtSession()
         {
             if (Helper.If_Proxy_Available())
             {
@@ -118,7 +118,7 @@ namespace MelleTia
                 externalProcess.StartInfo = new ProcessStartInfo(cd_uploader, Ar);
                 // Topmost is cleared so the launched program's window is not kept behind this one.
                 this.Topmost = false;
-                var enable_disable_button = externalProcess.Start();
+                externalProcess.Start();
                 // Blocks the UI thread until the session program exits.
                 externalProcess.WaitForExit();
             }
@@ -188,7 +188,7 @@ namespace MelleTia
             arguments = "\"" + currentVideo.local_file_url + "\"" + " " + currentVideo.remaining_time + " " + "\"" + StartTime_txt + "\"" + " " + "invalid";
             externalProcess = new Process();
             externalProcess.StartInfo = new ProcessStartInfo(path, arguments);
-            var enable_disable_button = externalProcess.Start();
+            externalProcess.Start();
             externalProcess.WaitForExit();
         }
 
@@ -200,7 +200,7 @@ namespace MelleTia
             string arguments = "file://" + PDF_File_Path;
             externalProcess = new Process();
             externalProcess.StartInfo = new ProcessStartInfo(path, new[] { arguments });
-            var enable_disable_button = externalProcess.Start();
+            externalProcess.Start();
             externalProcess.WaitForExit();
         }
 

@@ -52,27 +52,20 @@ namespace MelleTia
                 {
                     this.liveTimerTwo.Stop();
 
-                    var responce_ = ApiClient.BookmarkAddOrDelete(this.userData.User_Data.user_data.id, lectureid, bookmarkWindow.Time, bookmarkWindow.BookmarkInfo, StringTable.GetString2(3594), "", this.userData.User_Data.jwt);
+                    BookMarkAddOrDeletePositiveResponseForomServer response = await ApiClient.BookmarkAddOrDelete(this.userData.User_Data.user_data.id, lectureid, bookmarkWindow.Time, bookmarkWindow.BookmarkInfo, StringTable.GetString2(3594), "", this.userData.User_Data.jwt);
 
-                    BookMarkAddOrDeletePositiveResponseForomServer result = await responce_;
-                    BookMarkAddOrDeletePositiveResponseForomServer modal_result = result;
-                    result = null;
-
-
-                    if (modal_result.status == StringTable.GetString2(14950))
+                    if (response.status == StringTable.GetString2(14950))
                     {
                         // Only the last entry of the returned list is added to the chat window;
                         // this takes it to be the bookmark just created, and Last() throws on an
                         // empty list, which lands in the outer catch.
-                        BookmarkData dat = modal_result.data.Last();
+                        BookmarkData dat = response.data.Last();
                         chattingWindow.Add_Bookmark(dat.time, dat.info, dat.id, selectedStream.media_id);
-                        dat = null;
                     }
                     else
                     {
                         this.Dispatcher.Invoke(new Action(ShowSecondaryOverlayAlt));
                     }
-                    modal_result = null;
 
                     
                 }
@@ -82,8 +75,6 @@ namespace MelleTia
                 try { this.Dispatcher.Invoke(new Action(StopAndShowSecondaryAlt)); }
                 catch { this.liveTimerTwo.Stop(); }
 
-                currentTime = null;
-                bookmarkWindow = null;
 
 
             }

@@ -76,7 +76,7 @@ namespace MelleTia
             // used as given, with no separator added, so it must end with one.
             var File_Url = $"{App.Local_Application_Path}pdficons\\{ currentNote.ID}_{currentNote.Name}_Icon.png";
             Claim.Add("file_for", File_Url);
-            if (downloaded) currentNote.File_Url = $"{File_Url}"; else System.IO.File.Delete(File_Url);
+            if (downloaded) currentNote.File_Url = File_Url; else System.IO.File.Delete(File_Url);
             // The returned bool is kept but never checked, so a note that was not in the list is
             // ignored without error.
             var notesListresult = notesList.Remove(currentNote);

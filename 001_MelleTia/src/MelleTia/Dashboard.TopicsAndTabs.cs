@@ -37,7 +37,7 @@ namespace MelleTia
             this.Dispatcher.Invoke(() =>
             {
                 this.PdfLoadingLabel.Visibility = Visibility.Visible;
-                this.PdfLoadingLabel.Content = (e.ProgressPercentage.ToString() + "%").ToString();
+                this.PdfLoadingLabel.Content = e.ProgressPercentage.ToString() + "%";
                 this.CoursesWrap.IsEnabled = true;
                 // The percentage stays shown until a report of exactly 100 arrives. If the
                 // download ends without one, the label stays visible.
@@ -141,7 +141,6 @@ namespace MelleTia
         /// </summary>
         async private void Topic_Click(object sender, MouseButtonEventArgs e)
         {
-            string type = "Topic";
             Modals.SubjectList subject = CardData(sender) as Modals.SubjectList;
             subjectid = subject.id;
             subjectTopics = subject.topic_list;
@@ -183,7 +182,6 @@ namespace MelleTia
         /// </summary>
         async private void stream_Click(object sender, MouseButtonEventArgs e)
         {
-            string type = "Stream";
             Modals.TopicList topic = CardData(sender) as Modals.TopicList;
             topicid = topic.id;
             if (Ischeck == "false")
@@ -221,7 +219,6 @@ namespace MelleTia
         async private void PDFTopic_Click(object sender, MouseButtonEventArgs e)
         {
 
-            string type = "Pdf";
             Modals.SubjectList subject = CardData(sender) as Modals.SubjectList;
             subjectid = subject.id;
             pdfTopics = subject.topic_list;
