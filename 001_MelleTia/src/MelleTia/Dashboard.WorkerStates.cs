@@ -41,10 +41,10 @@ namespace MelleTia
 			internal void RunViewer()
 			{
 				Owner.internetCheckTimer.Stop();
-				string text = Environment.CurrentDirectory + StringTable.GetString2(27533);
-				string text2 = StringTable.GetString2(6647) + Owner.pdfTempPath + StringTable.GetString2(6647);
+				string viewerPath = Environment.CurrentDirectory + StringTable.GetString2(27533);
+				string viewerArguments = StringTable.GetString2(6647) + Owner.pdfTempPath + StringTable.GetString2(6647);
 				Owner.externalProcess = new Process();
-				Owner.externalProcess.StartInfo = new ProcessStartInfo(text, text2);
+				Owner.externalProcess.StartInfo = new ProcessStartInfo(viewerPath, viewerArguments);
 				Owner.Topmost = EmbeddedData.ReadInt32(13664) != 0;
 				Owner.externalProcess.Start();
 				Owner.LoadingBar.Visibility = (Visibility)EmbeddedData.ReadInt32(13668);
