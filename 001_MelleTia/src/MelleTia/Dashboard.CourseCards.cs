@@ -18,7 +18,7 @@ namespace MelleTia
             try
             {
                 loadingWorker.Show();
-                legacyTimer.Stop();
+                pdfDelayLoadTimer.Stop();
                 // Marks the dashboard as being in PDF-notes mode, the opposite of MyCourse_Click,
                 // which sets it false.
                 pdfdownload = true;
@@ -66,7 +66,7 @@ namespace MelleTia
                 // catch hides it instead.
                 loadingWorker.Hide();
                 backButton.Visibility = Visibility.Visible;
-                menuIcon.Visibility = Visibility.Collapsed;
+                backIcon.Visibility = Visibility.Collapsed;
                 // Records the notes database name so later PDF handling knows which store this
                 // view belongs to.
                 pdftype = MyDownloads.Name_Of_Databse;
@@ -86,7 +86,7 @@ namespace MelleTia
             try
             {
                 loadingWorker.Show();
-                legacyTimer.Stop();
+                pdfDelayLoadTimer.Stop();
                 pdfdownload = false;
                 PdfLoadingLabel.Visibility = Visibility.Collapsed;
                 List<CourseList> courseList = userData.Course_List.course_list;
@@ -133,7 +133,7 @@ namespace MelleTia
                 }
                 loadingWorker.Hide();
                 backButton.Visibility = Visibility.Visible;
-                menuIcon.Visibility = Visibility.Collapsed;
+                backIcon.Visibility = Visibility.Collapsed;
             }
             catch (Exception ex)
             {

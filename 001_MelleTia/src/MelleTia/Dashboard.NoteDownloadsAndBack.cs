@@ -76,7 +76,7 @@ namespace MelleTia
             // used as given, with no separator added, so it must end with one.
             var File_Url = $"{App.Local_Application_Path}pdficons\\{ currentNote.ID}_{currentNote.Name}_Icon.png";
             Claim.Add("file_for", File_Url);
-            if (downloaded) currentNote.File_Url = $"{File_Url}"; else System.IO.File.Delete(File_Url);
+            if (downloaded) currentNote.File_Url = File_Url; else System.IO.File.Delete(File_Url);
             // The returned bool is kept but never checked, so a note that was not in the list is
             // ignored without error.
             var notesListresult = notesList.Remove(currentNote);
@@ -102,11 +102,11 @@ namespace MelleTia
         {
             // The flag stays true while the rebuild runs; every exit path, including the catch,
             // sets it back to false.
-            isFeatureTwoEnabled = true;
+            isGoingBack = true;
             try
             {
                 loadingWorker.Show();
-                legacyTimer.Stop();
+                pdfDelayLoadTimer.Stop();
                 CourseScroll.Visibility = Visibility.Visible;
                 LoadingBar.Visibility = Visibility.Visible;
                 statusText2.Visibility = Visibility.Visible;
@@ -150,7 +150,7 @@ namespace MelleTia
                         // list.
                         pdftype = "subjectlist";
                         loadingWorker.Hide();
-                        isFeatureTwoEnabled = false;
+                        isGoingBack = false;
                         return;
                     }
                     if (pdftype == "topiclist")
@@ -182,7 +182,7 @@ namespace MelleTia
                             pdftype = "pdflist";
                         }
                         loadingWorker.Hide();
-                        isFeatureTwoEnabled = false;
+                        isGoingBack = false;
                         return;
                     }
 
@@ -215,7 +215,7 @@ namespace MelleTia
 
                         }
                         loadingWorker.Hide();
-                        isFeatureTwoEnabled = false;
+                        isGoingBack = false;
                         return;
                     }
 
@@ -226,7 +226,7 @@ namespace MelleTia
                         backButton.Visibility = Visibility.Visible;
                         // The menu icon is hidden only at the top level; the deeper levels leave
                         // it as it is.
-                        menuIcon.Visibility = Visibility.Hidden;
+                        backIcon.Visibility = Visibility.Hidden;
                         foreach (var x in userData.Course_List.course_list)
                         {
                             Grid Result = new Grid();
@@ -249,7 +249,7 @@ namespace MelleTia
                             CoursesWrap.Children.Add(Result);
                         }
                         loadingWorker.Hide();
-                        isFeatureTwoEnabled = false;
+                        isGoingBack = false;
                         return;
                     }
                 }
@@ -261,10 +261,10 @@ namespace MelleTia
                     {
                         // The top subject level is reloaded through the refresh call rather than
                         // from a cached list.
-                        BeginRefreshAsync();
+                        ShowSubjectsCourses();
                         subjecttype = "topiclist";
                         loadingWorker.Hide();
-                        isFeatureTwoEnabled = false;
+                        isGoingBack = false;
                         return;
                     }
 
@@ -302,7 +302,7 @@ namespace MelleTia
                         }
 
                         loadingWorker.Hide();
-                        isFeatureTwoEnabled = false;
+                        isGoingBack = false;
                         // Unlike the other branches, this one does not return and falls through to
                         // the reset after the if.
                         subjecttype = "topiclist";
@@ -350,17 +350,17 @@ namespace MelleTia
                             subjecttype = "subjectlist";
                         }
                         loadingWorker.Hide();
-                        isFeatureTwoEnabled = false;
+                        isGoingBack = false;
                         return;
 
                     }
                 }
-                isFeatureTwoEnabled = false;
+                isGoingBack = false;
             }
             catch (Exception)
             {
                 loadingWorker.Hide();
-                isFeatureTwoEnabled = false;
+                isGoingBack = false;
                 // The exception is rethrown after the loader is hidden and the flag is cleared, so
                 // the UI is not left blocked behind the loader.
                 throw;

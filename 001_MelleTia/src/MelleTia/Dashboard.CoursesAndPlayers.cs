@@ -27,9 +27,9 @@ namespace MelleTia
             LoadingBar.Visibility = Visibility.Visible;
             statusText2.Visibility = Visibility.Collapsed;
             PdfLoadingLabel.Visibility = Visibility.Collapsed;
-            breadcrumbPanel.Children.Clear();
+            noticeList.Children.Clear();
         }
-        private void PostToUi(string ipname)
+        private void AnimateLogoBlur(string ipname)
         {
             this.Dispatcher.Invoke((Action)(() =>
             {
@@ -48,26 +48,26 @@ namespace MelleTia
                 blur.BeginAnimation(BlurEffect.RadiusProperty, doubleAnimation1);
             }));
         }
-        private async void BeginLoadAsync()
+        private async void ShowNotesCourses()
         {
             if (chattingWindow != null)
                 chattingWindow.Visibility = Visibility.Collapsed;
-            subjectGrid.Dispatcher.Invoke(new Action(() =>
+            notesTab.Dispatcher.Invoke(new Action(() =>
             {
                 LoadingBar.Visibility = Visibility.Collapsed;
                 statusText2.Visibility = Visibility.Visible;
                 PdfLoadingLabel.Visibility = Visibility.Visible;
-                breadcrumbPanel.Children.Clear();
+                noticeList.Children.Clear();
             }));
             // The notes view's top level: the course cards.
             MySubject_Click(null, null);
         }
-        private async void BeginRefreshAsync()
+        private async void ShowSubjectsCourses()
         {
             LoadingBar.Visibility = Visibility.Collapsed;
             statusText2.Visibility = Visibility.Collapsed;
             PdfLoadingLabel.Visibility = Visibility.Collapsed;
-            breadcrumbPanel.Children.Clear();
+            noticeList.Children.Clear();
             // The subjects view's top level: the course cards.
             MyCourse_Click(null, null);
         }
@@ -92,7 +92,7 @@ namespace MelleTia
             LoadingBar.Visibility = Visibility.Collapsed;
             statusText2.Visibility = Visibility.Visible;
             PdfLoadingLabel.Visibility = Visibility.Collapsed;
-            breadcrumbPanel.Children.Clear();
+            noticeList.Children.Clear();
             bool cool = true;
             // Cards alternate their last argument, starting true for each list, so the two lists
             // stripe independently.
@@ -101,7 +101,7 @@ namespace MelleTia
                 Grid subject = new Grid();
                 subject.Style = FindResource("NoticeGridTheme") as Style;
                 subject.Children.Add(new Controls.Notice(singleNotification.creation_time, Constant.notificationsubject, singleNotification.text, cool));
-                breadcrumbPanel.Children.Add(subject);
+                noticeList.Children.Add(subject);
                 cool = cool == true ? false : true;
             }
             // Reset so the important notes list starts its striping with the same value as the
@@ -112,7 +112,7 @@ namespace MelleTia
                 Grid subject = new Grid();
                 subject.Style = FindResource("NoticeGridTheme") as Style;
                 subject.Children.Add(new Controls.Notice(singleImportantNotes.id, singleImportantNotes.subject_name, singleImportantNotes.title, cool));
-                breadcrumbPanel.Children.Add(subject);
+                noticeList.Children.Add(subject);
                 cool = cool == true ? false : true;
             }
         }
@@ -148,7 +148,7 @@ namespace MelleTia
         /// or any exception, feedbackData is cleared and false is returned, so callers never see
         /// stale data from an earlier subject.
         /// </summary>
-        private bool TrySubmitFeedback(string courseid, string SubjectId)
+        private bool TryTakeFeedbackForm(string courseid, string SubjectId)
         {
             try
             {
@@ -262,14 +262,14 @@ namespace MelleTia
             chatnode = selectedStream.chat_node;
             if (IsDocument(selectedStream))
             {
-                tempText = selectedStream.file_url;
-                pendingValueA = System.IO.Path.GetTempPath() + "MelleTia_" + selectedStream.id + ".pdf";
+                pdfUrl = selectedStream.file_url;
+                pdfTempPath = System.IO.Path.GetTempPath() + "MelleTia_" + selectedStream.id + ".pdf";
                 pdfdownload = true;
-                legacyTimer.Start();
+                pdfDelayLoadTimer.Start();
                 return;
             }
             bool islive = selectedStream.is_live == "1";
-            TrySubmitFeedback(courseid, subjectid);
+            TryTakeFeedbackForm(courseid, subjectid);
             chattingWindow = new ChattingWindow(userData.User_Data.user_data.name, islive ? chatnode : "", chatnode, !islive, userid, ERP_Token, userEmail, feedbackData, courseid, subjectid, topicid, Video_Id, selectedStream.media_id, selectedStream.video_type);
             chattingWindow.Security_Video_Close += ChattingRoom_Security_Video_Close;
             chattingWindow.Display_Image_Big += ChattingRoom_Display_Image_Big;
@@ -297,10 +297,10 @@ namespace MelleTia
                 chattingWindow.On_Add_Bookmark_Click1 += jw_chattingroom_add_bookmark;
                 chattingWindow.On_Bookmark_Click1 += jw_ChattingRoom_On_Bookmark_Click;
                 chattingWindow.On_Bookmark_Delete1 += Jw_ChattingRoom_On_Bookmark_Delete;
-                jwPlayerView.Closed += (s, a) => { kUpdateLiveLat_Long3.Stop(); StopActivationTimer1(); secureStore.Dismiss(); };
+                jwPlayerView.Closed += (s, a) => { jwPlayerAccessTimer.Stop(); StopPlayerCheck(); watermarkOverlay.Dismiss(); };
                 jwPlayerView.Show();
-                secureStore = new Support.OverlayPositioner(jwPlayerView, jwPlayerView.webView);
-                kUpdateLiveLat_Long3.Start();
+                watermarkOverlay = new Support.OverlayPositioner(jwPlayerView, jwPlayerView.webView);
+                jwPlayerAccessTimer.Start();
             }
             else
             {
@@ -325,16 +325,16 @@ namespace MelleTia
                 chattingWindow.Feedback_Skipped += ChattingRoom_Feedback_Skipped;
                 chattingWindow.Feedback_Submit += Show_Feedback;
                 videoPlayer.Check_Feedback_Triger_Time_and_Show += Player_Check_Feedback_Triger_Time_and_Show;
-                videoPlayer.updateremainingtime += updateremaningtimeonui1;
-                videoPlayer.Closed += (s, a) => { kUpdateLiveLat_Long2.Stop(); StopActivationTimer1(); secureStore.Dismiss(); };
+                videoPlayer.updateremainingtime += VideoPlayer_UpdateRemainingTime;
+                videoPlayer.Closed += (s, a) => { videoPlayerAccessTimer.Stop(); StopPlayerCheck(); watermarkOverlay.Dismiss(); };
                 videoPlayer.Show();
-                secureStore = new Support.OverlayPositioner(videoPlayer, videoPlayer.webView);
-                kUpdateLiveLat_Long2.Start();
+                watermarkOverlay = new Support.OverlayPositioner(videoPlayer, videoPlayer.webView);
+                videoPlayerAccessTimer.Start();
             }
             // The overlay moves over the player's page carrying the user's name and mobile.
-            secureStore.Text = userData.User_Data.user_data.name + "@" + userData.User_Data.user_data.mobile;
-            secureStore.Show();
-            EnableDisableChattingFeature1();
+            watermarkOverlay.Text = userData.User_Data.user_data.name + "@" + userData.User_Data.user_data.mobile;
+            watermarkOverlay.Show();
+            StartPlayerCheck();
             UpdateAllBookmarks();
         }
         /// <summary>

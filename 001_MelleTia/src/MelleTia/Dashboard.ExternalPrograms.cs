@@ -19,7 +19,7 @@ namespace MelleTia
     /// </summary>
     public partial class Dashboard : Window
     {
-        private void GetVideoSize_LogChatViewer()
+        private void CloseVideoPlayerApplication()
         {
             videoPlayer.Close_Application(null, null);
         }
@@ -34,35 +34,35 @@ namespace MelleTia
             Task<BasicData_Course> result = ApiClient.GetStartTimePermission(userData.User_Data.user_data.id, userData.User_Data.jwt, courseid, subjectid, chatnode, "EndPermisson");
         }
 
-        private void StopActivationTimer()
+        private void StopProfileImageRefresh()
         {
-            timer_tw.Stop();
+            playerCheckTimer.Stop();
         }
 
-        private void StopActivationTimer1()
+        private void StopPlayerCheck()
         {
-            timer_tw.Stop();
+            playerCheckTimer.Stop();
         }
 
-        private void EnableDisableChattingFeature()
+        private void StartProfileImageRefresh()
         {
             // Each call adds another Tick handler to the same timer, so repeated calls make the
             // handler run several times per tick.
-            timer_tw.Tick += new EventHandler(Window_Activating_Tick);
-            timer_tw.Interval = TimeSpan.FromMilliseconds(500);
-            timer_tw.Start();
+            playerCheckTimer.Tick += new EventHandler(RefreshProfileImage_Tick);
+            playerCheckTimer.Interval = TimeSpan.FromMilliseconds(500);
+            playerCheckTimer.Start();
         }
 
-        private void EnableDisableChattingFeature1()
+        private void StartPlayerCheck()
         {
             // One subscription however often a player opens.
-            timer_tw.Tick -= Window_Activating_Tick2;
-            timer_tw.Tick += new EventHandler(Window_Activating_Tick2);
-            timer_tw.Interval = TimeSpan.FromMilliseconds(500);
-            timer_tw.Start();
+            playerCheckTimer.Tick -= PlayerCheck_Tick;
+            playerCheckTimer.Tick += new EventHandler(PlayerCheck_Tick);
+            playerCheckTimer.Interval = TimeSpan.FromMilliseconds(500);
+            playerCheckTimer.Start();
         }
 
-        private void CheckProxy()
+        private void StartDoubtSession()
         {
             if (Helper.If_Proxy_Available())
             {
@@ -118,7 +118,7 @@ namespace MelleTia
                 externalProcess.StartInfo = new ProcessStartInfo(cd_uploader, Ar);
                 // Topmost is cleared so the launched program's window is not kept behind this one.
                 this.Topmost = false;
-                var enable_disable_button = externalProcess.Start();
+                externalProcess.Start();
                 // Blocks the UI thread until the session program exits.
                 externalProcess.WaitForExit();
             }
@@ -155,7 +155,7 @@ namespace MelleTia
             }
         }
 
-        private void VModule_Exited1()
+        private void LocalVideoViewer_Exited()
         {
             // Blocks until the viewer process has ended, so the position file is complete before
             // it is read.
@@ -188,7 +188,7 @@ namespace MelleTia
             arguments = "\"" + currentVideo.local_file_url + "\"" + " " + currentVideo.remaining_time + " " + "\"" + StartTime_txt + "\"" + " " + "invalid";
             externalProcess = new Process();
             externalProcess.StartInfo = new ProcessStartInfo(path, arguments);
-            var enable_disable_button = externalProcess.Start();
+            externalProcess.Start();
             externalProcess.WaitForExit();
         }
 
@@ -200,7 +200,7 @@ namespace MelleTia
             string arguments = "file://" + PDF_File_Path;
             externalProcess = new Process();
             externalProcess.StartInfo = new ProcessStartInfo(path, new[] { arguments });
-            var enable_disable_button = externalProcess.Start();
+            externalProcess.Start();
             externalProcess.WaitForExit();
         }
 

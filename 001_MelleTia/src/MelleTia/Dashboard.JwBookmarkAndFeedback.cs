@@ -22,7 +22,7 @@ namespace MelleTia
             {
                 // Captures the player position before any dialog opens, so the bookmark is offered
                 // at the moment the student acted rather than after the dialog was dismissed.
-                string currentID = jwPlayerView.currenttime;
+                string currentTime = jwPlayerView.currenttime;
                 bool IS_BOOKMARK_ALLOWD_IN_TOP_LAYER = (EmbeddedData.ReadInt32(13336) != 0);
 
                 try
@@ -33,15 +33,15 @@ namespace MelleTia
                 }
                 catch { }
 
-                AddBookmark bookmarkWindow = new AddBookmark(currentID);
+                AddBookmark bookmarkWindow = new AddBookmark(currentTime);
                 
                 bookmarkWindow.Topmost = (EmbeddedData.ReadInt32(13340) != 0);
 
                 // The timer starts before ShowDialog because that call blocks;
-                // Window_Activating_Tick1 is then the only code that runs while the dialog is up.
+                // PausePlayerUnderDialog_Tick is then the only code that runs while the dialog is up.
                 // Each call adds the handler again, so repeated bookmarks attach it more than
                 // once.
-                this.liveTimerTwo.Tick += new System.EventHandler(Window_Activating_Tick1);
+                this.liveTimerTwo.Tick += new System.EventHandler(PausePlayerUnderDialog_Tick);
                 this.liveTimerTwo.Interval = TimeSpan.FromMilliseconds(EmbeddedData.ReadDouble(13344));
                 this.liveTimerTwo.Start();
                 bool? dialogResult = bookmarkWindow.ShowDialog();
@@ -52,27 +52,20 @@ namespace MelleTia
                 {
                     this.liveTimerTwo.Stop();
 
-                    var responce_ = ApiClient.BookmarkAddOrDelete(this.userData.User_Data.user_data.id, lectureid, bookmarkWindow.Time, bookmarkWindow.BookmarkInfo, StringTable.GetString2(3594), "", this.userData.User_Data.jwt);
+                    BookMarkAddOrDeletePositiveResponseForomServer response = await ApiClient.BookmarkAddOrDelete(this.userData.User_Data.user_data.id, lectureid, bookmarkWindow.Time, bookmarkWindow.BookmarkInfo, StringTable.GetString2(3594), "", this.userData.User_Data.jwt);
 
-                    BookMarkAddOrDeletePositiveResponseForomServer result = await responce_;
-                    BookMarkAddOrDeletePositiveResponseForomServer modal_result = result;
-                    result = null;
-
-
-                    if (modal_result.status == StringTable.GetString2(14950))
+                    if (response.status == StringTable.GetString2(14950))
                     {
                         // Only the last entry of the returned list is added to the chat window;
                         // this takes it to be the bookmark just created, and Last() throws on an
                         // empty list, which lands in the outer catch.
-                        BookmarkData dat = modal_result.data.Last();
+                        BookmarkData dat = response.data.Last();
                         chattingWindow.Add_Bookmark(dat.time, dat.info, dat.id, selectedStream.media_id);
-                        dat = null;
                     }
                     else
                     {
                         this.Dispatcher.Invoke(new Action(ShowSecondaryOverlayAlt));
                     }
-                    modal_result = null;
 
                     
                 }
@@ -82,8 +75,6 @@ namespace MelleTia
                 try { this.Dispatcher.Invoke(new Action(StopAndShowSecondaryAlt)); }
                 catch { this.liveTimerTwo.Stop(); }
 
-                currentID = null;
-                bookmarkWindow = null;
 
 
             }
@@ -131,7 +122,7 @@ namespace MelleTia
 
         }
 
-        public async void Window_Activating_Tick1(object sender, EventArgs e)
+        public async void PausePlayerUnderDialog_Tick(object sender, EventArgs e)
         {
             try
             {

@@ -37,7 +37,7 @@ namespace MelleTia
             this.Dispatcher.Invoke(() =>
             {
                 this.PdfLoadingLabel.Visibility = Visibility.Visible;
-                this.PdfLoadingLabel.Content = (e.ProgressPercentage.ToString() + "%").ToString();
+                this.PdfLoadingLabel.Content = e.ProgressPercentage.ToString() + "%";
                 this.CoursesWrap.IsEnabled = true;
                 // The percentage stays shown until a report of exactly 100 arrives. If the
                 // download ends without one, the label stays visible.
@@ -141,7 +141,6 @@ namespace MelleTia
         /// </summary>
         async private void Topic_Click(object sender, MouseButtonEventArgs e)
         {
-            string type = "Topic";
             Modals.SubjectList subject = CardData(sender) as Modals.SubjectList;
             subjectid = subject.id;
             subjectTopics = subject.topic_list;
@@ -183,7 +182,6 @@ namespace MelleTia
         /// </summary>
         async private void stream_Click(object sender, MouseButtonEventArgs e)
         {
-            string type = "Stream";
             Modals.TopicList topic = CardData(sender) as Modals.TopicList;
             topicid = topic.id;
             if (Ischeck == "false")
@@ -221,7 +219,6 @@ namespace MelleTia
         async private void PDFTopic_Click(object sender, MouseButtonEventArgs e)
         {
 
-            string type = "Pdf";
             Modals.SubjectList subject = CardData(sender) as Modals.SubjectList;
             subjectid = subject.id;
             pdfTopics = subject.topic_list;
@@ -249,7 +246,7 @@ namespace MelleTia
         {
             Dispatcher.Invoke(() =>
             {
-                VModule_Exited1();
+                LocalVideoViewer_Exited();
 
             });
 
@@ -275,19 +272,19 @@ namespace MelleTia
         /// </summary>
         private void ResetNavigationPanels()
         {
-            topBarGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
-            profileGrid.Visibility = Visibility.Hidden;
-            contentHostGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
-            backgroundGrid.Visibility = Visibility.Hidden;
-            pdfGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
-            emptyStateGrid.Visibility = Visibility.Hidden;
-            subjectGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
-            menuOverlayGrid.Visibility = Visibility.Hidden;
-            streamGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
-            footerGrid.Visibility = Visibility.Hidden;
-            historyGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
-            detailGrid.Visibility = Visibility.Hidden;
-            chatGrid.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            homeTab.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            homeView.Visibility = Visibility.Hidden;
+            profileTab.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            profileView.Visibility = Visibility.Hidden;
+            subjectsTab.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            subjectsView.Visibility = Visibility.Hidden;
+            notesTab.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            notesView.Visibility = Visibility.Hidden;
+            noticesTab.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            noticesView.Visibility = Visibility.Hidden;
+            supportTab.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
+            supportView.Visibility = Visibility.Hidden;
+            signOutTab.Background = new SolidColorBrush(Color.FromArgb(128, 120, 245, 200));
 
         }
 
@@ -299,13 +296,13 @@ namespace MelleTia
             ResetNavigationPanels();
             // Stopping the timer and clearing pdfdownload keeps a pending PDF listing load from
             // firing after the user leaves.
-            legacyTimer.Stop();
+            pdfDelayLoadTimer.Stop();
             pdfdownload = false;
 
-            topBarGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
-            profileGrid.Visibility = Visibility.Visible;
+            homeTab.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            homeView.Visibility = Visibility.Visible;
             backButton.Visibility = Visibility.Visible;
-            menuIcon.Visibility = Visibility.Visible;
+            backIcon.Visibility = Visibility.Visible;
             LoadingBar.Visibility = Visibility.Visible;
             statusText2.Visibility = Visibility.Visible;
             PdfLoadingLabel.Visibility = Visibility.Visible;
@@ -317,12 +314,12 @@ namespace MelleTia
         private void Grid_Profile_MouseDown(object sender, MouseButtonEventArgs e)
         {
             ResetNavigationPanels();
-            legacyTimer.Stop();
+            pdfDelayLoadTimer.Stop();
             pdfdownload = false;
-            contentHostGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
-            backgroundGrid.Visibility = Visibility.Visible;
+            profileTab.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            profileView.Visibility = Visibility.Visible;
             backButton.Visibility = Visibility.Visible;
-            menuIcon.Visibility = Visibility.Visible;
+            backIcon.Visibility = Visibility.Visible;
             LoadingBar.Visibility = Visibility.Visible;
             statusText2.Visibility = Visibility.Visible;
             PdfLoadingLabel.Visibility = Visibility.Visible;
@@ -337,23 +334,23 @@ namespace MelleTia
             ResetNavigationPanels();
 
             cardWrapPanel.Children.Clear();
-            emptyStateGrid.Visibility = Visibility.Visible;
+            subjectsView.Visibility = Visibility.Visible;
 
             // The refresh runs whenever the count was zero or more before this increment.
             subject_count = subject_count + 1;
             if (subject_count > 0)
             {
                 // This is not awaited, so Hide below can run before the refresh ends.
-                BeginRefreshAsync();
+                ShowSubjectsCourses();
 
             }
             loadingWorker.Hide();
 
 
 
-            pdfGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            subjectsTab.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
             backButton.Visibility = Visibility.Visible;
-            menuIcon.Visibility = Visibility.Visible;
+            backIcon.Visibility = Visibility.Visible;
             // Ischeck is kept as the strings "true" and "false", not a bool. Subjects sets "true"
             // and Notes sets "false".
             Ischeck = "true";
@@ -366,9 +363,9 @@ namespace MelleTia
 
             ResetNavigationPanels();
 
-            subjectGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            notesTab.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
 
-            menuOverlayGrid.Visibility = Visibility.Visible;
+            notesView.Visibility = Visibility.Visible;
             Ischeck = "false";
             pdf_count = pdf_count + 1;
             if (pdf_count > 0)
@@ -377,28 +374,28 @@ namespace MelleTia
                 // cards.
                 CoursesWrap.Children.Clear();
 
-                BeginLoadAsync();
+                ShowNotesCourses();
 
 
             }
 
 
             backButton.Visibility = Visibility.Visible;
-            menuIcon.Visibility = Visibility.Visible;
+            backIcon.Visibility = Visibility.Visible;
             loadingWorker.Hide();
         }
-        private void Grid_History_MouseDown(object sender, MouseButtonEventArgs e)
+        private void Grid_Notices_MouseDown(object sender, MouseButtonEventArgs e)
         {
             ResetNavigationPanels();
 
-            breadcrumbLabel.Visibility = Visibility.Visible;
-            streamGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            noticesLabel.Visibility = Visibility.Visible;
+            noticesTab.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
             // The password login brings no notices (only the OTP login reads them).
             if (notesData != null)
                 ShowNotifications();
-            footerGrid.Visibility = Visibility.Visible;
+            noticesView.Visibility = Visibility.Visible;
             backButton.Visibility = Visibility.Visible;
-            menuIcon.Visibility = Visibility.Visible;
+            backIcon.Visibility = Visibility.Visible;
             LoadingBar.Visibility = Visibility.Visible;
             statusText2.Visibility = Visibility.Visible;
             PdfLoadingLabel.Visibility = Visibility.Visible;
@@ -408,10 +405,10 @@ namespace MelleTia
         {
             ResetNavigationPanels();
 
-            historyGrid.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
-            detailGrid.Visibility = Visibility.Visible;
+            supportTab.Background = new SolidColorBrush(Color.FromRgb(120, 245, 200));
+            supportView.Visibility = Visibility.Visible;
             backButton.Visibility = Visibility.Visible;
-            menuIcon.Visibility = Visibility.Visible;
+            backIcon.Visibility = Visibility.Visible;
             LoadingBar.Visibility = Visibility.Visible;
             statusText2.Visibility = Visibility.Visible;
             PdfLoadingLabel.Visibility = Visibility.Visible;
