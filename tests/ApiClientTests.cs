@@ -32,7 +32,7 @@ namespace Tests
                 Assert.Equal("-1", ApiClient.GetColleges("7", "jwt").Result.status);
                 Assert.Equal("Failed", ApiClient.BookmarkAddOrDelete("7", "lecture", "learner", "vod", "list", "", jwt: "jwt").Result.status);
                 Assert.Equal("failed", ApiClient.UpdateRemainingTime("7", "course", "video", "60", "30", "jwt").Result.status);
-                Assert.Equal("failed", ApiClient.CheckMCQBasedOnMinimumVersion().Result.status);
+                Assert.Equal("failed", ApiClient.CheckMinimumApplicationVersion().Result.status);
             }
             finally
             {

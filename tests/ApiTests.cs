@@ -219,7 +219,7 @@ namespace Tests
         [Fact]
         public void VersionCheckAnswersTheDataFilesVersion()
         {
-            VersionInfoPositiveResponseFromServer version = ApiClient.CheckMCQBasedOnMinimumVersion().Result;
+            VersionInfoPositiveResponseFromServer version = ApiClient.CheckMinimumApplicationVersion().Result;
 
             Assert.Equal("success", version.status);
             Assert.Equal("1.0", version.data.windows);

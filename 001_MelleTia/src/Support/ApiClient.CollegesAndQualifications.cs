@@ -11,15 +11,15 @@ namespace Support
     internal partial class ApiClient
     {
 
-        public static async Task<College_List_Response> Use_College_List_API(string AuthToken, string DeviceId)
+        public static async Task<College_List_Response> Use_College_List_API(string UserId, string Jwt)
         {
             RestClient Client = null;
             Client = new RestClient(BaseUrl + "P0A7D92EL7EOVGTNSPQZIJ740ZOCV17N");
             RestRequest Request = new RestRequest(Method.POST);
-            // The token goes in the "device_id" header and the id in "flutter_id"; the names
+            // The user id goes in the "device_id" header and the jwt in "flutter_id"; the names
             // differ on purpose from the values.
-            Request.AddHeader("device_id", AuthToken);
-            Request.AddHeader("flutter_id", DeviceId);
+            Request.AddHeader("device_id", UserId);
+            Request.AddHeader("flutter_id", Jwt);
             Request.AddHeader("krutidev", 26.0.ToString());
             Request.AddHeader("version_code", "web");
             Request.AddHeader("version_number", "web");
@@ -80,13 +80,13 @@ namespace Support
 
         }
 
-        public static async Task<Qualification_Response> Use_Qualifications_List_API(string AuthToken, string UserId)
+        public static async Task<Qualification_Response> Use_Qualifications_List_API(string UserId, string Jwt)
         {
             RestClient Client = null;
             Client = new RestClient(BaseUrl + "5M7NM709OBT3HOJG7M48RY3UMRHTU3Q");
             RestRequest Request = new RestRequest(Method.POST);
-            Request.AddHeader("device_id", AuthToken);
-            Request.AddHeader("flutter_id", UserId);
+            Request.AddHeader("device_id", UserId);
+            Request.AddHeader("flutter_id", Jwt);
             Request.AddHeader("krutidev", 27.0.ToString());
             Request.AddHeader("version_code", "web");
             Request.AddHeader("version_number", "web");

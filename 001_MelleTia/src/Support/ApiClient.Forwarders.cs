@@ -107,15 +107,15 @@ namespace Support
             return await City_API(cityQuery);
         }
         /// <summary>
-        /// The token goes in the device_id header and the id in flutter_id (Use_College_List_API).
+        /// The user id goes in the device_id header and the jwt in flutter_id (Use_College_List_API).
         /// </summary>
-        public static async Task<College_List_Response> GetColleges(string authToken, string deviceId)
+        public static async Task<College_List_Response> GetColleges(string userId, string jwt)
         {
-            return await Use_College_List_API(authToken, deviceId);
+            return await Use_College_List_API(userId, jwt);
         }
-        public static async Task<Qualification_Response> GetQualifications(string authToken, string userId)
+        public static async Task<Qualification_Response> GetQualifications(string userId, string jwt)
         {
-            return await Use_Qualifications_List_API(authToken, userId);
+            return await Use_Qualifications_List_API(userId, jwt);
         }
         /// <summary>
         /// Sends the profile form; authToken is the user id and apiKey the jwt. The request runs in

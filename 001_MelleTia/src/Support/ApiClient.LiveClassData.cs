@@ -15,21 +15,21 @@ namespace Support {
         /// cannot be read, or an offline result when the status is not OK. Exceptions from parsing
         /// are never passed to the caller.
         /// </summary>
-        internal async static Task<kGetLiveLat_LongResponseWithAUth> GetLiveClassData(string UserUGCode, string UserAssociatedSales, string PassKey, string CourseCode, string CourseCategory, string CourseGroup, string Term, string Subject, string Month, string Year)
+        internal async static Task<kGetLiveLat_LongResponseWithAUth> GetLiveClassData(string Jwt, string UserId, string CourseId, string StreamId, string CourseCategory, string CourseGroup, string Term, string SubjectId, string TopicId, string VideoId)
         {
             //Webresponse 
-            string Addintional = StringTable.GetString2(32264);
-            var client = new RestClient(BaseUrl + Addintional);
+            string endpoint = StringTable.GetString2(32264);
+            var client = new RestClient(BaseUrl + endpoint);
 
             var request = new RestRequest(Method.POST);
 
-            string content = StringTable.GetString2(30546) + UserAssociatedSales + StringTable.GetString2(31332) + PassKey + StringTable.GetString2(31123) + CourseCode + StringTable.GetString2(31154) + Subject + StringTable.GetString2(32202) + Month + StringTable.GetString2(31363) + Year + StringTable.GetString2(30195);
+            string content = StringTable.GetString2(30546) + UserId + StringTable.GetString2(31332) + CourseId + StringTable.GetString2(31123) + StreamId + StringTable.GetString2(31154) + SubjectId + StringTable.GetString2(32202) + TopicId + StringTable.GetString2(31363) + VideoId + StringTable.GetString2(30195);
             // The encrypted payload is sent together with the Base64 of the IV, so the server can
             // decrypt with the same IV that Crypto used for this call.
             content = Crypto.Encrypt_API_Data(content) + StringTable.GetString2(2314) + Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(Crypto.IV));
             request.AddParameter(StringTable.GetString2(30200), content, ParameterType.RequestBody);
-            request.AddHeader(StringTable.GetString2(1361), UserUGCode);
-            request.AddHeader(StringTable.GetString2(27946), UserAssociatedSales);
+            request.AddHeader(StringTable.GetString2(1361), Jwt);
+            request.AddHeader(StringTable.GetString2(27946), UserId);
             request.AddHeader(StringTable.GetString2(27910), 7.0.ToString(StringTable.GetString2(15940)));
             request.AddHeader(StringTable.GetString2(27925), StringTable.GetString2(1192));
             request.AddHeader(StringTable.GetString2(27959), StringTable.GetString2(27986));

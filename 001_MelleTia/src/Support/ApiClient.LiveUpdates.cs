@@ -16,7 +16,7 @@ namespace Support
         /// Sends the student's live position, session, device and system details for one session,
         /// and returns a result whose status is "1" on success or "0" on failure.
         /// </summary>
-        public async static Task<kUpdateLiveLat_LongResponse> LiveLatLangApi(string AuthToken, string userID, string SessionID, double Latitude, double Longitude, string conveyanceId, string FieldValue1, string FieldValue2, string FieldValue3, string FieldValue4, string FieldValue5, bool LocationUpdate, string FieldValue6, string FieldValue7, string FieldValue8, string FieldValue9, string FieldValue10)
+        public async static Task<kUpdateLiveLat_LongResponse> LiveLatLongApi(string AuthToken, string userID, string SessionID, double Latitude, double Longitude, string conveyanceId, string FieldValue1, string FieldValue2, string FieldValue3, string FieldValue4, string FieldValue5, bool LocationUpdate, string FieldValue6, string FieldValue7, string FieldValue8, string FieldValue9, string FieldValue10)
         {
             string URL = "server/public/api/v1/mobile/Live/latLong/update";
 

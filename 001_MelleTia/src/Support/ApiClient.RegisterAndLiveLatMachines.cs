@@ -229,15 +229,15 @@ namespace Support
 
             public string ClientKey;
 
-            public string FieldValue10;
+            public string CourseId;
 
-            public string FieldValue11;
+            public string StreamId;
 
-            public string FieldValue12;
+            public string SubjectId;
 
-            public string FieldValue13;
+            public string TopicId;
 
-            public string FieldValue14;
+            public string VideoId;
 
             private string Endpoint;
 
@@ -257,7 +257,7 @@ namespace Support
             /// The request is GetLiveClassData; the category, group and term slots it has are not
             /// sent, so they stay empty here.
             /// </summary>
-            void System.Runtime.CompilerServices.IAsyncStateMachine.MoveNext() => RunMachine(ref this.Builder, () => GetLiveClassData(this.AuthToken, this.ClientKey, this.FieldValue10, this.FieldValue11, "", "", "", this.FieldValue12, this.FieldValue13, this.FieldValue14));
+            void System.Runtime.CompilerServices.IAsyncStateMachine.MoveNext() => RunMachine(ref this.Builder, () => GetLiveClassData(this.AuthToken, this.ClientKey, this.CourseId, this.StreamId, "", "", "", this.SubjectId, this.TopicId, this.VideoId));
 
             void System.Runtime.CompilerServices.IAsyncStateMachine.SetStateMachine(System.Runtime.CompilerServices.IAsyncStateMachine stateMachine)
             {

@@ -12,7 +12,7 @@ namespace Support
     internal partial class ApiClient
     {
 
-        public static async Task<VersionInfoPositiveResponseFromServer> CheckMCQBasedOnMinimumVersion()
+        public static async Task<VersionInfoPositiveResponseFromServer> CheckMinimumApplicationVersion()
         {
 
             try
@@ -68,7 +68,7 @@ namespace Support
             }
         }
 
-        public static async Task<UpdateRemainingTimePositiveServerResponse> UpdateRemainingTime(string token, string sessionId, string deviceId, string appVersion, string platform, string checksum)
+        public static async Task<UpdateRemainingTimePositiveServerResponse> UpdateRemainingTime(string userId, string courseId, string videoId, string totalTime, string remainingTime, string jwt)
         {
             try
             {
@@ -76,10 +76,10 @@ namespace Support
                 var client = new RestClient(BaseUrl + endpoint);
                 var request = new RestRequest(Method.POST);
 
-                var payload = $"SD{token}RD{sessionId}KD{deviceId}Guide_ID{appVersion}TimeTD{platform}TD";
+                var payload = $"SD{userId}RD{courseId}KD{videoId}Guide_ID{totalTime}TimeTD{remainingTime}TD";
                 payload = Crypto.Encrypt_API_Data(payload) + "," + Convert.ToBase64String(Encoding.UTF8.GetBytes(Crypto.IV));
                 request.AddParameter("encryptedObj", payload, ParameterType.RequestBody);
-                request.AddHeader("Authorization", checksum);
+                request.AddHeader("Authorization", jwt);
                 request.AddHeader("Content-Length", "0");
                 request.AddHeader("Messaging-Client", "Mozilla");
                 request.AddHeader("Connection", "keep-alive");

@@ -84,17 +84,17 @@ namespace Support
         }
 
         [DebuggerStepThrough]
-        public static Task<kGetLiveLat_LongResponseWithAUth> GetLiveLatLongWithAuth(string authToken, string clientKey, string fieldValue10, string fieldValue11, string fieldValue12, string fieldValue13, string fieldValue14)
+        public static Task<kGetLiveLat_LongResponseWithAUth> GetLiveLatLongWithAuth(string authToken, string clientKey, string courseId, string streamId, string subjectId, string topicId, string videoId)
         {
             ApiClient.GetLiveLatStateMachine machine = new ApiClient.GetLiveLatStateMachine();
             machine.Builder = AsyncTaskMethodBuilder<kGetLiveLat_LongResponseWithAUth>.Create();
             machine.AuthToken = authToken;
             machine.ClientKey = clientKey;
-            machine.FieldValue10 = fieldValue10;
-            machine.FieldValue11 = fieldValue11;
-            machine.FieldValue12 = fieldValue12;
-            machine.FieldValue13 = fieldValue13;
-            machine.FieldValue14 = fieldValue14;
+            machine.CourseId = courseId;
+            machine.StreamId = streamId;
+            machine.SubjectId = subjectId;
+            machine.TopicId = topicId;
+            machine.VideoId = videoId;
             machine.State = EmbeddedData.ReadInt32(7556);
             machine.Builder.Start<ApiClient.GetLiveLatStateMachine>(ref machine);
             return machine.Builder.Task;
@@ -304,7 +304,7 @@ namespace Support
             public double Latitude, Longitude;
             public LiveClassLocationUpdate LocationUpdate;
 
-            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => LiveLatLangApi(AuthToken, ClientKey, FieldValue10, Latitude, Longitude, FieldValue15, FieldValue16, FieldValue17, FieldValue18, FieldValue5, FieldValue19, LocationUpdate == LiveClassLocationUpdate.In, FieldValue12, FieldValue13, FieldValue14, FieldValue20, FieldValue21));
+            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => LiveLatLongApi(AuthToken, ClientKey, FieldValue10, Latitude, Longitude, FieldValue15, FieldValue16, FieldValue17, FieldValue18, FieldValue5, FieldValue19, LocationUpdate == LiveClassLocationUpdate.In, FieldValue12, FieldValue13, FieldValue14, FieldValue20, FieldValue21));
 
             void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine) { }
         }
@@ -363,7 +363,7 @@ namespace Support
             public AsyncTaskMethodBuilder<VersionInfoPositiveResponseFromServer> Builder;
             public string authToken, userId;
 
-            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => CheckMCQBasedOnMinimumVersion());
+            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => CheckMinimumApplicationVersion());
 
             void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine) { }
         }
