@@ -15,7 +15,7 @@ namespace Support
         /// <summary>
         /// Check, Add or Edit bookmark status on the sever
         /// </summary>
-        public static async Task<BookMarkAddOrDeletePositiveResponseForomServer> Check_Add_Del_BookMark(string UserName, string BookId, string Position, string ChapterTitle, string Note, string Subject, string SessionToken)
+        public static async Task<BookMarkAddOrDeletePositiveResponseForomServer> Check_Add_Del_BookMark(string UserId, string VideoId, string Time, string Info, string Action, string BookmarkId, string Jwt)
         {
             try
             {
@@ -26,43 +26,43 @@ namespace Support
 
                 // A position holding a dot, or a word such as the list call's "learner", is sent
                 // unchanged. A whole number of seconds is written as a time.
-                switch (Position.Contains(".") || !double.TryParse(Position, out _))
+                switch (Time.Contains(".") || !double.TryParse(Time, out _))
                 {
                     case true:
                         {
-                            payload = Position;
+                            payload = Time;
                             break;
                         }
                     default:
                         {
                             double positionValue;
 
-                            int pageNumber;
+                            int seconds;
 
-                            positionValue = Convert.ToDouble(Position);
+                            positionValue = Convert.ToDouble(Time);
 
                             // Convert.ToInt32 rounds to the nearest even integer on a tie, so a
                             // value such as 2.5 would give 2, not 3.
-                            pageNumber = Convert.ToInt32(positionValue);
+                            seconds = Convert.ToInt32(positionValue);
 
-                            payload = FormatElapsedTime(pageNumber);
+                            payload = FormatElapsedTime(seconds);
 
                             break;
                         }
                 }
 
                 string[] parts = { "{\"requestID\":\"null\",\"token\":\""
-                                        , EscapeJsonValue(UserName)
+                                        , EscapeJsonValue(UserId)
                                         , "\",\"serviceType\":\""
-                                        , EscapeJsonValue(BookId)
+                                        , EscapeJsonValue(VideoId)
                                         , "\",\"PageType\":\""
                                         , EscapeJsonValue(payload)
                                         , "\",\"ResourceTypeCode\":\""
-                                        , EscapeJsonValue(ChapterTitle)
+                                        , EscapeJsonValue(Info)
                                         , "\",\"ResourceTitle\":\""
-                                        , EscapeJsonValue(Subject)
+                                        , EscapeJsonValue(BookmarkId)
                                         , "\",\"ReqBody\":\""
-                                        , EscapeJsonValue(Note)
+                                        , EscapeJsonValue(Action)
                                         , "\"}" };
 
                 var client = new RestClient(BaseUrl
@@ -83,9 +83,9 @@ namespace Support
 
                 request.AddParameter("text/plain", encryptedPayload, ParameterType.RequestBody);
 
-                request.AddHeader("Token", SessionToken);
+                request.AddHeader("Token", Jwt);
 
-                request.AddHeader("UserName", UserName);
+                request.AddHeader("UserName", UserId);
 
                 // The leading space is part of the header value.
                 request.AddHeader("ExpiresAt", " " + FirebaseUserData.authExpiresAt.TotalSeconds);

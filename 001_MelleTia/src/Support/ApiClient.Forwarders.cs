@@ -26,9 +26,9 @@ namespace Support
         /// Adds, deletes, lists or updates a bookmark: callers pass user id, video id, time, info,
         /// the action word, the bookmark id and the jwt. The request is Check_Add_Del_BookMark.
         /// </summary>
-        public static async Task<BookMarkAddOrDeletePositiveResponseForomServer> BookmarkAddOrDelete(string userName, string bookId, string position, string chapterTitle, string note, string subject, string jwt)
+        public static async Task<BookMarkAddOrDeletePositiveResponseForomServer> BookmarkAddOrDelete(string userId, string videoId, string time, string info, string action, string bookmarkId, string jwt)
         {
-            return await Check_Add_Del_BookMark(userName, bookId, position, chapterTitle, note, subject, jwt);
+            return await Check_Add_Del_BookMark(userId, videoId, time, info, action, bookmarkId, jwt);
         }
         /// <summary>
         /// Builds an H:M:S style string. Each part under 10 is prefixed with the 1214 string, and a
@@ -88,11 +88,11 @@ namespace Support
             return await Produce_Customer_Feedback(feedback, userName, sessionToken);
         }
         /// <summary>
-        /// Sends rated feedback with its answers, through FeedbackWithFiles.
+        /// Sends rated feedback with its answers, through FeedbackWithAnswers.
         /// </summary>
-        public static async Task<FeedbackPositiveRespnse> SubmitFeedback(string accessToken, string email, string comment, string name, string category, string city, string rating, string[] answers, string apiKey)
+        public static async Task<FeedbackPositiveRespnse> SubmitFeedback(string userId, string email, string streamId, string subjectId, string rating, string feedback, string feedbackTime, string[] answers, string jwt)
         {
-            return await FeedbackWithFiles(accessToken, email, comment, name, category, city, rating, answers, apiKey);
+            return await FeedbackWithAnswers(userId, email, streamId, subjectId, rating, feedback, feedbackTime, answers, jwt);
         }
         public static async Task<UserData_Profile_Complete_Check_Response> CheckProfileComplete(string mobile, string apiKey)
         {

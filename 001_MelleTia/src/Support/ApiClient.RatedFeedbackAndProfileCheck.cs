@@ -14,16 +14,16 @@ namespace Support
 {
 internal partial class ApiClient
 {
-public static async Task<FeedbackPositiveRespnse> FeedbackWithFiles(
-    string AccessToken
+public static async Task<FeedbackPositiveRespnse> FeedbackWithAnswers(
+    string UserId
     , string Email
-    , string Comment
-    , string Name
-    , string Category
-    , string City
+    , string StreamId
+    , string SubjectId
     , string Rating
+    , string Feedback
+    , string FeedbackTime
     , string[] Answers
-    , string ApiKey
+    , string Jwt
    ){
     try
     {
@@ -31,16 +31,16 @@ public static async Task<FeedbackPositiveRespnse> FeedbackWithFiles(
 
         var Client = new RestClient(ApiClient.BaseUrl + Path);
         var Request = new RestRequest((Method)EmbeddedData.ReadInt32(16928));
-        Request.AddParameter(StringTable.GetString2(1346), AccessToken);
-        Request.AddParameter(StringTable.GetString2(34812), Category);
+        Request.AddParameter(StringTable.GetString2(1346), UserId);
+        Request.AddParameter(StringTable.GetString2(34812), Rating);
         Request.AddParameter(StringTable.GetString2(34825), System.DateTime.Now.Year);
         Request.AddParameter(StringTable.GetString2(34834), EmbeddedData.ReadInt32(16932));
-        Request.AddParameter(StringTable.GetString2(34853), City);
-        Request.AddParameter(StringTable.GetString2(1669), Name);
+        Request.AddParameter(StringTable.GetString2(34853), Feedback);
+        Request.AddParameter(StringTable.GetString2(1669), SubjectId);
         Request.AddParameter(StringTable.GetString2(34870), Email);
-        Request.AddParameter(StringTable.GetString2(34899), Rating);
+        Request.AddParameter(StringTable.GetString2(34899), FeedbackTime);
         Request.AddParameter(StringTable.GetString2(34924), StringTable.GetString2(3815));
-        Request.AddParameter(StringTable.GetString2(34947), Comment);
+        Request.AddParameter(StringTable.GetString2(34947), StreamId);
         Request.AddHeader(StringTable.GetString2(27959), StringTable.GetString2(27986));
         int AnswerIndex = EmbeddedData.ReadInt32(16936);
         foreach (string Details in Answers)
@@ -62,9 +62,9 @@ public static async Task<FeedbackPositiveRespnse> FeedbackWithFiles(
         }
         ;
 
-        string EncryptedBody = StringTable.GetString2(30546) + AccessToken + StringTable.GetString2(30571) + Category + StringTable.GetString2(30596) + DateTime.Now.Year + StringTable.GetString2(30617) + Name + StringTable.GetString2(31187) + Email
-            + StringTable.GetString2(31228) + Rating
-            + StringTable.GetString2(30912) + Comment
+        string EncryptedBody = StringTable.GetString2(30546) + UserId + StringTable.GetString2(30571) + Rating + StringTable.GetString2(30596) + DateTime.Now.Year + StringTable.GetString2(30617) + SubjectId + StringTable.GetString2(31187) + Email
+            + StringTable.GetString2(31228) + FeedbackTime
+            + StringTable.GetString2(30912) + StreamId
             + Comments + StringTable.GetString2(30195);
 
         EncryptedBody = MelleTia.Crypto.Encrypt_API_Data(EncryptedBody);
@@ -74,9 +74,9 @@ public static async Task<FeedbackPositiveRespnse> FeedbackWithFiles(
            StringTable.GetString2(30200), EncryptedBody, (ParameterType)EmbeddedData.ReadInt32(17060)
         );
         Request.AddHeader(
-            StringTable.GetString2(1361), ApiKey
+            StringTable.GetString2(1361), Jwt
         );
-        Request.AddHeader(StringTable.GetString2(27946), AccessToken);
+        Request.AddHeader(StringTable.GetString2(27946), UserId);
         Request.AddHeader(StringTable.GetString2(27910), EmbeddedData.ReadDouble(17064).ToString(StringTable.GetString2(15940)));
         Request.AddHeader(StringTable.GetString2(1171), StringTable.GetString2(1192));
 

@@ -14,7 +14,7 @@ namespace Support
         /// answered "Y", otherwise "E". Transport or parse failures end as "E" with a retry
         /// message.
         /// </summary>
-        public async static Task<MelleTia.Modals.FeedbackPositiveRespnse> Apix_repprt_send_feedback(string AccessToken, string FullName, string EmailAddress, string DeviceId, string CustomerId, string[] Ratings, string ContentType)
+        public async static Task<MelleTia.Modals.FeedbackPositiveRespnse> Apix_report_send_feedback(string AccessToken, string FullName, string EmailAddress, string DeviceId, string CustomerId, string[] Ratings, string ContentType)
         {
             string Endpoint = StringTable.GetString2(30452);
 
