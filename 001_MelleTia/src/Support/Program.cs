@@ -23,7 +23,7 @@ namespace Support
                 // mutex, this copy shows a message and exits before any window is created.
                 if (!mutex.WaitOne(0, true))
                 {
-                    MelleTia.MessageBox.Show(M.ThereIsAllreadyAnInstance, M.DontSTartInstance + MelleTia.App.Name, System.Windows.MessageBoxButton.OK);
+                    MelleTia.MessageBox.Show(StartupMessages.ThereIsAllreadyAnInstance, StartupMessages.DontSTartInstance + MelleTia.App.Name, System.Windows.MessageBoxButton.OK);
                     return;
                 }
 
@@ -57,10 +57,10 @@ namespace Support
         /// </summary>
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs args)
         {
-            Send_Report(args.ExceptionObject.ToString() + M.ExceptionErrorLocation, MelleTia.Helper.Stack_Trace(11, M.ExceptionFrom));
+            Send_Report(args.ExceptionObject.ToString() + StartupMessages.ExceptionErrorLocation, MelleTia.Helper.Stack_Trace(11, StartupMessages.ExceptionFrom));
             System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
-                MelleTia.MessageBox.Show(M.Exception + args.ExceptionObject.ToString(), "", System.Windows.MessageBoxButton.OK);
+                MelleTia.MessageBox.Show(StartupMessages.Exception + args.ExceptionObject.ToString(), "", System.Windows.MessageBoxButton.OK);
                 System.Windows.Application.Current.Shutdown();
             });
         }
@@ -88,8 +88,8 @@ namespace Support
         {
             // Handled keeps WPF from ending the program before the report and the message.
             args.Handled = true;
-            Send_Report(args.Exception.Message + M.ExceptionErrorLocation, args.Exception.StackTrace != null ? args.Exception.StackTrace : MelleTia.Helper.Stack_Trace(11, M.ExceptionFrom));
-            MelleTia.DialogResult result = MelleTia.MessageBox.Show(M.Exception + args.Exception.ToString(), "", System.Windows.MessageBoxButton.OK);
+            Send_Report(args.Exception.Message + StartupMessages.ExceptionErrorLocation, args.Exception.StackTrace != null ? args.Exception.StackTrace : MelleTia.Helper.Stack_Trace(11, StartupMessages.ExceptionFrom));
+            MelleTia.DialogResult result = MelleTia.MessageBox.Show(StartupMessages.Exception + args.Exception.ToString(), "", System.Windows.MessageBoxButton.OK);
             System.Windows.Application.Current.Shutdown();
         }
     }

@@ -3,7 +3,7 @@ namespace MelleTia.Classes
     /// <summary>
     /// Texts of the start-up and crash messages.
     /// </summary>
-    public static class M
+    public static class StartupMessages
     {
         public static string ThereIsAllreadyAnInstance = "The program is already running.";
         public static string DontSTartInstance = "Do not start a second copy of ";
