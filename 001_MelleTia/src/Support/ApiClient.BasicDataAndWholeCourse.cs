@@ -15,10 +15,10 @@ namespace Support
     partial class ApiClient
     {
         /// <summary>
-        /// Posts the encrypted client key and session token and returns the decoded account data.
+        /// Posts the encrypted user id and course id and returns the decoded account data.
         /// Status holds one of the mapped codes, not the raw server status.
         /// </summary>
-        public static async Task<BasicDataAPIResponce> GetBasicDataFromServer(string ClientKey, string SessionToken, string DeviceId)
+        public static async Task<BasicDataAPIResponce> GetBasicDataFromServer(string UserId, string CourseId, string Jwt)
         {
             var baseRoute = StringTable.GetString2(31499);
             var client = new RestClient(string.Concat(ApiClient.BaseUrl, baseRoute));
@@ -26,16 +26,16 @@ namespace Support
 
 
 
-            // The key, token and closing text are joined with no separator between them, so the
+            // The id, course and closing text are joined with no separator between them, so the
             // fixed pieces from StringTable alone mark where each field starts and ends.
-            string paramer = string.Concat(StringTable.GetString2(30546), ClientKey, StringTable.GetString2(31554), SessionToken, StringTable.GetString2(30195));
+            string paramer = string.Concat(StringTable.GetString2(30546), UserId, StringTable.GetString2(31554), CourseId, StringTable.GetString2(30195));
             string encryptedPayload = Crypto.Encrypt_API_Data(paramer);
             // The request body is the ciphertext, then a separator, then the Base64 of the UTF-8
             // bytes of Crypto.IV.
             encryptedPayload = encryptedPayload + StringTable.GetString2(2314) + Convert.ToBase64String(Encoding.UTF8.GetBytes(Crypto.IV));
             request.AddParameter(StringTable.GetString2(30200), encryptedPayload, ParameterType.RequestBody);
-            request.AddHeader(StringTable.GetString2(1361), DeviceId);
-            request.AddHeader(StringTable.GetString2(27946), ClientKey);
+            request.AddHeader(StringTable.GetString2(1361), Jwt);
+            request.AddHeader(StringTable.GetString2(27946), UserId);
             request.AddHeader(StringTable.GetString2(27910), EmbeddedData.ReadDouble(15424).ToString(StringTable.GetString2(15940)));
             request.AddHeader(StringTable.GetString2(1171), StringTable.GetString2(1192));
             request.AddHeader(StringTable.GetString2(27959), StringTable.GetString2(27986));
@@ -119,19 +119,19 @@ namespace Support
         // Callers send their error and help-desk reports through it: user id, jwt, lecture id,
         // the message and a title.
 
-        public static async Task<WholeCoursePositiveResponseFromServer> GetWholeCourse(string ClientKey, string DeviceId, string CourseId, string CourseTitle, string Semester)
+        public static async Task<WholeCoursePositiveResponseFromServer> GetWholeCourse(string UserId, string Jwt, string LectureId, string Message, string Title)
         {
             var endpoint = StringTable.GetString2(31571);
             var client = new RestClient(string.Concat(ApiClient.BaseUrl, endpoint));
             var request = new RestRequest(Method.POST);
 
 
-            string paramer = string.Concat(StringTable.GetString2(31668), ClientKey, StringTable.GetString2(31363), CourseId, StringTable.GetString2(31693), Semester, StringTable.GetString2(31750), CourseTitle, StringTable.GetString2(31779), DeviceId, StringTable.GetString2(30195));
+            string paramer = string.Concat(StringTable.GetString2(31668), UserId, StringTable.GetString2(31363), LectureId, StringTable.GetString2(31693), Title, StringTable.GetString2(31750), Message, StringTable.GetString2(31779), Jwt, StringTable.GetString2(30195));
             string payload = Crypto.Encrypt_API_Data(paramer);
             payload = payload + StringTable.GetString2(2314) + Convert.ToBase64String(Encoding.UTF8.GetBytes(Crypto.IV));
             request.AddParameter(StringTable.GetString2(30200), payload, ParameterType.RequestBody);
-            request.AddHeader(StringTable.GetString2(1361), DeviceId);
-            request.AddHeader(StringTable.GetString2(27946), ClientKey);
+            request.AddHeader(StringTable.GetString2(1361), Jwt);
+            request.AddHeader(StringTable.GetString2(27946), UserId);
             request.AddHeader(StringTable.GetString2(1171), StringTable.GetString2(1192));
             request.AddHeader(StringTable.GetString2(27910), EmbeddedData.ReadDouble(15504).ToString(StringTable.GetString2(15940)));
             request.AddHeader(StringTable.GetString2(27959), StringTable.GetString2(27986));
@@ -198,9 +198,9 @@ namespace Support
         /// <summary>
         /// The report that a video or its chat ended, sent the same way as GetWholeCourse.
         /// </summary>
-        public static Task<WholeCoursePositiveResponseFromServer> VideoStatus(string ClientKey, string DeviceId, string CourseId, string CourseTitle, string Semester)
+        public static Task<WholeCoursePositiveResponseFromServer> VideoStatus(string UserId, string Jwt, string LectureId, string Message, string Title)
         {
-            return GetWholeCourse(ClientKey, DeviceId, CourseId, CourseTitle, Semester);
+            return GetWholeCourse(UserId, Jwt, LectureId, Message, Title);
         }
 
         //Request For SubjectList Layer 1 i.e. Form ALL POssible Materails of a Perticular Student

@@ -28,11 +28,11 @@ namespace Support
 
 			public string courseCode;
 
-			public string semester;
+			public string subjectId;
 
-			public string batch;
+			public string chatNode;
 
-			public string studentId;
+			public string permission;
 
 			private string baseRoute;
 
@@ -65,11 +65,11 @@ namespace Support
 						StringTable.GetString2(31332),
 						courseCode,
 						StringTable.GetString2(31363),
-						semester,
+						subjectId,
 						StringTable.GetString2(31392),
-						batch,
+						chatNode,
 						StringTable.GetString2(31423),
-						studentId,
+						permission,
 						StringTable.GetString2(30195)
 					});
 					// The body sent is the ciphertext, a separator, then the IV's UTF-8 bytes in

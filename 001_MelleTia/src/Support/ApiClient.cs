@@ -248,16 +248,16 @@ namespace Support
         /// says which. The request runs in CourseDetailsFetcher.
         /// </summary>
         [DebuggerStepThrough]
-        public static Task<BasicData_Course> GetStartTimePermission(string userName, string token, string courseCode, string semester, string batch, string studentId)
+        public static Task<BasicData_Course> GetStartTimePermission(string userName, string token, string courseCode, string subjectId, string chatNode, string permission)
         {
             ApiClient.CourseDetailsFetcher machine = new ApiClient.CourseDetailsFetcher();
             machine.builder = AsyncTaskMethodBuilder<BasicData_Course>.Create();
             machine.userName = userName;
             machine.token = token;
             machine.courseCode = courseCode;
-            machine.semester = semester;
-            machine.batch = batch;
-            machine.studentId = studentId;
+            machine.subjectId = subjectId;
+            machine.chatNode = chatNode;
+            machine.permission = permission;
             machine.state = -1;
             machine.builder.Start<ApiClient.CourseDetailsFetcher>(ref machine);
             return machine.builder.Task;
