@@ -175,7 +175,7 @@ namespace Support
             /// This Function sends the customer feedback data to our cloud.
             /// </summary>
             /// <returns>FeedbackPositiveRespnse</returns>
-            public static async Task<FeedbackPositiveRespnse> Produce_Customer_Feedback(string Feedback, string UserName, string SessionToken)
+            public static async Task<FeedbackPositiveRespnse> Produce_Customer_Feedback(string Feedback, string UserId, string Jwt)
         {
                 string endpoint = "feedback/AddFeedback";
 
@@ -184,7 +184,7 @@ namespace Support
                 var request = new RestRequest(Method.POST);
 
                 string[] parts = {    "{\"requestID\":\"null\",\"token\":\""
-                                         , EscapeJsonValue(UserName)
+                                         , EscapeJsonValue(UserId)
                                          , "\",\"ReqBody\":\""
                                          , EscapeJsonValue(Feedback)
                                          , "\"}" };
@@ -196,9 +196,9 @@ namespace Support
 
                 request.AddParameter("text/plain", payload, ParameterType.RequestBody);
 
-                request.AddHeader("Token", SessionToken);
+                request.AddHeader("Token", Jwt);
 
-                request.AddHeader("UserName", UserName);
+                request.AddHeader("UserName", UserId);
 
                 request.AddHeader("ExpiresAt", " " + FirebaseUserData.authExpiresAt.TotalSeconds);
 

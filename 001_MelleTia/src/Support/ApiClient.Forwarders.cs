@@ -83,9 +83,9 @@ namespace Support
             string formatted = string.Format(StringTable.GetString2(17889), time.Hours, time.Minutes, time.Seconds);
             return formatted;
         }
-        public static async Task<FeedbackPositiveRespnse> SubmitFeedback(string feedback, string userName, string sessionToken)
+        public static async Task<FeedbackPositiveRespnse> SubmitFeedback(string feedback, string userId, string jwt)
         {
-            return await Produce_Customer_Feedback(feedback, userName, sessionToken);
+            return await Produce_Customer_Feedback(feedback, userId, jwt);
         }
         /// <summary>
         /// Sends rated feedback with its answers, through FeedbackWithAnswers.

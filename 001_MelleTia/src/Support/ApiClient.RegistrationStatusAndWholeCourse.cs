@@ -73,7 +73,7 @@ namespace Support
 			}
 		}
 
-		public static async Task<WholeCoursePositiveResponseFromServer> RequestWholeCourse(string AccessToken, string SessionId)
+		public static async Task<WholeCoursePositiveResponseFromServer> RequestWholeCourse(string UserId, string Jwt)
 		{
 			var Endpoint = StringTable.GetString2(33373);
 
@@ -82,15 +82,15 @@ namespace Support
 			var Client = new RestClient(endPoint);
 			var Request = new RestRequest(Method.POST);
 
-			// The access token is wrapped in fixed text, encrypted, then joined with the Base64 of
+			// The user id is wrapped in fixed text, encrypted, then joined with the Base64 of
 			// the IV so the server can decrypt it.
-			var Payload = StringTable.GetString2(30546) + AccessToken + StringTable.GetString2(30195);
+			var Payload = StringTable.GetString2(30546) + UserId + StringTable.GetString2(30195);
 			Payload = Crypto.Encrypt_API_Data(Payload) + StringTable.GetString2(2314) + Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(Crypto.IV));
 
 			Request.AddParameter(StringTable.GetString2(30200), Payload, ParameterType.GetOrPost);
 
-			Request.AddHeader(StringTable.GetString2(1361), SessionId);
-			Request.AddHeader(StringTable.GetString2(27946), AccessToken);
+			Request.AddHeader(StringTable.GetString2(1361), Jwt);
+			Request.AddHeader(StringTable.GetString2(27946), UserId);
 			Request.AddHeader(StringTable.GetString2(27910), EmbeddedData.ReadDouble(16272).ToString(StringTable.GetString2(15940)));
 			Request.AddHeader(StringTable.GetString2(1171), StringTable.GetString2(1192));
 			Request.AddHeader(StringTable.GetString2(27959), StringTable.GetString2(27986));

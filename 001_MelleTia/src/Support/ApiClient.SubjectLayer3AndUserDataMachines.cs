@@ -170,7 +170,7 @@ namespace Support
         {
             public int State;
             public System.Runtime.CompilerServices.AsyncTaskMethodBuilder<MelleTia.Modals.UserDataWithToken> Builder;
-            public string ApiKey;
+            public string Jwt;
             private string endpoint;
             private RestSharp.RestClient client;
             private RestSharp.RestRequest request;
@@ -186,7 +186,7 @@ namespace Support
                     endpoint = StringTable.GetString2(33013);
                     client = new RestSharp.RestClient(ApiClient.BaseUrl + endpoint);
                     request = new RestSharp.RestRequest((RestSharp.Method)EmbeddedData.ReadInt32(16224));
-                    request.AddHeader(StringTable.GetString2(1361), ApiKey);
+                    request.AddHeader(StringTable.GetString2(1361), Jwt);
                     request.AddHeader(StringTable.GetString2(27910), EmbeddedData.ReadDouble(16228).ToString(StringTable.GetString2(15940)));
                     request.AddHeader(StringTable.GetString2(1171), StringTable.GetString2(1192));
                     request.AddHeader(StringTable.GetString2(27959), StringTable.GetString2(27986));

@@ -184,25 +184,25 @@ namespace Support
         }
 
         [DebuggerStepThrough]
-        public static Task<UserDataWithToken> GetUserDataWithToken(string apiKey)
+        public static Task<UserDataWithToken> GetUserDataWithToken(string jwt)
         {
-            // The api key is the only input here. Any token this result carries has to come from
+            // The jwt is the only input here. Any token this result carries has to come from
             // the response, not from the caller.
             ApiClient.UserDataWithTokenMachine machine = new ApiClient.UserDataWithTokenMachine();
             machine.Builder = AsyncTaskMethodBuilder<UserDataWithToken>.Create();
-            machine.ApiKey = apiKey;
+            machine.Jwt = jwt;
             machine.State = EmbeddedData.ReadInt32(7572);
             machine.Builder.Start<ApiClient.UserDataWithTokenMachine>(ref machine);
             return machine.Builder.Task;
         }
 
         [DebuggerStepThrough]
-        public static Task<WholeCoursePositiveResponseFromServer> GetWholeCoursePositive(string accessToken, string sessionId)
+        public static Task<WholeCoursePositiveResponseFromServer> GetWholeCoursePositive(string userId, string jwt)
         {
             ApiClient.WholeCoursePositiveMachine machine = new ApiClient.WholeCoursePositiveMachine();
             machine.Builder = AsyncTaskMethodBuilder<WholeCoursePositiveResponseFromServer>.Create();
-            machine.AccessToken = accessToken;
-            machine.SessionId = sessionId;
+            machine.UserId = userId;
+            machine.Jwt = jwt;
             machine.State = EmbeddedData.ReadInt32(7580);
             machine.Builder.Start<ApiClient.WholeCoursePositiveMachine>(ref machine);
             return machine.Builder.Task;
@@ -324,9 +324,9 @@ namespace Support
         {
             public int State;
             public AsyncTaskMethodBuilder<WholeCoursePositiveResponseFromServer> Builder;
-            public string AccessToken, SessionId;
+            public string UserId, Jwt;
 
-            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => RequestWholeCourse(AccessToken, SessionId));
+            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => RequestWholeCourse(UserId, Jwt));
 
             void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine) { }
         }
