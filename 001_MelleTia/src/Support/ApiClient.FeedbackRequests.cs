@@ -38,29 +38,29 @@ namespace Support
             request.AddHeader(StringTable.GetString2(27910), EmbeddedData.ReadDouble(15116).ToString(StringTable.GetString2(15940)));
             request.AddHeader(StringTable.GetString2(1171), StringTable.GetString2(1192));
             request.AddHeader(StringTable.GetString2(27959), StringTable.GetString2(27986));
-            var l = client.Execute(request);
-            var response = l.Content;
+            var restResponse = client.Execute(request);
+            var response = restResponse.Content;
 
 
             try
             {
-                var k = new FeedbackPositiveRespnse();
+                var result = new FeedbackPositiveRespnse();
                 try
                 {
 
                     response = response.Split((char)EmbeddedData.ReadInt32(15124), (StringSplitOptions)EmbeddedData.ReadInt32(15128)).First();
                     response = Crypto.Decrypt_API_Data(response);
 
-                    k = Newtonsoft.Json.JsonConvert.DeserializeObject<FeedbackPositiveRespnse>(response);
+                    result = Newtonsoft.Json.JsonConvert.DeserializeObject<FeedbackPositiveRespnse>(response);
                 }
                 catch
                 {
-                    var servernegetive = Newtonsoft.Json.JsonConvert.DeserializeObject<ServerNegetiveResponseType1>(response);
-                    k.status = servernegetive.status;
-                    k.message = servernegetive.message;
+                    var errorResponse = Newtonsoft.Json.JsonConvert.DeserializeObject<ServerNegetiveResponseType1>(response);
+                    result.status = errorResponse.status;
+                    result.message = errorResponse.message;
 
                 }
-                return k;
+                return result;
 
 
             }
@@ -122,40 +122,40 @@ namespace Support
             request.AddHeader(StringTable.GetString2(27910), EmbeddedData.ReadDouble(15232).ToString(StringTable.GetString2(15940)));
             request.AddHeader(StringTable.GetString2(1171), StringTable.GetString2(1192));
             request.AddHeader(StringTable.GetString2(27959), StringTable.GetString2(27986));
-            var l = client.Execute(request);
-            var response = l.Content;
+            var restResponse = client.Execute(request);
+            var response = restResponse.Content;
 
 
             try
             {
-                var k = new FeedbackPositiveRespnse();
+                var result = new FeedbackPositiveRespnse();
                 try
                 {
 
                     response = response.Split((char)EmbeddedData.ReadInt32(15240), (StringSplitOptions)EmbeddedData.ReadInt32(15244)).First();
                     response = Crypto.Decrypt_API_Data(response);
 
-                    k = Newtonsoft.Json.JsonConvert.DeserializeObject<FeedbackPositiveRespnse>(response);
+                    result = Newtonsoft.Json.JsonConvert.DeserializeObject<FeedbackPositiveRespnse>(response);
 
-                    if (k.status == StringTable.GetString2(3018))
-                        k.status = StringTable.GetString2(14950);
+                    if (result.status == StringTable.GetString2(3018))
+                        result.status = StringTable.GetString2(14950);
                     else
-                        k.status = StringTable.GetString2(26940);
-                    return k;
+                        result.status = StringTable.GetString2(26940);
+                    return result;
                 }
                 catch
                 {
-                    var servernegetive = Newtonsoft.Json.JsonConvert.DeserializeObject<ServerNegetiveResponseType1>(response);
-                    k.status = servernegetive.status;
-                    k.message = servernegetive.message;
+                    var errorResponse = Newtonsoft.Json.JsonConvert.DeserializeObject<ServerNegetiveResponseType1>(response);
+                    result.status = errorResponse.status;
+                    result.message = errorResponse.message;
 
                 }
 
-                if (k.status == StringTable.GetString2(3018))
-                    k.status = StringTable.GetString2(14950);
+                if (result.status == StringTable.GetString2(3018))
+                    result.status = StringTable.GetString2(14950);
                 else
-                    k.status = StringTable.GetString2(30221);
-                return k;
+                    result.status = StringTable.GetString2(30221);
+                return result;
 
 
             }
