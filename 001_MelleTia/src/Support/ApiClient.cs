@@ -112,8 +112,7 @@ namespace Support
             string json = JsonConvert.SerializeObject(source);
             // Every value must be convertible to TValue. A nested object or array under a scalar
             // TValue makes this call throw.
-            Dictionary<string, TValue> dictionary = JsonConvert.DeserializeObject<Dictionary<string, TValue>>(json);
-            return dictionary;
+            return JsonConvert.DeserializeObject<Dictionary<string, TValue>>(json);
         }
 
         /// <summary>
