@@ -20,7 +20,7 @@ namespace MelleTia
         public static string Password_for_Virtual_Macine_Failed_Msg = "Login is not allowed on a virtual machine.";
         public static string Version_Check_Failed_Message = "The program version could not be checked. Please try again.";
         public static string Internet_Connection_Name_MSG = "No internet connection. Please connect and try again.";
-        public static string No_Gps_frm_Primary_Msg = "A proxy is in use, so the location of this computer cannot be trusted. The program will close.";
+        public static string Proxy_In_Use_Msg = "A proxy is in use, so the location of this computer cannot be trusted. The program will close.";
         public static string Location_not_enabled_Title_Msg = "Location";
         public static string Location_not_enabled_Title_Msg_01 = "Location is turned off. Please turn it on in the settings that open now.";
         public static string Location_not_enabled_Title_Msg_02 = "Your location could not be found. Close the program?";

@@ -775,7 +775,7 @@ namespace MelleTia
             if (Helper.If_Proxy_Available() == true)
             {
                 MessageBoxButton btn = MessageBoxButton.OK;
-                DialogResult Result = MessageBox.Show(Application_Strings.No_Gps_frm_Primary_Msg, "", btn);
+                DialogResult Result = MessageBox.Show(Application_Strings.Proxy_In_Use_Msg, "", btn);
                 Application.Current.Shutdown();
             }
 
