@@ -208,18 +208,18 @@ namespace Support
         }
 
         [DebuggerStepThrough]
-        public static Task<ServerPositiveResponce> GetServerPositiveResponse(string accessToken, string sessionId, string firstArgument, string secondArgument, string thirdArgument, string fourthArgument)
+        public static Task<ServerPositiveResponce> RequestAdmitCard(string accessToken, string sessionId, string courseId, string image, string rollNo, string message)
         {
-            // The four arguments are stored in parameter order. The machine's type is the only
-            // hint at their purpose.
+            // The four arguments are stored in parameter order; AdmitCard reads them as course,
+            // image, roll number and message.
             ApiClient.AdmitCardStateMachine machine = new ApiClient.AdmitCardStateMachine();
             machine.Builder = AsyncTaskMethodBuilder<ServerPositiveResponce>.Create();
             machine.AccessToken = accessToken;
             machine.SessionId = sessionId;
-            machine.FirstArgument = firstArgument;
-            machine.SecondArgument = secondArgument;
-            machine.ThirdArgument = thirdArgument;
-            machine.FourthArgument = fourthArgument;
+            machine.CourseId = courseId;
+            machine.Image = image;
+            machine.RollNo = rollNo;
+            machine.Message = message;
             machine.State = EmbeddedData.ReadInt32(7584);
             machine.Builder.Start<ApiClient.AdmitCardStateMachine>(ref machine);
             return machine.Builder.Task;
@@ -334,9 +334,9 @@ namespace Support
         {
             public int State;
             public AsyncTaskMethodBuilder<ServerPositiveResponce> Builder;
-            public string AccessToken, SessionId, FirstArgument, SecondArgument, ThirdArgument, FourthArgument;
+            public string AccessToken, SessionId, CourseId, Image, RollNo, Message;
 
-            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => AdmitCard(AccessToken, SessionId, FirstArgument, SecondArgument, ThirdArgument, FourthArgument));
+            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => AdmitCard(AccessToken, SessionId, CourseId, Image, RollNo, Message));
 
             void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine) { }
         }
