@@ -80,8 +80,7 @@ namespace Support
         private static string FormatTimeSpan(int seconds)
         {
             TimeSpan time = TimeSpan.FromSeconds(seconds);
-            string formatted = string.Format(StringTable.GetString2(17889), time.Hours, time.Minutes, time.Seconds);
-            return formatted;
+            return string.Format(StringTable.GetString2(17889), time.Hours, time.Minutes, time.Seconds);
         }
         public static async Task<FeedbackPositiveRespnse> SubmitFeedback(string feedback, string userId, string jwt)
         {
