@@ -84,17 +84,17 @@ namespace Support
         }
 
         [DebuggerStepThrough]
-        public static Task<kGetLiveLat_LongResponseWithAUth> GetLiveLatLongWithAuth(string authToken, string clientKey, string fieldValue10, string fieldValue11, string fieldValue12, string fieldValue13, string fieldValue14)
+        public static Task<kGetLiveLat_LongResponseWithAUth> GetLiveLatLongWithAuth(string authToken, string clientKey, string courseId, string streamId, string subjectId, string topicId, string videoId)
         {
             ApiClient.GetLiveLatStateMachine machine = new ApiClient.GetLiveLatStateMachine();
             machine.Builder = AsyncTaskMethodBuilder<kGetLiveLat_LongResponseWithAUth>.Create();
             machine.AuthToken = authToken;
             machine.ClientKey = clientKey;
-            machine.FieldValue10 = fieldValue10;
-            machine.FieldValue11 = fieldValue11;
-            machine.FieldValue12 = fieldValue12;
-            machine.FieldValue13 = fieldValue13;
-            machine.FieldValue14 = fieldValue14;
+            machine.CourseId = courseId;
+            machine.StreamId = streamId;
+            machine.SubjectId = subjectId;
+            machine.TopicId = topicId;
+            machine.VideoId = videoId;
             machine.State = EmbeddedData.ReadInt32(7556);
             machine.Builder.Start<ApiClient.GetLiveLatStateMachine>(ref machine);
             return machine.Builder.Task;
@@ -112,8 +112,7 @@ namespace Support
             string json = JsonConvert.SerializeObject(source);
             // Every value must be convertible to TValue. A nested object or array under a scalar
             // TValue makes this call throw.
-            Dictionary<string, TValue> dictionary = JsonConvert.DeserializeObject<Dictionary<string, TValue>>(json);
-            return dictionary;
+            return JsonConvert.DeserializeObject<Dictionary<string, TValue>>(json);
         }
 
         /// <summary>
@@ -184,43 +183,43 @@ namespace Support
         }
 
         [DebuggerStepThrough]
-        public static Task<UserDataWithToken> GetUserDataWithToken(string apiKey)
+        public static Task<UserDataWithToken> GetUserDataWithToken(string jwt)
         {
-            // The api key is the only input here. Any token this result carries has to come from
+            // The jwt is the only input here. Any token this result carries has to come from
             // the response, not from the caller.
             ApiClient.UserDataWithTokenMachine machine = new ApiClient.UserDataWithTokenMachine();
             machine.Builder = AsyncTaskMethodBuilder<UserDataWithToken>.Create();
-            machine.ApiKey = apiKey;
+            machine.Jwt = jwt;
             machine.State = EmbeddedData.ReadInt32(7572);
             machine.Builder.Start<ApiClient.UserDataWithTokenMachine>(ref machine);
             return machine.Builder.Task;
         }
 
         [DebuggerStepThrough]
-        public static Task<WholeCoursePositiveResponseFromServer> GetWholeCoursePositive(string accessToken, string sessionId)
+        public static Task<WholeCoursePositiveResponseFromServer> GetWholeCoursePositive(string userId, string jwt)
         {
             ApiClient.WholeCoursePositiveMachine machine = new ApiClient.WholeCoursePositiveMachine();
             machine.Builder = AsyncTaskMethodBuilder<WholeCoursePositiveResponseFromServer>.Create();
-            machine.AccessToken = accessToken;
-            machine.SessionId = sessionId;
+            machine.UserId = userId;
+            machine.Jwt = jwt;
             machine.State = EmbeddedData.ReadInt32(7580);
             machine.Builder.Start<ApiClient.WholeCoursePositiveMachine>(ref machine);
             return machine.Builder.Task;
         }
 
         [DebuggerStepThrough]
-        public static Task<ServerPositiveResponce> GetServerPositiveResponse(string accessToken, string sessionId, string firstArgument, string secondArgument, string thirdArgument, string fourthArgument)
+        public static Task<ServerPositiveResponce> RequestAdmitCard(string accessToken, string sessionId, string courseId, string image, string rollNo, string message)
         {
-            // The four arguments are stored in parameter order. The machine's type is the only
-            // hint at their purpose.
+            // The four arguments are stored in parameter order; AdmitCard reads them as course,
+            // image, roll number and message.
             ApiClient.AdmitCardStateMachine machine = new ApiClient.AdmitCardStateMachine();
             machine.Builder = AsyncTaskMethodBuilder<ServerPositiveResponce>.Create();
             machine.AccessToken = accessToken;
             machine.SessionId = sessionId;
-            machine.FirstArgument = firstArgument;
-            machine.SecondArgument = secondArgument;
-            machine.ThirdArgument = thirdArgument;
-            machine.FourthArgument = fourthArgument;
+            machine.CourseId = courseId;
+            machine.Image = image;
+            machine.RollNo = rollNo;
+            machine.Message = message;
             machine.State = EmbeddedData.ReadInt32(7584);
             machine.Builder.Start<ApiClient.AdmitCardStateMachine>(ref machine);
             return machine.Builder.Task;
@@ -248,16 +247,16 @@ namespace Support
         /// says which. The request runs in CourseDetailsFetcher.
         /// </summary>
         [DebuggerStepThrough]
-        public static Task<BasicData_Course> GetStartTimePermission(string userName, string token, string courseCode, string semester, string batch, string studentId)
+        public static Task<BasicData_Course> GetStartTimePermission(string userName, string token, string courseCode, string subjectId, string chatNode, string permission)
         {
             ApiClient.CourseDetailsFetcher machine = new ApiClient.CourseDetailsFetcher();
             machine.builder = AsyncTaskMethodBuilder<BasicData_Course>.Create();
             machine.userName = userName;
             machine.token = token;
             machine.courseCode = courseCode;
-            machine.semester = semester;
-            machine.batch = batch;
-            machine.studentId = studentId;
+            machine.subjectId = subjectId;
+            machine.chatNode = chatNode;
+            machine.permission = permission;
             machine.state = -1;
             machine.builder.Start<ApiClient.CourseDetailsFetcher>(ref machine);
             return machine.builder.Task;
@@ -304,7 +303,7 @@ namespace Support
             public double Latitude, Longitude;
             public LiveClassLocationUpdate LocationUpdate;
 
-            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => LiveLatLangApi(AuthToken, ClientKey, FieldValue10, Latitude, Longitude, FieldValue15, FieldValue16, FieldValue17, FieldValue18, FieldValue5, FieldValue19, LocationUpdate == LiveClassLocationUpdate.In, FieldValue12, FieldValue13, FieldValue14, FieldValue20, FieldValue21));
+            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => LiveLatLongApi(AuthToken, ClientKey, FieldValue10, Latitude, Longitude, FieldValue15, FieldValue16, FieldValue17, FieldValue18, FieldValue5, FieldValue19, LocationUpdate == LiveClassLocationUpdate.In, FieldValue12, FieldValue13, FieldValue14, FieldValue20, FieldValue21));
 
             void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine) { }
         }
@@ -324,9 +323,9 @@ namespace Support
         {
             public int State;
             public AsyncTaskMethodBuilder<WholeCoursePositiveResponseFromServer> Builder;
-            public string AccessToken, SessionId;
+            public string UserId, Jwt;
 
-            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => RequestWholeCourse(AccessToken, SessionId));
+            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => RequestWholeCourse(UserId, Jwt));
 
             void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine) { }
         }
@@ -335,9 +334,9 @@ namespace Support
         {
             public int State;
             public AsyncTaskMethodBuilder<ServerPositiveResponce> Builder;
-            public string AccessToken, SessionId, FirstArgument, SecondArgument, ThirdArgument, FourthArgument;
+            public string AccessToken, SessionId, CourseId, Image, RollNo, Message;
 
-            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => AdmitCard(AccessToken, SessionId, FirstArgument, SecondArgument, ThirdArgument, FourthArgument));
+            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => AdmitCard(AccessToken, SessionId, CourseId, Image, RollNo, Message));
 
             void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine) { }
         }
@@ -363,7 +362,7 @@ namespace Support
             public AsyncTaskMethodBuilder<VersionInfoPositiveResponseFromServer> Builder;
             public string authToken, userId;
 
-            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => CheckMCQBasedOnMinimumVersion());
+            void IAsyncStateMachine.MoveNext() => RunMachine(ref Builder, () => CheckMinimumApplicationVersion());
 
             void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine) { }
         }
