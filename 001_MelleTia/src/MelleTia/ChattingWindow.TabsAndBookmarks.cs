@@ -204,18 +204,18 @@ namespace MelleTia
         public async void Load_Subscribe_Chat()
         {
 
-            if (g.Channel_Info == 1)
+            if (ChannelState.Channel_Info == 1)
             {
                 // Without an active network this branch does nothing at all, and no alert is
                 // shown.
-                if (net.IsAvailableNetworkActive())
+                if (Network.IsAvailableNetworkActive())
                 {
 
 
-                    if (g.Channel_Info == 1)
+                    if (ChannelState.Channel_Info == 1)
                     {
-                        // Assumes nn_channel holds at least one entry whenever Channel_Info is 1.
-                        Channel_Total_Chanel_Info Info = g.nn_channel[0];
+                        // Assumes Channels holds at least one entry whenever Channel_Info is 1.
+                        Channel_Total_Chanel_Info Info = ChannelState.Channels[0];
                         // A channel with no profile or no subscription info counts as having no
                         // primary channel.
                         if (ReferenceEquals(Info.profileuser, null) || ReferenceEquals(Info.subinfos, null))
@@ -223,7 +223,7 @@ namespace MelleTia
 
                             // The alert is shown only when Notify_Primary is set; otherwise the
                             // missing channel goes unreported.
-                            if (g.Notify_Primary)
+                            if (ChannelState.Notify_Primary)
                             {
                                 Alert alert = new Alert("---", "There are no primary/cohort channels present!", "OK!");
                                 alert.ShowDialog();
@@ -243,7 +243,7 @@ namespace MelleTia
             if (Channel_Full_Subscribe_Detail.loaded == 0)
 
                 {
-                    if (g.Notify_Primary)
+                    if (ChannelState.Notify_Primary)
                     {
                         Alert alert = new Alert("---", "There are no primary/cohort channels present!", "OK!");
                         alert.ShowDialog();
@@ -257,10 +257,10 @@ namespace MelleTia
 
         // The channel check in Load_Subscribe_Chat names these. This program has no channels:
         // Channel_Info and loaded stay 0 and Notify_Primary false, so the check shows nothing.
-        private static class g
+        private static class ChannelState
         {
             internal static int Channel_Info = 0;
-            internal static List<Channel_Total_Chanel_Info> nn_channel = new List<Channel_Total_Chanel_Info>();
+            internal static List<Channel_Total_Chanel_Info> Channels = new List<Channel_Total_Chanel_Info>();
             internal static bool Notify_Primary = false;
         }
 
@@ -275,7 +275,7 @@ namespace MelleTia
             internal static int loaded = 0;
         }
 
-        private static class net
+        private static class Network
         {
             internal static bool IsAvailableNetworkActive() => NetworkInterface.GetIsNetworkAvailable();
         }
