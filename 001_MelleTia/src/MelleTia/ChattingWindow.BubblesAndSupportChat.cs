@@ -219,17 +219,17 @@ namespace MelleTia
         }
 
         // The recorded chat's redraw shows text, image and document messages with these.
-        private void VOD_Message_Displayer_Start_0(MessageDisplayerInfo message)
+        private void VOD_Message_Displayer_Start_Text(MessageDisplayerInfo message)
         {
             SendMessageDisplayer(message);
         }
 
-        private void VOD_Message_Displayer_Start_21(MessageDisplayerInfo message)
+        private void VOD_Message_Displayer_Start_Image(MessageDisplayerInfo message)
         {
             SendMessageDisplayerImage(message);
         }
 
-        private void VOD_Message_Displayer_Start_9(MessageDisplayerInfo message)
+        private void VOD_Message_Displayer_Start_Pdf(MessageDisplayerInfo message)
         {
             SendMessageDisplayerPDF(message);
         }

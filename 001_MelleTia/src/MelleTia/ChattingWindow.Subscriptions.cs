@@ -86,15 +86,15 @@ namespace MelleTia
                 }
                 if (type == StringTable.GetString2(3114))
                 {
-                    Dispatcher.Invoke(() => VOD_Message_Displayer_Start_9(message));
+                    Dispatcher.Invoke(() => VOD_Message_Displayer_Start_Pdf(message));
                 }
                 else if (type == StringTable.GetString2(3121))
                 {
-                    Dispatcher.Invoke(() => VOD_Message_Displayer_Start_21(message));
+                    Dispatcher.Invoke(() => VOD_Message_Displayer_Start_Image(message));
                 }
                 else
                 {
-                    Dispatcher.Invoke(() => VOD_Message_Displayer_Start_0(message));
+                    Dispatcher.Invoke(() => VOD_Message_Displayer_Start_Text(message));
                 }
             }
         }
