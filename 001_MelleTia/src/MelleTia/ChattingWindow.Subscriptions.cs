@@ -130,36 +130,36 @@ namespace MelleTia
         }
         #endregion
         #region OTHER HANDLER
-        private DateTimeOffset ParseTimestamp(string date_time_qix)
+        private DateTimeOffset ParseTimestamp(string dateText)
         {
             CultureInfo enUS = CultureInfo.InvariantCulture;
 
             long unixTime;
             // The first 10 characters are tried as Unix seconds first. An input shorter than 10
             // characters goes on to the format checks below.
-            if (date_time_qix.Length >= 10 && long.TryParse(date_time_qix.Substring(0, 10), out unixTime))
+            if (dateText.Length >= 10 && long.TryParse(dateText.Substring(0, 10), out unixTime))
                 return DateTimeOffset.FromUnixTimeSeconds(unixTime);
 
             DateTimeOffset dateTimeOffset;
-            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3132), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1296), out dateTimeOffset))
+            if (DateTimeOffset.TryParseExact(dateText, StringTable.GetString2(3132), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1296), out dateTimeOffset))
                 return dateTimeOffset;
 
-            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3171), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1300), out dateTimeOffset))
+            if (DateTimeOffset.TryParseExact(dateText, StringTable.GetString2(3171), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1300), out dateTimeOffset))
                 return dateTimeOffset;
 
-            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3210), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1304), out dateTimeOffset))
+            if (DateTimeOffset.TryParseExact(dateText, StringTable.GetString2(3210), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1304), out dateTimeOffset))
                 return dateTimeOffset;
 
-            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3247), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1308), out dateTimeOffset))
+            if (DateTimeOffset.TryParseExact(dateText, StringTable.GetString2(3247), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1308), out dateTimeOffset))
                 return dateTimeOffset;
 
-            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3284), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1312), out dateTimeOffset))
+            if (DateTimeOffset.TryParseExact(dateText, StringTable.GetString2(3284), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1312), out dateTimeOffset))
                 return dateTimeOffset;
 
-            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3319), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1316), out dateTimeOffset))
+            if (DateTimeOffset.TryParseExact(dateText, StringTable.GetString2(3319), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1316), out dateTimeOffset))
                 return dateTimeOffset;
 
-            if (DateTimeOffset.TryParse(date_time_qix, out dateTimeOffset))
+            if (DateTimeOffset.TryParse(dateText, out dateTimeOffset))
                 return dateTimeOffset;
 
             // If no format matches, the message is stamped with the current time, so it sorts as
