@@ -43,7 +43,7 @@ namespace MelleTia
             {
                 Message = tempfile,
                 type = Server_Tags.is_pdf,
-                UserID = pendingMessage,
+                UserID = userId,
             });
 
             savePdfFile(tempfile);
@@ -100,7 +100,7 @@ namespace MelleTia
 
                 MessageToSend message_to_send = new MessageToSend()
                 {
-                    id =                pendingMessage,
+                    id =                userId,
                     message = filepath,
                     message_type = Server_Tags.is_pdf,
                     type = Server_Tags.is_private_i,
@@ -136,9 +136,9 @@ namespace MelleTia
                     Document_Dispalyer msgdisplay = new Document_Dispalyer(m);
 
                     msgdisplay.Name = m.Name;
-                    // Messages whose sender id matches pendingMessage are drawn on the right, as
+                    // Messages whose sender id matches userId are drawn on the right, as
                     // the local user's own messages; all others go on the left.
-                    msgdisplay.HorizontalAlignment = m.UserID == pendingMessage ? HorizontalAlignment.Right : HorizontalAlignment.Left;
+                    msgdisplay.HorizontalAlignment = m.UserID == userId ? HorizontalAlignment.Right : HorizontalAlignment.Left;
 
                     int myindex = MessageList.Items.Add(msgdisplay);
                     msgdisplay.savepdfile += openpdffile;
@@ -173,7 +173,7 @@ namespace MelleTia
                 Image_Displayer msgdisplay = new Image_Displayer(m);
 
                 msgdisplay.Name = m.Name;
-                msgdisplay.HorizontalAlignment = m.UserID == pendingMessage ? HorizontalAlignment.Right : HorizontalAlignment.Left;
+                msgdisplay.HorizontalAlignment = m.UserID == userId ? HorizontalAlignment.Right : HorizontalAlignment.Left;
 
 
                 int myindex = MessageList.Items.Add( msgdisplay);
@@ -204,7 +204,7 @@ namespace MelleTia
                 chatmessage msgdisplay = new chatmessage(m);
 
                 msgdisplay.Name = m.Name;
-                msgdisplay.HorizontalAlignment = m.UserID == pendingMessage ? HorizontalAlignment.Right : HorizontalAlignment.Left;
+                msgdisplay.HorizontalAlignment = m.UserID == userId ? HorizontalAlignment.Right : HorizontalAlignment.Left;
 
                 int myindex = MessageList.Items.Add(msgdisplay);
 
@@ -324,7 +324,7 @@ namespace MelleTia
                     {
 
 
-                        id = pendingMessage,
+                        id = userId,
                         message = text,
                         is_active = Modals.Server_Tags.active_message,
                         type = Modals.Server_Tags.is_private_i,

@@ -248,7 +248,7 @@ namespace MelleTia
             {
                 SendMessageAsync(new MessageToSend()
                 {
-                    id = pendingMessage,
+                    id = userId,
                     message = output,
                     is_active = Server_Tags.active_message,
                     name = lastMessageText,

@@ -51,7 +51,7 @@ namespace MelleTia
                     // The message carries the pending message id and the body given to this
                     // holder. The other fields are filled from the owner's current state at send
                     // time.
-                    var message = new MessageToSend() { id = this.Owner.pendingMessage, message = this.messageBody };
+                    var message = new MessageToSend() { id = this.Owner.userId, message = this.messageBody };
                     message.is_active = StringTable.GetString(3594);
                     message.name = this.Owner.lastMessageText;
                     message.type = StringTable.GetString(3027);

@@ -96,7 +96,7 @@ namespace MelleTia
             emailAddress               = StringTable.GetString(4037);
             authToken               = StringTable.GetString(4104);
             lastMessageText               = "";
-            pendingMessage               = "";
+            userId               = "";
             courseId               = "";
             selectedFileName               = "";
             doubtText               = "";
@@ -164,7 +164,7 @@ namespace MelleTia
 
             this.IsVOD               = IsChatOnlyVisible;
 
-            this.pendingMessage               = ID;
+            this.userId               = ID;
             user_unique_doc_name = ID;
 
             // Chat-only mode hides the bookmark, preview, live and composer controls, so the
@@ -312,8 +312,8 @@ namespace MelleTia
             Message.video_id = this.feedbackText;
             try
             {
-                // The lookup and the write below use this user's own record, Node/pendingMessage.
-                var data = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage).OnceSingleAsync<Modals.UpdateChattingStatusMessage>();
+                // The lookup and the write below use this user's own record, Node/userId.
+                var data = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId).OnceSingleAsync<Modals.UpdateChattingStatusMessage>();
 
                 // When no record exists yet, this user's record is cleared and the server timestamp
                 // is set, so a first entry gets its time from the server rather than the local clock.
@@ -325,7 +325,7 @@ namespace MelleTia
 
                         .Child(Node)
 
-                        .Child(this.pendingMessage)
+                        .Child(this.userId)
 
                         .DeleteAsync();
                     Message.timestamp = ServerValue.Timestamp;
@@ -333,7 +333,7 @@ namespace MelleTia
 
                 }
 
-                await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage).PatchAsync(JsonConvert.SerializeObject(Message));
+                await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId).PatchAsync(JsonConvert.SerializeObject(Message));
 
                 var timer = new System.Diagnostics.Stopwatch();
 
@@ -492,7 +492,7 @@ namespace MelleTia
                     {
                         // On failure, one immediate retry is made. If that fails too, the outer
                         // catch handles it.
-                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                (JsonConvert.SerializeObject(outgoingMessage));
                         await Task.Delay(1000);
 
@@ -504,7 +504,7 @@ namespace MelleTia
 
                         await Task.Delay(10);
 
-                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                   (JsonConvert.SerializeObject(outgoingMessage));
                         await Task.Delay(1000);
                     }
@@ -527,7 +527,7 @@ namespace MelleTia
 
                 try
                 {
-                    var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                    var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                                 (JsonConvert.SerializeObject(outgoingMessage));
                     await Task.Delay(1000);
 
@@ -569,7 +569,7 @@ namespace MelleTia
                 {
                     try
                     {
-                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                (JsonConvert.SerializeObject(data_object));
                         await Task.Delay(1000);
 
@@ -581,7 +581,7 @@ namespace MelleTia
 
                         await Task.Delay(10);
 
-                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                   (JsonConvert.SerializeObject(data_object));
                         await Task.Delay(1000);
                     }
@@ -602,7 +602,7 @@ namespace MelleTia
 
                 try
                 {
-                    var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                    var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                                 (JsonConvert.SerializeObject(data_object));
                     await Task.Delay(1000);
 

@@ -38,7 +38,7 @@ namespace MelleTia
             {
                 // Each query is limited to the last 150 matching children. Only snapshots with a
                 // non-null object reach the handlers.
-                messageSubscription = messageClient.Child(avatarUrl).Child(senderId).OrderBy(StringTable.GetString2(3045)).EqualTo(pendingMessage).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnSentMessageAdded);
+                messageSubscription = messageClient.Child(avatarUrl).Child(senderId).OrderBy(StringTable.GetString2(3045)).EqualTo(userId).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnSentMessageAdded);
                 statusSubscription = userClient.Child(avatarUrl).Child(senderId).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnSentMessageChanged);
                 // Failures while subscribing to the chat status are swallowed, so the message
                 // subscriptions above remain active even if this one cannot be set up.
@@ -53,7 +53,7 @@ namespace MelleTia
             }
             else
             {
-                liveLocationSubscription = messageClient.Child(authToken).Child(groupId).OrderBy(StringTable.GetString2(3045)).EqualTo(pendingMessage).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnReceivedMessageAdded);
+                liveLocationSubscription = messageClient.Child(authToken).Child(groupId).OrderBy(StringTable.GetString2(3045)).EqualTo(userId).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnReceivedMessageAdded);
                 feedbackSubscription = userClient.Child(authToken).Child(groupId).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnReceivedMessageChanged);
             }
         }
@@ -184,7 +184,7 @@ namespace MelleTia
         {
             chatmessage msgdisplay = new chatmessage(message);
             msgdisplay.Name = message.Name;
-            msgdisplay.HorizontalAlignment = message.UserID == pendingMessage ? HorizontalAlignment.Right : HorizontalAlignment.Left;
+            msgdisplay.HorizontalAlignment = message.UserID == userId ? HorizontalAlignment.Right : HorizontalAlignment.Left;
             ChatHistoryList.Items.Add(msgdisplay);
             ChatHistoryList.ScrollIntoView(msgdisplay);
         }
@@ -218,9 +218,9 @@ namespace MelleTia
                 DateTimeOffset date = ParseTimestamp(childSnap.Object.date);
                 if (isSameEvent == true)
                 {
-                    // A value of 1 marks the message as coming from pendingMessage's id, which
+                    // A value of 1 marks the message as carrying this user's id (userId), which
                     // lets the displayer colour the user's own messages differently.
-                    feedbackRating = childSnap.Object.id == pendingMessage ? 1 : 0;
+                    feedbackRating = childSnap.Object.id == userId ? 1 : 0;
                     // The time is stored as text in a 12-hour format without AM/PM, so the display
                     // string loses ordering. Sorting goes through GetDisplayerSortTime and
                     // GetMessageSortTime instead.
@@ -257,7 +257,7 @@ namespace MelleTia
                 DateTimeOffset date = ParseTimestamp(childSnap.Object.date);
                 if (isSameEvent == true)
                 {
-                    feedbackRating = childSnap.Object.id == pendingMessage ? 1 : 0;
+                    feedbackRating = childSnap.Object.id == userId ? 1 : 0;
                     MessageDisplayerInfo graph = new MessageDisplayerInfo() { UserID = childSnap.Object.id, UserName = childSnap.Object.name, Message = childSnap.Object.message, ColorAlter = feedbackRating, UserImage = "", date = date.ToString("yyyy/M/d h:m:s"), Name = name, type = childSnap.Object.message_type };
 
                     Dispatcher.InvokeAsync(() => displayedMessages.Add(graph));

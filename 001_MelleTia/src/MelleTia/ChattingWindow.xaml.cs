@@ -34,7 +34,7 @@ namespace MelleTia
         string emailAddress = StringTable.GetString2(4037);
         string authToken = StringTable.GetString2(4104);
         string lastMessageText = "";
-        string pendingMessage = "";
+        string userId = "";
         string courseId = "";
         string selectedFileName = "";
         string feedbackText = "";
