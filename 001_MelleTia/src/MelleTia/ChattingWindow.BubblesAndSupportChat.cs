@@ -105,7 +105,7 @@ namespace MelleTia
                     message_type = Server_Tags.is_pdf,
                     type = Server_Tags.is_private_i,
                     is_active = APIURL.concharsa,
-                    name = lastMessageText,
+                    name = userName,
                     date = DateTimeOffset.UtcNow.AddHours(5).AddMinutes(30).ToUnixTimeSeconds().ToString().Substring(0, 10),
                     profile_picture = bookmarkLabel,
                     erp_token = courseName
@@ -330,7 +330,7 @@ namespace MelleTia
                         type = Modals.Server_Tags.is_private_i,
                         message_type = Modals.Server_Tags.is_text,
 
-                        name = lastMessageText,
+                        name = userName,
                         profile_picture = bookmarkLabel,
                         erp_token = courseName
                     };

@@ -251,7 +251,7 @@ namespace MelleTia
                     id = userId,
                     message = output,
                     is_active = Server_Tags.active_message,
-                    name = lastMessageText,
+                    name = userName,
                     type = Server_Tags.is_private_i,
                     message_type = Server_Tags.is_image,
                     date = DateTimeOffset.UtcNow.AddHours(5).AddMinutes(30).ToUnixTimeSeconds().ToString().Substring(0, 10),
@@ -328,7 +328,7 @@ namespace MelleTia
                 var contents = new UpdateChattingStatusMessage()
                 {
                     erp_token = courseName,
-                    name = lastMessageText,
+                    name = userName,
                     online = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString(),
                     profile_picture = "",
                     type = "leave",

@@ -53,7 +53,7 @@ namespace MelleTia
                     // time.
                     var message = new MessageToSend() { id = this.Owner.userId, message = this.messageBody };
                     message.is_active = StringTable.GetString(3594);
-                    message.name = this.Owner.lastMessageText;
+                    message.name = this.Owner.userName;
                     message.type = StringTable.GetString(3027);
                     message.message_type = StringTable.GetString(3114);
                     // The time is shifted by +5:30 from UTC before conversion, so the stored value

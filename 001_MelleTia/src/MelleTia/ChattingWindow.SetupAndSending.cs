@@ -70,12 +70,12 @@ namespace MelleTia
         {
             try
             {
-                Task<FirebaseAuthLink> signInTask = authProvider.SignInWithEmailAndPasswordAsync(statusMessage, recipientId);
+                Task<FirebaseAuthLink> signInTask = authProvider.SignInWithEmailAndPasswordAsync(userEmail, signInPassword);
                 authLink = signInTask.Result;
             }
             catch (Exception)
             {
-                Task<FirebaseAuthLink> registerTask = authProvider.CreateUserWithEmailAndPasswordAsync(statusMessage, recipientId, lastMessageText, false);
+                Task<FirebaseAuthLink> registerTask = authProvider.CreateUserWithEmailAndPasswordAsync(userEmail, signInPassword, userName, false);
                 authLink = registerTask.Result;
             }
         }
@@ -95,7 +95,7 @@ namespace MelleTia
             displayName               = StringTable.GetString(4012);
             emailAddress               = StringTable.GetString(4037);
             authToken               = StringTable.GetString(4104);
-            lastMessageText               = "";
+            userName               = "";
             userId               = "";
             courseId               = "";
             selectedFileName               = "";
@@ -106,8 +106,8 @@ namespace MelleTia
             IsMessageDisplayingStarted = false;
             bookmarkLabel               = "";
             defaultMessage               = StringTable.GetString(4144);
-            statusMessage               = "";
-            recipientId               = StringTable.GetString(3960);
+            userEmail               = "";
+            signInPassword               = StringTable.GetString(3960);
             refreshTimer               = new DispatcherTimer();
             pendingMessages       = new List<Modals.MessageDisplayerInfo>();
             displayedMessages       = new List<Modals.MessageDisplayerInfo>();
@@ -140,8 +140,8 @@ namespace MelleTia
             InitializeComponent();
             syncWorker = new BackgroundWorker();
             syncWorker.DoWork += MessageWorker_DoWork;
-            this.lastMessageText               = Name;
-            this.statusMessage               = User_Email_ID;
+            this.userName               = Name;
+            this.userEmail               = User_Email_ID;
             this.feedbackData               = Feedback_Data;
             this.searchText               = videos_type;
             this.courseId               = course_id;
@@ -235,7 +235,7 @@ namespace MelleTia
             this.UpdateStatus(new Modals.UpdateChattingStatusMessage()
             {
                 erp_token = this.courseName,
-                name = this.lastMessageText,
+                name = this.userName,
                 online = "true",
                 profile_picture = "",
                 type = "enter",
@@ -296,7 +296,7 @@ namespace MelleTia
             // These fields are always overwritten with this control's own values, whatever the
             // caller put in them.
             Message.online = "true";
-            Message.name = this.lastMessageText;
+            Message.name = this.userName;
             Message.erp_token = this.courseName;
 
             // A pending bookmark time is consumed once and cleared, so only the next status update
@@ -385,7 +385,7 @@ namespace MelleTia
             }
             else
             {
-                Modals.MessageDisplayerInfo send_message_info = new Modals.MessageDisplayerInfo() { UserName = lastMessageText, Message = MessageComposer.Text.Trim(), ColorAlter = this.feedbackRating, UserImage = "" };
+                Modals.MessageDisplayerInfo send_message_info = new Modals.MessageDisplayerInfo() { UserName = userName, Message = MessageComposer.Text.Trim(), ColorAlter = this.feedbackRating, UserImage = "" };
                 // RunWorkerAsync throws InvalidOperationException if the worker is still busy with
                 // the previous send.
                 syncWorker.RunWorkerAsync(send_message_info);

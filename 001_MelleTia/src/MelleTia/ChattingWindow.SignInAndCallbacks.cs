@@ -27,13 +27,13 @@ namespace MelleTia
                 {
                     // .Result blocks the calling thread until sign-in completes; any failure, not
                     // only a missing account, falls through to account creation.
-                    authLink = authProvider.SignInWithEmailAndPasswordAsync(statusMessage, recipientId).Result;
+                    authLink = authProvider.SignInWithEmailAndPasswordAsync(userEmail, signInPassword).Result;
                 }
                 catch (Exception)
                 {
                     // If creation also throws, the exception propagates and isDoubtOpen stays
                     // false, so the next call retries the full sign-in.
-                    authLink = authProvider.CreateUserWithEmailAndPasswordAsync(statusMessage, recipientId, lastMessageText, false).Result;
+                    authLink = authProvider.CreateUserWithEmailAndPasswordAsync(userEmail, signInPassword, userName, false).Result;
                 }
                 isDoubtOpen = true;
 

@@ -57,7 +57,7 @@ namespace MelleTia
                         id = userId,
                         message = displayerInfo.Message,
                         is_active = StringTable.GetString2(3594),
-                        name = lastMessageText,
+                        name = userName,
                         message_type = StringTable.GetString2(24451),
                         type = StringTable.GetString2(3027),
                         date = string.Format(StringTable.GetString2(24460), DateTime.Now),

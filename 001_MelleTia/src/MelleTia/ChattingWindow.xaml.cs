@@ -24,7 +24,7 @@ namespace MelleTia
         /// </summary>
         string chatRoomKey = StringTable.GetString2(3949);
         /// <summary>
-        /// senderId, groupId and recipientId all read the same string entry, so all three start out
+        /// senderId, groupId and signInPassword all read the same string entry, so all three start out
         /// equal until something reassigns them.
         /// </summary>
         string senderId = StringTable.GetString2(3960);
@@ -33,7 +33,7 @@ namespace MelleTia
         string displayName = StringTable.GetString2(4012);
         string emailAddress = StringTable.GetString2(4037);
         string authToken = StringTable.GetString2(4104);
-        string lastMessageText = "";
+        string userName = "";
         string userId = "";
         string courseId = "";
         string selectedFileName = "";
@@ -47,8 +47,8 @@ namespace MelleTia
         public bool IsMessageDisplayingStarted = EmbeddedData.ReadInt32(1704) != 0;
         string bookmarkLabel = "";
         string defaultMessage = StringTable.GetString2(4144);
-        string statusMessage = "";
-        string recipientId = StringTable.GetString2(3960);
+        string userEmail = "";
+        string signInPassword = StringTable.GetString2(3960);
 
         /// <summary>
         /// LoadSubscribeChat disposes every subscription before it subscribes again, so an old
