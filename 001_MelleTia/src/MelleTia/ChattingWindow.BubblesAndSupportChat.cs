@@ -107,8 +107,8 @@ namespace MelleTia
                     is_active = APIURL.concharsa,
                     name = userName,
                     date = DateTimeOffset.UtcNow.AddHours(5).AddMinutes(30).ToUnixTimeSeconds().ToString().Substring(0, 10),
-                    profile_picture = bookmarkLabel,
-                    erp_token = courseName
+                    profile_picture = profilePicture,
+                    erp_token = erpToken
                 };
                 SendMessageAsync(message_to_send);
 
@@ -331,8 +331,8 @@ namespace MelleTia
                         message_type = Modals.Server_Tags.is_text,
 
                         name = userName,
-                        profile_picture = bookmarkLabel,
-                        erp_token = courseName
+                        profile_picture = profilePicture,
+                        erp_token = erpToken
                     };
                 to_be_sent.date = DateTimeOffset.UtcNow.AddHours(5).AddMinutes(30).ToUnixTimeSeconds().ToString().Substring(0, 10);
 

@@ -255,8 +255,8 @@ namespace MelleTia
                     type = Server_Tags.is_private_i,
                     message_type = Server_Tags.is_image,
                     date = DateTimeOffset.UtcNow.AddHours(5).AddMinutes(30).ToUnixTimeSeconds().ToString().Substring(0, 10),
-                    profile_picture = bookmarkLabel,
-                    erp_token = courseName
+                    profile_picture = profilePicture,
+                    erp_token = erpToken
                 });
             }
             catch (Exception ex)
@@ -327,7 +327,7 @@ namespace MelleTia
             {
                 var contents = new UpdateChattingStatusMessage()
                 {
-                    erp_token = courseName,
+                    erp_token = erpToken,
                     name = userName,
                     online = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString(),
                     profile_picture = "",

@@ -60,8 +60,8 @@ namespace MelleTia
                     // is not a true Unix time. Substring(0, 10) expects at least ten digits, for
                     // example 1700000000, and throws on a shorter string.
                     message.date = DateTimeOffset.UtcNow.AddHours(5).AddMinutes(30).ToUnixTimeSeconds().ToString().Substring(0, 10);
-                    message.profile_picture = this.Owner.bookmarkLabel;
-                    message.erp_token = this.Owner.courseName;
+                    message.profile_picture = this.Owner.profilePicture;
+                    message.erp_token = this.Owner.erpToken;
 
                     // Send the message !
                     this.Owner.SendMessageAsync(message);

@@ -101,10 +101,10 @@ namespace MelleTia
             selectedFileName               = "";
             doubtText               = "";
             feedbackText               = "";
-            courseName               = StringTable.GetString(4131);
+            erpToken               = StringTable.GetString(4131);
 
             IsMessageDisplayingStarted = false;
-            bookmarkLabel               = "";
+            profilePicture               = "";
             defaultMessage               = StringTable.GetString(4144);
             userEmail               = "";
             signInPassword               = StringTable.GetString(3960);
@@ -150,10 +150,10 @@ namespace MelleTia
             this.doubtText               = topic_id;
             this.lastChatId               = mediaId;
             AddFileBorder.Visibility = System.Windows.Visibility.Collapsed;
-            // A blank ERP token keeps the default courseName from the string table.
+            // A blank ERP token keeps the default erpToken from the string table.
             if (!String.IsNullOrWhiteSpace(ERP_Token))
             {
-                this.courseName               = ERP_Token;
+                this.erpToken               = ERP_Token;
             }
             this.groupId               = VOD_Node;
             // A blank live node keeps the default senderId.
@@ -234,7 +234,7 @@ namespace MelleTia
 
             this.UpdateStatus(new Modals.UpdateChattingStatusMessage()
             {
-                erp_token = this.courseName,
+                erp_token = this.erpToken,
                 name = this.userName,
                 online = "true",
                 profile_picture = "",
@@ -297,7 +297,7 @@ namespace MelleTia
             // caller put in them.
             Message.online = "true";
             Message.name = this.userName;
-            Message.erp_token = this.courseName;
+            Message.erp_token = this.erpToken;
 
             // A pending bookmark time is consumed once and cleared, so only the next status update
             // carries it.
@@ -434,7 +434,7 @@ namespace MelleTia
                 Message_Script.UserName = passed_info.UserName;
 
 
-                Message_Script.erp_token = this.courseName;
+                Message_Script.erp_token = this.erpToken;
 
                 try
                 {

@@ -62,7 +62,7 @@ namespace MelleTia
                         type = StringTable.GetString2(3027),
                         date = string.Format(StringTable.GetString2(24460), DateTime.Now),
                         profile_picture = displayerInfo.UserImage,
-                        erp_token = courseName,
+                        erp_token = erpToken,
                         course_id = displayerInfo.course_id,
                         subject_id = displayerInfo.subject_id,
                         topic_id = displayerInfo.topic_id,

@@ -39,13 +39,13 @@ namespace MelleTia
         string selectedFileName = "";
         string feedbackText = "";
         string doubtText = "";
-        string courseName = StringTable.GetString2(4131);
+        string erpToken = StringTable.GetString2(4131);
         /// <summary>
         /// Every flag below is true only when its stored integer is nonzero, so any nonzero value
         /// reads as true.
         /// </summary>
         public bool IsMessageDisplayingStarted = EmbeddedData.ReadInt32(1704) != 0;
-        string bookmarkLabel = "";
+        string profilePicture = "";
         string defaultMessage = StringTable.GetString2(4144);
         string userEmail = "";
         string signInPassword = StringTable.GetString2(3960);
