@@ -333,9 +333,9 @@ namespace MelleTia
                     profile_picture = "",
                     type = "leave",
                     course_id = courseId,
-                    subject_id = selectedFileName,
-                    topic_id = doubtText,
-                    video_id = feedbackText
+                    subject_id = subjectId,
+                    topic_id = topicId,
+                    video_id = videoId
                 };
 
                 // Not awaited here, so unloading goes on before the update finishes.

@@ -98,9 +98,9 @@ namespace MelleTia
             userName               = "";
             userId               = "";
             courseId               = "";
-            selectedFileName               = "";
-            doubtText               = "";
-            feedbackText               = "";
+            subjectId               = "";
+            topicId               = "";
+            videoId               = "";
             erpToken               = StringTable.GetString(4131);
 
             IsMessageDisplayingStarted = false;
@@ -145,9 +145,9 @@ namespace MelleTia
             this.feedbackData               = Feedback_Data;
             this.searchText               = videos_type;
             this.courseId               = course_id;
-            this.selectedFileName               = subject_id;
-            this.feedbackText               = video_id;
-            this.doubtText               = topic_id;
+            this.subjectId               = subject_id;
+            this.videoId               = video_id;
+            this.topicId               = topic_id;
             this.lastChatId               = mediaId;
             AddFileBorder.Visibility = System.Windows.Visibility.Collapsed;
             // A blank ERP token keeps the default erpToken from the string table.
@@ -241,9 +241,9 @@ namespace MelleTia
                 type = "enter",
 
                 course_id = this.courseId,
-                subject_id = this.selectedFileName,
-                topic_id = this.doubtText,
-                video_id = this.feedbackText
+                subject_id = this.subjectId,
+                topic_id = this.topicId,
+                video_id = this.videoId
             });
 
             LoadSubscribeChat();
@@ -307,9 +307,9 @@ namespace MelleTia
                 Clicked_Bookmark_Time = "";
             }
             Message.course_id = this.courseId;
-            Message.subject_id = this.selectedFileName;
-            Message.topic_id = this.doubtText;
-            Message.video_id = this.feedbackText;
+            Message.subject_id = this.subjectId;
+            Message.topic_id = this.topicId;
+            Message.video_id = this.videoId;
             try
             {
                 // The lookup and the write below use this user's own record, Node/userId.

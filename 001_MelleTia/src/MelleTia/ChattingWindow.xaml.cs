@@ -36,9 +36,9 @@ namespace MelleTia
         string userName = "";
         string userId = "";
         string courseId = "";
-        string selectedFileName = "";
-        string feedbackText = "";
-        string doubtText = "";
+        string subjectId = "";
+        string videoId = "";
+        string topicId = "";
         string erpToken = StringTable.GetString2(4131);
         /// <summary>
         /// Every flag below is true only when its stored integer is nonzero, so any nonzero value
