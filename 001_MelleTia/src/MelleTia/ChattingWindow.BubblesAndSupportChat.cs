@@ -455,7 +455,7 @@ namespace MelleTia
                         {
 
                           // This always evaluates to true.
-                          isNotificationsOn =  Convert.ToBoolean(Convert.ToInt32("1"));
+                          sendLeaveOnUnload =  Convert.ToBoolean(Convert.ToInt32("1"));
 
                             handlerTyping?.Invoke(this, EventArgs.Empty);
 

@@ -323,7 +323,7 @@ namespace MelleTia
         {
             // The leave status is sent only after an entry landed (OnDisconnect); type "leave" with
             // the current Unix time in milliseconds marks when the user left.
-            if (isNotificationsOn)
+            if (sendLeaveOnUnload)
             {
                 var contents = new UpdateChattingStatusMessage()
                 {
@@ -349,7 +349,7 @@ namespace MelleTia
         /// </summary>
         private void OnDisconnect(UpdateChattingStatusMessage Message)
         {
-            isNotificationsOn = Message.type != "leave";
+            sendLeaveOnUnload = Message.type != "leave";
         }
 
         private void Dispose_Subscribers()

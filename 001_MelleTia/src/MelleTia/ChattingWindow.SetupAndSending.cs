@@ -44,18 +44,18 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// Stored in isLiveTracking. The constructor sets it from IsChatOnlyVisible, and
+        /// Stored in isVOD. The constructor sets it from IsChatOnlyVisible, and
         /// UserControl_Loaded uses it to choose between the bookmark and live views.
         /// </summary>
         public bool IsVOD
         {
             get
             {
-                return isLiveTracking;
+                return isVOD;
             }
             set
             {
-                isLiveTracking = value;
+                isVOD = value;
             }
         }
         public event EventHandler Popup_Shown;
@@ -126,14 +126,14 @@ namespace MelleTia
             messagesLock = new object();
             stateLock = new object();
             liveLatLong = new Modals.kGetLiveLat_LongData();
-            isLiveTracking = false;
-            isDoubtOpen = false;
+            isVOD = false;
+            isSignedIn = false;
             outgoingMessage = new Modals.MessageToSend();
-            feedbackRating = 10000;
+            colorAlter = 10000;
             Clicked_Bookmark_Time = "";
             ToMinimize = false;
             isSoundEnabled = false;
-            isNotificationsOn = false;
+            sendLeaveOnUnload = false;
             feedback_visible = false;
             feedback_submitted = false;
             feedback_skipped = false;
@@ -385,7 +385,7 @@ namespace MelleTia
             }
             else
             {
-                Modals.MessageDisplayerInfo send_message_info = new Modals.MessageDisplayerInfo() { UserName = userName, Message = MessageComposer.Text.Trim(), ColorAlter = this.feedbackRating, UserImage = "" };
+                Modals.MessageDisplayerInfo send_message_info = new Modals.MessageDisplayerInfo() { UserName = userName, Message = MessageComposer.Text.Trim(), ColorAlter = this.colorAlter, UserImage = "" };
                 // RunWorkerAsync throws InvalidOperationException if the worker is still busy with
                 // the previous send.
                 syncWorker.RunWorkerAsync(send_message_info);

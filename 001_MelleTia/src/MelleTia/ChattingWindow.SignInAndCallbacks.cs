@@ -16,12 +16,12 @@ namespace MelleTia
     {
 
         /// <summary>
-        /// First call signs in (creating the account if sign-in throws) and sets isDoubtOpen; every
+        /// First call signs in (creating the account if sign-in throws) and sets isSignedIn; every
         /// later call only refreshes the existing authLink.
         /// </summary>
         private async Task<string> Login_or_Refresh_Auth()
         {
-            if (isDoubtOpen == false)
+            if (isSignedIn == false)
             {
                 try
                 {
@@ -31,11 +31,11 @@ namespace MelleTia
                 }
                 catch (Exception)
                 {
-                    // If creation also throws, the exception propagates and isDoubtOpen stays
+                    // If creation also throws, the exception propagates and isSignedIn stays
                     // false, so the next call retries the full sign-in.
                     authLink = authProvider.CreateUserWithEmailAndPasswordAsync(userEmail, signInPassword, userName, false).Result;
                 }
-                isDoubtOpen = true;
+                isSignedIn = true;
 
                 return authLink.FirebaseToken;
             }

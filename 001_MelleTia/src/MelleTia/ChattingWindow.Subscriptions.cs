@@ -220,11 +220,11 @@ namespace MelleTia
                 {
                     // A value of 1 marks the message as carrying this user's id (userId), which
                     // lets the displayer colour the user's own messages differently.
-                    feedbackRating = childSnap.Object.id == userId ? 1 : 0;
+                    colorAlter = childSnap.Object.id == userId ? 1 : 0;
                     // The time is stored as text in a 12-hour format without AM/PM, so the display
                     // string loses ordering. Sorting goes through GetDisplayerSortTime and
                     // GetMessageSortTime instead.
-                    MessageDisplayerInfo graph = new MessageDisplayerInfo() { UserID = childSnap.Object.id, UserName = childSnap.Object.name, Message = childSnap.Object.message, ColorAlter = feedbackRating, UserImage = "", date = date.ToString("yyyy/M/d h:m:s"), Name = name, type = childSnap.Object.message_type };
+                    MessageDisplayerInfo graph = new MessageDisplayerInfo() { UserID = childSnap.Object.id, UserName = childSnap.Object.name, Message = childSnap.Object.message, ColorAlter = colorAlter, UserImage = "", date = date.ToString("yyyy/M/d h:m:s"), Name = name, type = childSnap.Object.message_type };
 
                     // The list is sorted and replaced by the redraw tick on the UI thread, so the
                     // message joins it there.
@@ -257,8 +257,8 @@ namespace MelleTia
                 DateTimeOffset date = ParseTimestamp(childSnap.Object.date);
                 if (isSameEvent == true)
                 {
-                    feedbackRating = childSnap.Object.id == userId ? 1 : 0;
-                    MessageDisplayerInfo graph = new MessageDisplayerInfo() { UserID = childSnap.Object.id, UserName = childSnap.Object.name, Message = childSnap.Object.message, ColorAlter = feedbackRating, UserImage = "", date = date.ToString("yyyy/M/d h:m:s"), Name = name, type = childSnap.Object.message_type };
+                    colorAlter = childSnap.Object.id == userId ? 1 : 0;
+                    MessageDisplayerInfo graph = new MessageDisplayerInfo() { UserID = childSnap.Object.id, UserName = childSnap.Object.name, Message = childSnap.Object.message, ColorAlter = colorAlter, UserImage = "", date = date.ToString("yyyy/M/d h:m:s"), Name = name, type = childSnap.Object.message_type };
 
                     Dispatcher.InvokeAsync(() => displayedMessages.Add(graph));
                     lock (messagesLock)

@@ -96,10 +96,10 @@ namespace MelleTia
         private object stateLock = new object();
 
         private kGetLiveLat_LongData liveLatLong = new kGetLiveLat_LongData();
-        bool isLiveTracking = EmbeddedData.ReadInt32(1736) != 0;
-        bool isDoubtOpen = EmbeddedData.ReadInt32(1740) != 0;
+        bool isVOD = EmbeddedData.ReadInt32(1736) != 0;
+        bool isSignedIn = EmbeddedData.ReadInt32(1740) != 0;
         MessageToSend outgoingMessage = new MessageToSend();
-        private int feedbackRating = EmbeddedData.ReadInt32(1744);
+        private int colorAlter = EmbeddedData.ReadInt32(1744);
 
         MelleTia.Controls.Feedback_Module feedbackModule;
         Modals.Feedback_Data feedbackData;
@@ -147,7 +147,7 @@ namespace MelleTia
 
         #endregion
 
-        bool isNotificationsOn = EmbeddedData.ReadInt32(1756) != 0;
+        bool sendLeaveOnUnload = EmbeddedData.ReadInt32(1756) != 0;
 
         private event EventHandler handlerStatusChanged;
         private event EventHandler handlerDoubtOpened;
