@@ -454,8 +454,7 @@ namespace MelleTia
 
                         {
 
-                          // This always evaluates to true.
-                          sendLeaveOnUnload =  Convert.ToBoolean(Convert.ToInt32("1"));
+                          sendLeaveOnUnload =  true;
 
                             handlerTyping?.Invoke(this, EventArgs.Empty);
 
