@@ -293,14 +293,14 @@ namespace MelleTia
         private void DoubtYesButton_Click(object sender, RoutedEventArgs e)
         {
             RowPopup.Height = new GridLength(0);
-            handlerDoubtOpened?.Invoke(this, EventArgs.Empty);
+            playVideoHandler?.Invoke(this, EventArgs.Empty);
             statusYes?.Invoke(this, e);
         }
 
         private void DoubtNoButton_Click(object sender, RoutedEventArgs e)
         {
             RowPopup.Height = new GridLength(0);
-            handlerDoubtOpened?.Invoke(this, EventArgs.Empty);
+            playVideoHandler?.Invoke(this, EventArgs.Empty);
             StatusNo?.Invoke(this, e);
         }
 

@@ -200,12 +200,12 @@ namespace MelleTia
                 if (string.IsNullOrWhiteSpace(status.Object))
                 {
                     RowPopup.Height = new GridLength(0);
-                    handlerDoubtOpened?.Invoke(this, EventArgs.Empty);
+                    playVideoHandler?.Invoke(this, EventArgs.Empty);
                     return;
                 }
                 new ColorStateMachine() { Owner = this, PanelColor = Colors.White, StatusText = status.Object, TextColor = Color.FromRgb(0x15, 0x2C, 0x65) }.ApplyStyles();
                 SetPopupRowHeight();
-                handlerStatusChanged?.Invoke(this, EventArgs.Empty);
+                pauseVideoHandler?.Invoke(this, EventArgs.Empty);
             });
         }
         private void HandleLiveMessage(FirebaseObject<MessageToSend> childSnap)
@@ -277,18 +277,18 @@ namespace MelleTia
         }
         #endregion
         /// <summary>
-        /// Pause_Video and Play_Video forward subscribers to handlerStatusChanged and
-        /// handlerDoubtOpened. Whatever raises those delegates decides when these events fire.
+        /// Pause_Video and Play_Video forward subscribers to pauseVideoHandler and
+        /// playVideoHandler. Whatever raises those delegates decides when these events fire.
         /// </summary>
         public event EventHandler Pause_Video
         {
-            add { handlerStatusChanged += value; }
-            remove { handlerStatusChanged -= value; }
+            add { pauseVideoHandler += value; }
+            remove { pauseVideoHandler -= value; }
         }
         public event EventHandler Play_Video
         {
-            add { handlerDoubtOpened += value; }
-            remove { handlerDoubtOpened -= value; }
+            add { playVideoHandler += value; }
+            remove { playVideoHandler -= value; }
         }
     }
 }

@@ -149,8 +149,8 @@ namespace MelleTia
 
         bool sendLeaveOnUnload = EmbeddedData.ReadInt32(1756) != 0;
 
-        private event EventHandler handlerStatusChanged;
-        private event EventHandler handlerDoubtOpened;
+        private event EventHandler pauseVideoHandler;
+        private event EventHandler playVideoHandler;
 
         #region FeedBack Variables
 
