@@ -19,8 +19,8 @@ namespace MelleTia
                 Time = Bookmark_Time.ToString();
                 // The players give seconds such as "123.45"; the part before the first '.' is the
                 // whole seconds shown.
-                string[] colors = Time.Split('.');
-                var tme = int.Parse(colors[0]);
+                string[] parts = Time.Split('.');
+                var tme = int.Parse(parts[0]);
                 this.TimeLabel.Content = timesec(Convert.ToInt32(tme));
             }
         }
