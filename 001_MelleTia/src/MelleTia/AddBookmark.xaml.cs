@@ -16,12 +16,12 @@ namespace MelleTia
                 if (Bookmark_Time == "")
                     return;
 
-                Time = Bookmark_Time.ToString();
+                Time = Bookmark_Time;
                 // The players give seconds such as "123.45"; the part before the first '.' is the
                 // whole seconds shown.
                 string[] parts = Time.Split('.');
                 var tme = int.Parse(parts[0]);
-                this.TimeLabel.Content = timesec(Convert.ToInt32(tme));
+                this.TimeLabel.Content = timesec(tme);
             }
         }
 

@@ -39,7 +39,7 @@ namespace MelleTia
             else
             {
                 var time2 = int.Parse(Test[0]);
-                this.TimeLabel.Content = "Time: " + convertTime(Convert.ToInt32(time2));
+                this.TimeLabel.Content = "Time: " + convertTime(time2);
             }
             this.InfoLabel.Content = BookmarkInfo;
 
