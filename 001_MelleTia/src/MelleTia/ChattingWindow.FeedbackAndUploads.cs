@@ -31,8 +31,8 @@ namespace MelleTia
 
         public event EventHandler Restrict_Video_Play
         {
-            add { handlerVideoEnded += value; }
-            remove { handlerVideoEnded -= value; }
+            add { restrictVideoPlayHandler += value; }
+            remove { restrictVideoPlayHandler -= value; }
         }
 
         /// <summary>Opens the feedback form with its skip button.</summary>
@@ -52,7 +52,7 @@ namespace MelleTia
             if (feedbackModule.Submitted == false)
             {
                 if (hide_Skip_Button) feedbackModule.Hide_Skip(); else feedbackModule.Show_Skip();
-                handlerVideoEnded?.Invoke(this, null);
+                restrictVideoPlayHandler?.Invoke(this, null);
                 // Reuses the click handler to open the form; both arguments are null, so it must
                 // not read sender or e.
                 feedback_popup_MouseDown(null, null);
@@ -80,7 +80,7 @@ namespace MelleTia
             this.feedback_visible = true;
             // Raised here as well as in Show_Feedback, so a direct click on the form also stops
             // playback; subscribers may get it twice when Show_Feedback opens the form.
-            handlerVideoEnded?.Invoke(this, null);
+            restrictVideoPlayHandler?.Invoke(this, null);
         }
         private void Con_SubmitFeedback(object sender, EventArgs e)
         {

@@ -162,7 +162,7 @@ namespace MelleTia
 
         private event EventHandler feedbackSubmitHandler;
         private event EventHandler feedbackSkipHandler;
-        private event EventHandler handlerVideoEnded;
+        private event EventHandler restrictVideoPlayHandler;
         private event EventHandler handlerVideoPaused;
         private event EventHandler handlerVideoResumed;
 
