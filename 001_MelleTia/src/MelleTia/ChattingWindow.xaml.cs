@@ -24,7 +24,7 @@ namespace MelleTia
         /// </summary>
         string chatRoomKey = StringTable.GetString2(3949);
         /// <summary>
-        /// senderId, groupId and recipientId all read the same string entry, so all three start out
+        /// senderId, groupId and signInPassword all read the same string entry, so all three start out
         /// equal until something reassigns them.
         /// </summary>
         string senderId = StringTable.GetString2(3960);
@@ -33,22 +33,22 @@ namespace MelleTia
         string displayName = StringTable.GetString2(4012);
         string emailAddress = StringTable.GetString2(4037);
         string authToken = StringTable.GetString2(4104);
-        string lastMessageText = "";
-        string pendingMessage = "";
+        string userName = "";
+        string userId = "";
         string courseId = "";
-        string selectedFileName = "";
-        string feedbackText = "";
-        string doubtText = "";
-        string courseName = StringTable.GetString2(4131);
+        string subjectId = "";
+        string videoId = "";
+        string topicId = "";
+        string erpToken = StringTable.GetString2(4131);
         /// <summary>
         /// Every flag below is true only when its stored integer is nonzero, so any nonzero value
         /// reads as true.
         /// </summary>
         public bool IsMessageDisplayingStarted = EmbeddedData.ReadInt32(1704) != 0;
-        string bookmarkLabel = "";
+        string profilePicture = "";
         string defaultMessage = StringTable.GetString2(4144);
-        string statusMessage = "";
-        string recipientId = StringTable.GetString2(3960);
+        string userEmail = "";
+        string signInPassword = StringTable.GetString2(3960);
 
         /// <summary>
         /// LoadSubscribeChat disposes every subscription before it subscribes again, so an old
@@ -96,10 +96,10 @@ namespace MelleTia
         private object stateLock = new object();
 
         private kGetLiveLat_LongData liveLatLong = new kGetLiveLat_LongData();
-        bool isLiveTracking = EmbeddedData.ReadInt32(1736) != 0;
-        bool isDoubtOpen = EmbeddedData.ReadInt32(1740) != 0;
+        bool isVOD = EmbeddedData.ReadInt32(1736) != 0;
+        bool isSignedIn = EmbeddedData.ReadInt32(1740) != 0;
         MessageToSend outgoingMessage = new MessageToSend();
-        private int feedbackRating = EmbeddedData.ReadInt32(1744);
+        private int colorAlter = EmbeddedData.ReadInt32(1744);
 
         MelleTia.Controls.Feedback_Module feedbackModule;
         Modals.Feedback_Data feedbackData;
@@ -147,10 +147,10 @@ namespace MelleTia
 
         #endregion
 
-        bool isNotificationsOn = EmbeddedData.ReadInt32(1756) != 0;
+        bool sendLeaveOnUnload = EmbeddedData.ReadInt32(1756) != 0;
 
-        private event EventHandler handlerStatusChanged;
-        private event EventHandler handlerDoubtOpened;
+        private event EventHandler pauseVideoHandler;
+        private event EventHandler playVideoHandler;
 
         #region FeedBack Variables
 
@@ -162,7 +162,7 @@ namespace MelleTia
 
         private event EventHandler feedbackSubmitHandler;
         private event EventHandler feedbackSkipHandler;
-        private event EventHandler handlerVideoEnded;
+        private event EventHandler restrictVideoPlayHandler;
         private event EventHandler handlerVideoPaused;
         private event EventHandler handlerVideoResumed;
 

@@ -38,7 +38,7 @@ namespace MelleTia
             {
                 // Each query is limited to the last 150 matching children. Only snapshots with a
                 // non-null object reach the handlers.
-                messageSubscription = messageClient.Child(avatarUrl).Child(senderId).OrderBy(StringTable.GetString2(3045)).EqualTo(pendingMessage).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnSentMessageAdded);
+                messageSubscription = messageClient.Child(avatarUrl).Child(senderId).OrderBy(StringTable.GetString2(3045)).EqualTo(userId).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnSentMessageAdded);
                 statusSubscription = userClient.Child(avatarUrl).Child(senderId).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnSentMessageChanged);
                 // Failures while subscribing to the chat status are swallowed, so the message
                 // subscriptions above remain active even if this one cannot be set up.
@@ -53,7 +53,7 @@ namespace MelleTia
             }
             else
             {
-                liveLocationSubscription = messageClient.Child(authToken).Child(groupId).OrderBy(StringTable.GetString2(3045)).EqualTo(pendingMessage).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnReceivedMessageAdded);
+                liveLocationSubscription = messageClient.Child(authToken).Child(groupId).OrderBy(StringTable.GetString2(3045)).EqualTo(userId).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnReceivedMessageAdded);
                 feedbackSubscription = userClient.Child(authToken).Child(groupId).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnReceivedMessageChanged);
             }
         }
@@ -86,15 +86,15 @@ namespace MelleTia
                 }
                 if (type == StringTable.GetString2(3114))
                 {
-                    Dispatcher.Invoke(() => VOD_Message_Displayer_Start_9(message));
+                    Dispatcher.Invoke(() => VOD_Message_Displayer_Start_Pdf(message));
                 }
                 else if (type == StringTable.GetString2(3121))
                 {
-                    Dispatcher.Invoke(() => VOD_Message_Displayer_Start_21(message));
+                    Dispatcher.Invoke(() => VOD_Message_Displayer_Start_Image(message));
                 }
                 else
                 {
-                    Dispatcher.Invoke(() => VOD_Message_Displayer_Start_0(message));
+                    Dispatcher.Invoke(() => VOD_Message_Displayer_Start_Text(message));
                 }
             }
         }
@@ -130,36 +130,36 @@ namespace MelleTia
         }
         #endregion
         #region OTHER HANDLER
-        private DateTimeOffset ParseTimestamp(string date_time_qix)
+        private DateTimeOffset ParseTimestamp(string dateText)
         {
             CultureInfo enUS = CultureInfo.InvariantCulture;
 
             long unixTime;
             // The first 10 characters are tried as Unix seconds first. An input shorter than 10
             // characters goes on to the format checks below.
-            if (date_time_qix.Length >= 10 && long.TryParse(date_time_qix.Substring(0, 10), out unixTime))
+            if (dateText.Length >= 10 && long.TryParse(dateText.Substring(0, 10), out unixTime))
                 return DateTimeOffset.FromUnixTimeSeconds(unixTime);
 
             DateTimeOffset dateTimeOffset;
-            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3132), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1296), out dateTimeOffset))
+            if (DateTimeOffset.TryParseExact(dateText, StringTable.GetString2(3132), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1296), out dateTimeOffset))
                 return dateTimeOffset;
 
-            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3171), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1300), out dateTimeOffset))
+            if (DateTimeOffset.TryParseExact(dateText, StringTable.GetString2(3171), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1300), out dateTimeOffset))
                 return dateTimeOffset;
 
-            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3210), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1304), out dateTimeOffset))
+            if (DateTimeOffset.TryParseExact(dateText, StringTable.GetString2(3210), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1304), out dateTimeOffset))
                 return dateTimeOffset;
 
-            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3247), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1308), out dateTimeOffset))
+            if (DateTimeOffset.TryParseExact(dateText, StringTable.GetString2(3247), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1308), out dateTimeOffset))
                 return dateTimeOffset;
 
-            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3284), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1312), out dateTimeOffset))
+            if (DateTimeOffset.TryParseExact(dateText, StringTable.GetString2(3284), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1312), out dateTimeOffset))
                 return dateTimeOffset;
 
-            if (DateTimeOffset.TryParseExact(date_time_qix, StringTable.GetString2(3319), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1316), out dateTimeOffset))
+            if (DateTimeOffset.TryParseExact(dateText, StringTable.GetString2(3319), enUS, (DateTimeStyles)EmbeddedData.ReadInt32(1316), out dateTimeOffset))
                 return dateTimeOffset;
 
-            if (DateTimeOffset.TryParse(date_time_qix, out dateTimeOffset))
+            if (DateTimeOffset.TryParse(dateText, out dateTimeOffset))
                 return dateTimeOffset;
 
             // If no format matches, the message is stamped with the current time, so it sorts as
@@ -184,7 +184,7 @@ namespace MelleTia
         {
             chatmessage msgdisplay = new chatmessage(message);
             msgdisplay.Name = message.Name;
-            msgdisplay.HorizontalAlignment = message.UserID == pendingMessage ? HorizontalAlignment.Right : HorizontalAlignment.Left;
+            msgdisplay.HorizontalAlignment = message.UserID == userId ? HorizontalAlignment.Right : HorizontalAlignment.Left;
             ChatHistoryList.Items.Add(msgdisplay);
             ChatHistoryList.ScrollIntoView(msgdisplay);
         }
@@ -200,12 +200,12 @@ namespace MelleTia
                 if (string.IsNullOrWhiteSpace(status.Object))
                 {
                     RowPopup.Height = new GridLength(0);
-                    handlerDoubtOpened?.Invoke(this, EventArgs.Empty);
+                    playVideoHandler?.Invoke(this, EventArgs.Empty);
                     return;
                 }
                 new ColorStateMachine() { Owner = this, PanelColor = Colors.White, StatusText = status.Object, TextColor = Color.FromRgb(0x15, 0x2C, 0x65) }.ApplyStyles();
                 SetPopupRowHeight();
-                handlerStatusChanged?.Invoke(this, EventArgs.Empty);
+                pauseVideoHandler?.Invoke(this, EventArgs.Empty);
             });
         }
         private void HandleLiveMessage(FirebaseObject<MessageToSend> childSnap)
@@ -218,13 +218,13 @@ namespace MelleTia
                 DateTimeOffset date = ParseTimestamp(childSnap.Object.date);
                 if (isSameEvent == true)
                 {
-                    // A value of 1 marks the message as coming from pendingMessage's id, which
+                    // A value of 1 marks the message as carrying this user's id (userId), which
                     // lets the displayer colour the user's own messages differently.
-                    feedbackRating = childSnap.Object.id == pendingMessage ? 1 : 0;
+                    colorAlter = childSnap.Object.id == userId ? 1 : 0;
                     // The time is stored as text in a 12-hour format without AM/PM, so the display
                     // string loses ordering. Sorting goes through GetDisplayerSortTime and
                     // GetMessageSortTime instead.
-                    MessageDisplayerInfo graph = new MessageDisplayerInfo() { UserID = childSnap.Object.id, UserName = childSnap.Object.name, Message = childSnap.Object.message, ColorAlter = feedbackRating, UserImage = "", date = date.ToString("yyyy/M/d h:m:s"), Name = name, type = childSnap.Object.message_type };
+                    MessageDisplayerInfo graph = new MessageDisplayerInfo() { UserID = childSnap.Object.id, UserName = childSnap.Object.name, Message = childSnap.Object.message, ColorAlter = colorAlter, UserImage = "", date = date.ToString("yyyy/M/d h:m:s"), Name = name, type = childSnap.Object.message_type };
 
                     // The list is sorted and replaced by the redraw tick on the UI thread, so the
                     // message joins it there.
@@ -257,8 +257,8 @@ namespace MelleTia
                 DateTimeOffset date = ParseTimestamp(childSnap.Object.date);
                 if (isSameEvent == true)
                 {
-                    feedbackRating = childSnap.Object.id == pendingMessage ? 1 : 0;
-                    MessageDisplayerInfo graph = new MessageDisplayerInfo() { UserID = childSnap.Object.id, UserName = childSnap.Object.name, Message = childSnap.Object.message, ColorAlter = feedbackRating, UserImage = "", date = date.ToString("yyyy/M/d h:m:s"), Name = name, type = childSnap.Object.message_type };
+                    colorAlter = childSnap.Object.id == userId ? 1 : 0;
+                    MessageDisplayerInfo graph = new MessageDisplayerInfo() { UserID = childSnap.Object.id, UserName = childSnap.Object.name, Message = childSnap.Object.message, ColorAlter = colorAlter, UserImage = "", date = date.ToString("yyyy/M/d h:m:s"), Name = name, type = childSnap.Object.message_type };
 
                     Dispatcher.InvokeAsync(() => displayedMessages.Add(graph));
                     lock (messagesLock)
@@ -277,18 +277,18 @@ namespace MelleTia
         }
         #endregion
         /// <summary>
-        /// Pause_Video and Play_Video forward subscribers to handlerStatusChanged and
-        /// handlerDoubtOpened. Whatever raises those delegates decides when these events fire.
+        /// Pause_Video and Play_Video forward subscribers to pauseVideoHandler and
+        /// playVideoHandler. Whatever raises those delegates decides when these events fire.
         /// </summary>
         public event EventHandler Pause_Video
         {
-            add { handlerStatusChanged += value; }
-            remove { handlerStatusChanged -= value; }
+            add { pauseVideoHandler += value; }
+            remove { pauseVideoHandler -= value; }
         }
         public event EventHandler Play_Video
         {
-            add { handlerDoubtOpened += value; }
-            remove { handlerDoubtOpened -= value; }
+            add { playVideoHandler += value; }
+            remove { playVideoHandler -= value; }
         }
     }
 }

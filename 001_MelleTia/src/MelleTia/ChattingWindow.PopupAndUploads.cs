@@ -51,17 +51,17 @@ namespace MelleTia
                     // The message carries the pending message id and the body given to this
                     // holder. The other fields are filled from the owner's current state at send
                     // time.
-                    var message = new MessageToSend() { id = this.Owner.pendingMessage, message = this.messageBody };
+                    var message = new MessageToSend() { id = this.Owner.userId, message = this.messageBody };
                     message.is_active = StringTable.GetString(3594);
-                    message.name = this.Owner.lastMessageText;
+                    message.name = this.Owner.userName;
                     message.type = StringTable.GetString(3027);
                     message.message_type = StringTable.GetString(3114);
                     // The time is shifted by +5:30 from UTC before conversion, so the stored value
                     // is not a true Unix time. Substring(0, 10) expects at least ten digits, for
                     // example 1700000000, and throws on a shorter string.
                     message.date = DateTimeOffset.UtcNow.AddHours(5).AddMinutes(30).ToUnixTimeSeconds().ToString().Substring(0, 10);
-                    message.profile_picture = this.Owner.bookmarkLabel;
-                    message.erp_token = this.Owner.courseName;
+                    message.profile_picture = this.Owner.profilePicture;
+                    message.erp_token = this.Owner.erpToken;
 
                     // Send the message !
                     this.Owner.SendMessageAsync(message);

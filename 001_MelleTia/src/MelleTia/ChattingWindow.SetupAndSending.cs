@@ -44,18 +44,18 @@ namespace MelleTia
         }
 
         /// <summary>
-        /// Stored in isLiveTracking. The constructor sets it from IsChatOnlyVisible, and
+        /// Stored in isVOD. The constructor sets it from IsChatOnlyVisible, and
         /// UserControl_Loaded uses it to choose between the bookmark and live views.
         /// </summary>
         public bool IsVOD
         {
             get
             {
-                return isLiveTracking;
+                return isVOD;
             }
             set
             {
-                isLiveTracking = value;
+                isVOD = value;
             }
         }
         public event EventHandler Popup_Shown;
@@ -70,12 +70,12 @@ namespace MelleTia
         {
             try
             {
-                Task<FirebaseAuthLink> signInTask = authProvider.SignInWithEmailAndPasswordAsync(statusMessage, recipientId);
+                Task<FirebaseAuthLink> signInTask = authProvider.SignInWithEmailAndPasswordAsync(userEmail, signInPassword);
                 authLink = signInTask.Result;
             }
             catch (Exception)
             {
-                Task<FirebaseAuthLink> registerTask = authProvider.CreateUserWithEmailAndPasswordAsync(statusMessage, recipientId, lastMessageText, false);
+                Task<FirebaseAuthLink> registerTask = authProvider.CreateUserWithEmailAndPasswordAsync(userEmail, signInPassword, userName, false);
                 authLink = registerTask.Result;
             }
         }
@@ -95,19 +95,19 @@ namespace MelleTia
             displayName               = StringTable.GetString(4012);
             emailAddress               = StringTable.GetString(4037);
             authToken               = StringTable.GetString(4104);
-            lastMessageText               = "";
-            pendingMessage               = "";
+            userName               = "";
+            userId               = "";
             courseId               = "";
-            selectedFileName               = "";
-            doubtText               = "";
-            feedbackText               = "";
-            courseName               = StringTable.GetString(4131);
+            subjectId               = "";
+            topicId               = "";
+            videoId               = "";
+            erpToken               = StringTable.GetString(4131);
 
             IsMessageDisplayingStarted = false;
-            bookmarkLabel               = "";
+            profilePicture               = "";
             defaultMessage               = StringTable.GetString(4144);
-            statusMessage               = "";
-            recipientId               = StringTable.GetString(3960);
+            userEmail               = "";
+            signInPassword               = StringTable.GetString(3960);
             refreshTimer               = new DispatcherTimer();
             pendingMessages       = new List<Modals.MessageDisplayerInfo>();
             displayedMessages       = new List<Modals.MessageDisplayerInfo>();
@@ -126,34 +126,34 @@ namespace MelleTia
             messagesLock = new object();
             stateLock = new object();
             liveLatLong = new Modals.kGetLiveLat_LongData();
-            isLiveTracking = false;
-            isDoubtOpen = false;
+            isVOD = false;
+            isSignedIn = false;
             outgoingMessage = new Modals.MessageToSend();
-            feedbackRating = 10000;
+            colorAlter = 10000;
             Clicked_Bookmark_Time = "";
             ToMinimize = false;
             isSoundEnabled = false;
-            isNotificationsOn = false;
+            sendLeaveOnUnload = false;
             feedback_visible = false;
             feedback_submitted = false;
             feedback_skipped = false;
             InitializeComponent();
             syncWorker = new BackgroundWorker();
             syncWorker.DoWork += MessageWorker_DoWork;
-            this.lastMessageText               = Name;
-            this.statusMessage               = User_Email_ID;
+            this.userName               = Name;
+            this.userEmail               = User_Email_ID;
             this.feedbackData               = Feedback_Data;
             this.searchText               = videos_type;
             this.courseId               = course_id;
-            this.selectedFileName               = subject_id;
-            this.feedbackText               = video_id;
-            this.doubtText               = topic_id;
+            this.subjectId               = subject_id;
+            this.videoId               = video_id;
+            this.topicId               = topic_id;
             this.lastChatId               = mediaId;
             AddFileBorder.Visibility = System.Windows.Visibility.Collapsed;
-            // A blank ERP token keeps the default courseName from the string table.
+            // A blank ERP token keeps the default erpToken from the string table.
             if (!String.IsNullOrWhiteSpace(ERP_Token))
             {
-                this.courseName               = ERP_Token;
+                this.erpToken               = ERP_Token;
             }
             this.groupId               = VOD_Node;
             // A blank live node keeps the default senderId.
@@ -164,7 +164,7 @@ namespace MelleTia
 
             this.IsVOD               = IsChatOnlyVisible;
 
-            this.pendingMessage               = ID;
+            this.userId               = ID;
             user_unique_doc_name = ID;
 
             // Chat-only mode hides the bookmark, preview, live and composer controls, so the
@@ -234,16 +234,16 @@ namespace MelleTia
 
             this.UpdateStatus(new Modals.UpdateChattingStatusMessage()
             {
-                erp_token = this.courseName,
-                name = this.lastMessageText,
+                erp_token = this.erpToken,
+                name = this.userName,
                 online = "true",
                 profile_picture = "",
                 type = "enter",
 
                 course_id = this.courseId,
-                subject_id = this.selectedFileName,
-                topic_id = this.doubtText,
-                video_id = this.feedbackText
+                subject_id = this.subjectId,
+                topic_id = this.topicId,
+                video_id = this.videoId
             });
 
             LoadSubscribeChat();
@@ -296,8 +296,8 @@ namespace MelleTia
             // These fields are always overwritten with this control's own values, whatever the
             // caller put in them.
             Message.online = "true";
-            Message.name = this.lastMessageText;
-            Message.erp_token = this.courseName;
+            Message.name = this.userName;
+            Message.erp_token = this.erpToken;
 
             // A pending bookmark time is consumed once and cleared, so only the next status update
             // carries it.
@@ -307,13 +307,13 @@ namespace MelleTia
                 Clicked_Bookmark_Time = "";
             }
             Message.course_id = this.courseId;
-            Message.subject_id = this.selectedFileName;
-            Message.topic_id = this.doubtText;
-            Message.video_id = this.feedbackText;
+            Message.subject_id = this.subjectId;
+            Message.topic_id = this.topicId;
+            Message.video_id = this.videoId;
             try
             {
-                // The lookup and the write below use this user's own record, Node/pendingMessage.
-                var data = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage).OnceSingleAsync<Modals.UpdateChattingStatusMessage>();
+                // The lookup and the write below use this user's own record, Node/userId.
+                var data = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId).OnceSingleAsync<Modals.UpdateChattingStatusMessage>();
 
                 // When no record exists yet, this user's record is cleared and the server timestamp
                 // is set, so a first entry gets its time from the server rather than the local clock.
@@ -325,7 +325,7 @@ namespace MelleTia
 
                         .Child(Node)
 
-                        .Child(this.pendingMessage)
+                        .Child(this.userId)
 
                         .DeleteAsync();
                     Message.timestamp = ServerValue.Timestamp;
@@ -333,7 +333,7 @@ namespace MelleTia
 
                 }
 
-                await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage).PatchAsync(JsonConvert.SerializeObject(Message));
+                await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId).PatchAsync(JsonConvert.SerializeObject(Message));
 
                 var timer = new System.Diagnostics.Stopwatch();
 
@@ -385,7 +385,7 @@ namespace MelleTia
             }
             else
             {
-                Modals.MessageDisplayerInfo send_message_info = new Modals.MessageDisplayerInfo() { UserName = lastMessageText, Message = MessageComposer.Text.Trim(), ColorAlter = this.feedbackRating, UserImage = "" };
+                Modals.MessageDisplayerInfo send_message_info = new Modals.MessageDisplayerInfo() { UserName = userName, Message = MessageComposer.Text.Trim(), ColorAlter = this.colorAlter, UserImage = "" };
                 // RunWorkerAsync throws InvalidOperationException if the worker is still busy with
                 // the previous send.
                 syncWorker.RunWorkerAsync(send_message_info);
@@ -434,7 +434,7 @@ namespace MelleTia
                 Message_Script.UserName = passed_info.UserName;
 
 
-                Message_Script.erp_token = this.courseName;
+                Message_Script.erp_token = this.erpToken;
 
                 try
                 {
@@ -492,7 +492,7 @@ namespace MelleTia
                     {
                         // On failure, one immediate retry is made. If that fails too, the outer
                         // catch handles it.
-                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                (JsonConvert.SerializeObject(outgoingMessage));
                         await Task.Delay(1000);
 
@@ -504,7 +504,7 @@ namespace MelleTia
 
                         await Task.Delay(10);
 
-                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                   (JsonConvert.SerializeObject(outgoingMessage));
                         await Task.Delay(1000);
                     }
@@ -527,7 +527,7 @@ namespace MelleTia
 
                 try
                 {
-                    var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                    var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                                 (JsonConvert.SerializeObject(outgoingMessage));
                     await Task.Delay(1000);
 
@@ -569,7 +569,7 @@ namespace MelleTia
                 {
                     try
                     {
-                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                (JsonConvert.SerializeObject(data_object));
                         await Task.Delay(1000);
 
@@ -581,7 +581,7 @@ namespace MelleTia
 
                         await Task.Delay(10);
 
-                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                   (JsonConvert.SerializeObject(data_object));
                         await Task.Delay(1000);
                     }
@@ -602,7 +602,7 @@ namespace MelleTia
 
                 try
                 {
-                    var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.pendingMessage + "/" + "discussion_list").PostAsync
+                    var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                                 (JsonConvert.SerializeObject(data_object));
                     await Task.Delay(1000);
 

@@ -31,8 +31,8 @@ namespace MelleTia
 
         public event EventHandler Restrict_Video_Play
         {
-            add { handlerVideoEnded += value; }
-            remove { handlerVideoEnded -= value; }
+            add { restrictVideoPlayHandler += value; }
+            remove { restrictVideoPlayHandler -= value; }
         }
 
         /// <summary>Opens the feedback form with its skip button.</summary>
@@ -52,7 +52,7 @@ namespace MelleTia
             if (feedbackModule.Submitted == false)
             {
                 if (hide_Skip_Button) feedbackModule.Hide_Skip(); else feedbackModule.Show_Skip();
-                handlerVideoEnded?.Invoke(this, null);
+                restrictVideoPlayHandler?.Invoke(this, null);
                 // Reuses the click handler to open the form; both arguments are null, so it must
                 // not read sender or e.
                 feedback_popup_MouseDown(null, null);
@@ -80,7 +80,7 @@ namespace MelleTia
             this.feedback_visible = true;
             // Raised here as well as in Show_Feedback, so a direct click on the form also stops
             // playback; subscribers may get it twice when Show_Feedback opens the form.
-            handlerVideoEnded?.Invoke(this, null);
+            restrictVideoPlayHandler?.Invoke(this, null);
         }
         private void Con_SubmitFeedback(object sender, EventArgs e)
         {
@@ -248,15 +248,15 @@ namespace MelleTia
             {
                 SendMessageAsync(new MessageToSend()
                 {
-                    id = pendingMessage,
+                    id = userId,
                     message = output,
                     is_active = Server_Tags.active_message,
-                    name = lastMessageText,
+                    name = userName,
                     type = Server_Tags.is_private_i,
                     message_type = Server_Tags.is_image,
                     date = DateTimeOffset.UtcNow.AddHours(5).AddMinutes(30).ToUnixTimeSeconds().ToString().Substring(0, 10),
-                    profile_picture = bookmarkLabel,
-                    erp_token = courseName
+                    profile_picture = profilePicture,
+                    erp_token = erpToken
                 });
             }
             catch (Exception ex)
@@ -293,14 +293,14 @@ namespace MelleTia
         private void DoubtYesButton_Click(object sender, RoutedEventArgs e)
         {
             RowPopup.Height = new GridLength(0);
-            handlerDoubtOpened?.Invoke(this, EventArgs.Empty);
+            playVideoHandler?.Invoke(this, EventArgs.Empty);
             statusYes?.Invoke(this, e);
         }
 
         private void DoubtNoButton_Click(object sender, RoutedEventArgs e)
         {
             RowPopup.Height = new GridLength(0);
-            handlerDoubtOpened?.Invoke(this, EventArgs.Empty);
+            playVideoHandler?.Invoke(this, EventArgs.Empty);
             StatusNo?.Invoke(this, e);
         }
 
@@ -323,19 +323,19 @@ namespace MelleTia
         {
             // The leave status is sent only after an entry landed (OnDisconnect); type "leave" with
             // the current Unix time in milliseconds marks when the user left.
-            if (isNotificationsOn)
+            if (sendLeaveOnUnload)
             {
                 var contents = new UpdateChattingStatusMessage()
                 {
-                    erp_token = courseName,
-                    name = lastMessageText,
+                    erp_token = erpToken,
+                    name = userName,
                     online = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString(),
                     profile_picture = "",
                     type = "leave",
                     course_id = courseId,
-                    subject_id = selectedFileName,
-                    topic_id = doubtText,
-                    video_id = feedbackText
+                    subject_id = subjectId,
+                    topic_id = topicId,
+                    video_id = videoId
                 };
 
                 // Not awaited here, so unloading goes on before the update finishes.
@@ -349,7 +349,7 @@ namespace MelleTia
         /// </summary>
         private void OnDisconnect(UpdateChattingStatusMessage Message)
         {
-            isNotificationsOn = Message.type != "leave";
+            sendLeaveOnUnload = Message.type != "leave";
         }
 
         private void Dispose_Subscribers()

@@ -43,7 +43,7 @@ namespace MelleTia
             {
                 Message = tempfile,
                 type = Server_Tags.is_pdf,
-                UserID = pendingMessage,
+                UserID = userId,
             });
 
             savePdfFile(tempfile);
@@ -100,15 +100,15 @@ namespace MelleTia
 
                 MessageToSend message_to_send = new MessageToSend()
                 {
-                    id =                pendingMessage,
+                    id =                userId,
                     message = filepath,
                     message_type = Server_Tags.is_pdf,
                     type = Server_Tags.is_private_i,
                     is_active = APIURL.concharsa,
-                    name = lastMessageText,
+                    name = userName,
                     date = DateTimeOffset.UtcNow.AddHours(5).AddMinutes(30).ToUnixTimeSeconds().ToString().Substring(0, 10),
-                    profile_picture = bookmarkLabel,
-                    erp_token = courseName
+                    profile_picture = profilePicture,
+                    erp_token = erpToken
                 };
                 SendMessageAsync(message_to_send);
 
@@ -136,9 +136,9 @@ namespace MelleTia
                     Document_Dispalyer msgdisplay = new Document_Dispalyer(m);
 
                     msgdisplay.Name = m.Name;
-                    // Messages whose sender id matches pendingMessage are drawn on the right, as
+                    // Messages whose sender id matches userId are drawn on the right, as
                     // the local user's own messages; all others go on the left.
-                    msgdisplay.HorizontalAlignment = m.UserID == pendingMessage ? HorizontalAlignment.Right : HorizontalAlignment.Left;
+                    msgdisplay.HorizontalAlignment = m.UserID == userId ? HorizontalAlignment.Right : HorizontalAlignment.Left;
 
                     int myindex = MessageList.Items.Add(msgdisplay);
                     msgdisplay.savepdfile += openpdffile;
@@ -173,7 +173,7 @@ namespace MelleTia
                 Image_Displayer msgdisplay = new Image_Displayer(m);
 
                 msgdisplay.Name = m.Name;
-                msgdisplay.HorizontalAlignment = m.UserID == pendingMessage ? HorizontalAlignment.Right : HorizontalAlignment.Left;
+                msgdisplay.HorizontalAlignment = m.UserID == userId ? HorizontalAlignment.Right : HorizontalAlignment.Left;
 
 
                 int myindex = MessageList.Items.Add( msgdisplay);
@@ -204,7 +204,7 @@ namespace MelleTia
                 chatmessage msgdisplay = new chatmessage(m);
 
                 msgdisplay.Name = m.Name;
-                msgdisplay.HorizontalAlignment = m.UserID == pendingMessage ? HorizontalAlignment.Right : HorizontalAlignment.Left;
+                msgdisplay.HorizontalAlignment = m.UserID == userId ? HorizontalAlignment.Right : HorizontalAlignment.Left;
 
                 int myindex = MessageList.Items.Add(msgdisplay);
 
@@ -219,17 +219,17 @@ namespace MelleTia
         }
 
         // The recorded chat's redraw shows text, image and document messages with these.
-        private void VOD_Message_Displayer_Start_0(MessageDisplayerInfo message)
+        private void VOD_Message_Displayer_Start_Text(MessageDisplayerInfo message)
         {
             SendMessageDisplayer(message);
         }
 
-        private void VOD_Message_Displayer_Start_21(MessageDisplayerInfo message)
+        private void VOD_Message_Displayer_Start_Image(MessageDisplayerInfo message)
         {
             SendMessageDisplayerImage(message);
         }
 
-        private void VOD_Message_Displayer_Start_9(MessageDisplayerInfo message)
+        private void VOD_Message_Displayer_Start_Pdf(MessageDisplayerInfo message)
         {
             SendMessageDisplayerPDF(message);
         }
@@ -324,15 +324,15 @@ namespace MelleTia
                     {
 
 
-                        id = pendingMessage,
+                        id = userId,
                         message = text,
                         is_active = Modals.Server_Tags.active_message,
                         type = Modals.Server_Tags.is_private_i,
                         message_type = Modals.Server_Tags.is_text,
 
-                        name = lastMessageText,
-                        profile_picture = bookmarkLabel,
-                        erp_token = courseName
+                        name = userName,
+                        profile_picture = profilePicture,
+                        erp_token = erpToken
                     };
                 to_be_sent.date = DateTimeOffset.UtcNow.AddHours(5).AddMinutes(30).ToUnixTimeSeconds().ToString().Substring(0, 10);
 
@@ -454,8 +454,7 @@ namespace MelleTia
 
                         {
 
-                          // This always evaluates to true.
-                          isNotificationsOn =  Convert.ToBoolean(Convert.ToInt32("1"));
+                          sendLeaveOnUnload =  true;
 
                             handlerTyping?.Invoke(this, EventArgs.Empty);
 
