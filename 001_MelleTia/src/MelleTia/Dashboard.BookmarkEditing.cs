@@ -34,15 +34,15 @@ namespace MelleTia
                 // The timer starts before the message box because MessageBox.Show blocks this
                 // handler, so Tick can fire only while the prompt is open. 600000 ms is 10
                 // minutes.
-                liveTimerOne.Tick += new EventHandler(PausePlayerUnderDialog_Tick);
-                liveTimerOne.Interval = TimeSpan.FromMilliseconds(600000);
-                liveTimerOne.Start();
+                bookmarkDialogTimer.Tick += new EventHandler(PausePlayerUnderDialog_Tick);
+                bookmarkDialogTimer.Interval = TimeSpan.FromMilliseconds(600000);
+                bookmarkDialogTimer.Start();
                 MessageBoxResult result1 = System.Windows.MessageBox.Show("Do You Want To Delete This Bookmark?", "Bookmark", MessageBoxButton.YesNo);
                 if (result1 == MessageBoxResult.Yes)
                 {
                     // The timer is stopped before the awaited request so it cannot tick during the
                     // network call.
-                    liveTimerOne.Stop();
+                    bookmarkDialogTimer.Stop();
                     // A delete sends an empty info string and the bookmark's own ID.
                     await ApiClient.BookmarkAddOrDelete(userData.User_Data.user_data.id, lectureid, bookmark1.Bookmark_Time.ToString(), "", "Delete", bookmark1.ID, userData.User_Data.jwt);
                     chattingWindow.Delete_Bookmark(bookmark1);
@@ -53,14 +53,14 @@ namespace MelleTia
                 }
                 catch
                 {
-                    liveTimerOne.Stop();
+                    bookmarkDialogTimer.Stop();
                     videoPlayer.markshow();
                 }
                 bookmark1 = null;
             }
             catch
             {
-                liveTimerOne.Stop();
+                bookmarkDialogTimer.Stop();
                 videoPlayer.markshow();
             }
         }
@@ -76,13 +76,13 @@ namespace MelleTia
                 catch { }
                 // The Tick interval here is 1000 ms, so the tick handler can run about once a
                 // second while the prompt is open.
-                liveTimerOne.Tick += new EventHandler(PausePlayerUnderDialog_Tick);
-                liveTimerOne.Interval = TimeSpan.FromMilliseconds(1000);
-                liveTimerOne.Start();
+                bookmarkDialogTimer.Tick += new EventHandler(PausePlayerUnderDialog_Tick);
+                bookmarkDialogTimer.Interval = TimeSpan.FromMilliseconds(1000);
+                bookmarkDialogTimer.Start();
                 MessageBoxResult result1 = System.Windows.MessageBox.Show("Do You Want To Delete This Bookmark?", "Bookmark", MessageBoxButton.YesNo);
                 if (result1 == MessageBoxResult.Yes)
                 {
-                    liveTimerOne.Stop();
+                    bookmarkDialogTimer.Stop();
                     await ApiClient.BookmarkAddOrDelete(userData.User_Data.user_data.id, lectureid, bookmark1.Bookmark_Time.ToString(), "", "Delete", bookmark1.ID, userData.User_Data.jwt);
                     chattingWindow.Delete_Bookmark(bookmark1);
                 }
@@ -92,14 +92,14 @@ namespace MelleTia
                 }
                 catch
                 {
-                    liveTimerOne.Stop();
+                    bookmarkDialogTimer.Stop();
                     jwPlayerView.markshow1();
                 }
                 bookmark1 = null;
             }
             catch
             {
-                liveTimerOne.Stop();
+                bookmarkDialogTimer.Stop();
                 jwPlayerView.markshow1();
             }
         }
@@ -116,15 +116,15 @@ namespace MelleTia
                 catch { }
                 AddBookmark info = new AddBookmark(lecture_current_time);
                 info.Topmost = is_topmost;
-                liveTimerOne.Tick += new EventHandler(PausePlayerUnderDialog_Tick);
+                bookmarkDialogTimer.Tick += new EventHandler(PausePlayerUnderDialog_Tick);
                 // 300000 ms is 5 minutes, the longest the dialog can stay open before the first
                 // Tick.
-                liveTimerOne.Interval = TimeSpan.FromMilliseconds(300000);
-                liveTimerOne.Start();
+                bookmarkDialogTimer.Interval = TimeSpan.FromMilliseconds(300000);
+                bookmarkDialogTimer.Start();
                 // The add request is sent only when the dialog is confirmed (OK gives true).
                 if (info.ShowDialog() == true)
                 {
-                    liveTimerOne.Stop();
+                    bookmarkDialogTimer.Stop();
                     // An add sends an empty ID, since the service assigns it.
                     var status_message = await ApiClient.BookmarkAddOrDelete(userData.User_Data.user_data.id, lectureid, info.Time, info.BookmarkInfo, "Add", "", userData.User_Data.jwt);
                     if (status_message.status == "Success")
@@ -148,7 +148,7 @@ namespace MelleTia
                 }
                 catch
                 {
-                    liveTimerOne.Stop();
+                    bookmarkDialogTimer.Stop();
                 }
                 info = null;
             }

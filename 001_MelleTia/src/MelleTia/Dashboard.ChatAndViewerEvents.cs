@@ -497,7 +497,7 @@ namespace MelleTia
             }
             catch
             {
-                liveTimerOne.Stop();
+                bookmarkDialogTimer.Stop();
             }
 
         }
@@ -519,7 +519,7 @@ namespace MelleTia
             }
             catch
             {
-                liveTimerOne.Stop();
+                bookmarkDialogTimer.Stop();
             }
 
         }
@@ -540,7 +540,7 @@ namespace MelleTia
             }
             catch
             {
-                liveTimerOne.Stop();
+                bookmarkDialogTimer.Stop();
             }
         }
         private void HideWatermark1(object? sender, EventArgs e)
@@ -559,7 +559,7 @@ namespace MelleTia
             }
             catch
             {
-                liveTimerOne.Stop();
+                bookmarkDialogTimer.Stop();
             }
         }
         private void StartDoubtModule(Object sender, EventArgs e)

@@ -41,16 +41,16 @@ namespace MelleTia
                 // PausePlayerUnderDialog_Tick is then the only code that runs while the dialog is up.
                 // Each call adds the handler again, so repeated bookmarks attach it more than
                 // once.
-                this.liveTimerTwo.Tick += new System.EventHandler(PausePlayerUnderDialog_Tick);
-                this.liveTimerTwo.Interval = TimeSpan.FromMilliseconds(EmbeddedData.ReadDouble(13344));
-                this.liveTimerTwo.Start();
+                this.jwAddBookmarkDialogTimer.Tick += new System.EventHandler(PausePlayerUnderDialog_Tick);
+                this.jwAddBookmarkDialogTimer.Interval = TimeSpan.FromMilliseconds(EmbeddedData.ReadDouble(13344));
+                this.jwAddBookmarkDialogTimer.Start();
                 bool? dialogResult = bookmarkWindow.ShowDialog();
                 
                 // The dialog result is compared against a configured flag rather than a literal
                 // true, so which outcome counts as confirmation depends on the embedded value.
                 if (dialogResult == (EmbeddedData.ReadInt32(13352) != 0))
                 {
-                    this.liveTimerTwo.Stop();
+                    this.jwAddBookmarkDialogTimer.Stop();
 
                     BookMarkAddOrDeletePositiveResponseForomServer response = await ApiClient.BookmarkAddOrDelete(this.userData.User_Data.user_data.id, lectureid, bookmarkWindow.Time, bookmarkWindow.BookmarkInfo, StringTable.GetString2(3594), "", this.userData.User_Data.jwt);
 
@@ -73,7 +73,7 @@ namespace MelleTia
                 // If restoring the overlay fails, the timer is still stopped so it cannot keep
                 // pausing playback after the dialog closes.
                 try { this.Dispatcher.Invoke(new Action(StopAndShowSecondaryAlt)); }
-                catch { this.liveTimerTwo.Stop(); }
+                catch { this.jwAddBookmarkDialogTimer.Stop(); }
 
 
 

@@ -110,7 +110,7 @@ namespace MelleTia {
         }
         
         private void StopAndPlayMain() {
-            liveTimerOne.Stop();
+            bookmarkDialogTimer.Stop();
             videoPlayer._Play_MouseDown(null, Support.MouseButtonArgsHolder.MouseButtonData);
             videoPlayer.markshow();
         }
@@ -120,7 +120,7 @@ namespace MelleTia {
         }
         
         private void StopAndShowSecondary() {
-            liveTimerOne.Stop();
+            bookmarkDialogTimer.Stop();
             jwPlayerView.markshow1();
         }
         
@@ -136,7 +136,7 @@ namespace MelleTia {
         
         private void PlayStopAndShow() {
             videoPlayer._Play_MouseDown(null, Support.MouseButtonArgsHolder.MouseButtonData);
-            liveTimerOne.Stop();
+            bookmarkDialogTimer.Stop();
             videoPlayer.markshow();
         }
         
@@ -144,7 +144,7 @@ namespace MelleTia {
             MessageBox.Show(Support.StringTable.GetString2(4942), "", (System.Windows.MessageBoxButton)Support.EmbeddedData.ReadInt32(3796));
             videoPlayer._Play_MouseDown(null, Support.MouseButtonArgsHolder.MouseButtonData);
             videoPlayer.markshow();
-            liveTimerOne.Stop();
+            bookmarkDialogTimer.Stop();
         }
         
         private void HideSecondaryOverlayAlt() {
@@ -156,13 +156,13 @@ namespace MelleTia {
         }
         
         private void StopAndShowSecondaryAlt() {
-            liveTimerTwo.Stop();
+            jwAddBookmarkDialogTimer.Stop();
             jwPlayerView.markshow1();
         }
         
         private void ConfirmStopSecondary() {
             MessageBox.Show(Support.StringTable.GetString2(4942), "", (System.Windows.MessageBoxButton)Support.EmbeddedData.ReadInt32(3800));
-            liveTimerOne.Stop();
+            bookmarkDialogTimer.Stop();
         }
         
         private void HideMainPlayer() {

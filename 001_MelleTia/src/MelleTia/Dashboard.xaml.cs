@@ -183,9 +183,9 @@ namespace MelleTia
 
 		private GetEncryptedURLPositiveResponse encryptedUrlResponse;
 
-		private DispatcherTimer liveTimerOne;
+		private DispatcherTimer bookmarkDialogTimer;
 
-		private DispatcherTimer liveTimerTwo;
+		private DispatcherTimer jwAddBookmarkDialogTimer;
 
 		private Timer pdfDelayLoadTimer;
 
@@ -235,8 +235,8 @@ namespace MelleTia
 			selectedSubject = null;
 			isGoingBack = EmbeddedData.ReadInt32(4008) != 0;
 			encryptedUrlResponse = new GetEncryptedURLPositiveResponse();
-			liveTimerOne = new DispatcherTimer();
-			liveTimerTwo = new DispatcherTimer();
+			bookmarkDialogTimer = new DispatcherTimer();
+			jwAddBookmarkDialogTimer = new DispatcherTimer();
 			pdfDelayLoadTimer = new Timer();
 			contentGrid = new Grid();
 			overlayGrid = new Grid();
