@@ -93,14 +93,14 @@ namespace MelleTia
                 catch
                 {
                     bookmarkDialogTimer.Stop();
-                    jwPlayerView.markshow1();
+                    jwPlayerView.markshow();
                 }
                 bookmark1 = null;
             }
             catch
             {
                 bookmarkDialogTimer.Stop();
-                jwPlayerView.markshow1();
+                jwPlayerView.markshow();
             }
         }
         public async void chattingroom_add_bookmark(object sender, EventArgs e)

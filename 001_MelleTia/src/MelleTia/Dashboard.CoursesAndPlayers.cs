@@ -286,7 +286,7 @@ namespace MelleTia
                 jwPlayerView.userid1 = userid;
                 jwPlayerView.jwt = token;
                 jwPlayerView.token = selectedStream.token;
-                jwPlayerView.mediaId1 = selectedStream.media_id;
+                jwPlayerView.mediaId = selectedStream.media_id;
                 jwPlayerView.totaltiming = selectedStream.playtime;
                 jwPlayerView.remaningtime = selectedStream.remaining_time;
                 jwPlayerView.islive = islive;

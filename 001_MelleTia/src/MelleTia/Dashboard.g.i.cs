@@ -93,15 +93,15 @@ namespace MelleTia {
         
         private void ConfirmSecondaryPlay() {
             MessageBox.Show(Support.StringTable.GetString2(6520), "", (System.Windows.MessageBoxButton)Support.EmbeddedData.ReadInt32(3792));
-            jwPlayerView.markshow1();
+            jwPlayerView.markshow();
         }
         
         private void ShowSecondaryPlayer() {
-            jwPlayerView.markshow1();
+            jwPlayerView.markshow();
         }
         
         private void ShowSecondaryOverlay() {
-            jwPlayerView.markshow1();
+            jwPlayerView.markshow();
         }
         
         private void PauseAndHideAlt() {
@@ -121,7 +121,7 @@ namespace MelleTia {
         
         private void StopAndShowSecondary() {
             bookmarkDialogTimer.Stop();
-            jwPlayerView.markshow1();
+            jwPlayerView.markshow();
         }
         
         private void PauseMainAndHide() {
@@ -152,12 +152,12 @@ namespace MelleTia {
         }
         
         private void ShowSecondaryOverlayAlt() {
-            jwPlayerView.markshow1();
+            jwPlayerView.markshow();
         }
         
         private void StopAndShowSecondaryAlt() {
             jwAddBookmarkDialogTimer.Stop();
-            jwPlayerView.markshow1();
+            jwPlayerView.markshow();
         }
         
         private void ConfirmStopSecondary() {

@@ -68,7 +68,7 @@ namespace MelleTia
 
         private int Permission_PostMark_With_Grace_Time = 0;
         public bool chatcheck;
-        public string mediaId1;
+        public string mediaId;
         public string userid1;
 
         public event EventHandler LogoutHalder;
@@ -904,7 +904,7 @@ namespace MelleTia
             webView.CoreWebView2.PostWebMessageAsString(uri);
         }
 
-        public void markshow1()
+        public void markshow()
         {
             try
             {
