@@ -557,8 +557,9 @@ namespace MelleTia
 
         /// <summary>
         /// The dashboard's check tick calls this on every open viewer (Dashboard.ChatAndViewerEvents.cs,
-        /// PlayerCheck_Tick); the tick of the same job, PausePlayerUnderDialog_Tick, pauses the player and hides its
-        /// watermark while a dialog covers it. It re-checks the player's licence to play: while play
+        /// PlayerCheck_Tick); PausePlayerUnderDialog_Tick (Dashboard.JwBookmarkAndFeedback.cs), the tick of the
+        /// bookmark dialog timers, pauses the VedioPlayer and hides its watermark while a dialog covers it.
+        /// It re-checks the player's licence to play: while play
         /// is withdrawn (Restrict_Play) or the watermark that marks the video is off the screen, the
         /// video is paused again, so nothing started from the page, a key or a stray Play runs it
         /// unauthorised or unmarked. It never starts or allows playback, and reads or makes no key.
