@@ -93,7 +93,7 @@ namespace MelleTia
             groupId               = StringTable.GetString(3960);
             avatarUrl               = StringTable.GetString(3977);
             displayName               = StringTable.GetString(4012);
-            emailAddress               = StringTable.GetString(4037);
+            databaseUrl               = StringTable.GetString(4037);
             authToken               = StringTable.GetString(4104);
             userName               = "";
             userId               = "";
@@ -105,7 +105,7 @@ namespace MelleTia
 
             IsMessageDisplayingStarted = false;
             profilePicture               = "";
-            defaultMessage               = StringTable.GetString(4144);
+            apiKey               = StringTable.GetString(4144);
             userEmail               = "";
             signInPassword               = StringTable.GetString(3960);
             refreshTimer               = new DispatcherTimer();
@@ -200,18 +200,18 @@ namespace MelleTia
                 RowInput.Height = new GridLength(0);
             }
 
-            // defaultMessage is used as the API key for the auth provider, and emailAddress as the
+            // apiKey is used as the API key for the auth provider, and databaseUrl as the
             // database base URL below.
-            authProvider = new FirebaseAuthProvider(new FirebaseConfig(defaultMessage));
+            authProvider = new FirebaseAuthProvider(new FirebaseConfig(apiKey));
 
             databaseOptions = new FirebaseOptions { AuthTokenAsyncFactory = RefreshAuthTokenAsync };
 
             // All four clients share one options object, so they all get their tokens from
             // RefreshAuthTokenAsync.
-            messageClient =  new FirebaseClient(emailAddress, databaseOptions);
-            userClient = new FirebaseClient(emailAddress, databaseOptions);
-            statusClient = new FirebaseClient(emailAddress, databaseOptions);
-            liveLocationClient = new FirebaseClient(emailAddress, databaseOptions);
+            messageClient =  new FirebaseClient(databaseUrl, databaseOptions);
+            userClient = new FirebaseClient(databaseUrl, databaseOptions);
+            statusClient = new FirebaseClient(databaseUrl, databaseOptions);
+            liveLocationClient = new FirebaseClient(databaseUrl, databaseOptions);
 
             // 3.0 / 3.0 gives a 1-second poll interval, and 30.0 / 3.0 gives a 10-second presence
             // interval.
@@ -520,10 +520,10 @@ namespace MelleTia
                 // again, then makes one last attempt whose failure is dropped.
                 FirebaseOptions x = new FirebaseOptions { AuthTokenAsyncFactory = () => Login_or_Refresh_Auth() };
 
-                messageClient = new FirebaseClient(emailAddress, x);
-                userClient = new FirebaseClient(emailAddress, x);
-                statusClient = new FirebaseClient(emailAddress, x);
-                liveLocationClient = new FirebaseClient(emailAddress, x);
+                messageClient = new FirebaseClient(databaseUrl, x);
+                userClient = new FirebaseClient(databaseUrl, x);
+                statusClient = new FirebaseClient(databaseUrl, x);
+                liveLocationClient = new FirebaseClient(databaseUrl, x);
 
                 try
                 {
@@ -595,10 +595,10 @@ namespace MelleTia
 
                 FirebaseOptions x = new FirebaseOptions { AuthTokenAsyncFactory = () => Login_or_Refresh_Auth() };
 
-                messageClient = new FirebaseClient(emailAddress, x);
-                userClient = new FirebaseClient(emailAddress, x);
-                statusClient = new FirebaseClient(emailAddress, x);
-                liveLocationClient = new FirebaseClient(emailAddress, x);
+                messageClient = new FirebaseClient(databaseUrl, x);
+                userClient = new FirebaseClient(databaseUrl, x);
+                statusClient = new FirebaseClient(databaseUrl, x);
+                liveLocationClient = new FirebaseClient(databaseUrl, x);
 
                 try
                 {

@@ -31,7 +31,7 @@ namespace MelleTia
         string groupId = StringTable.GetString2(3960);
         string avatarUrl = StringTable.GetString2(3977);
         string displayName = StringTable.GetString2(4012);
-        string emailAddress = StringTable.GetString2(4037);
+        string databaseUrl = StringTable.GetString2(4037);
         string authToken = StringTable.GetString2(4104);
         string userName = "";
         string userId = "";
@@ -46,7 +46,7 @@ namespace MelleTia
         /// </summary>
         public bool IsMessageDisplayingStarted = EmbeddedData.ReadInt32(1704) != 0;
         string profilePicture = "";
-        string defaultMessage = StringTable.GetString2(4144);
+        string apiKey = StringTable.GetString2(4144);
         string userEmail = "";
         string signInPassword = StringTable.GetString2(3960);
 
