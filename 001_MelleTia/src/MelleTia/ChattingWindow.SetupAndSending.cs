@@ -87,7 +87,7 @@ namespace MelleTia
         /// </summary>
         public ChattingWindow(string Name, string Live_Node, string VOD_Node, bool IsChatOnlyVisible,string ID, string ERP_Token, string User_Email_ID, Modals.Feedback_Data Feedback_Data,string course_id,string subject_id,string topic_id,string video_id,string mediaId, string videos_type)
         {
-            searchText            = string.Empty;
+            videosType            = string.Empty;
             chatRoomKey               = StringTable.GetString(3949);
             senderId               = StringTable.GetString(3960);
             groupId               = StringTable.GetString(3960);
@@ -114,7 +114,7 @@ namespace MelleTia
             pollTimer         = new DispatcherTimer();
             presenceTimer         = new DispatcherTimer();
             colorScheme                = "";
-            lastChatId            = "";
+            this.mediaId            = "";
             unreadCount  = 300;
             lastIndex  = 280;
             maxItems     = 1000;
@@ -143,12 +143,12 @@ namespace MelleTia
             this.userName               = Name;
             this.userEmail               = User_Email_ID;
             this.feedbackData               = Feedback_Data;
-            this.searchText               = videos_type;
+            this.videosType               = videos_type;
             this.courseId               = course_id;
             this.subjectId               = subject_id;
             this.videoId               = video_id;
             this.topicId               = topic_id;
-            this.lastChatId               = mediaId;
+            this.mediaId               = mediaId;
             AddFileBorder.Visibility = System.Windows.Visibility.Collapsed;
             // A blank ERP token keeps the default erpToken from the string table.
             if (!String.IsNullOrWhiteSpace(ERP_Token))

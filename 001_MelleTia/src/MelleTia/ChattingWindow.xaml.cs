@@ -17,7 +17,7 @@ namespace MelleTia
         FirebaseClient userClient;
         FirebaseClient statusClient;
         FirebaseClient liveLocationClient;
-        string searchText = string.Empty;
+        string videosType = string.Empty;
         /// <summary>
         /// These initializers run when the control is constructed, before the constructor body and
         /// InitializeComponent. No UI element is reachable here.
@@ -74,7 +74,7 @@ namespace MelleTia
         private DispatcherTimer presenceTimer = new DispatcherTimer();
         public DoubtManagement doubtManagement;
         string colorScheme = "";
-        string lastChatId = "";
+        string mediaId = "";
         int unreadCount = EmbeddedData.ReadInt32(1708);
         int lastIndex = EmbeddedData.ReadInt32(1712);
         int maxItems = EmbeddedData.ReadInt32(1716);
