@@ -111,8 +111,8 @@ namespace MelleTia
             refreshTimer               = new DispatcherTimer();
             pendingMessages       = new List<Modals.MessageDisplayerInfo>();
             displayedMessages       = new List<Modals.MessageDisplayerInfo>();
-            pollTimer         = new DispatcherTimer();
-            presenceTimer         = new DispatcherTimer();
+            liveRedrawTimer         = new DispatcherTimer();
+            vodRedrawTimer         = new DispatcherTimer();
             colorScheme                = "";
             this.mediaId            = "";
             unreadCount  = 300;
@@ -213,10 +213,10 @@ namespace MelleTia
             statusClient = new FirebaseClient(databaseUrl, databaseOptions);
             liveLocationClient = new FirebaseClient(databaseUrl, databaseOptions);
 
-            // 3.0 / 3.0 gives a 1-second poll interval, and 30.0 / 3.0 gives a 10-second presence
-            // interval.
-            pollTimer.Interval = TimeSpan.FromSeconds( (3.0 / 3.0) );
-            presenceTimer.Interval = TimeSpan.FromSeconds((30.0 / 3.0));
+            // 3.0 / 3.0 gives the live redraw a 1-second interval, and 30.0 / 3.0 gives the VOD
+            // redraw a 10-second interval.
+            liveRedrawTimer.Interval = TimeSpan.FromSeconds( (3.0 / 3.0) );
+            vodRedrawTimer.Interval = TimeSpan.FromSeconds((30.0 / 3.0));
 
             IsMessageDisplayingStarted = false;
 

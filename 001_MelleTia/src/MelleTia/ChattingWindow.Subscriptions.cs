@@ -28,8 +28,8 @@ namespace MelleTia
     {
         private void SetupTimers()
         {
-            pollTimer.Tick += new EventHandler(LiveMessageSettingTimer_Tick);
-            presenceTimer.Tick += new EventHandler(VODMessageSettingTimer_Tick);
+            liveRedrawTimer.Tick += new EventHandler(LiveMessageSettingTimer_Tick);
+            vodRedrawTimer.Tick += new EventHandler(VODMessageSettingTimer_Tick);
             lastIndex = EmbeddedData.ReadInt32(1204);
             unreadCount = EmbeddedData.ReadInt32(1208);
             pageIndex = EmbeddedData.ReadInt32(1212);
@@ -67,7 +67,7 @@ namespace MelleTia
                 maxItems = maxItems + 10000000;
                 return;
             }
-            presenceTimer.Stop();
+            vodRedrawTimer.Stop();
             displayedMessages = displayedMessages.OrderBy(GetMessageSortTime).ToList();
             Dispatcher.Invoke(() => ClearMessageList());
             // Shows at most the newest 20 after sorting by time. With 35 buffered messages,
@@ -102,11 +102,11 @@ namespace MelleTia
         {
             if (IsVOD == true)
             {
-                pollTimer.Start();
+                liveRedrawTimer.Start();
             }
             else
             {
-                presenceTimer.Start();
+                vodRedrawTimer.Start();
             }
         }
         private void LiveMessageSettingTimer_Tick(object sender, EventArgs e)
@@ -118,7 +118,7 @@ namespace MelleTia
                 unreadCount = unreadCount + 10000000;
                 return;
             }
-            pollTimer.Stop();
+            liveRedrawTimer.Stop();
             pendingMessages = pendingMessages.OrderBy(GetDisplayerSortTime).ToList();
             Dispatcher.Invoke(() => ClearChatHistory());
             int end = pendingMessages.Count > 20 ? 20 : pendingMessages.Count;
@@ -238,7 +238,7 @@ namespace MelleTia
                         // messages therefore extends the settling delay instead of rendering each
                         // arrival.
                         lastIndex += lastIndex - unreadCount < 50000000 ? 500000000 : 200000000;
-                        pollTimer.Start();
+                        liveRedrawTimer.Start();
                     }
                 }
             }
@@ -266,7 +266,7 @@ namespace MelleTia
                         // Same settling scheme as the live handler, using pageIndex and maxItems,
                         // so bursts of VOD messages delay the redraw until the gap closes.
                         pageIndex += pageIndex - maxItems < 50000000 ? 500000000 : 200000000;
-                        presenceTimer.Start();
+                        vodRedrawTimer.Start();
                     }
                 }
             }

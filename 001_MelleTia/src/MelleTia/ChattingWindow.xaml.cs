@@ -70,8 +70,8 @@ namespace MelleTia
         /// </summary>
         List<MessageDisplayerInfo> pendingMessages = new List<MessageDisplayerInfo>();
         List<MessageDisplayerInfo> displayedMessages = new List<MessageDisplayerInfo>();
-        private DispatcherTimer pollTimer = new DispatcherTimer();
-        private DispatcherTimer presenceTimer = new DispatcherTimer();
+        private DispatcherTimer liveRedrawTimer = new DispatcherTimer();
+        private DispatcherTimer vodRedrawTimer = new DispatcherTimer();
         public DoubtManagement doubtManagement;
         string colorScheme = "";
         string mediaId = "";
