@@ -115,10 +115,10 @@ namespace MelleTia
             vodRedrawTimer         = new DispatcherTimer();
             colorScheme                = "";
             this.mediaId            = "";
-            unreadCount  = 300;
-            lastIndex  = 280;
-            maxItems     = 1000;
-            pageIndex     = 900;
+            liveSettleProgress  = 300;
+            liveSettleTarget  = 280;
+            vodSettleProgress     = 1000;
+            vodSettleTarget     = 900;
             IsAlreadyLoaded       = false;
             retryCount         = 10000;
             isenable              = "false";

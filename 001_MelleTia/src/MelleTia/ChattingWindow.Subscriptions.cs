@@ -30,10 +30,10 @@ namespace MelleTia
         {
             liveRedrawTimer.Tick += new EventHandler(LiveMessageSettingTimer_Tick);
             vodRedrawTimer.Tick += new EventHandler(VODMessageSettingTimer_Tick);
-            lastIndex = EmbeddedData.ReadInt32(1204);
-            unreadCount = EmbeddedData.ReadInt32(1208);
-            pageIndex = EmbeddedData.ReadInt32(1212);
-            maxItems = EmbeddedData.ReadInt32(1216);
+            liveSettleTarget = EmbeddedData.ReadInt32(1204);
+            liveSettleProgress = EmbeddedData.ReadInt32(1208);
+            vodSettleTarget = EmbeddedData.ReadInt32(1212);
+            vodSettleProgress = EmbeddedData.ReadInt32(1216);
             if (IsVOD == true)
             {
                 // Each query is limited to the last 150 matching children. Only snapshots with a
@@ -60,11 +60,11 @@ namespace MelleTia
         #region LOOP MEGA HANDLING
         private void VODMessageSettingTimer_Tick(object sender, EventArgs e)
         {
-            // While pageIndex is still ahead, the tick only narrows the gap and skips rendering.
+            // While vodSettleTarget is still ahead, the tick only narrows the gap and skips rendering.
             // Once it is no longer ahead, the timer stops until the next message restarts it.
-            if (pageIndex > maxItems)
+            if (vodSettleTarget > vodSettleProgress)
             {
-                maxItems = maxItems + 10000000;
+                vodSettleProgress = vodSettleProgress + 10000000;
                 return;
             }
             vodRedrawTimer.Stop();
@@ -111,11 +111,11 @@ namespace MelleTia
         }
         private void LiveMessageSettingTimer_Tick(object sender, EventArgs e)
         {
-            // Live counterpart of the settling gate: rendering only happens once unreadCount has
-            // caught up with lastIndex.
-            if (lastIndex > unreadCount)
+            // Live counterpart of the settling gate: rendering only happens once liveSettleProgress has
+            // caught up with liveSettleTarget.
+            if (liveSettleTarget > liveSettleProgress)
             {
-                unreadCount = unreadCount + 10000000;
+                liveSettleProgress = liveSettleProgress + 10000000;
                 return;
             }
             liveRedrawTimer.Stop();
@@ -231,13 +231,13 @@ namespace MelleTia
                     Dispatcher.InvokeAsync(() => pendingMessages.Add(graph));
                     lock (stateLock)
                     {
-                        // Each accepted message pushes lastIndex ahead of unreadCount. The tick
-                        // handler then keeps raising unreadCount by 10000000 and returning until
-                        // unreadCount catches up. For example, with a gap under 50000000, one
+                        // Each accepted message pushes liveSettleTarget ahead of liveSettleProgress. The tick
+                        // handler then keeps raising liveSettleProgress by 10000000 and returning until
+                        // liveSettleProgress catches up. For example, with a gap under 50000000, one
                         // message adds 500000000, which takes about 50 ticks to absorb. A burst of
                         // messages therefore extends the settling delay instead of rendering each
                         // arrival.
-                        lastIndex += lastIndex - unreadCount < 50000000 ? 500000000 : 200000000;
+                        liveSettleTarget += liveSettleTarget - liveSettleProgress < 50000000 ? 500000000 : 200000000;
                         liveRedrawTimer.Start();
                     }
                 }
@@ -263,9 +263,9 @@ namespace MelleTia
                     Dispatcher.InvokeAsync(() => displayedMessages.Add(graph));
                     lock (messagesLock)
                     {
-                        // Same settling scheme as the live handler, using pageIndex and maxItems,
+                        // Same settling scheme as the live handler, using vodSettleTarget and vodSettleProgress,
                         // so bursts of VOD messages delay the redraw until the gap closes.
-                        pageIndex += pageIndex - maxItems < 50000000 ? 500000000 : 200000000;
+                        vodSettleTarget += vodSettleTarget - vodSettleProgress < 50000000 ? 500000000 : 200000000;
                         vodRedrawTimer.Start();
                     }
                 }

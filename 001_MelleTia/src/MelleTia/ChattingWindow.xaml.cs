@@ -75,10 +75,10 @@ namespace MelleTia
         public DoubtManagement doubtManagement;
         string colorScheme = "";
         string mediaId = "";
-        int unreadCount = EmbeddedData.ReadInt32(1708);
-        int lastIndex = EmbeddedData.ReadInt32(1712);
-        int maxItems = EmbeddedData.ReadInt32(1716);
-        int pageIndex = EmbeddedData.ReadInt32(1720);
+        int liveSettleProgress = EmbeddedData.ReadInt32(1708);
+        int liveSettleTarget = EmbeddedData.ReadInt32(1712);
+        int vodSettleProgress = EmbeddedData.ReadInt32(1716);
+        int vodSettleTarget = EmbeddedData.ReadInt32(1720);
         public bool IsAlreadyLoaded = EmbeddedData.ReadInt32(1724) != 0;
         /// <summary>
         /// FullSize starts at a literal zero, not a stored value like its neighbours.
