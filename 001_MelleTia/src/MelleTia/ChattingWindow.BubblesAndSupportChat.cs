@@ -236,7 +236,7 @@ namespace MelleTia
 
         private void closepdffile(object sender, EventArgs e)
         {
-            handlerCallStarted?.Invoke(sender, e);
+            savePdfCloseHandler?.Invoke(sender, e);
         }
 
         /// <summary>Keeps the address of the image, opens it big and tells the dashboard.</summary>

@@ -183,14 +183,14 @@ namespace MelleTia
 
         public event EventHandler netcheckvisible
         {
-            add { handlerVideoPaused += value; }
-            remove { handlerVideoPaused -= value; }
+            add { netCheckVisibleHandler += value; }
+            remove { netCheckVisibleHandler -= value; }
         }
 
         public event EventHandler netcheckhide
         {
-            add { handlerVideoResumed += value; }
-            remove { handlerVideoResumed -= value; }
+            add { netCheckHideHandler += value; }
+            remove { netCheckHideHandler -= value; }
         }
 
 

@@ -92,13 +92,13 @@ namespace MelleTia
         }
         public event EventHandler On_savepdf
         {
-            add { handlerReadReceipt += value; }
-            remove { handlerReadReceipt -= value; }
+            add { savePdfHandler += value; }
+            remove { savePdfHandler -= value; }
         }
         public event EventHandler On_savepdfclose
         {
-            add { handlerCallStarted += value; }
-            remove { handlerCallStarted -= value; }
+            add { savePdfCloseHandler += value; }
+            remove { savePdfCloseHandler -= value; }
         }
         public event EventHandler On_Add_Bookmark_Click1
         {
@@ -128,13 +128,13 @@ namespace MelleTia
         }
         public event EventHandler netcheckhide1
         {
-            add { handlerFeedbackShown += value; }
-            remove { handlerFeedbackShown -= value; }
+            add { netCheckHide1Handler += value; }
+            remove { netCheckHide1Handler -= value; }
         }
         public event EventHandler netcheckvisible1
         {
-            add { handlerFeedbackClosed += value; }
-            remove { handlerFeedbackClosed -= value; }
+            add { netCheckVisible1Handler += value; }
+            remove { netCheckVisible1Handler -= value; }
         }
         /// <summary>
         /// Only removes the item from the visible list. Subscribers to the delete events handle

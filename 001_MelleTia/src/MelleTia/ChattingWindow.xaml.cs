@@ -113,8 +113,8 @@ namespace MelleTia
         private event EventHandler handlerOnline;
         private event EventHandler handlerOffline;
         private event EventHandler addBookmarkClickHandler;
-        private event EventHandler handlerReadReceipt;
-        private event EventHandler handlerCallStarted;
+        private event EventHandler savePdfHandler;
+        private event EventHandler savePdfCloseHandler;
         private event EventHandler addBookmarkClick1Handler;
 
         public string Clicked_Bookmark_Time = "";
@@ -123,8 +123,8 @@ namespace MelleTia
         private event EventHandler bookmarkClick1Handler;
         private event EventHandler bookmarkDeleteHandler;
         private event EventHandler bookmarkDelete1Handler;
-        private event EventHandler handlerFeedbackShown;
-        private event EventHandler handlerFeedbackClosed;
+        private event EventHandler netCheckHide1Handler;
+        private event EventHandler netCheckVisible1Handler;
 
         #region Minimize Window
 
@@ -163,8 +163,8 @@ namespace MelleTia
         private event EventHandler feedbackSubmitHandler;
         private event EventHandler feedbackSkipHandler;
         private event EventHandler restrictVideoPlayHandler;
-        private event EventHandler handlerVideoPaused;
-        private event EventHandler handlerVideoResumed;
+        private event EventHandler netCheckVisibleHandler;
+        private event EventHandler netCheckHideHandler;
 
         // The element fields (rows, lists, composer, popup) come from Chatting.xaml.
 
