@@ -19,26 +19,26 @@ namespace MelleTia
             this.ID = ID;
             media_id1 = mediaid;
             Bookmark_Time = TimeInSeconds;
-            string[] Test = TimeInSeconds.Split('.');
+            string[] timeParts = TimeInSeconds.Split('.');
             if (TimeInSeconds.Contains(":"))
             {
-                Test = TimeInSeconds.Split(':');
-                if (Test[0] != "00" )
+                timeParts = TimeInSeconds.Split(':');
+                if (timeParts[0] != "00" )
                 {
-                    this.TimeLabel.Content = "Time: "+Test[0]+ " Minutes: "+ Test[1]+ " Seconds: "+ Test[2];
+                    this.TimeLabel.Content = "Time: "+timeParts[0]+ " Minutes: "+ timeParts[1]+ " Seconds: "+ timeParts[2];
                 }
-                else if (Test[1] != "00")
+                else if (timeParts[1] != "00")
                 {
-                    this.TimeLabel.Content = "Time: " + Test[1] + " Seconds: " + Test[2];
+                    this.TimeLabel.Content = "Time: " + timeParts[1] + " Seconds: " + timeParts[2];
                 }
                 else
                 {
-                    this.TimeLabel.Content = "Time: " + Test[2] ;
+                    this.TimeLabel.Content = "Time: " + timeParts[2] ;
                 }
             }
             else
             {
-                var time2 = int.Parse(Test[0]);
+                var time2 = int.Parse(timeParts[0]);
                 this.TimeLabel.Content = "Time: " + convertTime(time2);
             }
             this.InfoLabel.Content = BookmarkInfo;
