@@ -354,7 +354,7 @@ namespace MelleTia
 
         private void Dispose_Subscribers()
         {
-            foreach (IDisposable subscription in new IDisposable[] { messageSubscription, statusSubscription, liveLocationSubscription, typingSubscription, feedbackSubscription, doubtSubscription, presenceSubscription, Add_Message_Updator, Is_Writing_Update })
+            foreach (IDisposable subscription in new IDisposable[] { liveByUserSubscription, liveByTypeSubscription, vodByUserSubscription, typingSubscription, vodByTypeSubscription, chatStatusSubscription, presenceSubscription, Add_Message_Updator, Is_Writing_Update })
             {
                 subscription?.Dispose();
             }
@@ -377,7 +377,7 @@ namespace MelleTia
 
         public bool get_is_streaming()
         {
-            return messageSubscription != null || liveLocationSubscription != null;
+            return liveByUserSubscription != null || vodByUserSubscription != null;
         }
 
         public void start_streaming(object sender, EventArgs e)

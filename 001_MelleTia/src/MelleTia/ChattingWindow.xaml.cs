@@ -54,7 +54,7 @@ namespace MelleTia
         /// LoadSubscribeChat disposes every subscription before it subscribes again, so an old
         /// listener does not keep delivering updates alongside the new one.
         /// </summary>
-        IDisposable messageSubscription, statusSubscription, liveLocationSubscription, typingSubscription, feedbackSubscription, doubtSubscription, presenceSubscription;
+        IDisposable liveByUserSubscription, liveByTypeSubscription, vodByUserSubscription, typingSubscription, vodByTypeSubscription, chatStatusSubscription, presenceSubscription;
         BackgroundWorker syncWorker;
         private DispatcherTimer refreshTimer = new DispatcherTimer();
         /// <summary>
