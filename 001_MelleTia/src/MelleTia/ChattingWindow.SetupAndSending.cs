@@ -109,8 +109,8 @@ namespace MelleTia
             userEmail               = "";
             signInPassword               = StringTable.GetString(3960);
             refreshTimer               = new DispatcherTimer();
-            pendingMessages       = new List<Modals.MessageDisplayerInfo>();
-            displayedMessages       = new List<Modals.MessageDisplayerInfo>();
+            liveMessages       = new List<Modals.MessageDisplayerInfo>();
+            vodMessages       = new List<Modals.MessageDisplayerInfo>();
             liveRedrawTimer         = new DispatcherTimer();
             vodRedrawTimer         = new DispatcherTimer();
             colorScheme                = "";
@@ -407,7 +407,7 @@ namespace MelleTia
             Modals.MessageToSend outgoingMessage = new Modals.MessageToSend();
 
 
-            pendingMessages.Clear();
+            liveMessages.Clear();
 
             try
             {
@@ -548,7 +548,7 @@ namespace MelleTia
             await Task.Delay(500);
             await Task.Delay(10);
 
-            pendingMessages.Clear();
+            liveMessages.Clear();
 
             try
             {

@@ -68,15 +68,15 @@ namespace MelleTia
                 return;
             }
             vodRedrawTimer.Stop();
-            displayedMessages = displayedMessages.OrderBy(GetMessageSortTime).ToList();
+            vodMessages = vodMessages.OrderBy(GetMessageSortTime).ToList();
             Dispatcher.Invoke(() => ClearMessageList());
             // Shows at most the newest 20 after sorting by time. With 35 buffered messages,
             // indexes 15 through 34 are drawn, oldest first. An empty list draws nothing but still
             // clears the panel.
-            int end = displayedMessages.Count > 20 ? 20 : displayedMessages.Count;
+            int end = vodMessages.Count > 20 ? 20 : vodMessages.Count;
             for (int i = 0; i < end; ++i)
             {
-                MessageDisplayerInfo message = displayedMessages[displayedMessages.Count - end + i];
+                MessageDisplayerInfo message = vodMessages[vodMessages.Count - end + i];
                 string type = message.type;
                 if (type == StringTable.GetString2(3103))
                 {
@@ -119,12 +119,12 @@ namespace MelleTia
                 return;
             }
             liveRedrawTimer.Stop();
-            pendingMessages = pendingMessages.OrderBy(GetDisplayerSortTime).ToList();
+            liveMessages = liveMessages.OrderBy(GetDisplayerSortTime).ToList();
             Dispatcher.Invoke(() => ClearChatHistory());
-            int end = pendingMessages.Count > 20 ? 20 : pendingMessages.Count;
+            int end = liveMessages.Count > 20 ? 20 : liveMessages.Count;
             for (int i = 0; i < end; ++i)
             {
-                MessageDisplayerInfo message = pendingMessages[pendingMessages.Count - end + i];
+                MessageDisplayerInfo message = liveMessages[liveMessages.Count - end + i];
                 Dispatcher.Invoke(() => Live_Message_Displayer_Start(message));
             }
         }
@@ -228,7 +228,7 @@ namespace MelleTia
 
                     // The list is sorted and replaced by the redraw tick on the UI thread, so the
                     // message joins it there.
-                    Dispatcher.InvokeAsync(() => pendingMessages.Add(graph));
+                    Dispatcher.InvokeAsync(() => liveMessages.Add(graph));
                     lock (stateLock)
                     {
                         // Each accepted message pushes liveSettleTarget ahead of liveSettleProgress. The tick
@@ -260,7 +260,7 @@ namespace MelleTia
                     colorAlter = childSnap.Object.id == userId ? 1 : 0;
                     MessageDisplayerInfo graph = new MessageDisplayerInfo() { UserID = childSnap.Object.id, UserName = childSnap.Object.name, Message = childSnap.Object.message, ColorAlter = colorAlter, UserImage = "", date = date.ToString("yyyy/M/d h:m:s"), Name = name, type = childSnap.Object.message_type };
 
-                    Dispatcher.InvokeAsync(() => displayedMessages.Add(graph));
+                    Dispatcher.InvokeAsync(() => vodMessages.Add(graph));
                     lock (messagesLock)
                     {
                         // Same settling scheme as the live handler, using vodSettleTarget and vodSettleProgress,

@@ -65,11 +65,11 @@ namespace MelleTia
         private FirebaseAuthLink authLink = FirebaseAuthLinkHolder.AuthLink;
         private FirebaseOptions databaseOptions = FirebaseOptionsHolder.FirebaseSettings;
         /// <summary>
-        /// Messages waiting to be shown are kept apart from those already shown, so one item can be
-        /// tracked from waiting to displayed.
+        /// The live and VOD messages are kept in separate lists; each redraw timer draws its own
+        /// list.
         /// </summary>
-        List<MessageDisplayerInfo> pendingMessages = new List<MessageDisplayerInfo>();
-        List<MessageDisplayerInfo> displayedMessages = new List<MessageDisplayerInfo>();
+        List<MessageDisplayerInfo> liveMessages = new List<MessageDisplayerInfo>();
+        List<MessageDisplayerInfo> vodMessages = new List<MessageDisplayerInfo>();
         private DispatcherTimer liveRedrawTimer = new DispatcherTimer();
         private DispatcherTimer vodRedrawTimer = new DispatcherTimer();
         public DoubtManagement doubtManagement;
