@@ -87,13 +87,13 @@ namespace MelleTia
         /// </summary>
         public ChattingWindow(string Name, string Live_Node, string VOD_Node, bool IsChatOnlyVisible,string ID, string ERP_Token, string User_Email_ID, Modals.Feedback_Data Feedback_Data,string course_id,string subject_id,string topic_id,string video_id,string mediaId, string videos_type)
         {
-            searchText            = string.Empty;
+            videosType            = string.Empty;
             chatRoomKey               = StringTable.GetString(3949);
             senderId               = StringTable.GetString(3960);
             groupId               = StringTable.GetString(3960);
             avatarUrl               = StringTable.GetString(3977);
             displayName               = StringTable.GetString(4012);
-            emailAddress               = StringTable.GetString(4037);
+            databaseUrl               = StringTable.GetString(4037);
             authToken               = StringTable.GetString(4104);
             userName               = "";
             userId               = "";
@@ -105,20 +105,20 @@ namespace MelleTia
 
             IsMessageDisplayingStarted = false;
             profilePicture               = "";
-            defaultMessage               = StringTable.GetString(4144);
+            apiKey               = StringTable.GetString(4144);
             userEmail               = "";
             signInPassword               = StringTable.GetString(3960);
             refreshTimer               = new DispatcherTimer();
-            pendingMessages       = new List<Modals.MessageDisplayerInfo>();
-            displayedMessages       = new List<Modals.MessageDisplayerInfo>();
-            pollTimer         = new DispatcherTimer();
-            presenceTimer         = new DispatcherTimer();
+            liveMessages       = new List<Modals.MessageDisplayerInfo>();
+            vodMessages       = new List<Modals.MessageDisplayerInfo>();
+            liveRedrawTimer         = new DispatcherTimer();
+            vodRedrawTimer         = new DispatcherTimer();
             colorScheme                = "";
-            lastChatId            = "";
-            unreadCount  = 300;
-            lastIndex  = 280;
-            maxItems     = 1000;
-            pageIndex     = 900;
+            this.mediaId            = "";
+            liveSettleProgress  = 300;
+            liveSettleTarget  = 280;
+            vodSettleProgress     = 1000;
+            vodSettleTarget     = 900;
             IsAlreadyLoaded       = false;
             retryCount         = 10000;
             isenable              = "false";
@@ -143,12 +143,12 @@ namespace MelleTia
             this.userName               = Name;
             this.userEmail               = User_Email_ID;
             this.feedbackData               = Feedback_Data;
-            this.searchText               = videos_type;
+            this.videosType               = videos_type;
             this.courseId               = course_id;
             this.subjectId               = subject_id;
             this.videoId               = video_id;
             this.topicId               = topic_id;
-            this.lastChatId               = mediaId;
+            this.mediaId               = mediaId;
             AddFileBorder.Visibility = System.Windows.Visibility.Collapsed;
             // A blank ERP token keeps the default erpToken from the string table.
             if (!String.IsNullOrWhiteSpace(ERP_Token))
@@ -200,23 +200,23 @@ namespace MelleTia
                 RowInput.Height = new GridLength(0);
             }
 
-            // defaultMessage is used as the API key for the auth provider, and emailAddress as the
+            // apiKey is used as the API key for the auth provider, and databaseUrl as the
             // database base URL below.
-            authProvider = new FirebaseAuthProvider(new FirebaseConfig(defaultMessage));
+            authProvider = new FirebaseAuthProvider(new FirebaseConfig(apiKey));
 
             databaseOptions = new FirebaseOptions { AuthTokenAsyncFactory = RefreshAuthTokenAsync };
 
             // All four clients share one options object, so they all get their tokens from
             // RefreshAuthTokenAsync.
-            messageClient =  new FirebaseClient(emailAddress, databaseOptions);
-            userClient = new FirebaseClient(emailAddress, databaseOptions);
-            statusClient = new FirebaseClient(emailAddress, databaseOptions);
-            liveLocationClient = new FirebaseClient(emailAddress, databaseOptions);
+            messageClient =  new FirebaseClient(databaseUrl, databaseOptions);
+            userClient = new FirebaseClient(databaseUrl, databaseOptions);
+            statusClient = new FirebaseClient(databaseUrl, databaseOptions);
+            liveLocationClient = new FirebaseClient(databaseUrl, databaseOptions);
 
-            // 3.0 / 3.0 gives a 1-second poll interval, and 30.0 / 3.0 gives a 10-second presence
-            // interval.
-            pollTimer.Interval = TimeSpan.FromSeconds( (3.0 / 3.0) );
-            presenceTimer.Interval = TimeSpan.FromSeconds((30.0 / 3.0));
+            // 3.0 / 3.0 gives the live redraw a 1-second interval, and 30.0 / 3.0 gives the VOD
+            // redraw a 10-second interval.
+            liveRedrawTimer.Interval = TimeSpan.FromSeconds( (3.0 / 3.0) );
+            vodRedrawTimer.Interval = TimeSpan.FromSeconds((30.0 / 3.0));
 
             IsMessageDisplayingStarted = false;
 
@@ -407,7 +407,7 @@ namespace MelleTia
             Modals.MessageToSend outgoingMessage = new Modals.MessageToSend();
 
 
-            pendingMessages.Clear();
+            liveMessages.Clear();
 
             try
             {
@@ -520,10 +520,10 @@ namespace MelleTia
                 // again, then makes one last attempt whose failure is dropped.
                 FirebaseOptions x = new FirebaseOptions { AuthTokenAsyncFactory = () => Login_or_Refresh_Auth() };
 
-                messageClient = new FirebaseClient(emailAddress, x);
-                userClient = new FirebaseClient(emailAddress, x);
-                statusClient = new FirebaseClient(emailAddress, x);
-                liveLocationClient = new FirebaseClient(emailAddress, x);
+                messageClient = new FirebaseClient(databaseUrl, x);
+                userClient = new FirebaseClient(databaseUrl, x);
+                statusClient = new FirebaseClient(databaseUrl, x);
+                liveLocationClient = new FirebaseClient(databaseUrl, x);
 
                 try
                 {
@@ -548,7 +548,7 @@ namespace MelleTia
             await Task.Delay(500);
             await Task.Delay(10);
 
-            pendingMessages.Clear();
+            liveMessages.Clear();
 
             try
             {
@@ -595,10 +595,10 @@ namespace MelleTia
 
                 FirebaseOptions x = new FirebaseOptions { AuthTokenAsyncFactory = () => Login_or_Refresh_Auth() };
 
-                messageClient = new FirebaseClient(emailAddress, x);
-                userClient = new FirebaseClient(emailAddress, x);
-                statusClient = new FirebaseClient(emailAddress, x);
-                liveLocationClient = new FirebaseClient(emailAddress, x);
+                messageClient = new FirebaseClient(databaseUrl, x);
+                userClient = new FirebaseClient(databaseUrl, x);
+                statusClient = new FirebaseClient(databaseUrl, x);
+                liveLocationClient = new FirebaseClient(databaseUrl, x);
 
                 try
                 {

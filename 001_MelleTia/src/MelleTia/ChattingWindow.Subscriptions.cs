@@ -28,23 +28,23 @@ namespace MelleTia
     {
         private void SetupTimers()
         {
-            pollTimer.Tick += new EventHandler(LiveMessageSettingTimer_Tick);
-            presenceTimer.Tick += new EventHandler(VODMessageSettingTimer_Tick);
-            lastIndex = EmbeddedData.ReadInt32(1204);
-            unreadCount = EmbeddedData.ReadInt32(1208);
-            pageIndex = EmbeddedData.ReadInt32(1212);
-            maxItems = EmbeddedData.ReadInt32(1216);
+            liveRedrawTimer.Tick += new EventHandler(LiveMessageSettingTimer_Tick);
+            vodRedrawTimer.Tick += new EventHandler(VODMessageSettingTimer_Tick);
+            liveSettleTarget = EmbeddedData.ReadInt32(1204);
+            liveSettleProgress = EmbeddedData.ReadInt32(1208);
+            vodSettleTarget = EmbeddedData.ReadInt32(1212);
+            vodSettleProgress = EmbeddedData.ReadInt32(1216);
             if (IsVOD == true)
             {
                 // Each query is limited to the last 150 matching children. Only snapshots with a
                 // non-null object reach the handlers.
-                messageSubscription = messageClient.Child(avatarUrl).Child(senderId).OrderBy(StringTable.GetString2(3045)).EqualTo(userId).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnSentMessageAdded);
-                statusSubscription = userClient.Child(avatarUrl).Child(senderId).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnSentMessageChanged);
+                liveByUserSubscription = messageClient.Child(avatarUrl).Child(senderId).OrderBy(StringTable.GetString2(3045)).EqualTo(userId).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnSentMessageAdded);
+                liveByTypeSubscription = userClient.Child(avatarUrl).Child(senderId).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnSentMessageChanged);
                 // Failures while subscribing to the chat status are swallowed, so the message
                 // subscriptions above remain active even if this one cannot be set up.
                 try
                 {
-                    doubtSubscription = statusClient.Child(StringTable.GetString2(3070)).Child(senderId).AsObservable<string>().Subscribe(OnChatStatusChanged);
+                    chatStatusSubscription = statusClient.Child(StringTable.GetString2(3070)).Child(senderId).AsObservable<string>().Subscribe(OnChatStatusChanged);
                 }
                 catch (Exception err)
                 {
@@ -53,30 +53,30 @@ namespace MelleTia
             }
             else
             {
-                liveLocationSubscription = messageClient.Child(authToken).Child(groupId).OrderBy(StringTable.GetString2(3045)).EqualTo(userId).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnReceivedMessageAdded);
-                feedbackSubscription = userClient.Child(authToken).Child(groupId).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnReceivedMessageChanged);
+                vodByUserSubscription = messageClient.Child(authToken).Child(groupId).OrderBy(StringTable.GetString2(3045)).EqualTo(userId).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnReceivedMessageAdded);
+                vodByTypeSubscription = userClient.Child(authToken).Child(groupId).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnReceivedMessageChanged);
             }
         }
         #region LOOP MEGA HANDLING
         private void VODMessageSettingTimer_Tick(object sender, EventArgs e)
         {
-            // While pageIndex is still ahead, the tick only narrows the gap and skips rendering.
+            // While vodSettleTarget is still ahead, the tick only narrows the gap and skips rendering.
             // Once it is no longer ahead, the timer stops until the next message restarts it.
-            if (pageIndex > maxItems)
+            if (vodSettleTarget > vodSettleProgress)
             {
-                maxItems = maxItems + 10000000;
+                vodSettleProgress = vodSettleProgress + 10000000;
                 return;
             }
-            presenceTimer.Stop();
-            displayedMessages = displayedMessages.OrderBy(GetMessageSortTime).ToList();
+            vodRedrawTimer.Stop();
+            vodMessages = vodMessages.OrderBy(GetMessageSortTime).ToList();
             Dispatcher.Invoke(() => ClearMessageList());
             // Shows at most the newest 20 after sorting by time. With 35 buffered messages,
             // indexes 15 through 34 are drawn, oldest first. An empty list draws nothing but still
             // clears the panel.
-            int end = displayedMessages.Count > 20 ? 20 : displayedMessages.Count;
+            int end = vodMessages.Count > 20 ? 20 : vodMessages.Count;
             for (int i = 0; i < end; ++i)
             {
-                MessageDisplayerInfo message = displayedMessages[displayedMessages.Count - end + i];
+                MessageDisplayerInfo message = vodMessages[vodMessages.Count - end + i];
                 string type = message.type;
                 if (type == StringTable.GetString2(3103))
                 {
@@ -102,29 +102,29 @@ namespace MelleTia
         {
             if (IsVOD == true)
             {
-                pollTimer.Start();
+                liveRedrawTimer.Start();
             }
             else
             {
-                presenceTimer.Start();
+                vodRedrawTimer.Start();
             }
         }
         private void LiveMessageSettingTimer_Tick(object sender, EventArgs e)
         {
-            // Live counterpart of the settling gate: rendering only happens once unreadCount has
-            // caught up with lastIndex.
-            if (lastIndex > unreadCount)
+            // Live counterpart of the settling gate: rendering only happens once liveSettleProgress has
+            // caught up with liveSettleTarget.
+            if (liveSettleTarget > liveSettleProgress)
             {
-                unreadCount = unreadCount + 10000000;
+                liveSettleProgress = liveSettleProgress + 10000000;
                 return;
             }
-            pollTimer.Stop();
-            pendingMessages = pendingMessages.OrderBy(GetDisplayerSortTime).ToList();
+            liveRedrawTimer.Stop();
+            liveMessages = liveMessages.OrderBy(GetDisplayerSortTime).ToList();
             Dispatcher.Invoke(() => ClearChatHistory());
-            int end = pendingMessages.Count > 20 ? 20 : pendingMessages.Count;
+            int end = liveMessages.Count > 20 ? 20 : liveMessages.Count;
             for (int i = 0; i < end; ++i)
             {
-                MessageDisplayerInfo message = pendingMessages[pendingMessages.Count - end + i];
+                MessageDisplayerInfo message = liveMessages[liveMessages.Count - end + i];
                 Dispatcher.Invoke(() => Live_Message_Displayer_Start(message));
             }
         }
@@ -228,17 +228,17 @@ namespace MelleTia
 
                     // The list is sorted and replaced by the redraw tick on the UI thread, so the
                     // message joins it there.
-                    Dispatcher.InvokeAsync(() => pendingMessages.Add(graph));
+                    Dispatcher.InvokeAsync(() => liveMessages.Add(graph));
                     lock (stateLock)
                     {
-                        // Each accepted message pushes lastIndex ahead of unreadCount. The tick
-                        // handler then keeps raising unreadCount by 10000000 and returning until
-                        // unreadCount catches up. For example, with a gap under 50000000, one
+                        // Each accepted message pushes liveSettleTarget ahead of liveSettleProgress. The tick
+                        // handler then keeps raising liveSettleProgress by 10000000 and returning until
+                        // liveSettleProgress catches up. For example, with a gap under 50000000, one
                         // message adds 500000000, which takes about 50 ticks to absorb. A burst of
                         // messages therefore extends the settling delay instead of rendering each
                         // arrival.
-                        lastIndex += lastIndex - unreadCount < 50000000 ? 500000000 : 200000000;
-                        pollTimer.Start();
+                        liveSettleTarget += liveSettleTarget - liveSettleProgress < 50000000 ? 500000000 : 200000000;
+                        liveRedrawTimer.Start();
                     }
                 }
             }
@@ -260,13 +260,13 @@ namespace MelleTia
                     colorAlter = childSnap.Object.id == userId ? 1 : 0;
                     MessageDisplayerInfo graph = new MessageDisplayerInfo() { UserID = childSnap.Object.id, UserName = childSnap.Object.name, Message = childSnap.Object.message, ColorAlter = colorAlter, UserImage = "", date = date.ToString("yyyy/M/d h:m:s"), Name = name, type = childSnap.Object.message_type };
 
-                    Dispatcher.InvokeAsync(() => displayedMessages.Add(graph));
+                    Dispatcher.InvokeAsync(() => vodMessages.Add(graph));
                     lock (messagesLock)
                     {
-                        // Same settling scheme as the live handler, using pageIndex and maxItems,
+                        // Same settling scheme as the live handler, using vodSettleTarget and vodSettleProgress,
                         // so bursts of VOD messages delay the redraw until the gap closes.
-                        pageIndex += pageIndex - maxItems < 50000000 ? 500000000 : 200000000;
-                        presenceTimer.Start();
+                        vodSettleTarget += vodSettleTarget - vodSettleProgress < 50000000 ? 500000000 : 200000000;
+                        vodRedrawTimer.Start();
                     }
                 }
             }

@@ -17,7 +17,7 @@ namespace MelleTia
         FirebaseClient userClient;
         FirebaseClient statusClient;
         FirebaseClient liveLocationClient;
-        string searchText = string.Empty;
+        string videosType = string.Empty;
         /// <summary>
         /// These initializers run when the control is constructed, before the constructor body and
         /// InitializeComponent. No UI element is reachable here.
@@ -31,7 +31,7 @@ namespace MelleTia
         string groupId = StringTable.GetString2(3960);
         string avatarUrl = StringTable.GetString2(3977);
         string displayName = StringTable.GetString2(4012);
-        string emailAddress = StringTable.GetString2(4037);
+        string databaseUrl = StringTable.GetString2(4037);
         string authToken = StringTable.GetString2(4104);
         string userName = "";
         string userId = "";
@@ -46,7 +46,7 @@ namespace MelleTia
         /// </summary>
         public bool IsMessageDisplayingStarted = EmbeddedData.ReadInt32(1704) != 0;
         string profilePicture = "";
-        string defaultMessage = StringTable.GetString2(4144);
+        string apiKey = StringTable.GetString2(4144);
         string userEmail = "";
         string signInPassword = StringTable.GetString2(3960);
 
@@ -54,7 +54,7 @@ namespace MelleTia
         /// LoadSubscribeChat disposes every subscription before it subscribes again, so an old
         /// listener does not keep delivering updates alongside the new one.
         /// </summary>
-        IDisposable messageSubscription, statusSubscription, liveLocationSubscription, typingSubscription, feedbackSubscription, doubtSubscription, presenceSubscription;
+        IDisposable liveByUserSubscription, liveByTypeSubscription, vodByUserSubscription, typingSubscription, vodByTypeSubscription, chatStatusSubscription, presenceSubscription;
         BackgroundWorker syncWorker;
         private DispatcherTimer refreshTimer = new DispatcherTimer();
         /// <summary>
@@ -65,20 +65,20 @@ namespace MelleTia
         private FirebaseAuthLink authLink = FirebaseAuthLinkHolder.AuthLink;
         private FirebaseOptions databaseOptions = FirebaseOptionsHolder.FirebaseSettings;
         /// <summary>
-        /// Messages waiting to be shown are kept apart from those already shown, so one item can be
-        /// tracked from waiting to displayed.
+        /// The live and VOD messages are kept in separate lists; each redraw timer draws its own
+        /// list.
         /// </summary>
-        List<MessageDisplayerInfo> pendingMessages = new List<MessageDisplayerInfo>();
-        List<MessageDisplayerInfo> displayedMessages = new List<MessageDisplayerInfo>();
-        private DispatcherTimer pollTimer = new DispatcherTimer();
-        private DispatcherTimer presenceTimer = new DispatcherTimer();
+        List<MessageDisplayerInfo> liveMessages = new List<MessageDisplayerInfo>();
+        List<MessageDisplayerInfo> vodMessages = new List<MessageDisplayerInfo>();
+        private DispatcherTimer liveRedrawTimer = new DispatcherTimer();
+        private DispatcherTimer vodRedrawTimer = new DispatcherTimer();
         public DoubtManagement doubtManagement;
         string colorScheme = "";
-        string lastChatId = "";
-        int unreadCount = EmbeddedData.ReadInt32(1708);
-        int lastIndex = EmbeddedData.ReadInt32(1712);
-        int maxItems = EmbeddedData.ReadInt32(1716);
-        int pageIndex = EmbeddedData.ReadInt32(1720);
+        string mediaId = "";
+        int liveSettleProgress = EmbeddedData.ReadInt32(1708);
+        int liveSettleTarget = EmbeddedData.ReadInt32(1712);
+        int vodSettleProgress = EmbeddedData.ReadInt32(1716);
+        int vodSettleTarget = EmbeddedData.ReadInt32(1720);
         public bool IsAlreadyLoaded = EmbeddedData.ReadInt32(1724) != 0;
         /// <summary>
         /// FullSize starts at a literal zero, not a stored value like its neighbours.
@@ -113,8 +113,8 @@ namespace MelleTia
         private event EventHandler handlerOnline;
         private event EventHandler handlerOffline;
         private event EventHandler addBookmarkClickHandler;
-        private event EventHandler handlerReadReceipt;
-        private event EventHandler handlerCallStarted;
+        private event EventHandler savePdfHandler;
+        private event EventHandler savePdfCloseHandler;
         private event EventHandler addBookmarkClick1Handler;
 
         public string Clicked_Bookmark_Time = "";
@@ -123,8 +123,8 @@ namespace MelleTia
         private event EventHandler bookmarkClick1Handler;
         private event EventHandler bookmarkDeleteHandler;
         private event EventHandler bookmarkDelete1Handler;
-        private event EventHandler handlerFeedbackShown;
-        private event EventHandler handlerFeedbackClosed;
+        private event EventHandler netCheckHide1Handler;
+        private event EventHandler netCheckVisible1Handler;
 
         #region Minimize Window
 
@@ -163,8 +163,8 @@ namespace MelleTia
         private event EventHandler feedbackSubmitHandler;
         private event EventHandler feedbackSkipHandler;
         private event EventHandler restrictVideoPlayHandler;
-        private event EventHandler handlerVideoPaused;
-        private event EventHandler handlerVideoResumed;
+        private event EventHandler netCheckVisibleHandler;
+        private event EventHandler netCheckHideHandler;
 
         // The element fields (rows, lists, composer, popup) come from Chatting.xaml.
 
