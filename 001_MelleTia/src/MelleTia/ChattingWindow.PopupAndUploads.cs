@@ -78,16 +78,16 @@ namespace MelleTia
         async private Task<string> UploadSelectedFileAsync(OpenFileDialog file_selector)
         {
             var s3_uploader = new S3Uploader();
-            // The upload is keyed by the file path and the current group id, and the call returns
+            // The upload is keyed by the file path and the VOD node, and the call returns
             // the link produced by the uploader.
-            var uploaded_file_link = await s3_uploader.UploadFileAsync(file_selector.FileName, this.groupId);
+            var uploaded_file_link = await s3_uploader.UploadFileAsync(file_selector.FileName, this.vodNode);
             return uploaded_file_link;
         }
 
         async private Task<string> UploadAttachmentAsync(OpenFileDialog file_selector)
         {
             var s3_uploader = new S3Uploader();
-            var uploaded_file_link = await s3_uploader.UploadFileAsync(file_selector.FileName, this.groupId);
+            var uploaded_file_link = await s3_uploader.UploadFileAsync(file_selector.FileName, this.vodNode);
             return uploaded_file_link;
         }
     }

@@ -26,18 +26,18 @@ namespace MelleTia
 
         /// <summary>
         /// Assigning a value switches the chat path, so the history list is cleared and the chat
-        /// subscription reloaded; the same value backs senderId, which also prefixes every database
+        /// subscription reloaded; the same value backs liveNode, which also prefixes every database
         /// path.
         /// </summary>
         public string Node
         {
             get
             {
-                return senderId;
+                return liveNode;
             }
             set
             {
-                senderId = value;
+                liveNode = value;
                 ChatHistoryList.Items.Clear();
                 LoadSubscribeChat();
             }
@@ -89,8 +89,8 @@ namespace MelleTia
         {
             videosType            = string.Empty;
             chatRoomKey               = StringTable.GetString(3949);
-            senderId               = StringTable.GetString(3960);
-            groupId               = StringTable.GetString(3960);
+            liveNode               = StringTable.GetString(3960);
+            vodNode               = StringTable.GetString(3960);
             avatarUrl               = StringTable.GetString(3977);
             displayName               = StringTable.GetString(4012);
             databaseUrl               = StringTable.GetString(4037);
@@ -155,11 +155,11 @@ namespace MelleTia
             {
                 this.erpToken               = ERP_Token;
             }
-            this.groupId               = VOD_Node;
-            // A blank live node keeps the default senderId.
+            this.vodNode               = VOD_Node;
+            // A blank live node keeps the default liveNode.
             if (string.IsNullOrWhiteSpace(Live_Node) == false)
             {
-                this.senderId               = Live_Node;
+                this.liveNode               = Live_Node;
             }
 
             this.IsVOD               = IsChatOnlyVisible;
@@ -313,7 +313,7 @@ namespace MelleTia
             try
             {
                 // The lookup and the write below use this user's own record, Node/userId.
-                var data = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId).OnceSingleAsync<Modals.UpdateChattingStatusMessage>();
+                var data = await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId).OnceSingleAsync<Modals.UpdateChattingStatusMessage>();
 
                 // When no record exists yet, this user's record is cleared and the server timestamp
                 // is set, so a first entry gets its time from the server rather than the local clock.
@@ -321,7 +321,7 @@ namespace MelleTia
                 {
                     await messageClient
 
-                        .Child(senderId)
+                        .Child(liveNode)
 
                         .Child(Node)
 
@@ -333,7 +333,7 @@ namespace MelleTia
 
                 }
 
-                await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId).PatchAsync(JsonConvert.SerializeObject(Message));
+                await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId).PatchAsync(JsonConvert.SerializeObject(Message));
 
                 var timer = new System.Diagnostics.Stopwatch();
 
@@ -492,7 +492,7 @@ namespace MelleTia
                     {
                         // On failure, one immediate retry is made. If that fails too, the outer
                         // catch handles it.
-                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
+                        var items2 = await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                (JsonConvert.SerializeObject(outgoingMessage));
                         await Task.Delay(1000);
 
@@ -504,7 +504,7 @@ namespace MelleTia
 
                         await Task.Delay(10);
 
-                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
+                        var items2 = await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                   (JsonConvert.SerializeObject(outgoingMessage));
                         await Task.Delay(1000);
                     }
@@ -527,7 +527,7 @@ namespace MelleTia
 
                 try
                 {
-                    var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
+                    var items2 = await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                                 (JsonConvert.SerializeObject(outgoingMessage));
                     await Task.Delay(1000);
 
@@ -569,7 +569,7 @@ namespace MelleTia
                 {
                     try
                     {
-                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
+                        var items2 = await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                (JsonConvert.SerializeObject(data_object));
                         await Task.Delay(1000);
 
@@ -581,7 +581,7 @@ namespace MelleTia
 
                         await Task.Delay(10);
 
-                        var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
+                        var items2 = await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                   (JsonConvert.SerializeObject(data_object));
                         await Task.Delay(1000);
                     }
@@ -602,7 +602,7 @@ namespace MelleTia
 
                 try
                 {
-                    var items2 = await messageClient.Child(senderId + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
+                    var items2 = await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                                 (JsonConvert.SerializeObject(data_object));
                     await Task.Delay(1000);
 

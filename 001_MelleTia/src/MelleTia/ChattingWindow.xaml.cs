@@ -24,11 +24,11 @@ namespace MelleTia
         /// </summary>
         string chatRoomKey = StringTable.GetString2(3949);
         /// <summary>
-        /// senderId, groupId and signInPassword all read the same string entry, so all three start out
+        /// liveNode, vodNode and signInPassword all read the same string entry, so all three start out
         /// equal until something reassigns them.
         /// </summary>
-        string senderId = StringTable.GetString2(3960);
-        string groupId = StringTable.GetString2(3960);
+        string liveNode = StringTable.GetString2(3960);
+        string vodNode = StringTable.GetString2(3960);
         string avatarUrl = StringTable.GetString2(3977);
         string displayName = StringTable.GetString2(4012);
         string databaseUrl = StringTable.GetString2(4037);
