@@ -55,12 +55,12 @@ namespace MelleTia
 
         private Task<string> RefreshAuthTokenAsync() => Login_or_Refresh_Auth();
 
-        private void OnSentMessageAdded(FirebaseEvent<MessageToSend> item)
+        private void OnLiveByUserMessage(FirebaseEvent<MessageToSend> item)
         {
             HandleLiveMessage(item);
         }
 
-        private void OnSentMessageChanged(FirebaseEvent<MessageToSend> item)
+        private void OnLiveByTypeMessage(FirebaseEvent<MessageToSend> item)
         {
             HandleLiveMessage(item);
         }
@@ -70,12 +70,12 @@ namespace MelleTia
             RowPopup.Height = new GridLength(EmbeddedData.ReadDouble(1688));
         }
 
-        private void OnReceivedMessageAdded(FirebaseEvent<MessageToSend> item)
+        private void OnVodByUserMessage(FirebaseEvent<MessageToSend> item)
         {
             HandleVodMessage(item);
         }
 
-        private void OnReceivedMessageChanged(FirebaseEvent<MessageToSend> item)
+        private void OnVodByTypeMessage(FirebaseEvent<MessageToSend> item)
         {
             HandleVodMessage(item);
         }
