@@ -209,7 +209,7 @@ namespace MelleTia
             // All four clients share one options object, so they all get their tokens from
             // RefreshAuthTokenAsync.
             messageClient =  new FirebaseClient(databaseUrl, databaseOptions);
-            userClient = new FirebaseClient(databaseUrl, databaseOptions);
+            typeQueryClient = new FirebaseClient(databaseUrl, databaseOptions);
             statusClient = new FirebaseClient(databaseUrl, databaseOptions);
             liveLocationClient = new FirebaseClient(databaseUrl, databaseOptions);
 
@@ -521,7 +521,7 @@ namespace MelleTia
                 FirebaseOptions x = new FirebaseOptions { AuthTokenAsyncFactory = () => Login_or_Refresh_Auth() };
 
                 messageClient = new FirebaseClient(databaseUrl, x);
-                userClient = new FirebaseClient(databaseUrl, x);
+                typeQueryClient = new FirebaseClient(databaseUrl, x);
                 statusClient = new FirebaseClient(databaseUrl, x);
                 liveLocationClient = new FirebaseClient(databaseUrl, x);
 
@@ -596,7 +596,7 @@ namespace MelleTia
                 FirebaseOptions x = new FirebaseOptions { AuthTokenAsyncFactory = () => Login_or_Refresh_Auth() };
 
                 messageClient = new FirebaseClient(databaseUrl, x);
-                userClient = new FirebaseClient(databaseUrl, x);
+                typeQueryClient = new FirebaseClient(databaseUrl, x);
                 statusClient = new FirebaseClient(databaseUrl, x);
                 liveLocationClient = new FirebaseClient(databaseUrl, x);
 

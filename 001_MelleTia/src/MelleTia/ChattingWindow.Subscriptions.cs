@@ -39,7 +39,7 @@ namespace MelleTia
                 // Each query is limited to the last 150 matching children. Only snapshots with a
                 // non-null object reach the handlers.
                 liveByUserSubscription = messageClient.Child(avatarUrl).Child(liveNode).OrderBy(StringTable.GetString2(3045)).EqualTo(userId).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnLiveByUserMessage);
-                liveByTypeSubscription = userClient.Child(avatarUrl).Child(liveNode).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnLiveByTypeMessage);
+                liveByTypeSubscription = typeQueryClient.Child(avatarUrl).Child(liveNode).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnLiveByTypeMessage);
                 // Failures while subscribing to the chat status are swallowed, so the message
                 // subscriptions above remain active even if this one cannot be set up.
                 try
@@ -54,7 +54,7 @@ namespace MelleTia
             else
             {
                 vodByUserSubscription = messageClient.Child(authToken).Child(vodNode).OrderBy(StringTable.GetString2(3045)).EqualTo(userId).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnVodByUserMessage);
-                vodByTypeSubscription = userClient.Child(authToken).Child(vodNode).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnVodByTypeMessage);
+                vodByTypeSubscription = typeQueryClient.Child(authToken).Child(vodNode).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnVodByTypeMessage);
             }
         }
         #region LOOP MEGA HANDLING

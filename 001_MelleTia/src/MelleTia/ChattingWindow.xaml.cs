@@ -14,7 +14,7 @@ namespace MelleTia
     public partial class ChattingWindow : UserControl
     {
         FirebaseClient messageClient;
-        FirebaseClient userClient;
+        FirebaseClient typeQueryClient;
         FirebaseClient statusClient;
         FirebaseClient liveLocationClient;
         string videosType = string.Empty;
