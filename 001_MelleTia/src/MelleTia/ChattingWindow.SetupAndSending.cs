@@ -91,10 +91,10 @@ namespace MelleTia
             chatRoomKey               = StringTable.GetString(3949);
             liveNode               = StringTable.GetString(3960);
             vodNode               = StringTable.GetString(3960);
-            avatarUrl               = StringTable.GetString(3977);
+            liveChatRoot               = StringTable.GetString(3977);
             displayName               = StringTable.GetString(4012);
             databaseUrl               = StringTable.GetString(4037);
-            authToken               = StringTable.GetString(4104);
+            vodChatRoot               = StringTable.GetString(4104);
             userName               = "";
             userId               = "";
             courseId               = "";

@@ -38,8 +38,8 @@ namespace MelleTia
             {
                 // Each query is limited to the last 150 matching children. Only snapshots with a
                 // non-null object reach the handlers.
-                liveByUserSubscription = messageClient.Child(avatarUrl).Child(liveNode).OrderBy(StringTable.GetString2(3045)).EqualTo(userId).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnLiveByUserMessage);
-                liveByTypeSubscription = typeQueryClient.Child(avatarUrl).Child(liveNode).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnLiveByTypeMessage);
+                liveByUserSubscription = messageClient.Child(liveChatRoot).Child(liveNode).OrderBy(StringTable.GetString2(3045)).EqualTo(userId).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnLiveByUserMessage);
+                liveByTypeSubscription = typeQueryClient.Child(liveChatRoot).Child(liveNode).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnLiveByTypeMessage);
                 // Failures while subscribing to the chat status are swallowed, so the message
                 // subscriptions above remain active even if this one cannot be set up.
                 try
@@ -53,8 +53,8 @@ namespace MelleTia
             }
             else
             {
-                vodByUserSubscription = messageClient.Child(authToken).Child(vodNode).OrderBy(StringTable.GetString2(3045)).EqualTo(userId).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnVodByUserMessage);
-                vodByTypeSubscription = typeQueryClient.Child(authToken).Child(vodNode).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnVodByTypeMessage);
+                vodByUserSubscription = messageClient.Child(vodChatRoot).Child(vodNode).OrderBy(StringTable.GetString2(3045)).EqualTo(userId).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnVodByUserMessage);
+                vodByTypeSubscription = typeQueryClient.Child(vodChatRoot).Child(vodNode).OrderBy(StringTable.GetString2(3050)).EqualTo(StringTable.GetString2(3059)).LimitToLast(150).AsObservable<MessageToSend>().Where((childsnap) => childsnap.Object != null).Subscribe(OnVodByTypeMessage);
             }
         }
         #region LOOP MEGA HANDLING

@@ -29,10 +29,10 @@ namespace MelleTia
         /// </summary>
         string liveNode = StringTable.GetString2(3960);
         string vodNode = StringTable.GetString2(3960);
-        string avatarUrl = StringTable.GetString2(3977);
+        string liveChatRoot = StringTable.GetString2(3977);
         string displayName = StringTable.GetString2(4012);
         string databaseUrl = StringTable.GetString2(4037);
-        string authToken = StringTable.GetString2(4104);
+        string vodChatRoot = StringTable.GetString2(4104);
         string userName = "";
         string userId = "";
         string courseId = "";
