@@ -92,7 +92,7 @@ namespace MelleTia
             liveNode               = StringTable.GetString(3960);
             vodNode               = StringTable.GetString(3960);
             liveChatRoot               = StringTable.GetString(3977);
-            displayName               = StringTable.GetString(4012);
+            statusRoot               = StringTable.GetString(4012);
             databaseUrl               = StringTable.GetString(4037);
             vodChatRoot               = StringTable.GetString(4104);
             userName               = "";

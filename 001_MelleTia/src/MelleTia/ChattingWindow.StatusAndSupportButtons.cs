@@ -14,7 +14,7 @@ namespace MelleTia
     {
         /// <summary>
         /// Writes each status field as its own child node under
-        /// displayName/liveNode/userId, so a failure partway leaves earlier fields written
+        /// statusRoot/liveNode/userId, so a failure partway leaves earlier fields written
         /// and later ones unchanged.
         /// </summary>
         private async void UpdateChattingStatus(Modals.UpdateChattingStatusMessage status)
@@ -22,15 +22,15 @@ namespace MelleTia
             try
             {
                 // Writes are awaited one at a time, so the fields land in the order listed.
-                await messageClient.Child(displayName).Child(liveNode).Child(userId).Child(StringTable.GetString2(3723)).PutAsync<string>(status.erp_token);
-                await messageClient.Child(displayName).Child(liveNode).Child(userId).Child(StringTable.GetString2(3742)).PutAsync<string>(status.name);
-                await messageClient.Child(displayName).Child(liveNode).Child(userId).Child(StringTable.GetString2(3751)).PutAsync<string>(status.online);
-                await messageClient.Child(displayName).Child(liveNode).Child(userId).Child(StringTable.GetString2(3764)).PutAsync<string>(status.profile_picture);
-                await messageClient.Child(displayName).Child(liveNode).Child(userId).Child(StringTable.GetString2(3050)).PutAsync<string>(status.type);
-                await messageClient.Child(displayName).Child(liveNode).Child(userId).Child(StringTable.GetString2(24415)).PutAsync<string>(status.course_id);
-                await messageClient.Child(displayName).Child(liveNode).Child(userId).Child(StringTable.GetString2(1669)).PutAsync<string>(status.subject_id);
-                await messageClient.Child(displayName).Child(liveNode).Child(userId).Child(StringTable.GetString2(24434)).PutAsync<string>(status.topic_id);
-                await messageClient.Child(displayName).Child(liveNode).Child(userId).Child(StringTable.GetString2(13543)).PutAsync<string>(status.video_id);
+                await messageClient.Child(statusRoot).Child(liveNode).Child(userId).Child(StringTable.GetString2(3723)).PutAsync<string>(status.erp_token);
+                await messageClient.Child(statusRoot).Child(liveNode).Child(userId).Child(StringTable.GetString2(3742)).PutAsync<string>(status.name);
+                await messageClient.Child(statusRoot).Child(liveNode).Child(userId).Child(StringTable.GetString2(3751)).PutAsync<string>(status.online);
+                await messageClient.Child(statusRoot).Child(liveNode).Child(userId).Child(StringTable.GetString2(3764)).PutAsync<string>(status.profile_picture);
+                await messageClient.Child(statusRoot).Child(liveNode).Child(userId).Child(StringTable.GetString2(3050)).PutAsync<string>(status.type);
+                await messageClient.Child(statusRoot).Child(liveNode).Child(userId).Child(StringTable.GetString2(24415)).PutAsync<string>(status.course_id);
+                await messageClient.Child(statusRoot).Child(liveNode).Child(userId).Child(StringTable.GetString2(1669)).PutAsync<string>(status.subject_id);
+                await messageClient.Child(statusRoot).Child(liveNode).Child(userId).Child(StringTable.GetString2(24434)).PutAsync<string>(status.topic_id);
+                await messageClient.Child(statusRoot).Child(liveNode).Child(userId).Child(StringTable.GetString2(13543)).PutAsync<string>(status.video_id);
                 // Any online value other than the one compared here drops the subscriptions, and
                 // that happens only after every field write has succeeded.
                 if (status.online != StringTable.GetString2(3018))

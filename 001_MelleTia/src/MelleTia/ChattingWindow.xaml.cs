@@ -30,7 +30,7 @@ namespace MelleTia
         string liveNode = StringTable.GetString2(3960);
         string vodNode = StringTable.GetString2(3960);
         string liveChatRoot = StringTable.GetString2(3977);
-        string displayName = StringTable.GetString2(4012);
+        string statusRoot = StringTable.GetString2(4012);
         string databaseUrl = StringTable.GetString2(4037);
         string vodChatRoot = StringTable.GetString2(4104);
         string userName = "";
