@@ -39,7 +39,7 @@ namespace MelleTia
                 return;
             }
 
-            SendMessageDisplayerPDF(new MessageDisplayerInfo()
+            AddPdfBubble(new MessageDisplayerInfo()
             {
                 Message = tempfile,
                 type = Server_Tags.is_pdf,
@@ -124,7 +124,7 @@ namespace MelleTia
         /// The lock is static, so it is shared by every ChattingWindow instance.
         /// </summary>
         static object LockObject = new object();
-        private async void SendMessageDisplayerPDF(MessageDisplayerInfo m)
+        private async void AddPdfBubble(MessageDisplayerInfo m)
         {
             try
             {
@@ -163,7 +163,7 @@ namespace MelleTia
         }
 
 
-        private async void SendMessageDisplayerImage(MessageDisplayerInfo m)
+        private async void AddImageBubble(MessageDisplayerInfo m)
         {
 
             Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new ThreadStart(delegate
@@ -194,7 +194,7 @@ namespace MelleTia
 
 
 
-        private async void SendMessageDisplayer(MessageDisplayerInfo m)
+        private async void AddTextBubble(MessageDisplayerInfo m)
         {
 
             Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new ThreadStart(delegate
@@ -221,17 +221,17 @@ namespace MelleTia
         // The recorded chat's redraw shows text, image and document messages with these.
         private void VOD_Message_Displayer_Start_Text(MessageDisplayerInfo message)
         {
-            SendMessageDisplayer(message);
+            AddTextBubble(message);
         }
 
         private void VOD_Message_Displayer_Start_Image(MessageDisplayerInfo message)
         {
-            SendMessageDisplayerImage(message);
+            AddImageBubble(message);
         }
 
         private void VOD_Message_Displayer_Start_Pdf(MessageDisplayerInfo message)
         {
-            SendMessageDisplayerPDF(message);
+            AddPdfBubble(message);
         }
 
         private void closepdffile(object sender, EventArgs e)
@@ -381,7 +381,7 @@ namespace MelleTia
                         // Any message type other than PDF or image is shown as a text bubble.
                         if (m.message_type != Server_Tags.is_pdf && m.message_type != Server_Tags.is_image)
                         {
-                            SendMessageDisplayer(m_req);
+                            AddTextBubble(m_req);
                         }
                         else
                         {
@@ -390,13 +390,13 @@ namespace MelleTia
 
                             {
 
-                                SendMessageDisplayerPDF(m_req);
+                                AddPdfBubble(m_req);
 
                             }
                             else
                             {
 
-                                SendMessageDisplayerImage(m_req);
+                                AddImageBubble(m_req);
 
 
                                 // Incoming images are also written to disk under the chat's
