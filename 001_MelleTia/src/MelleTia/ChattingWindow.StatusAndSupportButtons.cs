@@ -94,7 +94,7 @@ namespace MelleTia
         }
 
         // The support chat's message box sends on Enter, as its Send button does.
-        private void CA_4_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        private void write_bar_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
             if (e.Key == System.Windows.Input.Key.Enter)
             {
@@ -102,13 +102,13 @@ namespace MelleTia
             }
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void SupportSendButton_Click(object sender, RoutedEventArgs e)
         {
             _ = SendMessage();
         }
 
         /// <summary>Sync: loads the support chat's messages again and redraws the chat lists.</summary>
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void SyncButton_Click(object sender, RoutedEventArgs e)
         {
             Add_Message_Updator?.Dispose();
             MessageList.Items.Clear();
