@@ -140,7 +140,7 @@ namespace MelleTia
                     // the local user's own messages; all others go on the left.
                     msgdisplay.HorizontalAlignment = m.UserID == userId ? HorizontalAlignment.Right : HorizontalAlignment.Left;
 
-                    int myindex = MessageList.Items.Add(msgdisplay);
+                    MessageList.Items.Add(msgdisplay);
                     msgdisplay.savepdfile += openpdffile;
                     msgdisplay.savepdfileclose += closepdffile;
 
@@ -176,7 +176,7 @@ namespace MelleTia
                 msgdisplay.HorizontalAlignment = m.UserID == userId ? HorizontalAlignment.Right : HorizontalAlignment.Left;
 
 
-                int myindex = MessageList.Items.Add( msgdisplay);
+                MessageList.Items.Add( msgdisplay);
 
                 msgdisplay.Display_Image_Bigopen += Image_Displayer_Display_Image_Big;
                 msgdisplay.Display_Image_Bigclose += Image_Displayer_close_Image_Big;
@@ -206,7 +206,7 @@ namespace MelleTia
                 msgdisplay.Name = m.Name;
                 msgdisplay.HorizontalAlignment = m.UserID == userId ? HorizontalAlignment.Right : HorizontalAlignment.Left;
 
-                int myindex = MessageList.Items.Add(msgdisplay);
+                MessageList.Items.Add(msgdisplay);
 
                 MessageList.SelectedIndex = MessageList.Items.Count - 1;
                 MessageList.ScrollIntoView(MessageList.SelectedItem);

@@ -80,15 +80,13 @@ namespace MelleTia
             var s3_uploader = new S3Uploader();
             // The upload is keyed by the file path and the VOD node, and the call returns
             // the link produced by the uploader.
-            var uploaded_file_link = await s3_uploader.UploadFileAsync(file_selector.FileName, this.vodNode);
-            return uploaded_file_link;
+            return await s3_uploader.UploadFileAsync(file_selector.FileName, this.vodNode);
         }
 
         async private Task<string> UploadAttachmentAsync(OpenFileDialog file_selector)
         {
             var s3_uploader = new S3Uploader();
-            var uploaded_file_link = await s3_uploader.UploadFileAsync(file_selector.FileName, this.vodNode);
-            return uploaded_file_link;
+            return await s3_uploader.UploadFileAsync(file_selector.FileName, this.vodNode);
         }
     }
 }

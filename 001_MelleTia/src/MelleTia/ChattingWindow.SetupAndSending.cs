@@ -492,7 +492,7 @@ namespace MelleTia
                     {
                         // On failure, one immediate retry is made. If that fails too, the outer
                         // catch handles it.
-                        var items2 = await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
+                        await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                (JsonConvert.SerializeObject(outgoingMessage));
                         await Task.Delay(1000);
 
@@ -504,7 +504,7 @@ namespace MelleTia
 
                         await Task.Delay(10);
 
-                        var items2 = await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
+                        await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                   (JsonConvert.SerializeObject(outgoingMessage));
                         await Task.Delay(1000);
                     }
@@ -527,7 +527,7 @@ namespace MelleTia
 
                 try
                 {
-                    var items2 = await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
+                    await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                                 (JsonConvert.SerializeObject(outgoingMessage));
                     await Task.Delay(1000);
 
@@ -569,7 +569,7 @@ namespace MelleTia
                 {
                     try
                     {
-                        var items2 = await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
+                        await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                (JsonConvert.SerializeObject(data_object));
                         await Task.Delay(1000);
 
@@ -581,7 +581,7 @@ namespace MelleTia
 
                         await Task.Delay(10);
 
-                        var items2 = await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
+                        await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                   (JsonConvert.SerializeObject(data_object));
                         await Task.Delay(1000);
                     }
@@ -602,7 +602,7 @@ namespace MelleTia
 
                 try
                 {
-                    var items2 = await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
+                    await messageClient.Child(liveNode + "/" + this.Node + "/" + this.userId + "/" + "discussion_list").PostAsync
                                                 (JsonConvert.SerializeObject(data_object));
                     await Task.Delay(1000);
 
