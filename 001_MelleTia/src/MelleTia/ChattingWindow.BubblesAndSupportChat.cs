@@ -348,7 +348,7 @@ namespace MelleTia
 
         }
 
-        ObservableCollection<MessageToSend> tot =new ObservableCollection<MessageToSend>();
+        ObservableCollection<MessageToSend> supportMessages =new ObservableCollection<MessageToSend>();
 
         public IDisposable Add_Message_Updator { protected get; set; }
 
@@ -407,11 +407,11 @@ namespace MelleTia
                         }
 
 
-                        // The callback runs off the UI thread, so additions to tot are serialized
+                        // The callback runs off the UI thread, so additions to supportMessages are serialized
                         // through LockObject.
                         lock (LockObject)
                         {
-                            tot.Add(m);
+                            supportMessages.Add(m);
                         }
 
                     });
