@@ -48,7 +48,7 @@ namespace MelleTia
             {
                 try
                 {
-                    // The message carries the pending message id and the body given to this
+                    // The message carries the user's id (userId) and the body given to this
                     // holder. The other fields are filled from the owner's current state at send
                     // time.
                     var message = new MessageToSend() { id = this.Owner.userId, message = this.messageBody };
