@@ -138,8 +138,8 @@ namespace MelleTia
             feedback_submitted = false;
             feedback_skipped = false;
             InitializeComponent();
-            syncWorker = new BackgroundWorker();
-            syncWorker.DoWork += MessageWorker_DoWork;
+            sendWorker = new BackgroundWorker();
+            sendWorker.DoWork += MessageWorker_DoWork;
             this.userName               = Name;
             this.userEmail               = User_Email_ID;
             this.feedbackData               = Feedback_Data;
@@ -388,7 +388,7 @@ namespace MelleTia
                 Modals.MessageDisplayerInfo send_message_info = new Modals.MessageDisplayerInfo() { UserName = userName, Message = MessageComposer.Text.Trim(), ColorAlter = this.colorAlter, UserImage = "" };
                 // RunWorkerAsync throws InvalidOperationException if the worker is still busy with
                 // the previous send.
-                syncWorker.RunWorkerAsync(send_message_info);
+                sendWorker.RunWorkerAsync(send_message_info);
 
                 MessageComposer.Text = "";
                 MessageComposer.Focus();

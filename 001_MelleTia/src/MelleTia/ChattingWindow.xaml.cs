@@ -55,7 +55,7 @@ namespace MelleTia
         /// listener does not keep delivering updates alongside the new one.
         /// </summary>
         IDisposable liveByUserSubscription, liveByTypeSubscription, vodByUserSubscription, typingSubscription, vodByTypeSubscription, chatStatusSubscription, presenceSubscription;
-        BackgroundWorker syncWorker;
+        BackgroundWorker sendWorker;
         private DispatcherTimer refreshTimer = new DispatcherTimer();
         /// <summary>
         /// The provider, link and options are read from the holders once, at construction. Later
