@@ -286,7 +286,7 @@ namespace MelleTia
         {
             try
             {
-                var token = await Login_or_Refresh_Auth();
+                await Login_or_Refresh_Auth();
             }
             catch (Exception)
             {
